@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class EndCinematic02Script : PECinematicScript
+{
+	void Start()
+	{
+		PEGameController.GetInstance().SetCurrentChapterName(PEValuesMapping.SCENENAME_CREDIT);
+		PEMusicManager.GetInstance().PlayMusicFor(PEValuesMapping.SCENENAME_CINEMATIC_END2);
+	}
+
+	public override void EndCinematic()
+	{
+		PEFadingScreenGUI fadingScreenGUIScript = GameObject.Find(PEValuesMapping.FADING_SCEEN).GetComponent<PEFadingScreenGUI>();
+		fadingScreenGUIScript.SetFadeDuration(4f);
+		fadingScreenGUIScript.FadIn();
+	}
+}

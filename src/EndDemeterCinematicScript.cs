@@ -1,0 +1,18 @@
+using UnityEngine;
+using Assets.UltimateIsometricToolkit.Scripts.Core;
+
+public class EndDemeterCinematicScript : PECinematicScript
+{
+	void Start()
+	{
+		PEGameController.GetInstance().SetCurrentChapterName(PEValuesMapping.SCENENAME_CREDIT);
+		PEMusicManager.GetInstance().PlayMusicFor(PEValuesMapping.SCENENAME_DEMETER_CINEMATIC_END);
+	}
+
+	public override void EndCinematic()
+	{
+		PEFadingScreenGUI fadingScreenGUIScript = GameObject.Find(PEValuesMapping.FADING_SCEEN).GetComponent<PEFadingScreenGUI>();
+		fadingScreenGUIScript.SetFadeDuration(4f);
+		fadingScreenGUIScript.FadIn();
+	}
+}

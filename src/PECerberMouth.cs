@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class PECerberMouth : PEGameElement {
+
+	public override void Initialize() {
+	}
+
+	public override void RunAction(PERenderAction action) {
+	}
+}

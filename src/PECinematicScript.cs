@@ -1,0 +1,36 @@
+using UnityEngine;
+using Assets.UltimateIsometricToolkit.Scripts.Core;
+
+public abstract class PECinematicScript : MonoBehaviour
+{
+    private SortingStrategy sortingStrategy;
+
+    public virtual void Awake()
+    {
+        sortingStrategy = GetComponent<SortingStrategy>();
+    }
+
+    void Update()
+    {
+        if (sortingStrategy != null)
+        {
+            IsoTransform[] heroes = FindObjectsOfType<IsoTransform>();
+            // reset order
+            foreach (IsoTransform c in heroes)
+            {
+                sortingStrategy.Resolve(c);
+            }
+
+            // sorting
+            if (sortingStrategy != null)
+            {
+                sortingStrategy.Sort();
+            }
+        }
+    }
+
+    public virtual void EndCinematic()
+    {
+        GameObject.Find(PEValuesMapping.FADING_SCEEN).GetComponent<PEFadingScreenGUI>().FadIn();
+    }
+}

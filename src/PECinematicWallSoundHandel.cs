@@ -1,0 +1,18 @@
+using UnityEngine;
+using PlatformEventActions;
+
+public class PECinematicWallSoundHandel : MonoBehaviour
+{
+    PEAudioManager audioManager;
+
+    private void Start()
+    {
+        audioManager = PEAudioManager.GetInstance ();
+    }
+
+    public void PlayACinematicWallOpen()
+    {
+        audioManager.PlayACinematicWallOpen ();
+    }
+
+}

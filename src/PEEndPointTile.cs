@@ -1,0 +1,61 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+using PlatformEventActions;
+
+public class PEEndPointTile : PEGameElement
+{
+    public Animator upperElement;
+
+    public override void Initialize ()
+    {
+        if(upperElement == null)
+        {
+            PEDebugUtils.LogError(GetType(), "Canot find upper element for this Tile");
+        }
+    }
+
+    public override void RunAction (PERenderAction action) {
+        if (action.GetActionType() == PERenderAction.actionType.Animation)
+        {
+            string triggerParameter = PERenderAction.GetParameterValue(PEValuesMapping.PARAMETER_TRIGGER, action.GetActionParameters());
+            if (triggerParameter != null)
+            {
+                Animator animator = this.gameObject.GetComponentInChildren<Animator>();
+                if (animator != null)
+                {
+                    animator.SetTrigger(triggerParameter);       
+                    if(upperElement != null)
+                    {
+                        upperElement.SetTrigger(triggerParameter);
+                    }
+                }
+                else
+                {
+                    PEDebugUtils.LogWarning(GetType(), "Canot find End animator !");
+                }
+
+                action.Done();
+            }
+            else
+            {
+                action.Done();
+                PEDebugUtils.ActionDismissed(action, GetType(), PEDebugUtils.causes.ParameterNull);
+            }
+        }
+        else if (action.GetActionType() == PERenderAction.actionType.WaitFor)
+        {
+            RunWaitingAction(action);
+        }       
+        else
+        {
+            action.Done();
+            PEDebugUtils.ActionDismissed(action, GetType(), PEDebugUtils.causes.TypeNotUsed);
+        }  
+    }
+
+    public static PERenderAction GetEnableAnimationAction(int order)
+    {
+        return new PERenderAction(PERenderAction.actionType.Animation, "enableAnmiation", new string[] { PEValuesMapping.PARAMETER_TRIGGER + "=enable" }, order);
+    }
+}

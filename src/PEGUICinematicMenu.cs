@@ -1,0 +1,14 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class PEGUICinematicMenu : MonoBehaviour, IPEGUIMenuController
+{
+	public void LoadNextSceen(string startMusic = null)
+	{
+		if (startMusic != null)
+		{
+			PEMusicManager.GetInstance().PlayMusicFor(startMusic);
+		}
+		SceneManager.LoadSceneAsync(PEGameController.GetInstance().GetCurrentChapterName());
+	}
+}

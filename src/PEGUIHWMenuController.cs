@@ -1,0 +1,39 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+
+public class PEGUIHWMenuController : MonoBehaviour, IPEGUIMenuController {
+
+	string nextSceneToLoad;
+
+	GameObject fadingScreen;
+
+	public void Start(){
+
+		fadingScreen = GameObject.Find(PEValuesMapping.FADING_SCEEN);
+		fadingScreen.GetComponent<PEFadingScreenGUI> ().FadOut ();
+
+	}
+
+	public void Next(){
+
+		if (!PEGameController.GetInstance().IsMainMenuSeen()) {
+			this.nextSceneToLoad = PEValuesMapping.SCENENAME_CHOICE;
+		} else if (PEGameController.GetInstance ().GetLastMenu () == PEGameController.LastMenu.Start) {
+			this.nextSceneToLoad = PEValuesMapping.SCENENAME_START;
+		} else if (PEGameController.GetInstance ().GetLastMenu () != PEGameController.LastMenu.Hades) {
+			this.nextSceneToLoad =  PEValuesMapping.SCENENAME_DEMETER;
+		} else {
+			this.nextSceneToLoad = PEValuesMapping.SCENENAME_HADES;
+		} 
+
+		fadingScreen.GetComponent<PEFadingScreenGUI> ().FadIn (null);
+	}
+	
+	public void LoadNextSceen(String startMusic = null){
+		if (nextSceneToLoad != null) {
+			SceneManager.LoadScene (nextSceneToLoad);
+		}
+	}
+}

@@ -1,0 +1,29 @@
+using UnityEngine;
+
+// script handling persephone loading operations
+public class PEGUIMenuLoader : MonoBehaviour, IPEGUIMenuController
+{
+	protected string nextSceneToLoad = "";
+	protected PEGameController GC;
+	protected PEFadingScreenGUI fadingScreen;
+	
+	public void CallFadeOut()
+	{
+		fadingScreen.FadOut();
+		
+	}
+	
+	public void CallFadeIn(string nextSceneToLoad)
+	{
+		this.nextSceneToLoad = nextSceneToLoad;
+		fadingScreen.FadIn();
+	}
+
+	public void LoadNextSceen(string startMusic=null)
+	{
+		if (nextSceneToLoad != null)
+		{
+			UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(nextSceneToLoad);
+		}
+	}
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+// script handling persephone loading operations
+public class PEGUIStartMenuLoader : PEGUIMenuLoader, IPEGUIMenuController
+{
+	private void Start()
+	{
+		GC = PEGameController.GetInstance ();
+		GC.SetMenuLoader (this);
+		fadingScreen = GameObject.Find (PEValuesMapping.FADING_SCEEN).GetComponent<PEFadingScreenGUI> ();
+		// load the content to be able to instantiate it when needed
+		UnityEngine.SceneManagement.SceneManager.LoadSceneAsync (PEValuesMapping.SCENENAME_STARTCONTENT, UnityEngine.SceneManagement.LoadSceneMode.Additive);
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class PEGoToScene : MonoBehaviour {
+
+    public void GoToGoodEnd()
+    {
+        PEGameController.GetInstance().GetCurrentLevelController().GoToGoodEnd();
+    }
+}

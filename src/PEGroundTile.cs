@@ -1,0 +1,13 @@
+using UnityEngine;
+using PlatformEventActions;
+
+public class PEGroundTile : PEGameElement
+{
+    public override void Initialize ()
+    {
+    }
+
+    public override void RunAction (PERenderAction action)
+    {
+    }
+}

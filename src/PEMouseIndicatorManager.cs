@@ -1,0 +1,185 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class PEMouseIndicatorManager : MonoBehaviour
+{
+
+    public SpriteRenderer north;
+    public SpriteRenderer est;
+    public SpriteRenderer sud;
+    public SpriteRenderer west;
+
+    public GameObject centerReference;
+
+    private PELevelController lvlCtr;
+    private Vector3 currentShownDirection;
+    private bool showDirection = true;
+    private float changeFadeSpeed = 5f;
+    private float startShowDelay = 1f;
+    private float scriptStartTime;
+
+    private void Awake()
+    {
+        scriptStartTime = Time.fixedTime;
+    }
+
+    void Start()
+    {
+        lvlCtr = PEGameController.GetInstance().GetCurrentLevelController();
+    }
+
+    IEnumerator FadeIn(SpriteRenderer sr, float fadeSpeed)
+    {
+        while (sr.color.a < 1)
+        {
+            Color spriteColor = sr.color;
+            float fadeAmount = spriteColor.a + (fadeSpeed * Time.deltaTime);
+
+            Color tmpColor = new Color(spriteColor.r, spriteColor.g, spriteColor.b, fadeAmount);
+            sr.color = tmpColor;
+            yield return null;
+        }
+    }
+
+    IEnumerator FadeOut(SpriteRenderer sr, float fadeSpeed)
+    {
+        while (sr.color.a > 0)
+        {
+            Color spriteColor = sr.color;
+            float fadeAmount = spriteColor.a - (fadeSpeed * Time.deltaTime);
+
+            Color tmpColor = new Color(spriteColor.r, spriteColor.g, spriteColor.b, fadeAmount);
+            sr.color = tmpColor;
+            yield return null;
+        }
+    }
+
+
+    // Update is called once per frame
+    void Update()
+    {
+        if(Time.fixedTime - scriptStartTime > startShowDelay && showDirection)
+        {
+            if(PEGameController.GetInstance().GetLastMousePostion() == Input.mousePosition && (Time.fixedTime - PEGameController.GetInstance().GetLastMouseInputTime()) > 2f)//Hide after 2 sec of inactivity
+            {
+                Cursor.visible = false;
+                Hide(false);
+            }
+            else
+            {
+                if (PEGameController.GetInstance().GetLastMousePostion() != Input.mousePosition)
+                {
+                    PEGameController.GetInstance().SetLastMousePosition(Input.mousePosition);
+                    PEGameController.GetInstance().SetLastMouseInputTime(Time.fixedTime);
+                }
+                Cursor.visible = true;
+                Vector3 origin = lvlCtr.GetCamera().WorldToScreenPoint(centerReference.transform.position);
+                Vector3 results = PEGameController.GetInstance().GetLastMousePostion() - origin;
+                StopAllCoroutines();
+                if (results.x > 0 && results.y > 0)//if mouse is in north cone
+                {
+                    ShowNorth();
+                }
+                else if (results.x > 0 && results.y < 0)//if mouse is in est cone
+                {
+                    ShowEst();
+                }
+                else if (results.x < 0 && results.y < 0)//if mouse is in sud cone
+                {
+                    ShowSud();
+                }
+                else if (results.x < 0 && results.y > 0)//if mouse is in west cone
+                {
+                    ShowWest();
+                }
+
+                if (Input.GetMouseButton(0))
+                {
+                    lvlCtr.Calculate(currentShownDirection);
+                    PEGameController.GetInstance().SetLastMouseInputTime(Time.fixedTime);
+                }
+            }
+        }
+
+    }
+
+    private void ShowNorth()
+    {
+        bool tmp;
+        lvlCtr.GetCurrentPossibleMove().TryGetValue(PEDirections.Nord, out tmp);
+        if (tmp)
+        {
+            StartCoroutine(FadeIn(north, changeFadeSpeed));
+            StartCoroutine(FadeOut(est, changeFadeSpeed));
+            StartCoroutine(FadeOut(sud, changeFadeSpeed));
+            StartCoroutine(FadeOut(west, changeFadeSpeed));
+            currentShownDirection = PEDirections.Nord;
+        }
+    }
+
+    private void ShowEst()
+    {
+        bool tmp;
+        lvlCtr.GetCurrentPossibleMove().TryGetValue(PEDirections.Est, out tmp);
+        if (tmp)
+        {
+        StartCoroutine(FadeOut(north, changeFadeSpeed));
+        StartCoroutine(FadeIn(est, changeFadeSpeed));
+        StartCoroutine(FadeOut(sud, changeFadeSpeed));
+        StartCoroutine(FadeOut(west, changeFadeSpeed));
+        currentShownDirection = PEDirections.Est;
+        }
+
+    }
+
+    private void ShowSud()
+    {
+        bool tmp;
+        lvlCtr.GetCurrentPossibleMove().TryGetValue(PEDirections.Sud, out tmp);
+        if (tmp)
+        {
+            StartCoroutine(FadeOut(north, changeFadeSpeed));
+            StartCoroutine(FadeOut(est, changeFadeSpeed));
+            StartCoroutine(FadeIn(sud, changeFadeSpeed));
+            StartCoroutine(FadeOut(west, changeFadeSpeed));
+            currentShownDirection = PEDirections.Sud;
+        }
+
+    }
+
+    private void ShowWest()
+    {
+        bool tmp;
+        lvlCtr.GetCurrentPossibleMove().TryGetValue(PEDirections.West, out tmp);
+        if (tmp)
+        {
+            StartCoroutine(FadeOut(north, changeFadeSpeed));
+            StartCoroutine(FadeOut(est, changeFadeSpeed));
+            StartCoroutine(FadeOut(sud, changeFadeSpeed));
+            StartCoroutine(FadeIn(west, changeFadeSpeed));
+            currentShownDirection = PEDirections.West;
+        }
+
+    }
+
+    public void Show()
+    {
+        showDirection = true;
+    }
+
+    public void Hide(bool locked = true)
+    {
+        if(locked)
+        {
+            showDirection = false;
+        }
+        
+        StopAllCoroutines();
+        StartCoroutine(FadeOut(north, 10));
+        StartCoroutine(FadeOut(est, 10));
+        StartCoroutine(FadeOut(sud, 10));
+        StartCoroutine(FadeOut(west, 10));
+        currentShownDirection = PEDirections.None;
+    }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class PERockStele : PEGameElement
+{
+	public override void Initialize()
+	{
+		
+	}
+	public override void RunAction(PERenderAction action)
+	{
+		
+	}
+
+}

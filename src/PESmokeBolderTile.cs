@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class PESmokeBolderTile : PEGameElement
+{
+	public override void Initialize()
+	{
+		
+	}
+
+	public override void RunAction(PERenderAction action)
+	{
+		
+	}
+
+}

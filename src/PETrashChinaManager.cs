@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class PETrashChinaManager : MonoBehaviour {
+
+	public SpriteRenderer trashSpriteRenderer;
+	public PESpriteRandomizer originalRandomizer;	
+	public Sprite[] chinaCorpsSprites;
+	public Color[] randomColors;
+
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+using Assets.UltimateIsometricToolkit.Scripts.Core;
+
+public class PreEndCinematicScript : PECinematicScript
+{
+	void Start()
+	{
+		PEGameController.GetInstance().SetCurrentChapterName(PEValuesMapping.SCENENAME_CINEMATIC_END2);
+
+        PEGameController.GetInstance().SetBossFightModeOff();
+    }
+
+	public override void EndCinematic()
+	{
+		PEFadingScreenGUI fadingScreenGUIScript = GameObject.Find(PEValuesMapping.FADING_SCEEN).GetComponent<PEFadingScreenGUI>();
+		fadingScreenGUIScript.SetFadeDuration(4f);
+		fadingScreenGUIScript.FadIn();
+	}
+}

@@ -1,0 +1,90 @@
+using UnityEngine;
+using System.Collections.Generic;
+using Assets.UltimateIsometricToolkit.Scripts.Core;
+
+public class chapter_4_greed_data : MonoBehaviour, IPELevelData 
+{
+	public List<string> GetPlatformList()
+	{
+		List<string> tmp = new List<string>();
+		
+		tmp.Add ("ch4_platform_learnFire");
+		tmp.Add ("ch4_platform_lavaRiver");
+		tmp.Add ("ch4_platform_slide2");
+		
+		tmp.Add ("ch4_platform_learnCircuit");
+		
+		tmp.Add ("ch4_platform_stoneAndFire");
+		tmp.Add ("ch4_platform_learnPowderbox");
+		
+		tmp.Add ("ch4_platform_maze");
+		tmp.Add ("ch4_platform_circuit");
+		tmp.Add ("ch4_platform_box");
+		tmp.Add ("ch4_platform_slide");
+		
+		return tmp;
+	}
+	
+	public List<Vector3> GetCameraOffsets()
+	{
+		List<Vector3> result = new List<Vector3>();
+		
+		result.Add(new Vector3(2, -2, 0));
+		result.Add(new Vector3(.5f, 0, 0));
+		result.Add(new Vector3(1, 0, 0));
+		result.Add(new Vector3(-1, .5f, 0));
+		
+		result.Add(new Vector3(0, .5f, 0));
+		
+		result.Add(new Vector3(2, -.3f, 0));
+		result.Add(new Vector3(.6f, .5f, 0));
+		
+		result.Add(new Vector3(-.5f, .5f, 0));
+		result.Add(new Vector3(.5f, 1, 0));
+		result.Add(new Vector3(1, .5f, 0));
+		
+		return result;
+	}
+
+	public List<float> GetCameraSize()
+	{
+		List<float> result = new List<float>();
+		
+		result.Add(4f);
+		result.Add(4.3f);
+		result.Add(4f);
+		result.Add(4.5f);
+		
+		result.Add(4.8f);
+		
+		result.Add(4.5f);
+		result.Add(5.2f);
+		
+		result.Add(5f);
+		result.Add(5);
+		result.Add(4);
+		
+		return result;
+	}
+	
+	public List<int> GetOffsets()
+	{
+		List<int> result = new List<int>();
+		
+		result.Add(0);
+		result.Add(0);
+		result.Add(0);
+		result.Add(0);
+		
+		result.Add(0); 
+		
+		result.Add(0); 
+		result.Add(0); 
+		
+		result.Add(0); 
+		result.Add(0); 
+		result.Add(0); 
+		
+		return result;
+	}
+}

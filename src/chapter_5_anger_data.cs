@@ -1,0 +1,87 @@
+using UnityEngine;
+using System.Collections.Generic;
+using Assets.UltimateIsometricToolkit.Scripts.Core;
+
+public class chapter_5_anger_data : MonoBehaviour, IPELevelData 
+{
+	public List<string> GetPlatformList()
+	{
+		List<string> tmp = new List<string>();
+		
+		tmp.Add("ch5_platform_learnPoisonAndPuppet");
+		tmp.Add("ch5_platform_bolderJump");
+		tmp.Add("ch5_platform_learnTeleporter");
+		
+		tmp.Add("ch5_platform_learnTeleporter2");
+		
+		tmp.Add("ch5_platform_shild");
+		tmp.Add("ch5_platform_remote");
+		tmp.Add("ch5_platform_telecross");
+		tmp.Add("ch5_platform_getBoxBack");
+		tmp.Add("ch5_platform_stack");
+		tmp.Add("ch5_platform_big");
+		
+		return tmp;
+	}
+	
+	public List<Vector3> GetCameraOffsets()
+	{
+		List<Vector3> result = new List<Vector3>();
+		
+		result.Add(new Vector3(-1, 1.5f, 0));
+		result.Add(new Vector3(.5f, .5f, 0));
+		result.Add(new Vector3(-2, .5f, 0));
+		result.Add(new Vector3(0, 1, 0));
+
+		result.Add(new Vector3(-1, 1, 0));
+		result.Add(new Vector3(1.5f, 0, 0));
+		result.Add(new Vector3(0, -.5f, 0));
+
+		result.Add(new Vector3(-1, 1, 0));
+		result.Add(new Vector3(0, .5f, 0));
+		result.Add(new Vector3(0, 0, 0));
+		
+		return result;
+	}
+	
+	public List<float> GetCameraSize()
+	{
+		List<float> result = new List<float>();
+		
+		result.Add(3.8f);
+		result.Add(4.2f);
+		result.Add(4.3f);
+		result.Add(3.8f);
+		
+		result.Add(3.8f);
+		
+		result.Add(5f);
+		result.Add(4.5f);
+		result.Add(4.5f);
+		result.Add(3.8f);
+		result.Add(5f);
+		
+		return result;
+	}
+	
+	public List<int> GetOffsets()
+	{
+		List<int> result = new List<int>();
+		
+		result.Add(0);
+		result.Add(0);
+		result.Add(0);
+		result.Add(0);
+		
+		result.Add(0);
+		
+		result.Add(0); 
+		result.Add(0); 
+		result.Add(2); 
+		result.Add(0); 
+		result.Add(0); 
+		
+		return result;
+	}
+	
+}
