@@ -1,0 +1,220 @@
+// Stand-in for the Unity engine: renderers, materials, sprites, textures, meshes, colliders, camera, screen, canvas (values only, nothing drawn)
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Rendering
+{
+	public enum ShadowCastingMode { Off, On, TwoSided, ShadowsOnly }
+	public enum LightProbeUsage { Off, BlendProbes, UseProxyVolume = 2, CustomProvided = 4 }
+	public enum ReflectionProbeUsage { Off, BlendProbes, BlendProbesAndSkybox, Simple }
+}
+
+namespace UnityEngine
+{
+	using UnityEngine.Rendering;
+
+	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public enum HorizontalWrapMode { Wrap, Overflow }
+	public enum VerticalWrapMode { Truncate, Overflow }
+	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+	public enum FilterMode { Point, Bilinear, Trilinear }
+	public enum TextureWrapMode { Repeat, Clamp, Mirror, MirrorOnce }
+	public enum LineTextureMode { Stretch, Tile, DistributePerSegment, RepeatPerSegment }
+	public enum LineAlignment { View, TransformZ }
+	public enum MotionVectorGenerationMode { Camera, Object, ForceNoMotion }
+
+	public class Material : Object
+	{
+		readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
+		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
+		public void SetColor(string name, Color value) { colors[name] = value; }
+		public Color GetColor(string name) { Color c; return colors.TryGetValue(name, out c) ? c : Color.white; }
+	}
+
+	public class Sprite : Object { }
+
+	public class Texture : Object
+	{
+		public int width { get; protected set; }
+		public int height { get; protected set; }
+		public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
+		public int anisoLevel { get; set; } = 1;
+		public TextureWrapMode wrapMode { get; set; }
+		public float mipMapBias { get; set; }
+	}
+
+	public class Texture2D : Texture
+	{
+		byte[] raw;
+		public Texture2D(int width, int height) { this.width = width; this.height = height; raw = new byte[width * height * 4]; }
+		public byte[] GetRawTextureData() { return (byte[])raw.Clone(); }
+		public void LoadRawTextureData(byte[] data) { raw = (byte[])data.Clone(); }
+		public void Apply() { }
+	}
+
+	public class Mesh : Object
+	{
+		public Vector3[] vertices { get; set; } = new Vector3[0];
+		public int[] triangles { get; set; } = new int[0];
+	}
+
+	public struct BoneWeight
+	{
+		public int boneIndex0, boneIndex1, boneIndex2, boneIndex3;
+		public float weight0, weight1, weight2, weight3;
+	}
+
+	public struct GradientColorKey
+	{
+		public Color color;
+		public float time;
+		public GradientColorKey(Color col, float time) { color = col; this.time = time; }
+	}
+
+	public struct GradientAlphaKey
+	{
+		public float alpha;
+		public float time;
+		public GradientAlphaKey(float alpha, float time) { this.alpha = alpha; this.time = time; }
+	}
+
+	public class Gradient
+	{
+		public GradientColorKey[] colorKeys { get; set; } = new GradientColorKey[0];
+		public GradientAlphaKey[] alphaKeys { get; set; } = new GradientAlphaKey[0];
+	}
+
+	public class Renderer : Component
+	{
+		Material[] mats = new Material[0];
+		public bool enabled { get; set; } = true;
+		public ShadowCastingMode shadowCastingMode { get; set; }
+		public bool receiveShadows { get; set; }
+		public Material material { get { return mats.Length > 0 ? mats[0] : (material = new Material()); } set { mats = new Material[] { value }; } }
+		public Material sharedMaterial { get { return mats.Length > 0 ? mats[0] : null; } set { mats = new Material[] { value }; } }
+		public Material[] materials { get { return mats; } set { mats = value ?? new Material[0]; } }
+		public Material[] sharedMaterials { get { return mats; } set { mats = value ?? new Material[0]; } }
+		public int lightmapIndex { get; set; } = -1;
+		public int realtimeLightmapIndex { get; set; } = -1;
+		public Vector4 lightmapScaleOffset { get; set; }
+		public Vector4 realtimeLightmapScaleOffset { get; set; }
+		public MotionVectorGenerationMode motionVectorGenerationMode { get; set; }
+		public LightProbeUsage lightProbeUsage { get; set; }
+		public GameObject lightProbeProxyVolumeOverride { get; set; }
+		public Transform probeAnchor { get; set; }
+		public ReflectionProbeUsage reflectionProbeUsage { get; set; }
+		public string sortingLayerName { get; set; } = "Default";
+		public int sortingLayerID { get; set; }
+		public int sortingOrder { get; set; }
+	}
+
+	public class SpriteRenderer : Renderer
+	{
+		public Sprite sprite { get; set; }
+		public Color color { get; set; } = Color.white;
+		public bool flipX { get; set; }
+		public bool flipY { get; set; }
+	}
+
+	public class SkinnedMeshRenderer : Renderer
+	{
+		public Mesh sharedMesh { get; set; }
+	}
+
+	public class LineRenderer : Renderer
+	{
+		Vector3[] points = new Vector3[0];
+		public float startWidth { get; set; } = 1f;
+		public float endWidth { get; set; } = 1f;
+		public float widthMultiplier { get; set; } = 1f;
+		public Color startColor { get; set; } = Color.white;
+		public Color endColor { get; set; } = Color.white;
+		public Gradient colorGradient { get; set; } = new Gradient();
+		public bool useWorldSpace { get; set; } = true;
+		public bool loop { get; set; }
+		public int numCornerVertices { get; set; }
+		public int numCapVertices { get; set; }
+		public LineTextureMode textureMode { get; set; }
+		public LineAlignment alignment { get; set; }
+		public int positionCount { get { return points.Length; } set { Array.Resize(ref points, Math.Max(0, value)); } }
+		public int GetPositions(Vector3[] positions) { int n = Math.Min(positions.Length, points.Length); Array.Copy(points, positions, n); return n; }
+		public void SetPositions(Vector3[] positions) { points = (Vector3[])positions.Clone(); }
+	}
+
+	public class Collider : Component
+	{
+		public bool enabled { get; set; } = true;
+		public bool isTrigger { get; set; }
+	}
+
+	public class BoxCollider : Collider
+	{
+		public Vector3 center { get; set; }
+		public Vector3 size { get; set; } = Vector3.one;
+	}
+
+	public class SphereCollider : Collider
+	{
+		public Vector3 center { get; set; }
+		public float radius { get; set; } = 0.5f;
+	}
+
+	public class CapsuleCollider : Collider
+	{
+		public Vector3 center { get; set; }
+		public float radius { get; set; } = 0.5f;
+		public float height { get; set; } = 2f;
+	}
+
+	public class MeshCollider : Collider
+	{
+		public Mesh sharedMesh { get; set; }
+		public bool convex { get; set; }
+	}
+
+	public class Collider2D : Behaviour
+	{
+		public bool isTrigger { get; set; }
+	}
+
+	public class PolygonCollider2D : Collider2D
+	{
+		public Vector2[] points { get; set; } = new Vector2[0];
+	}
+
+	public class CanvasGroup : Behaviour
+	{
+		public float alpha { get; set; } = 1f;
+		public bool blocksRaycasts { get; set; } = true;
+		public bool interactable { get; set; } = true;
+	}
+
+	public class CanvasRenderer : Component { }
+
+	public static class Screen
+	{
+		public static int width { get; set; } = 1920;
+		public static int height { get; set; } = 1080;
+	}
+
+	// Orthographic camera: screen = (world - camera position) * pixels per unit + screen centre.
+	public class Camera : Behaviour
+	{
+		public float orthographicSize { get; set; } = 5f;
+		float PixelsPerUnit { get { return Screen.height / (2f * orthographicSize); } }
+
+		public Vector3 WorldToScreenPoint(Vector3 position)
+		{
+			Vector3 c = transform.position;
+			float k = PixelsPerUnit;
+			return new Vector3((position.x - c.x) * k + Screen.width / 2f, (position.y - c.y) * k + Screen.height / 2f, position.z - c.z);
+		}
+
+		public Vector3 ScreenToWorldPoint(Vector3 position)
+		{
+			Vector3 c = transform.position;
+			float k = PixelsPerUnit;
+			return new Vector3((position.x - Screen.width / 2f) / k + c.x, (position.y - Screen.height / 2f) / k + c.y, position.z + c.z);
+		}
+	}
+}
