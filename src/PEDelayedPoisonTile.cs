@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using PlatformEventActions;
 
 
 public class PEDelayedPoisonTile : PEGameElement

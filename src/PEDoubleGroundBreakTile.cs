@@ -1,5 +1,4 @@
 using UnityEngine;
-using PlatformEventActions;
 
 public class PEDoubleGroundBreakTile : PEGroundBreakTile
 {

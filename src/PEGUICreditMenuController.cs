@@ -17,7 +17,7 @@ public class PEGUICreditMenuController : MonoBehaviour, IPEGUIMenuController
 
 	public void Back()
 	{
-		if (PEGameController.GetInstance().GetLastMenu() == PEGameController.LastMenu.StartMenu)
+		if (PEGameController.GetInstance().GetLastMenu() == PEGameController.LastMenu.Persephone)
 		{
 			nextSceneToLoad = PEValuesMapping.SCENENAME_START;
 		}

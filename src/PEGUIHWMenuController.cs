@@ -20,7 +20,7 @@ public class PEGUIHWMenuController : MonoBehaviour, IPEGUIMenuController {
 
 		if (!PEGameController.GetInstance().IsMainMenuSeen()) {
 			this.nextSceneToLoad = PEValuesMapping.SCENENAME_CHOICE;
-		} else if (PEGameController.GetInstance ().GetLastMenu () == PEGameController.LastMenu.Start) {
+		} else if (PEGameController.GetInstance ().GetLastMenu () == PEGameController.LastMenu.Persephone) {
 			this.nextSceneToLoad = PEValuesMapping.SCENENAME_START;
 		} else if (PEGameController.GetInstance ().GetLastMenu () != PEGameController.LastMenu.Hades) {
 			this.nextSceneToLoad =  PEValuesMapping.SCENENAME_DEMETER;

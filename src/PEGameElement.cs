@@ -458,7 +458,7 @@ public abstract class PEGameElement : MonoBehaviour
         
     }
 
-    public static PERenderAction GetStandardMoveAction(Vector3 moveVector, float duration, int order)
+    public static PERenderAction GetStandardMoveAction(Vector3 moveVector, float duration, int order = 0)
     {
         return new PERenderAction(PERenderAction.actionType.Move, "moveStandard-" + moveVector.ToString(), new string[] { "moveVector=" + moveVector.ToString(), "duration=" + duration.ToString(CultureInfo.InvariantCulture) }, order);
     }
@@ -473,7 +473,7 @@ public abstract class PEGameElement : MonoBehaviour
         return new PERenderAction(PERenderAction.actionType.Move, "moveInstant-" + moveVector.ToString(), new string[] { "moveVector=" + moveVector.ToString() }, order);
     }
 
-    public static PERenderAction GetStandarddWaitForAction(string callingGOInstanceID, PERenderAction waitingOn, int order)
+    public static PERenderAction GetStandarddWaitForAction(string callingGOInstanceID, PERenderAction waitingOn, int order = 0)
     {
 
         string key = callingGOInstanceID + waitingOn.GetActionId() + order.ToString();
@@ -529,7 +529,7 @@ public abstract class PEGameElement : MonoBehaviour
         return new PERenderAction(PERenderAction.actionType.Engine, "resetPlatform", new string[] { "command=resetPlatform" }, order);
     }
 
-    public static PERenderAction GetWaitForAnimationEnd(AnimationClip animationClip, Animator animator, int order)
+    public static PERenderAction GetWaitForAnimationEnd(AnimationClip animationClip, Animator animator, int order = 0)
     {
         SetNotificationEventOn(animationClip, animator);
         return new PERenderAction(PERenderAction.actionType.WaitFor, "animationEnd", new string[] { "animationClip=" + animationClip.name }, order);

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-using PlatformEventActions;
 
 public class PEGoToSecretPointTile : PEGameElement
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using PlatformEventActions;
 
 public class PEHadesRespawnPointTile : PERespawnPointTile
 {

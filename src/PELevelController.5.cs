@@ -1,8 +1,4 @@
-using Assets.PhantomEngine;
 using Assets.UltimateIsometricToolkit.Scripts.Core;
-using Movements;
-using Papers.PaperFamiliar;
-using Papers.PhantomEngine;
 using UnityEngine;
 
 public partial class PELevelController : MonoBehaviour

@@ -29,7 +29,7 @@ public partial class PELevelController : MonoBehaviour {
 		SetCorpsColors ();
 	}
 
-	private void RemoveCorpsFromLine(PEElementInfo corps, bool onCleanUp){
+	private void RemoveCorpsFromLine(PEElementInfo corps, bool onCleanUp = true){
 		if (onCleanUp)
 		{
 			corpsToBeRemovedFromLine.Add(corps);

@@ -18,7 +18,7 @@ public partial class PELevelController : MonoBehaviour
                 {
                     if (generator.GetComponent<PERandomKillTile>().IsDeadlyThisTurn())
                     {
-                        PEElementActions act = bf.GetComponent<PEElementInfo>().GetElementActions();
+                        PEGameElement act = bf.GetComponent<PEElementInfo>().GetElementActions();
                         ((PEBoxElement)act).AddRenderAction(PEBoxElement.GetAnimationActionDestroy(0)); //add animation before move anim (0)
                         bf.MarkForDestruction(true);
                     }

@@ -83,7 +83,7 @@ public class PERespawnPointTile : PESpawnerTile
 		this.isEnabled = enabled;
 	}
 
-	public static PERenderAction GetEnableAnimationAction (int order)
+	public static PERenderAction GetEnableAnimationAction (int order = 0)
 	{
 		return new PERenderAction (
 			PERenderAction.actionType.Animation, 
@@ -95,7 +95,7 @@ public class PERespawnPointTile : PESpawnerTile
 		);
 	}
 
-	public static PERenderAction GetDisableAnimationAction (int order)
+	public static PERenderAction GetDisableAnimationAction (int order = 0)
 	{
 		return new PERenderAction (
 			PERenderAction.actionType.Animation, 

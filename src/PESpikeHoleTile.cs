@@ -59,7 +59,7 @@ public class PESpikeHoleTile : PEGameElement
 		);
 	}
 
-	public static PERenderAction GetTrapTriggerActivation(bool active, int order)
+	public static PERenderAction GetTrapTriggerActivation(bool active, int order = 0)
 	{
 		return new PERenderAction(
 			PERenderAction.actionType.Activation,

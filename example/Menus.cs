@@ -1,0 +1,204 @@
+// The Unity player's part: the menu scenes (start menu and its content), built in code with their buttons wired as the scene files wire them.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Audio;
+using UnityEngine.UI;
+using static Example.Build;
+
+namespace Example
+{
+	public static class Menus
+	{
+		public static void Register()
+		{
+			Engine.RegisterScene(PEValuesMapping.SCENENAME_START, () => MenuLoader<PEGUIStartMenuLoader>());
+			Engine.RegisterScene(PEValuesMapping.SCENENAME_STARTCONTENT, BuildStartContent);
+		}
+
+		// A menu scene's first part: its loader and the fading screen.
+		static void MenuLoader<T>() where T : PEGUIMenuLoader
+		{
+			Scenes.FadingScreen();
+			Add<T>(Go("MenuLoader"));
+		}
+
+		public static Animator Anm(GameObject parent, string name, string kind = "tile")
+		{
+			return Anim.Add(Go(name, parent), kind);
+		}
+
+		// A level button with the children the menu looks for (todo, finish, images).
+		static Button LevelButton(GameObject parent, string name, UnityEngine.Events.UnityAction onClick)
+		{
+			Button b = Build.Button(parent, name, onClick);
+			Add<Image>(Go("todo", b.gameObject));
+			Add<Image>(Go("finish", b.gameObject));
+			Add<PEControllerButton>(b.gameObject);
+			return b;
+		}
+
+		static GameObject Window(GameObject parent, PEGUIStartMenuV2 menu)
+		{
+			GameObject q = Go("QuitWindow", parent);
+			Build.Button(q, "QuitYes", menu.QuitGame);
+			Build.Button(q, "QuitNo", () => menu.ToggleQuitScreen(false));
+			q.SetActive(false);
+			return q;
+		}
+
+		// ---------- STARTCONTENT: the Persephone menu ----------
+		static void BuildStartContent()
+		{
+			Add<PESupervisorAudio>(Go("AudioFX"));
+			GameObject root = Go("GUI_StartMenuContent");
+			Add<RectTransform>(root);
+			PEGUIStartMenuV2 menu = Add<PEGUIStartMenuV2>(root);
+			menu.transitionScreenSecond = 0; // timed with DateTime.Now: a run has no real time
+			menu.waitTimeForMove = 0;
+			menu.verticalHeightRef = 1080f;
+			menu.masterMixer = new AudioMixer();
+			menu.sampleSFX = Add<PEElementAudio>(Go("SampleSFX", root));
+
+			GameObject screens = Go("Screens", root);
+			Add<RectTransform>(screens);
+			menu.screens = screens;
+
+			// settings
+			GameObject settings = Go("SettingsMenu", screens);
+			Anim.Add(Go("ForeGround", settings));
+			Slider music = Slider(settings, PEValuesMapping.SLIDER_MUSIC, -80f, 0f, menu.VolumeMusicChanged);
+			Slider sfx = Slider(settings, PEValuesMapping.SLIDER_SFX, -80f, 0f, menu.VolumeFXChanged);
+			Build.Button(settings, "ButtonUpSettings", () => menu.PrepareNextScreen(false));
+
+			// main
+			GameObject main = Go("MainMenu", screens);
+			GameObject mainFg = Go("ForeGround", main);
+			Anim.Add(mainFg);
+			Add<PEGUIMenuForeGroundManager>(mainFg);
+			Anm(mainFg, "menu_plant1");
+			Build.Button(mainFg, "ButtonDown", () => menu.PrepareNextScreen(false));
+			Build.Button(main, "ButtonSettings", menu.PreparePreviousScreen);
+			Build.Button(main, "ButtonCredits", menu.LoadCredit);
+			Build.Button(main, "ButtonExit", menu.Exit);
+			Build.Button(main, "ButtonPremium", menu.GoToPremium);
+			Build.Button(main, "ButtonCinematic", () => menu.LoadCinematic(1));
+			Button rating = Build.Button(main, "ButtonRating");
+			PEGUIRattingButton rb = Add<PEGUIRattingButton>(rating.gameObject);
+			rating.onClick.AddListener(rb.ClickRatingButton);
+			Text version = Add<Text>(Go("VersionLabel", main));
+			Add<PEVersionTextManager>(Go("Version", main)).versionLabel = version;
+			for (int s = 0; s <= 5; s++)
+			{
+				int state = s;
+				Build.Button(main, "FillSave" + s, () => menu.FillSave(state));
+			}
+			Build.Button(main, "ResetAchievements", menu.ResetAchivements);
+
+			// boss, Demeter and Hades access
+			GameObject boss = Build.Button(main, "BossButton", () => menu.LoadBoss(false)).gameObject;
+			Anim.Add(boss);
+			Add<Image>(Go("BossIcon", boss));
+			boss.GetComponent<Button>().interactable = false;
+			menu.bossButon = boss;
+			GameObject finalBoss = Build.Button(main, "FinalPlatformBossButton", () => menu.LoadBoss(true)).gameObject;
+			finalBoss.GetComponent<Button>().interactable = false;
+			menu.finalPlatformBossButon = finalBoss;
+			menu.demeterAccessPlantAnimator = Anm(main, "DemeterAccessPlant");
+			menu.demeterAccessPlantAnimatorB = Anm(main, "DemeterAccessPlantB");
+			menu.demeterAccessEye = Inactive(Go("DemeterAccessEye", main));
+			menu.demeterAccessParticles = Inactive(Go("DemeterAccessParticles", main));
+			GameObject halo = Go("DemeterAccessHalo", main);
+			Add<RectTransform>(halo);
+			Anim.Add(halo).enabled = false;
+			for (int i = 1; i <= 5; i++) Anim.Add(Go(PEValuesMapping.GO_BUTTON_PROGRESS + i, halo)).enabled = false;
+			menu.demeterAccessHalo = halo;
+			menu.demeterCh5AccessButton = Inactive(Build.Button(main, "DemeterButton", menu.ChangeToDemeterMenu).gameObject);
+			menu.hadesFireBallActive = Inactive(Go("HadesFireBallActive", main));
+			menu.hadesFireBallInactive = Go("HadesFireBallInactive", main);
+			GameObject hhalo = Go("HadesAccessHalo", main);
+			Anim.Add(hhalo).enabled = false;
+			for (int i = 1; i <= PEValuesMapping.HADES_PROGRESSION_BARS; i++) Anim.Add(Go(PEValuesMapping.GO_HADES_PROGRESS_BAR + i, hhalo)).enabled = false;
+			menu.hadesAccessHalo = hhalo;
+			menu.hadesCube1 = Inactive(Go("HadesCube1", main));
+			menu.hadesCube2 = Inactive(Go("HadesCube2", main));
+			menu.hadesCube3 = Inactive(Go("HadesCube3", main));
+			menu.hadesCube4 = Inactive(Go("HadesCube4", main));
+			menu.hadesCube5 = Inactive(Go("HadesCube5", main));
+			menu.hadesButton = Inactive(Build.Button(main, "HadesButton", menu.toHadesMenu).gameObject);
+			menu.QuitWindow = Window(root, menu);
+
+			// controller navigation
+			GameObject nav = Go("ButtonNavigation", root);
+			PEControllerButtonNavigationManager bm = Add<PEControllerButtonNavigationManager>(nav);
+			bm.audioSource = Add<AudioSource>(nav);
+			bm.clipSelection = Clip("selection");
+			bm.clipClick = Clip("click");
+			PEControllerSettings cs = Add<PEControllerSettings>(Go("ControllerSettings", nav));
+			cs.music = music;
+			cs.soundFX = sfx;
+			cs.audioSource = bm.audioSource;
+			cs.clipSelection = bm.clipSelection;
+			bm.buttonSettings = cs;
+			bm.chapters = new PEControllerMenuNavigationManager[5];
+			menu.buttonManager = bm;
+
+			// chapters 1 to 5
+			for (int c = 1; c <= 5; c++)
+			{
+				GameObject ch = Go("Chapitre" + c + "Menu", screens);
+				GameObject fg = Go("ForeGround", ch);
+				Anim.Add(fg);
+				Add<PEGUIMenuForeGroundManager>(fg);
+				Anm(fg, "menu_plant1");
+				Add<PEGUIPersephone>(Anm(fg, "Persephone", "menuPersephone").gameObject);
+				Anm(fg, "AuraStele");
+				Anm(fg, "Anm_stele");
+				Build.Button(fg, "ButtonDown", () => menu.PrepareNextScreen(false));
+				Build.Button(fg, "ButtonUp", menu.PreparePreviousScreen);
+				GameObject levels = Go("LevelsChapter" + c, ch);
+				Anm(levels, "LvlPillar");
+				Add<PEGUIMenuLevelButtonManager>(levels);
+				PEControllerMenuNavigationManager cn = Add<PEControllerMenuNavigationManager>(levels);
+				cn.forChapter = c;
+				cn.manager = bm;
+				bm.chapters[c - 1] = cn;
+				int count = Scenes.Data(Scenes.Chapters[c - 1].Value).GetPlatformList().Count;
+				for (int l = 1; l <= count; l++)
+				{
+					int level = l;
+					Button b = LevelButton(levels, "Level" + c + "_" + l.ToString("00"), () => menu.LoadLevel(level));
+					SetLevelField(cn, "level" + l, b.GetComponent<PEControllerButton>());
+				}
+				int secret = c - 1;
+				// its last digit is the chapter's slot in the saved secrets (PEGameController.GetSecretLevelState)
+				Button bonus = LevelButton(levels, "LevelBonus" + c + "_" + "42433"[c - 1], () => menu.LoadSecret(secret));
+				cn.levelSecret = bonus.GetComponent<PEControllerButton>();
+			}
+
+			GameObject fx = Go("ButtonEffects", root);
+			PEGUIButtonEffectManager em = Add<PEGUIButtonEffectManager>(fx);
+			em.effect = Inactive(Go("ClickEffect", fx));
+		}
+
+		static void SetLevelField(PEControllerMenuNavigationManager cn, string field, PEControllerButton b)
+		{
+			System.Reflection.FieldInfo f = typeof(PEControllerMenuNavigationManager).GetField(field);
+			if (f != null) f.SetValue(cn, b);
+		}
+
+		// ---------- parts of other scenes, filled in as the later work needs them ----------
+		public static void SecretDemeterBackground()
+		{
+			Add<PESecretDemeterBackgroundManager>(Go(PEValuesMapping.GO_BG_SECRET_MANAGER));
+		}
+
+		public static void HadesLevelParts(PELevelControllerHades lc)
+		{
+		}
+
+		public static void HadesBackground(GameObject bg)
+		{
+		}
+	}
+}

@@ -1,0 +1,49 @@
+using UnityEngine;
+
+/// <summary>
+/// Persistent player of the cinematics' sound effects, at the saved SFX level.
+/// </summary>
+public class PEAudioManager : MonoBehaviour
+{
+	public AudioClip cinematicWallOpen;
+	public AudioSource audioSource;
+
+	private static PEAudioManager singleton;
+	public static PEAudioManager GetInstance()
+	{
+		return singleton;
+	}
+
+	private void Awake()
+	{
+		if (singleton == null)
+		{
+			DontDestroyOnLoad(gameObject);
+			singleton = this;
+		}
+		else if (singleton != this)
+		{
+			Destroy(gameObject);
+		}
+	}
+
+	public void PlayACinematicWallOpen()
+	{
+		if (cinematicWallOpen == null)
+		{
+			return;
+		}
+		if (audioSource == null)
+		{
+			audioSource = GetComponent<AudioSource>();
+		}
+		if (audioSource == null)
+		{
+			audioSource = gameObject.AddComponent<AudioSource>();
+		}
+		audioSource.Stop();
+		audioSource.clip = cinematicWallOpen;
+		audioSource.volume = PESupervisorAudio.GetSFXVolume();
+		audioSource.Play();
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PEElementTint : MonoBehaviour
+{
+	public Color tint = Color.white;
+}

@@ -1,0 +1,8 @@
+using System;
+
+public class PEException : Exception
+{
+	public PEException(string message) : base(message)
+	{
+	}
+}
