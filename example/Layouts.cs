@@ -8,8 +8,20 @@ using static Example.Build;
 
 namespace Example
 {
-	public static class Layouts
+	public static partial class Layouts
 	{
+		// More tile kinds, each group in its own file.
+		static Layouts()
+		{
+			KindsTerrain();
+			KindsHazards();
+			KindsChapters();
+		}
+
+		static partial void KindsTerrain();
+		static partial void KindsHazards();
+		static partial void KindsChapters();
+
 		// Folder of the user's layouts (--layouts), searched before the example's own.
 		public static string Dir;
 		public const float FloorHeight = 0.81f;
