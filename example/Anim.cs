@@ -13,12 +13,14 @@ namespace Example
 		static Dictionary<string, string[]> MakeTable() { return new Dictionary<string, string[]>
 		{
 			{ "box", new[] { "fall|Box_fall|0.5", "inWater|Box_fallinwater|0.5", "fallSpike|boxFallSpike|0.5", "burn|box_burn|0.5", "break|boxBreaks|0.5" } },
-			{ "trash", new[] { "fall|Trash_Fall|0.5", "spikes|Trash_Spike|0.5", "destroy|Trash_Destroy|0.5" } },
+			{ "trash", new[] { "fall|Trash_Fall|0.5", "spikes|Trash_Spike|0.5", "ate|Trash_Destroy|0.5" } },
 			// the character: the departure's end takes the game back to the menu (PEMainCharacter forwards to PEGameController.CallTransitionToMenu)
 			{ "character", new[] { PEValuesMapping.ANIMATOR_PROP_DEPARTURE + "|Departure|0.6|DepartureEnd", "plantSeed|D_PlantSeed|0.5" } },
 			// a chapter screen's character: the end of its "OutMenu" lets the menu move its screens
 			{ "menuPersephone", new[] { "OutMenu|Persephone_out|0.3|EndAnimationOut" } },
 			{ "menuDemeter", new[] { "OutMenu|Demeter_out|0.3|EndAnimationOut" } },
+			// a bad root of the secret platforms: its death shown, it tells its manager
+			{ "badRoot", new[] { "die|BadRoot_die|0.3|LaunchHitEvents" } },
 			{ "tile", new string[0] },
 		}; }
 

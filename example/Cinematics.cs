@@ -21,6 +21,23 @@ namespace Example
 			Reg<EndDemeterCinematicScript>(PEValuesMapping.SCENENAME_DEMETER_CINEMATIC_END, 12f, false);
 			Reg<FirstHadesCinematicScript>(PEValuesMapping.SCENENAME_HADES_CINEMATIC_1, 12f, true);
 			Reg<EndHadesCinematicScript>(PEValuesMapping.SCENENAME_HADES_CINEMATIC_END, 12f, false);
+			// the boss's closing flames (Element_Flam_end2, beside the final poison): the end of their "startFlames" clip calls PEGoToScene.GoToGoodEnd
+			Engine.AnimatorTriggered += (a, trigger) =>
+			{
+				if (trigger != "startFlames" || a.GetComponent<PEGoToScene>() == null) return;
+				Timed t = Add<Timed>(a.gameObject);
+				t.delay = FlamesLength;
+				t.action = () => a.gameObject.SendMessage("GoToGoodEnd");
+			};
+		}
+
+		public const float FlamesLength = 3f;
+
+		// A level scene's music: its scene file starts it (no script of the chapters does).
+		public static void SceneMusic(string scene)
+		{
+			Timed t = Add<Timed>(Go("SceneMusic"));
+			t.action = () => PEMusicManager.GetInstance().PlayMusicFor(scene);
 		}
 
 		static void Reg<T>(string scene, float length, bool wall) where T : PECinematicScript

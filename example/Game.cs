@@ -87,9 +87,11 @@ namespace Example
 			Frame();
 		}
 
-		public static void Mouse(float x, float y)
+		// Moves the pointer to (x, y) on screen and clicks there (or only hovers).
+		public static void Mouse(float x, float y, bool click = true)
 		{
 			Input.SetMousePosition(new Vector3(x, y, 0));
+			if (!click) { Frame(); return; }
 			Input.SetMouseButton(0, true);
 			Frame();
 			Input.SetMouseButton(0, false);
@@ -114,21 +116,30 @@ namespace Example
 			List<Lean.Touch.LeanFinger> fingers = Lean.Touch.LeanTouch.GetFingers();
 			GameObject touch = GameObject.Find("LeanTouch");
 			PEGUIIngameController gui = UnityEngine.Object.FindObjectOfType<PEGUIIngameController>();
-			if (touch != null && gui != null && fingers.Count > 0) gui.CallSwipeArrow(fingers[0]);
+			if (touch != null && gui != null && fingers.Count > 0)
+			{
+				gui.CallSwipeArrow(fingers[0]);
+				// the same swipe event hides the touch hints
+				PEPlayerVisualHelp help = UnityEngine.Object.FindObjectOfType<PEPlayerVisualHelp>();
+				if (help != null) help.HideAll();
+			}
 			Input.SetTouches(new Touch[0]);
 			Frame();
 		}
 
-		// Presses a controller control (attaching an Xbox controller first if none).
-		public static void Pad(InputControlType control, float seconds = 0f)
+		// Presses a controller control, attaching the named controller first if it is not the one attached
+		// (None only attaches it).
+		public static void Pad(InputControlType control, float seconds = 0f, string device = "Xbox Controller")
 		{
-			if (pad == null)
+			if (pad == null || pad.Name != device)
 			{
-				Input.SetJoystickNames(new[] { "Xbox Controller" });
-				pad = new InputDevice("Xbox Controller");
+				if (pad != null) InputManager.DetachDevice(pad);
+				Input.SetJoystickNames(new[] { device });
+				pad = new InputDevice(device);
 				InputManager.AttachDevice(pad);
 				Frame();
 			}
+			if (control == InputControlType.None) return;
 			pad.SetControl(control, 1f);
 			Run(Math.Max(seconds, FrameTime));
 			pad.SetControl(control, 0f);
@@ -150,9 +161,11 @@ namespace Example
 			if (ch != null) sb.AppendLine("character: " + Where(ch));
 			int corpses = 0;
 			List<string> elements = new List<string>();
-			foreach (PEElementInfo info in UnityEngine.Object.FindObjectsOfType<PEElementInfo>())
+			// the elements the level controller has on its current platform (not the preloaded next ones)
+			List<PEElementInfo> map = (List<PEElementInfo>)typeof(PELevelController).GetField("currentPlatformMap", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(lc);
+			foreach (PEElementInfo info in map.ToArray())
 			{
-				if (info.gameObject == ch || info.tag == PEValuesMapping.TAG_GROUND_TILE) continue;
+				if (info == null || info.gameObject == ch || info.tag == PEValuesMapping.TAG_GROUND_TILE) continue;
 				if (info.tag == PEValuesMapping.TAG_CORPS) { corpses++; sb.AppendLine("corpse: " + Where(info.gameObject)); continue; }
 				elements.Add(info.name + " " + info.tag + " " + Where(info.gameObject));
 			}
@@ -167,7 +180,7 @@ namespace Example
 			IsoTransform t = go.GetComponent<IsoTransform>();
 			PEElementInfo info = go.GetComponent<PEElementInfo>();
 			Vector3 p = t != null ? t.Position : go.transform.position;
-			return string.Format(CultureInfo.InvariantCulture, "x={0} z={1} floor={2}", Math.Round(p.x, 2), Math.Round(p.z, 2), info != null ? info.Floor : 0);
+			return string.Format(CultureInfo.InvariantCulture, "x={0} z={1} floor={2}", Math.Round(p.x, 2) + 0.0, Math.Round(p.z, 2) + 0.0, info != null ? info.Floor : 0);
 		}
 
 		// Runs one typed command; returns false on quit.
@@ -183,8 +196,8 @@ namespace Example
 				case "slider": SetSlider(w[1], F(w[2])); break;
 				case "event": Event(w[1], w[2], w.Length > 3 ? string.Join(" ", w, 3, w.Length - 3) : null); break;
 				case "swipe": Swipe(F(w[1]), F(w[2])); break;
-				case "mouse": Mouse(F(w[1]), F(w[2])); break;
-				case "pad": Pad((InputControlType)Enum.Parse(typeof(InputControlType), w[1], true), w.Length > 2 ? F(w[2]) : 0f); break;
+				case "mouse": Mouse(F(w[1]), F(w[2]), w.Length < 4 || w[3] != "hover"); break;
+				case "pad": Pad((InputControlType)Enum.Parse(typeof(InputControlType), w[1], true), w.Length > 2 ? F(w[2]) : 0f, w.Length > 3 ? string.Join(" ", w, 3, w.Length - 3) : "Xbox Controller"); break;
 				case "show": Console.Write(Show()); break;
 				case "quit": return false;
 				default: Console.WriteLine("unknown command: " + w[0]); break;

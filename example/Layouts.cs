@@ -16,11 +16,13 @@ namespace Example
 			KindsTerrain();
 			KindsHazards();
 			KindsChapters();
+			KindsHades();
 		}
 
 		static partial void KindsTerrain();
 		static partial void KindsHazards();
 		static partial void KindsChapters();
+		static partial void KindsHades();
 
 		// Folder of the user's layouts (--layouts), searched before the example's own.
 		public static string Dir;
@@ -145,7 +147,7 @@ namespace Example
 						{
 							string[] kv = w[k].Split('=');
 							PEElementInfo info = go.GetComponent<PEElementInfo>();
-							object script = info != null ? (object)info.GetElementActions() : null;
+							object script = info != null ? (object)info.GetElementActions() : go.GetComponent<MonoBehaviour>();
 							if ((script == null || !SetMember(script, kv[0], kv[1], s => Get(s))) && (info == null || !SetMember(info, kv[0], kv[1], s => Get(s))))
 								Debug.LogWarning("layout " + scene + ": no member " + kv[0] + " on " + w[1]);
 						}

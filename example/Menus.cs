@@ -50,7 +50,8 @@ namespace Example
 		// ---------- STARTCONTENT: the Persephone menu ----------
 		static void BuildStartContent()
 		{
-			Add<PESupervisorAudio>(Go("AudioFX"));
+			// the menu's sounds: the character's teleport in/out and the move between screens
+			Add<PESupervisorAudio>(Go("AudioFX")).clips = new[] { Clip("TPIn"), Clip("TPOut"), Clip(PEValuesMapping.INTERSCREEN_AUDIO) };
 			GameObject root = Go("GUI_StartMenuContent");
 			Add<RectTransform>(root);
 			PEGUIStartMenuV2 menu = Add<PEGUIStartMenuV2>(root);
@@ -59,6 +60,7 @@ namespace Example
 			menu.verticalHeightRef = 1080f;
 			menu.masterMixer = new AudioMixer();
 			menu.sampleSFX = Add<PEElementAudio>(Go("SampleSFX", root));
+			menu.sampleSFX.clip = Clip("SampleSFX");
 
 			GameObject screens = Go("Screens", root);
 			Add<RectTransform>(screens);
@@ -82,7 +84,6 @@ namespace Example
 			Build.Button(main, "ButtonCredits", menu.LoadCredit);
 			Build.Button(main, "ButtonExit", menu.Exit);
 			Build.Button(main, "ButtonPremium", menu.GoToPremium);
-			Build.Button(main, "ButtonCinematic", () => menu.LoadCinematic(1));
 			Button rating = Build.Button(main, "ButtonRating");
 			PEGUIRattingButton rb = Add<PEGUIRattingButton>(rating.gameObject);
 			rating.onClick.AddListener(rb.ClickRatingButton);
@@ -156,6 +157,8 @@ namespace Example
 				Anm(fg, "Anm_stele");
 				Build.Button(fg, "ButtonDown", () => menu.PrepareNextScreen(false));
 				Build.Button(fg, "ButtonUp", menu.PreparePreviousScreen);
+				// chapter 1's screen replays the first cinematic (LoadCinematic animates the current chapter screen)
+				if (c == 1) Build.Button(fg, "ButtonCinematic", () => menu.LoadCinematic(1));
 				GameObject levels = Go("LevelsChapter" + c, ch);
 				Anm(levels, "LvlPillar");
 				Add<PEGUIMenuLevelButtonManager>(levels);
@@ -193,12 +196,40 @@ namespace Example
 			Add<PESecretDemeterBackgroundManager>(Go(PEValuesMapping.GO_BG_SECRET_MANAGER));
 		}
 
+		// Chapter 10's level controller parts: the platform transition screen, the trash manager, particles, the desaturation.
 		public static void HadesLevelParts(PELevelControllerHades lc)
 		{
+			GameObject t = Go("HadesTransition");
+			PEHadesTransition tr = Add<PEHadesTransition>(t);
+			tr.transitionCanvasGroup = Add<CanvasGroup>(t);
+			tr.transitionCanvasGroup.alpha = 1f;
+			tr.transitionAnimator = Anim.Add(t);
+			lc.hadesTransition = tr;
+			GameObject tm = GameObject.Find("TrashManager");
+			lc.trashManager = tm != null ? tm.GetComponent<PETrashManager>() : Add<PETrashManager>(Go("TrashManager"));
+			lc.finalParticule = Go("FinalParticles");
+			Add<ParticleSystem>(Go("particles", lc.finalParticule));
+			lc.ambiantParticle = Go("AmbiantParticles");
+			Add<ParticleSystem>(Go("particles", lc.ambiantParticle));
+			lc.desaturateScript = Add<PEDesaturateFadePostProcess>(Go("DesaturateCamera"));
 		}
 
+		// Chapter 10's background: one picture a platform.
 		public static void HadesBackground(GameObject bg)
 		{
+			PEHadesBackgroundsManager m = Add<PEHadesBackgroundsManager>(bg);
+			int n = Scenes.Data(typeof(chapter_10_hades_data)).GetPlatformList().Count;
+			m.backgrounds = new Sprite[n];
+			m.backgroundPositions = new Vector3[n];
+			m.backgroundScales = new Vector3[n];
+			for (int i = 0; i < n; i++)
+			{
+				m.backgrounds[i] = new Sprite();
+				m.backgrounds[i].name = "hadesBackground" + i;
+				m.backgroundPositions[i] = new Vector3(0, 0, 10);
+				m.backgroundScales[i] = Vector3.one;
+			}
+			m.backgroundGameObject = bg;
 		}
 	}
 }

@@ -27,6 +27,7 @@ namespace Example
 			Iso(go, Vector3.zero);
 			PEMainCharacter mc = Add<PEMainCharacter>(go);
 			mc.characterAnimator = Anim.Add(go, "character");
+			Add<SpriteRenderer>(go);
 			Add<PEElementAudioProxy>(Go("AudioProxy", go));
 			Layouts.Info(go, mc, 1, true, false, false, false);
 			GameObject mi = Go("MouseIndicator", go);

@@ -126,10 +126,12 @@ namespace Example
 				choice.GUI_menu = Go("GUI_menu");
 			}
 			if (scene == PEValuesMapping.SCENENAME_BOSS) Add<PEBossFightManager>(Go(PEValuesMapping.BOSS_FIGHT_MANAGER));
+			Cinematics.SceneMusic(scene);
 			if (scene == PEValuesMapping.SCENENAME_SECRET)
 			{
 				PESecretBackgroundManager bg = Add<PESecretBackgroundManager>(Go(PEValuesMapping.GO_BG_SECRET_MANAGER));
 				bg.backgroundChapter = Backgrounds(5);
+				Add<SpriteRenderer>(bg.gameObject);
 			}
 			if (scene == PEValuesMapping.SCENENAME_SECRET_DEMETER) Menus.SecretDemeterBackground();
 			if (hades) Add<PETrashManager>(Go("TrashManager"));
@@ -155,7 +157,7 @@ namespace Example
 			UnityEngine.UI.Button reset = Button(ig.GUI, "ResetButton", ig.ResetClicked);
 			Button(ig.helpButton, "Help", ig.HelpClicked);
 			Button(ig.GUI, "BackButton", ig.BackToMenu);
-			Add<PEGUIArrowSwipeManager>(Go("ArrowSwipe", gui));
+			Controls.LevelGui(gui, ig.GUI);
 			lc.guiIngame = gui;
 
 			GameObject bg = Go("Background");

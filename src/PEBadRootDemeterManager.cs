@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Puzzle of Demeter's secret platforms : Demeter must plant a seed on every root of the platform.
+/// Puzzle of Demeter's secret platforms (and of Cerberus' platform) : Demeter must plant a seed on every root of the platform.
 /// When the last root is born, the secret is resolved and the background changes.
 /// </summary>
 public class PEBadRootDemeterManager : MonoBehaviour
@@ -40,11 +40,7 @@ public class PEBadRootDemeterManager : MonoBehaviour
 			return;
 		}
 		resolved = true;
-		PEGameController gameController = PEGameController.GetInstance();
-		if (gameController.IsSecretModeOn())
-		{
-			gameController.CurrentSecretResolved();
-		}
+		PEGameController.GetInstance().CurrentSecretResolved();
 		GameObject bg = GameObject.Find(PEValuesMapping.GO_BG_SECRET_MANAGER);
 		if (bg != null && bg.GetComponent<PESecretDemeterBackgroundManager>() != null)
 		{

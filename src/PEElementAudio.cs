@@ -19,6 +19,15 @@ public class PEElementAudio : MonoBehaviour
 		source.Play();
 	}
 
+	// the SFX level applies to a playing sound too, as the mixer's does
+	void Update()
+	{
+		if (audioSource != null && audioSource.isPlaying)
+		{
+			audioSource.volume = PESupervisorAudio.GetSFXVolume();
+		}
+	}
+
 	public void StopAudio()
 	{
 		GetSource().Stop();

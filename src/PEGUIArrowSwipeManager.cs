@@ -2,23 +2,70 @@ using UnityEngine;
 using Lean.Touch;
 
 /// <summary>
-/// Shows the swipe arrow for a moment when the player swipes on a platform.
+/// Turns a swipe on a platform into the character's move, showing the arrow of that move for a moment.
+/// On screen, Nord is up-right, Est down-right, Sud down-left and West up-left.
 /// </summary>
 public class PEGUIArrowSwipeManager : MonoBehaviour
 {
-	public GameObject arrow;
+	public GameObject arrowNord;
+	public GameObject arrowEst;
+	public GameObject arrowSud;
+	public GameObject arrowWest;
 	public float displayTime = 0.5f;
 
+	private GameObject shownArrow;
 	private float hideTime = -1f;
 
 	public void LaunchArrow(LeanFinger finger)
 	{
-		if (arrow == null || finger == null)
+		if (finger == null)
 		{
 			return;
 		}
-		arrow.SetActive(true);
-		hideTime = Time.time + displayTime;
+		Vector3 direction = GetSwipeDirection(finger.SwipeScreenDelta);
+		PELevelController lvlController = PEGameController.GetInstance().GetCurrentLevelController();
+		if (direction == PEDirections.None || lvlController == null || lvlController.IsWaitingForRender())
+		{
+			return;
+		}
+		ShowArrow(direction);
+		lvlController.Calculate(direction);
+		PEGameController.GetInstance().ResetTimeAfterLastInput();
+	}
+
+	private Vector3 GetSwipeDirection(Vector2 delta)
+	{
+		if (delta.x >= 0f && delta.y > 0f)
+		{
+			return PEDirections.Nord;
+		}
+		else if (delta.x > 0f && delta.y <= 0f)
+		{
+			return PEDirections.Est;
+		}
+		else if (delta.x <= 0f && delta.y < 0f)
+		{
+			return PEDirections.Sud;
+		}
+		else if (delta.x < 0f && delta.y >= 0f)
+		{
+			return PEDirections.West;
+		}
+		return PEDirections.None;
+	}
+
+	private void ShowArrow(Vector3 direction)
+	{
+		if (shownArrow != null)
+		{
+			shownArrow.SetActive(false);
+		}
+		shownArrow = direction == PEDirections.Nord ? arrowNord : direction == PEDirections.Est ? arrowEst : direction == PEDirections.Sud ? arrowSud : arrowWest;
+		if (shownArrow != null)
+		{
+			shownArrow.SetActive(true);
+			hideTime = Time.time + displayTime;
+		}
 	}
 
 	void Update()
@@ -26,7 +73,10 @@ public class PEGUIArrowSwipeManager : MonoBehaviour
 		if (hideTime >= 0f && Time.time >= hideTime)
 		{
 			hideTime = -1f;
-			arrow.SetActive(false);
+			if (shownArrow != null)
+			{
+				shownArrow.SetActive(false);
+			}
 		}
 	}
 }

@@ -644,7 +644,7 @@ public class PEGameController : MonoBehaviour
         return Vector3.zero;
     }
 
-    private Vector3 GetDirectionVector(float inputHorizontal, float inputVertical, ControlMode controlMode)
+    public Vector3 GetDirectionVector(float inputHorizontal, float inputVertical, ControlMode controlMode)
     {
         if (controlMode == ControlMode.Digonal)
         {

@@ -242,7 +242,7 @@ public class PELevelControllerHades : PELevelController
 					PERenderAction  move6 = PEGameElement.GetStandardMoveAction (iceAccumulator + boxTileMove*timing , speed*timing , 0);
 					trashInfo.AddRenderAction (move6);
 
-					if(nextCase.tag == PEValuesMapping.TAG_GROUND_HADES){
+					if(nextCase == null || nextCase.tag == PEValuesMapping.TAG_GROUND_HADES){
 						PERenderAction boxHoleFallActionR = PETrashElement.GetAnimationFall(1);
 						trashInfo.AddRenderAction(boxHoleFallActionR);
 						goingClip = PEGameElement.GetAnimationClipNamed("Trash_Fall",trashInfo.boxAnimator);

@@ -203,23 +203,15 @@ public class PEMainCharacter : PEGameElement
 			input = new Vector2 (horizontal, vertical);
 		}
 
-		bool waitingForRender = levelController.IsWaitingForRender ();
-		if (waitingForRender)
+		// a key pressed while the platform renders waits in the stack (the game controller plays the others)
+		if (wasWaitingForRender && input != Vector2.zero && input != lastInput && moveStack.Count < gameController.maxMoveStack)
 		{
-			// a key pressed when no render was running is played by the game controller
-			if (wasWaitingForRender && input != Vector2.zero && input != lastInput && moveStack.Count < gameController.maxMoveStack)
-			{
-				moveStack.Enqueue (input);
-			}
+			moveStack.Enqueue (input);
 		}
-		else if (input != Vector2.zero)
+		if (!levelController.IsWaitingForRender () && moveStack.Count > 0)
 		{
-			// a held key is played by the game controller
-			moveStack.Clear ();
-		}
-		else if (moveStack.Count > 0)
-		{
-			Vector3 direction = GetDirectionForInput (moveStack.Dequeue (), gameController.GetCurrentControlMode ());
+			Vector2 stacked = moveStack.Dequeue ();
+			Vector3 direction = gameController.GetDirectionVector (stacked.x, stacked.y, gameController.GetCurrentControlMode ());
 			if (direction != PEDirections.None)
 			{
 				levelController.Calculate (direction);
@@ -238,37 +230,6 @@ public class PEMainCharacter : PEGameElement
 			Time.timeScale = 1;
 			accelerated = false;
 		}
-	}
-
-	private static Vector3 GetDirectionForInput (Vector2 input, PEGameController.ControlMode controlMode)
-	{
-		float h = input.x;
-		float v = input.y;
-		if (controlMode == PEGameController.ControlMode.Digonal)
-		{
-			if (h == 0 || v == 0)
-			{
-				return PEDirections.None;
-			}
-			if (v < 0)
-			{
-				return h < 0 ? PEDirections.Sud : PEDirections.Est;
-			}
-			return h < 0 ? PEDirections.West : PEDirections.Nord;
-		}
-		if (controlMode == PEGameController.ControlMode.Lateral)
-		{
-			if (h != 0)
-			{
-				return h < 0 ? PEDirections.Sud : PEDirections.Nord;
-			}
-			return v < 0 ? PEDirections.Est : PEDirections.West;
-		}
-		if (h != 0)
-		{
-			return h < 0 ? PEDirections.West : PEDirections.Est;
-		}
-		return v < 0 ? PEDirections.Sud : PEDirections.Nord;
 	}
 
 	public Queue<Vector2> GetMoveStack ()

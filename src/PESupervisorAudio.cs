@@ -29,6 +29,15 @@ public class PESupervisorAudio : MonoBehaviour
 		audioSource.Play();
 	}
 
+	// the SFX level applies to a playing sound too, as the mixer's does
+	void Update()
+	{
+		if (audioSource != null && audioSource.isPlaying)
+		{
+			audioSource.volume = GetSFXVolume();
+		}
+	}
+
 	/// <summary>
 	/// The volume of the SFX level saved by the menus' settings (mixer decibels, -80 = mute).
 	/// </summary>

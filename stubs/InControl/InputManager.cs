@@ -72,6 +72,16 @@ namespace InControl
 			}
 		}
 
+		// a fresh run: no controller, nothing queued, no listeners
+		internal static void Clear()
+		{
+			devices.Clear();
+			pending.Clear();
+			manager = null;
+			OnDeviceAttached = null;
+			OnDeviceDetached = null;
+		}
+
 		internal static void Update()
 		{
 			KeyValuePair<InputDevice, bool>[] now = pending.ToArray();

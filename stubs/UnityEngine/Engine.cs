@@ -88,6 +88,8 @@ namespace UnityEngine
 			LoggedErrors = 0;
 			Time.Clear();
 			Input.Clear();
+			Cursor.visible = true;
+			InControl.InputManager.Clear();
 		}
 
 		internal static void Safe(Action a)

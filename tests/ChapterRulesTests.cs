@@ -1,0 +1,142 @@
+using UnityEngine;
+using Example;
+using PlatformServices;
+using Xunit;
+
+// The chapters' special rules: secrets, the boss fight, Charon's wind, Cerberus.
+public class ChapterRulesTests
+{
+	static PEGameController Gc { get { return PEGameController.GetInstance(); } }
+
+	static void Step(KeyCode key, float seconds = 1.2f)
+	{
+		Game.Press(key);
+		Game.Run(seconds);
+	}
+
+	static void WaitForPlatform(string scene)
+	{
+		TestGame.RunUntil(() => Gc.GetCurrentLevelController() != null && Gc.GetCurrentLevelController().GetCurrentPlatform() == scene
+			&& Gc.GetCurrentLevelController().GetCharacter() != null && !Gc.GetCurrentLevelController().IsWaitingForRender(), 20);
+		Game.Run(0.5f);
+	}
+
+	[Fact]
+	public void SecretIsFoundResolvedAndLeft()
+	{
+		TestGame.EnterChapter(PEValuesMapping.SCENENAME_CHAPTER_1, 0, 1, "ch1_platform_learnCorps", "n\nS\n---\nset n1 secretLevelNumber=0",
+			"ch1_platform_secret", "o.g\nS..\n..l\n---\nset o1 comeBackChapterNumber=0 comeBackPlatformNumber=2",
+			"ch1_platform_chessboard", "E\nS\n");
+		Assert.Equal(0, Gc.GetSecretLevelState(0));
+		Step(KeyCode.UpArrow);
+		WaitForPlatform("ch1_platform_secret");
+		Assert.True(Gc.IsSecretModeOn());
+		Assert.Equal(1, Gc.GetSecretLevelState(0));
+		Assert.True(PlatformService.IsAchievementUnlocked(PEValuesMapping.ACH_WHAT_THIS));
+		// the bad root: the launcher's boulder kills it, the secret is resolved
+		Step(KeyCode.RightArrow);
+		Assert.Equal(2, Gc.GetSecretLevelState(0));
+		SpriteRenderer bg = GameObject.Find(PEValuesMapping.GO_BG_SECRET_MANAGER).GetComponent<SpriteRenderer>();
+		Game.Run(2.5f);
+		Assert.Equal(1f, bg.color.a);
+		// the come-back tile: back to the chapter's platform it names
+		Step(KeyCode.UpArrow);
+		Step(KeyCode.LeftArrow);
+		WaitForPlatform("ch1_platform_chessboard");
+		Assert.False(Gc.IsSecretModeOn());
+		Assert.Equal(PEValuesMapping.SCENENAME_CHAPTER_1, Gc.GetCurrentChapterName());
+	}
+
+	[Fact]
+	public void SecretLoadsFromTheMenuBonusButton()
+	{
+		TestGame.Boot("ch3_platform_secret", "o\nS\n");
+		Gc.SetMainMenuSeen(true);
+		Gc.SetChapterSecretState(2, 2, 1);
+		TestGame.RunUntil(() => TestGame.Loaded(PEValuesMapping.SCENENAME_STARTCONTENT), 20);
+		Game.Run(2f);
+		for (int i = 0; i < 3; i++) { Game.Press(KeyCode.DownArrow); Game.Run(0.6f); }
+		Game.Click("LevelBonus3_4");
+		WaitForPlatform("ch3_platform_secret");
+		Assert.True(TestGame.Loaded(PEValuesMapping.SCENENAME_SECRET));
+		Assert.True(Gc.IsSecretModeOn());
+		Assert.Equal(2, Gc.GetSecretPlatformNumber());
+	}
+
+	[Fact]
+	public void RandomKillTileTelegraphsThenKillsOnItsTurn()
+	{
+		PELevelController lc = TestGame.EnterChapter(PEValuesMapping.SCENENAME_BOSS, 4, 0, "fbf_platform_stage3", "q\n.\n.\nS\n");
+		Assert.True(Gc.IsBossFightModeOn());
+		PERandomKillTile q = GameObject.Find("q1").GetComponent<PERandomKillTile>();
+		Step(KeyCode.UpArrow);
+		Assert.True(q.IsWaiting());
+		Step(KeyCode.UpArrow);
+		Assert.False(q.IsDeadlyThisTurn());
+		Step(KeyCode.UpArrow, 2.5f);
+		Assert.Contains("corpse: x=3 z=0 floor=1", Game.Show());
+		Assert.Contains("character: x=0 z=0 floor=1", Game.Show());
+	}
+
+	[Fact]
+	public void FinalPoisonWithFireBeatsTheBossAndTheLastEndLeadsToTheCinematic()
+	{
+		TestGame.EnterChapter(PEValuesMapping.SCENENAME_BOSS, 4, 0, "fbf_platform_stage3", "x.\n.f\nS.\n---\nset f1 tag=ArtefactFire");
+		Step(KeyCode.UpArrow);
+		Step(KeyCode.UpArrow, 2f);
+		Assert.True(Gc.IsBossBeaten());
+		Assert.True(Gc.IsBossLevelFinished());
+		Assert.Equal(5, Gc.GetCurrentChapterNumber());
+		// the menu's final-platform button, then the last platform's end
+		TestGame.Boot("fbf_platform_stage4", "E\nS\n");
+		Gc.SetMainMenuSeen(true);
+		Gc.SetBossAccessible(true);
+		Gc.SetBossLevelFinished(true);
+		TestGame.RunUntil(() => TestGame.Loaded(PEValuesMapping.SCENENAME_STARTCONTENT), 20);
+		Game.Run(2f);
+		Game.Click("FinalPlatformBossButton");
+		WaitForPlatform("fbf_platform_stage4");
+		Assert.True(Gc.IsBossFightModeOn());
+		Game.Press(KeyCode.UpArrow);
+		TestGame.RunUntil(() => TestGame.Loaded(PEValuesMapping.SCENENAME_CINEMATIC_END1), 15);
+	}
+
+	[Fact]
+	public void CharonsWindPushesEveryMovableElementEveryFourthTurn()
+	{
+		TestGame.EnterChapter(PEValuesMapping.SCENENAME_CHAPTER_9, 8, 0, "demeter_ch9_platform_learnCharon", "....\n.B..\n....\n.S.w\n");
+		PECharonManager charon = GameObject.Find("w1").GetComponent<PECharonManager>();
+		Step(KeyCode.RightArrow);
+		Step(KeyCode.LeftArrow);
+		Assert.Equal(3, charon.GetCurrentState());
+		Assert.Contains("character: x=0 z=2 floor=1", Game.Show());
+		Assert.Contains("B1 BoxTile x=2 z=2 floor=1", Game.Show());
+		Step(KeyCode.RightArrow, 2f);
+		Assert.Contains("character: x=1 z=1 floor=1", Game.Show());
+		Assert.Contains("B1 BoxTile x=3 z=2 floor=1", Game.Show());
+		// the next wind of the sequence (N E S W) blows Est, three moves later: Left, Right, Left then pushed back
+		Step(KeyCode.LeftArrow);
+		Step(KeyCode.RightArrow);
+		Assert.Contains("character: x=1 z=1 floor=1", Game.Show());
+		Step(KeyCode.LeftArrow, 2f);
+		Assert.Contains("character: x=1 z=1 floor=1", Game.Show());
+		Assert.Contains("B1 BoxTile x=3 z=1 floor=1", Game.Show());
+	}
+
+	[Fact]
+	public void CerberusAttacksOnItsTurnsUntilTheSecretIsResolved()
+	{
+		TestGame.EnterChapter(PEValuesMapping.SCENENAME_CHAPTER_9, 8, 0, "demeter_ch9_platform_learnCharon", "z.y\n..p\nSz.\n---\nset z2 currentType=puppet");
+		Step(KeyCode.UpArrow);
+		Step(KeyCode.UpArrow, 2.5f);
+		Assert.Contains("corpse: x=2 z=2 floor=1", Game.Show());
+		Assert.Contains("character: x=0 z=2 floor=1", Game.Show());
+		// Demeter's root born: the chapter's secret is resolved, Cerberus sleeps (the puppet head's turn kills no more)
+		Step(KeyCode.RightArrow);
+		Step(KeyCode.RightArrow);
+		Step(KeyCode.UpArrow, 2f);
+		Assert.Equal(2, Gc.GetSecretLevelState(8));
+		Step(KeyCode.RightArrow, 2.5f);
+		Assert.Contains("character: x=0 z=1 floor=1", Game.Show());
+	}
+}

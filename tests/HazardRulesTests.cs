@@ -1,0 +1,120 @@
+using System;
+using UnityEngine;
+using Example;
+using Xunit;
+
+// Hazards, artefacts and fire (issue 18), played with the arrow keys on text layouts (see example/LayoutsHazards.cs).
+public class HazardRulesTests
+{
+	static PELevelController lc;
+
+	// The first platform's layout, then more (scene name, layout) pairs.
+	static void Enter(string layout, params string[] more)
+	{
+		string[] all = new string[more.Length + 2];
+		all[0] = "ch1_platform_learnMove";
+		all[1] = layout;
+		more.CopyTo(all, 2);
+		lc = TestGame.EnterChapter(PEValuesMapping.SCENENAME_CHAPTER_1, 0, 0, all);
+	}
+
+	// One move, played until the turn's render is over.
+	static void Move(KeyCode key)
+	{
+		Game.Press(key);
+		Game.Run(0.2f);
+		TestGame.RunUntil(() => !lc.IsWaitingForRender() && lc.GetCharacter() != null, 15);
+		Game.Run(0.3f);
+	}
+
+	static void Moves(params KeyCode[] keys)
+	{
+		foreach (KeyCode k in keys) Move(k);
+	}
+
+	// The player's view holds every given line.
+	static void See(params string[] parts)
+	{
+		string s = Game.Show();
+		foreach (string p in parts) Assert.True(s.Contains(p), "missing \"" + p + "\" in\n" + s);
+	}
+
+	[Fact]
+	public void PoisonKillsAtOnceOrAfterTheDelayAndTheEndTileClearsIt()
+	{
+		// d at x=1 z=1, S at x=0 z=1, instant poison at x=1 z=0, E at x=3 z=0
+		Enter("...\n..E\n...\n.d.\n.S.\n---\nset ground_1_0 tag=Poison isDeadlyToWalkOn=true\n");
+		Moves(KeyCode.RightArrow, KeyCode.UpArrow);
+		See("corpse: x=1 z=0 floor=1", "character: x=0 z=1 floor=1");
+		Moves(KeyCode.UpArrow, KeyCode.UpArrow, KeyCode.UpArrow);
+		See("character: x=3 z=1 floor=1");
+		Assert.True(lc.GetCharacter().GetComponent<PEMainCharacter>().IsPoisoned());
+		Move(KeyCode.UpArrow);
+		See("corpse: x=4 z=1 floor=1", "character: x=0 z=1 floor=1");
+		// poisoned again, the end tile reached on the death turn: the poison is cleared and the platform left
+		Moves(KeyCode.UpArrow, KeyCode.UpArrow, KeyCode.UpArrow);
+		Game.Press(KeyCode.RightArrow);
+		TestGame.RunUntil(() => lc.GetCurrentPlatformNumber() == 1, 10);
+		See("corpses left: 3");
+	}
+
+	[Fact]
+	public void ArtefactsTakenBesideThemChangeWhatTheCorpseDoes()
+	{
+		// stone: f at x=1 z=2, H at x=1 z=0, water x=2 z=1, lava x=2 z=0, E x=3 z=1
+		Enter(".E.\n.WL\nf.H\n.S.\n", "ch1_platform_learnCorps", "....\n....\nf..f\nHS..\n---\nset f1 tag=ArtefactFire\nset f2 tag=ArtefactPuppet\nset ground_1_1 tag=Poison isDeadlyToWalkOn=true\n");
+		Move(KeyCode.UpArrow);
+		Assert.Equal(PEValuesMapping.ARTEFACT_STONE, lc.GetCharacter().GetComponent<PEMainCharacter>().GetCurrentArefact());
+		Moves(KeyCode.RightArrow, KeyCode.UpArrow, KeyCode.DownArrow);
+		See("character: x=0 z=1 floor=1", "corpses left: 3"); // the stone corpse broke on the spikes
+		Moves(KeyCode.UpArrow, KeyCode.UpArrow, KeyCode.UpArrow, KeyCode.UpArrow);
+		See("character: x=2 z=1 floor=1"); // on the stone corpse in the water
+		Moves(KeyCode.RightArrow, KeyCode.UpArrow, KeyCode.UpArrow, KeyCode.RightArrow);
+		See("character: x=2 z=0 floor=1"); // on the stone corpse in the lava
+		Moves(KeyCode.LeftArrow);
+		Game.Press(KeyCode.UpArrow);
+		TestGame.RunUntil(() => lc.GetCurrentPlatformNumber() == 1 && lc.GetCharacter() != null && !lc.IsWaitingForRender(), 10);
+		Game.Run(1f);
+		// fire: f1 at x=1 z=3, spikes at x=0 z=3; puppet: f2 at x=1 z=0, poison at x=1 z=1; S at x=0 z=2
+		Moves(KeyCode.UpArrow, KeyCode.DownArrow, KeyCode.LeftArrow, KeyCode.RightArrow, KeyCode.RightArrow);
+		See("character: x=0 z=0 floor=1", "corpses left: 3"); // the fire corpse burnt away
+		Moves(KeyCode.LeftArrow, KeyCode.UpArrow);
+		See("corpse: x=1 z=1 floor=1");
+		Move(KeyCode.UpArrow);
+		See("character: x=1 z=2 floor=1", "corpse: x=2 z=1 floor=1"); // the puppet corpse copies the move
+	}
+
+	[Fact]
+	public void ArrowTrapsKillBreakBoxesOnTheFourthHitAndStopAtClosedDoors()
+	{
+		// trap at x=4 z=2 firing Sud along z=2; box at x=3 z=1; closed door on the path at x=1; S at x=0 z=0
+		Enter("a..\nbB.\nb..\ne..\nb.S\n---\nset e1 open=false\nset a1 frequency=2\n", "ch1_platform_learnCorps", "...\n.c.\n.b.\n.bS\n---\nset c1 pattern=0S\n");
+		Moves(KeyCode.LeftArrow, KeyCode.LeftArrow);
+		See("character: x=0 z=2 floor=1", "corpses left: 3"); // behind the closed door
+		Moves(KeyCode.RightArrow, KeyCode.UpArrow, KeyCode.UpArrow, KeyCode.LeftArrow);
+		See("corpse: x=2 z=2 floor=1", "character: x=0 z=0 floor=1");
+		Moves(KeyCode.UpArrow, KeyCode.UpArrow, KeyCode.UpArrow, KeyCode.LeftArrow);
+		// the trap fires every other turn: three damage stages, then the fourth hit breaks the box
+		PEBoxElement box = GameObject.Find("B1").GetComponent<PEBoxElement>();
+		int stages = 0, moves = 0;
+		for (; moves < 12 && box != null; moves++)
+		{
+			stages = Math.Max(stages, box.GetCurrentDamage() + 1);
+			Move(moves % 2 == 0 ? KeyCode.RightArrow : KeyCode.LeftArrow);
+		}
+		Assert.Equal(3, stages);
+		Assert.DoesNotContain("B1", Game.Show()); // broken by the fourth hit
+	}
+
+	[Fact]
+	public void BouldersComeEachTurnRollAndFallOffTheEdge()
+	{
+		// launcher at x=3 z=2 rolling Sud along z=2; S at x=0 z=0
+		Enter("g..\n...\n...\n..S\n");
+		Move(KeyCode.UpArrow);
+		See("BolderEnemies x=1 z=2 floor=1");
+		Moves(KeyCode.UpArrow, KeyCode.LeftArrow);
+		string s = Game.Show();
+		Assert.Equal(2, s.Split("BolderEnemies").Length - 1); // the first one fell off the edge
+	}
+}
