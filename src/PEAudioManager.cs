@@ -29,21 +29,6 @@ public class PEAudioManager : MonoBehaviour
 
 	public void PlayACinematicWallOpen()
 	{
-		if (cinematicWallOpen == null)
-		{
-			return;
-		}
-		if (audioSource == null)
-		{
-			audioSource = GetComponent<AudioSource>();
-		}
-		if (audioSource == null)
-		{
-			audioSource = gameObject.AddComponent<AudioSource>();
-		}
-		audioSource.Stop();
-		audioSource.clip = cinematicWallOpen;
-		audioSource.volume = PESupervisorAudio.GetSFXVolume();
-		audioSource.Play();
+		audioSource = PESupervisorAudio.Play(gameObject, audioSource, cinematicWallOpen);
 	}
 }

@@ -10,22 +10,6 @@ public class PEElementAudioProxy : MonoBehaviour
 
 	public void PlayClip(string clipName)
 	{
-		AudioClip clip = PESupervisorAudio.GetClip(clips, clipName);
-		if (clip == null)
-		{
-			return;
-		}
-		if (audioSource == null)
-		{
-			audioSource = GetComponent<AudioSource>();
-		}
-		if (audioSource == null)
-		{
-			audioSource = gameObject.AddComponent<AudioSource>();
-		}
-		audioSource.Stop();
-		audioSource.clip = clip;
-		audioSource.volume = PESupervisorAudio.GetSFXVolume();
-		audioSource.Play();
+		audioSource = PESupervisorAudio.Play(gameObject, audioSource, PESupervisorAudio.GetClip(clips, clipName));
 	}
 }

@@ -30,30 +30,11 @@ public partial class PELevelController : MonoBehaviour
 	/// </summary>
 	public void Init(AsyncOperation op)
 	{
-		SetElementsSceneForLayer(platformList[currentPlatform], PEValuesMapping.LAYER_CURRENT, true, currentPlatform);
-
-		if (GetElementInfoForTag(PEValuesMapping.TAG_START_TILE).Count == 0)
-		{
-			throw new PEException("Cannot find StartPoint Tile");
-		}
-
 		for (int i = 1; i < maxPlatformAtOnce && currentPlatform + i < platformList.Length; i++)
 		{
 			LoadPlatformAhead(currentPlatform + i, i == 1 ? PEValuesMapping.LAYER_NEXT : PEValuesMapping.LAYER_UNDER);
 		}
-
-		CheckStartActivatedTiles();
-
-		SpawnACharacter(true);
-		SpawnElements(true);
-		Render();
-		CalculatePossiblePlayerMove();
-
-		gameController.SetPlayerMoveInputActive(true);
-
-		gui.FadeOut();
-
-		AnalyticsEvent.LevelStart(gameController.GetCurrentChapterName() + "-" + platformList[currentPlatform], null);
+		ResetSceneReloaded(op);
 	}
 
 	private void LoadPlatformAhead(int platformIndex, string layerName)

@@ -10,23 +10,30 @@ public class PESupervisorAudio : MonoBehaviour
 
 	public void PlayClip(string clipName)
 	{
-		AudioClip clip = GetClip(clips, clipName);
-		if (clip == null)
+		audioSource = Play(gameObject, audioSource, GetClip(clips, clipName));
+	}
+
+	/// <summary>
+	/// Plays the clip, if any, on the source (else the object's own, added if none) at the SFX level; returns the source.
+	/// </summary>
+	public static AudioSource Play(GameObject owner, AudioSource source, AudioClip clip)
+	{
+		if (source == null)
 		{
-			return;
+			source = owner.GetComponent<AudioSource>();
 		}
-		if (audioSource == null)
+		if (source == null)
 		{
-			audioSource = GetComponent<AudioSource>();
+			source = owner.AddComponent<AudioSource>();
 		}
-		if (audioSource == null)
+		if (clip != null)
 		{
-			audioSource = gameObject.AddComponent<AudioSource>();
+			source.Stop();
+			source.clip = clip;
+			source.volume = GetSFXVolume();
+			source.Play();
 		}
-		audioSource.Stop();
-		audioSource.clip = clip;
-		audioSource.volume = GetSFXVolume();
-		audioSource.Play();
+		return source;
 	}
 
 	// the SFX level applies to a playing sound too, as the mixer's does
