@@ -7,12 +7,25 @@ namespace Example
 	public static partial class Layouts
 	{
 		// n go to secret, o back from secret, p Demeter's secret root, s secret wall (set s1 secretLevelNumber=.. linkedDoor=..),
-		// u end door (set u1 linkedToSecretLevel=..), q random kill (boss), v final poison (boss), w Charon (four winds),
+		// u end door (set u1 linkedToSecretLevel=..), r plant bridge of the secrets (set SecretBridgeManager secretsLinked=0,1: one a
+		// bridge, in layout order), q random kill (boss), x final poison (boss), w Charon (four winds),
 		// y Cerberus, z Cerberus' line (set z1 currentType=stone). Bad roots and artefacts: LayoutsHazards' l and f.
 		static partial void KindsChapters()
 		{
 			Kinds['n'] = (p, x, z, n) => p.Tile<PEGoToSecretPointTile>(n, x, 0, z, PEValuesMapping.TAG_GO_SECRET, false, true, true, false);
-			Kinds['o'] = (p, x, z, n) => p.Tile<PEComeBackFromSecretPointTile>(n, x, 0, z, PEValuesMapping.TAG_BACK_SECRET, false, true, true, false);
+			Kinds['o'] = (p, x, z, n) =>
+			{
+				PEComeBackFromSecretPointTile t = p.Tile<PEComeBackFromSecretPointTile>(n, x, 0, z, PEValuesMapping.TAG_BACK_SECRET, false, true, true, false);
+				Add<SpriteRenderer>(Go("sprite", t.gameObject));
+				Add<PEDemeterSecretEndTint>(t.gameObject).endTint = new Color(0.5f, 1f, 0.4f, 1f); // Demeter's secret: green once resolved
+			};
+			Kinds['r'] = (p, x, z, n) =>
+			{
+				Kinds['P'](p, x, z, n);
+				PESecretBridgeManager m = Manager<PESecretBridgeManager>(p, "SecretBridgeManager");
+				m.bridges = Append(m.bridges, p.Get(n).GetComponent<PEPlantBridge>());
+				m.secretsLinked = Append(m.secretsLinked, 0);
+			};
 			Kinds['p'] = (p, x, z, n) =>
 			{
 				PEGroundRootDemeterSecretTile t = p.Tile<PEGroundRootDemeterSecretTile>(n, x, 0, z, PEValuesMapping.TAG_DEMETER_SECRET_ROOT, false, true, true, false);
@@ -86,7 +99,35 @@ namespace Example
 			};
 		}
 
-		// One manager a platform (the bad roots', Demeter's roots').
+		static T[] Append<T>(T[] a, T v)
+		{
+			a = a ?? new T[0];
+			System.Array.Resize(ref a, a.Length + 1);
+			a[a.Length - 1] = v;
+			return a;
+		}
+
+		// Demeter's secret scene: the plant background shown when the secret is resolved, one background and particles a chapter.
+		public static void SecretDemeterBackground()
+		{
+			PESecretDemeterBackgroundManager bg = Add<PESecretDemeterBackgroundManager>(Go(PEValuesMapping.GO_BG_SECRET_MANAGER));
+			Add<SpriteRenderer>(bg.gameObject).color = new Color(1f, 1f, 1f, 0f);
+			bg.background = Add<SpriteRenderer>(Go("ChapterBackground"));
+			int k = PEValuesMapping.MAX_CHAPTER_PERSEPHONE;
+			bg.backgroundChapter = new Sprite[k];
+			bg.unresolvedParticules = new GameObject[k];
+			bg.resolvedParticules = new GameObject[k];
+			for (int i = 0; i < k; i++)
+			{
+				bg.backgroundChapter[i] = new Sprite();
+				bg.unresolvedParticules[i] = Go("unresolved" + i);
+				Add<ParticleSystem>(bg.unresolvedParticules[i]).Play();
+				bg.resolvedParticules[i] = Inactive(Go("resolved" + i));
+				Add<ParticleSystem>(bg.resolvedParticules[i]);
+			}
+		}
+
+		// One manager a platform (the bad roots', Demeter's roots', the secret bridges').
 		static T Manager<T>(Platform p, string name) where T : Component
 		{
 			GameObject go;

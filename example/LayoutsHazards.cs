@@ -8,7 +8,7 @@ namespace Example
 	{
 		// a arrow trap firing Sud, b arrow path (FX_ARROW over ground), c 360 arrow trap (set c1 pattern=NES0),
 		// d delayed poison (instant poison: set ground_X_Z tag=Poison isDeadlyToWalkOn=true), f artefact (stone; set f1 tag=ArtefactFire / ArtefactPuppet),
-		// g boulder launcher firing Sud (set g1 frequency=2), h box generator, i oil barrel, j fire circuit ground
+		// g boulder launcher firing Sud (set g1 frequency=2; firing Est: set g1 hole=g1flip), h box generator, i oil barrel, j fire circuit ground
 		// (set j1 connectNord=true ...), k wood wall, l bad root, m deadly plant, e a door over an arrow path (set e1 open=false).
 		static partial void KindsHazards()
 		{
@@ -53,6 +53,9 @@ namespace Example
 				p.Ground(x, z);
 				PELaunchBolderTile t = p.Tile<PELaunchBolderTile>(n, x, 1, z, PEValuesMapping.TAG_LAUNCH_BOLDER, true, true, false, false);
 				t.hole = Child<SpriteRenderer>(t.gameObject, "hole");
+				SpriteRenderer flip = Child<SpriteRenderer>(t.gameObject, "holeFlipX");
+				flip.flipX = true;
+				p.named[n + "flip"] = flip.gameObject;
 				t.attachedSmoke = Go("smoke", t.gameObject);
 				Add<SpriteRenderer>(t.attachedSmoke);
 				Add<PESmokeBolderTile>(t.attachedSmoke);

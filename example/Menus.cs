@@ -190,12 +190,7 @@ namespace Example
 			if (f != null) f.SetValue(cn, b);
 		}
 
-		// ---------- parts of other scenes, filled in as the later work needs them ----------
-		public static void SecretDemeterBackground()
-		{
-			Add<PESecretDemeterBackgroundManager>(Go(PEValuesMapping.GO_BG_SECRET_MANAGER));
-		}
-
+		// ---------- parts of chapter 10 ----------
 		// Chapter 10's level controller parts: the platform transition screen, the trash manager, particles, the desaturation.
 		public static void HadesLevelParts(PELevelControllerHades lc)
 		{

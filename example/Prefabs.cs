@@ -64,7 +64,7 @@ namespace Example
 			Anim.Add(go);
 			PEBoulderElement b = Add<PEBoulderElement>(go);
 			Add<PEElementAudio>(go);
-			Layouts.Info(go, b, 1, true, false, false, false);
+			Layouts.Info(go, b, 1, false, false, false, false);
 			return go;
 		}
 

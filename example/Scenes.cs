@@ -118,7 +118,7 @@ namespace Example
 			bool hades = scene == PEValuesMapping.SCENENAME_CHAPTER_10;
 			PESceneChoiceManager choice = null;
 			bool demeter = dataType == typeof(chapter_6_demeter_data) || dataType == typeof(chapter_7_demeter_data)
-				|| dataType == typeof(chapter_8_demeter_data) || dataType == typeof(chapter_9_demeter_data);
+				|| dataType == typeof(chapter_8_demeter_data) || dataType == typeof(chapter_9_demeter_data) || dataType == typeof(chapter_secret_demeter_data);
 			if (scene == PEValuesMapping.SCENENAME_CHOICE)
 			{
 				// must wake before the level controller: it turns the start-choice mode on
@@ -133,7 +133,7 @@ namespace Example
 				bg.backgroundChapter = Backgrounds(5);
 				Add<SpriteRenderer>(bg.gameObject);
 			}
-			if (scene == PEValuesMapping.SCENENAME_SECRET_DEMETER) Menus.SecretDemeterBackground();
+			if (scene == PEValuesMapping.SCENENAME_SECRET_DEMETER) Layouts.SecretDemeterBackground();
 			if (hades) Add<PETrashManager>(Go("TrashManager"));
 
 			GameObject lcGo = Go("LevelController");

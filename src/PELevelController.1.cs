@@ -234,14 +234,15 @@ public partial class PELevelController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The elements of the map at a coordinate. A tag keeps only the elements with it (onlyWithTag) or all but them.
+	/// The elements of the map at a coordinate, but those marked for destruction (kept only for their last animations).
+	/// A tag keeps only the elements with it (onlyWithTag) or all but them.
 	/// </summary>
 	private List<PEElementInfo> GetInfosForCoordinate(Vector3 coordinate, bool simulated, string tag = "", bool onlyWithTag = false)
 	{
 		List<PEElementInfo> result = new List<PEElementInfo>();
 		foreach (PEElementInfo info in currentPlatformMap)
 		{
-			if (info == null || info.isCosmeticOnly() || info.GetComponent<IsoTransform>() == null)
+			if (info == null || !info.gameObject.activeInHierarchy || info.isCosmeticOnly() || info.IsMarkedForDestruction() || info.GetComponent<IsoTransform>() == null)
 			{
 				continue;
 			}

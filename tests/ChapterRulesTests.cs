@@ -14,6 +14,25 @@ public class ChapterRulesTests
 		Game.Run(seconds);
 	}
 
+	// As TestGame.EnterChapter on platform 0 (the first layout), with the save prepared (secrets' states) before the chapter loads.
+	static void Enter(string chapter, int number, System.Action save, params string[] layouts)
+	{
+		TestGame.ToStartMenu(layouts);
+		save();
+		Gc.SetCurrentChapterNumber(number);
+		Gc.SetCurrentChapterName(chapter);
+		Gc.SetCurrentPlatform(0);
+		Object.FindObjectOfType<PEGUIMenuLoader>().CallFadeIn(chapter);
+		WaitForPlatform(layouts[0]); // the chapter's platform 0
+	}
+
+	static PERandomKillTile Kill(string scene, string name)
+	{
+		foreach (PERandomKillTile t in Object.FindObjectsOfType<PERandomKillTile>())
+			if (t.name == name && t.gameObject.scene.name == scene) return t;
+		return null;
+	}
+
 	static void WaitForPlatform(string scene)
 	{
 		TestGame.RunUntil(() => Gc.GetCurrentLevelController() != null && Gc.GetCurrentLevelController().GetCurrentPlatform() == scene
@@ -81,8 +100,10 @@ public class ChapterRulesTests
 	[Fact]
 	public void FinalPoisonWithFireBeatsTheBossAndTheLastEndLeadsToTheCinematic()
 	{
-		TestGame.EnterChapter(PEValuesMapping.SCENENAME_BOSS, 4, 0, "fbf_platform_stage3", "x.\n.f\nS.\n---\nset f1 tag=ArtefactFire");
+		PELevelController lc = TestGame.EnterChapter(PEValuesMapping.SCENENAME_BOSS, 4, 0, "fbf_platform_stage3", "x.\n.f\nS.\n---\nset f1 tag=ArtefactFire");
 		Step(KeyCode.UpArrow);
+		Assert.Equal(PEValuesMapping.ARTEFACT_FIRE, lc.GetCharacter().GetComponent<PEMainCharacter>().GetCurrentArefact());
+		Assert.False(Gc.IsBossBeaten());
 		Step(KeyCode.UpArrow, 2f);
 		Assert.True(Gc.IsBossBeaten());
 		Assert.True(Gc.IsBossLevelFinished());
@@ -138,5 +159,73 @@ public class ChapterRulesTests
 		Assert.Equal(2, Gc.GetSecretLevelState(8));
 		Step(KeyCode.RightArrow, 2.5f);
 		Assert.Contains("character: x=0 z=1 floor=1", Game.Show());
+	}
+
+	[Fact]
+	public void SecretWallsBridgesAndEndDoorsFollowTheSecretsStates()
+	{
+		// secret 0 resolved, secret 1 found, secret 2 not found
+		Enter(PEValuesMapping.SCENENAME_BOSS, 4, () => { Gc.SetChapterSecretState(0, 0, 2); Gc.SetChapterSecretState(1, 1, 1); },
+			"fbf_platform_stage3", "rr\nuu\nss\nS.\n---\nset s1 secretLevelNumber=1\nset s2 secretLevelNumber=2\n"
+			+ "set u1 linkedToSecretLevel=0\nset u2 linkedToSecretLevel=1\nset SecretBridgeManager secretsLinked=0,1");
+		Step(KeyCode.UpArrow); // the found secret's wall is gone
+		Assert.Contains("character: x=1 z=1 floor=1", Game.Show());
+		Step(KeyCode.RightArrow); // the unfound one's stays
+		Assert.Contains("character: x=1 z=1 floor=1", Game.Show());
+		Step(KeyCode.UpArrow); // the end door of a resolved secret is open
+		Assert.Contains("character: x=2 z=1 floor=1", Game.Show());
+		Step(KeyCode.RightArrow); // of an unresolved one, closed
+		Assert.Contains("character: x=2 z=1 floor=1", Game.Show());
+		Step(KeyCode.UpArrow); // one secret resolved out of two: the first bridge stands, the last one is closed
+		Assert.Contains("character: x=3 z=1 floor=1", Game.Show());
+		Step(KeyCode.RightArrow);
+		Step(KeyCode.RightArrow, 2.5f);
+		Assert.Contains("character: x=0 z=1 floor=1", Game.Show());
+		Assert.Contains("corpse:", Game.Show());
+	}
+
+	[Fact]
+	public void KillPatternsRestartWithDeathAndResetAndRunOnTheCurrentPlatformOnly()
+	{
+		string p0 = "fbf_platform_stage3", p1 = "fbf_platform_stage1";
+		TestGame.EnterChapter(PEValuesMapping.SCENENAME_BOSS, 4, 0, p0, "qq.\n.EH\n..S\n---\nset q1 isPartOfAPattern=true patternPosition=0\n"
+			+ "set q2 isPartOfAPattern=true patternPosition=1", p1, "q\n.\nS\n");
+		Step(KeyCode.UpArrow, 2.5f); // dies in the spikes on the wave's first turn
+		Step(KeyCode.LeftArrow);
+		Assert.True(Kill(p0, "q1").IsWaiting());
+		Assert.False(Kill(p0, "q2").IsWaiting()); // the wave started again at its first position
+		Assert.False(Kill(p1, "q1").IsWaiting()); // the next platform's tiles wait for it
+		Game.Click("ResetButton");
+		Game.Run(2f);
+		Assert.False(Kill(p0, "q1").IsWaiting());
+		Step(KeyCode.LeftArrow);
+		Assert.True(Kill(p0, "q1").IsWaiting());
+		Assert.False(Kill(p0, "q2").IsWaiting());
+		Step(KeyCode.UpArrow);
+		WaitForPlatform(p1);
+		Assert.False(Kill(p1, "q1").IsWaiting());
+		Step(KeyCode.UpArrow);
+		Assert.True(Kill(p1, "q1").IsWaiting());
+	}
+
+	[Fact]
+	public void DemeterSecretIsFoundAndResolvedWithItsBackgroundAndEndTint()
+	{
+		TestGame.EnterChapter(PEValuesMapping.SCENENAME_CHAPTER_6, 5, 0, "demeter_ch6_platform_lac", "n\nS\n---\nset n1 secretLevelNumber=5",
+			"ch1_platform_secret_demeter", "o\np\nS\n");
+		Step(KeyCode.UpArrow);
+		WaitForPlatform("ch1_platform_secret_demeter");
+		Assert.True(TestGame.Loaded(PEValuesMapping.SCENENAME_SECRET_DEMETER));
+		Assert.Equal(1, Gc.GetSecretLevelState(5));
+		Assert.True(PlatformService.IsAchievementUnlocked(PEValuesMapping.ACH_FERTILE_LAND));
+		GameObject bg = GameObject.Find(PEValuesMapping.GO_BG_SECRET_MANAGER);
+		SpriteRenderer end = GameObject.Find("o1").GetComponentInChildren<SpriteRenderer>();
+		Assert.Equal(0f, bg.GetComponent<SpriteRenderer>().color.a);
+		// Demeter plants the seed: the root is born, the secret resolved, the plant background fades in and the end turns green
+		Step(KeyCode.UpArrow, 3f);
+		Assert.Equal(2, Gc.GetSecretLevelState(5));
+		Assert.Equal(1f, bg.GetComponent<SpriteRenderer>().color.a);
+		Assert.Equal(new Color(0.5f, 1f, 0.4f, 1f), end.color);
+		Assert.True(bg.GetComponent<PESecretDemeterBackgroundManager>().resolvedParticules[0].activeSelf);
 	}
 }

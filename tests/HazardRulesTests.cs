@@ -107,14 +107,87 @@ public class HazardRulesTests
 	}
 
 	[Fact]
-	public void BouldersComeEachTurnRollAndFallOffTheEdge()
+	public void BouldersComeEachTurnKillBadRootsAndFallOffTheEdge()
 	{
-		// launcher at x=3 z=2 rolling Sud along z=2; S at x=0 z=0
-		Enter("g..\n...\n...\n..S\n");
+		// launcher at x=3 z=2 rolling Sud along z=2 onto a bad root at x=0 z=2; S at x=0 z=0
+		Enter("g..\n...\n...\nl.S\n");
+		Move(KeyCode.UpArrow);
+		See("BolderEnemies x=1 z=2 floor=1", "l1 BadRoot");
+		Moves(KeyCode.UpArrow, KeyCode.LeftArrow, KeyCode.RightArrow);
+		string s = Game.Show();
+		Assert.DoesNotContain("l1", s);
+		Assert.Equal(2, s.Split("BolderEnemies").Length - 1); // the ones past the root fell off the edge
+	}
+
+	[Fact]
+	public void ArrowsEveryTurnBreakABoxOnceAndAStoneCorpseStopsThem()
+	{
+		// trap at x=3 z=3 firing Sud each turn along z=3; box at x=2 z=2; stone artefact at x=0 z=1; S at x=0 z=0
+		Enter("a...\nbB..\nb...\nb.fS\n");
+		Moves(KeyCode.UpArrow, KeyCode.UpArrow, KeyCode.LeftArrow, KeyCode.LeftArrow);
+		See("B1 BoxTile x=2 z=3 floor=1");
+		// hit each turn: broken by the fourth hit, then gone from the map (not hit again and again)
+		for (int i = 0; i < 6; i++) Move(i % 2 == 0 ? KeyCode.RightArrow : KeyCode.LeftArrow);
+		Assert.DoesNotContain("B1", Game.Show());
+		// a stone corpse on the path stops the arrows: standing behind it is safe
+		Moves(KeyCode.RightArrow, KeyCode.DownArrow, KeyCode.LeftArrow, KeyCode.LeftArrow);
+		See("corpse: x=1 z=3 floor=1", "character: x=0 z=0 floor=1");
+		Moves(KeyCode.UpArrow, KeyCode.LeftArrow, KeyCode.LeftArrow, KeyCode.DownArrow, KeyCode.LeftArrow, KeyCode.RightArrow, KeyCode.LeftArrow);
+		See("character: x=0 z=3 floor=1", "corpses left: 2");
+	}
+
+	[Fact]
+	public void BouldersKillRemoveCorpsesAndMissWhoStepsInBehindThem()
+	{
+		// launcher at x=3 z=2 rolling Sud along z=2 every other turn onto a wall at x=0; S at x=0 z=0
+		Enter("g..\n...\n...\n#.S\n---\nset g1 frequency=2\n");
 		Move(KeyCode.UpArrow);
 		See("BolderEnemies x=1 z=2 floor=1");
-		Moves(KeyCode.UpArrow, KeyCode.LeftArrow);
+		Moves(KeyCode.LeftArrow, KeyCode.LeftArrow);
+		See("corpse: x=1 z=2 floor=1", "character: x=0 z=0 floor=1"); // hit against the wall
+		Moves(KeyCode.UpArrow, KeyCode.UpArrow, KeyCode.LeftArrow);
+		See("corpses left: 3"); // the next boulder took the corpse away
+		Assert.DoesNotContain("BolderEnemies", Game.Show());
+		// stepping into the launcher's exit as a boulder comes out: it rolls on, ahead of the character
+		Move(KeyCode.LeftArrow);
+		See("character: x=2 z=2 floor=1", "BolderEnemies x=1 z=2 floor=1");
+		Move(KeyCode.RightArrow);
+		Assert.DoesNotContain("BolderEnemies", Game.Show()); // broke on the wall
+	}
+
+	[Fact]
+	public void BouldersBreakGeneratedBoxesLeaveActivatorsAndDestroyEachOther()
+	{
+		// Sud launchers at x=3 z=3 (over an activator at x=1 z=3 linked to a closed door) and x=3 z=1 (onto a box generator at x=1 z=1);
+		// an Est launcher at x=0 z=4 whose boulder comes out where the first one's stands; S at x=3 z=0
+		Enter("Dg.gS\n.....\n.A.h.\ng....\n---\nset g1 frequency=2\nset g3 frequency=4 hole=g3flip\nset D1 open=false\nlink A1 D1\n");
+		string before = Game.Show();
+		See("BoxTile x=1 z=1 floor=1");
+		Move(KeyCode.DownArrow);
+		See("BolderEnemies x=1 z=3 floor=1", "BoxTile x=1 z=1 floor=1");
+		Assert.NotEqual(before.Split("GeneratedBox")[1].Split(' ')[0], Game.Show().Split("GeneratedBox")[1].Split(' ')[0]); // a new box
+		Assert.False(GameObject.Find("D1").GetComponent<PEDoorTile>().IsOpen());
+		Moves(KeyCode.UpArrow, KeyCode.DownArrow);
 		string s = Game.Show();
-		Assert.Equal(2, s.Split("BolderEnemies").Length - 1); // the first one fell off the edge
+		Assert.Equal(1, s.Split("BolderEnemies").Length - 1); // only the new one at x=1 z=3
+		See("BolderEnemies x=1 z=3 floor=1");
+	}
+
+	[Fact]
+	public void FireFromAFireCorpseRunsAlongTheCircuitAndBurnsBarrelsAndWalls()
+	{
+		// fire artefact at x=1 z=1, delayed poison at x=2 z=0, circuit j2 (x=5 z=0) -> j1 (x=5 z=1) -> barrel (x=5 z=2) -> wood wall (x=5 z=3);
+		// a bad root at x=4 z=2, an unconnected circuit j3 at x=4 z=0; S at x=0 z=0
+		Enter("kijj\n.l.j\n....\n...d\n..f.\n...S\n---\nset f1 tag=ArtefactFire\nset j2 connectWest=true\nset j1 connectWest=true connectEst=true\n");
+		Moves(KeyCode.UpArrow, KeyCode.UpArrow, KeyCode.UpArrow, KeyCode.UpArrow, KeyCode.UpArrow);
+		See("character: x=0 z=0 floor=1");
+		Assert.True(GameObject.Find("j2").GetComponent<PEFireCircuitGroundTile>().IsBurned());
+		Assert.True(GameObject.Find("j1").GetComponent<PEFireCircuitGroundTile>().IsBurned());
+		Assert.False(GameObject.Find("j3").GetComponent<PEFireCircuitGroundTile>().IsBurned());
+		Moves(KeyCode.UpArrow, KeyCode.DownArrow);
+		string s = Game.Show();
+		Assert.DoesNotContain("i1", s);
+		Assert.DoesNotContain("k1", s);
+		Assert.DoesNotContain("l1", s); // the bad root beside the barrel
 	}
 }
