@@ -183,6 +183,23 @@ public class DemeterHadesTests
 	}
 
 	[Fact]
+	public void HadesTrashCrushedByADoorResetsThePlatformThroughThePylon()
+	{
+		// the trash pushed onto A opens D1, then on into the doorway: the character on A lets the door close on it
+		PELevelControllerHades lc = (PELevelControllerHades)HadesLevel(0, 1, "hades_platform_tuto1", "D.\nA.\n*.\n..\nK&\n---\nlink A1 D1\nset D1 open=false\n");
+		PEDoorTile door = GameObject.Find("D1").GetComponent<PEDoorTile>();
+		Keys(KeyCode.UpArrow, KeyCode.UpArrow);
+		Assert.True(door.IsOpen());
+		Game.Press(KeyCode.UpArrow);
+		TestGame.RunUntil(() => lc.desaturateScript.GetDesaturation() > 0.5f, 2); // the pylon fades the colours
+		Assert.False(door.IsOpen());
+		Assert.Contains("*1 Trash x=4 z=1", Game.Show());
+		TestGame.RunUntil(() => lc.GetCharacter() != null && Game.Show().Contains("character: x=0 z=1") && !lc.IsWaitingForRender(), 5);
+		Assert.Contains("*1 Trash x=2 z=1 floor=1", Game.Show());
+		Assert.False(GameObject.Find("D1").GetComponent<PEDoorTile>().IsOpen());
+	}
+
+	[Fact]
 	public void HadesLastPlatformEndsTheChapterWithItsCinematic()
 	{
 		HadesLevel(11, 12, "hades_platform_boxies", "%\n*\n.\nK\n");

@@ -107,6 +107,21 @@ public class HazardRulesTests
 	}
 
 	[Fact]
+	public void Arrow360FiresOnItsPatternsTurnsThenTurns()
+	{
+		// 360 trap at x=1 z=2 (pattern: Nord, Est, idle), paths Nord (z=2) and Est (x=1); S at x=0 z=3
+		Enter(".b..\n.b..\n.cbb\nS...\n---\nset c1 pattern=NE0\n");
+		Moves(KeyCode.UpArrow, KeyCode.UpArrow, KeyCode.RightArrow);
+		See("character: x=2 z=2 floor=1", "corpses left: 3"); // in the Nord line on the idle turn
+		Move(KeyCode.UpArrow);
+		See("corpse: x=3 z=2 floor=1", "character: x=0 z=3 floor=1"); // turned back Nord: shot
+		Moves(KeyCode.RightArrow, KeyCode.RightArrow, KeyCode.UpArrow);
+		See("character: x=1 z=1 floor=1", "corpses left: 2"); // in the Est line on a Nord turn
+		Move(KeyCode.RightArrow);
+		See("corpse: x=1 z=0 floor=1", "character: x=0 z=3 floor=1");
+	}
+
+	[Fact]
 	public void BouldersComeEachTurnKillBadRootsAndFallOffTheEdge()
 	{
 		// launcher at x=3 z=2 rolling Sud along z=2 onto a bad root at x=0 z=2; S at x=0 z=0

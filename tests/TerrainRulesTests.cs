@@ -79,6 +79,25 @@ public class TerrainRulesTests
 	}
 
 	[Fact]
+	public void DoorClosingOnTheCharacterCrushesIt()
+	{
+		// a box pushed onto A opens D1; the character steps into the doorway as a boulder breaks the box: the door closes on it
+		Enter("g..\n...\nABS\n#D.\n---\nlink A1 D1\nset D1 open=false\nset g1 frequency=3");
+		PEDoorTile door = Obj("D1").GetComponent<PEDoorTile>();
+		Go(Left);
+		Assert.True(door.IsOpen());
+		GameObject first = lc.GetCharacter();
+		Go(Down);
+		Assert.False(door.IsOpen());
+		Assert.Equal("gone", At("B1"));
+		Assert.Equal("1,0", Char());
+		Assert.NotSame(first, lc.GetCharacter());
+		Assert.Equal(1, Corpses());
+		Go(Up);
+		Assert.Equal(0, Corpses()); // crushed: no corpse is left in the doorway
+	}
+
+	[Fact]
 	public void BridgesOpenWithTheActivatorAndAreDeadlyClosed()
 	{
 		// a box pushed onto A opens F1; closed: F2 over void, F3 over water, F4 over lava; P1 a plant bridge
@@ -122,21 +141,33 @@ public class TerrainRulesTests
 	}
 
 	[Fact]
-	public void GroundBreaksOnceLeftIntoVoidOrWater()
+	public void GroundBreaksOnceLeftIntoVoidWaterLavaOrSpikes()
 	{
-		Enter("..\nGO\nS.");
+		Enter("...\nGOU\nSV.");
 		Go(Up, Up);
 		Assert.True(Obj("G1").GetComponent<PEGroundBreakTile>().IsBreaked());
 		Go(Down);
-		Assert.Equal("2,1", Char()); // wobbles at the broken edge
+		Assert.Equal("2,2", Char()); // wobbles at the broken edge
 		Go(Down);
-		Assert.Equal("0,1", Char());
-		GameObject first = lc.GetCharacter();
-		Go(Right, Up, Up);
+		Assert.Equal("0,2", Char());
+		Go(Right, Up, Up, Right, Down, Down);
+		Assert.Equal(PEValuesMapping.TAG_SPIKE_HOLE_TILE, Obj("V1").tag);
 		Assert.Equal(PEValuesMapping.TAG_STILL_WATER_TILE, Obj("O1").tag);
-		Go(Down);
-		Assert.Equal("0,1", Char());
+		Assert.Equal(PEValuesMapping.TAG_LAVA, Obj("U1").tag);
+		GameObject first = lc.GetCharacter();
+		Go(Up);
+		Assert.Equal("0,2", Char()); // burnt in the lava
 		Assert.NotSame(first, lc.GetCharacter());
+		Go(Right);
+		Assert.Equal("0,2", Char()); // killed on the spikes: the corpse fills them
+		Assert.False(Info("V1").isDeadlyToWalkOn);
+		Go(Right);
+		Assert.Equal("0,1", Char());
+		first = lc.GetCharacter();
+		Go(Up);
+		Assert.Equal("0,2", Char()); // drowned
+		Assert.NotSame(first, lc.GetCharacter());
+		Assert.True(Info("U1").isDeadlyToWalkOn); // the lava burnt its corpse: still deadly
 	}
 
 	[Fact]

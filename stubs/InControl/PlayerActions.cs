@@ -8,7 +8,7 @@ namespace InControl
 	{
 		protected PlayerAction CreatePlayerAction(string name)
 		{
-			return new PlayerAction(name);
+			return new PlayerAction();
 		}
 
 		protected PlayerTwoAxisAction CreateTwoAxisPlayerAction(PlayerAction negativeX, PlayerAction positiveX, PlayerAction negativeY, PlayerAction positiveY)
@@ -22,9 +22,7 @@ namespace InControl
 		const float PressThreshold = 0.5f;
 		readonly List<InputControlType> bindings = new List<InputControlType>();
 
-		public string Name { get; private set; }
-
-		internal PlayerAction(string name) { Name = name; }
+		internal PlayerAction() { }
 
 		public void AddDefaultBinding(InputControlType control) { if (!bindings.Contains(control)) bindings.Add(control); }
 
@@ -37,8 +35,7 @@ namespace InControl
 		}
 
 		public float Value { get { return ValueAt(Time.frameCount); } }
-		public bool IsPressed { get { return ValueAt(Time.frameCount) > PressThreshold; } }
-		public bool WasPressed { get { return IsPressed && ValueAt(Time.frameCount - 1) <= PressThreshold; } }
+		public bool WasPressed { get { return ValueAt(Time.frameCount) > PressThreshold && ValueAt(Time.frameCount - 1) <= PressThreshold; } }
 	}
 
 	public class PlayerTwoAxisAction

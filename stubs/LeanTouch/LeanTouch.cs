@@ -9,8 +9,7 @@ namespace Lean.Touch
 		static readonly Dictionary<int, Vector2> starts = new Dictionary<int, Vector2>();
 		static int seenFrame = -1;
 
-		// nothing is drawn, so no finger is ever over the GUI
-		public static List<LeanFinger> GetFingers(bool ignoreIfStartedOverGui = false, bool ignoreIfOverGui = false, int requiredFingerCount = 0)
+		public static List<LeanFinger> GetFingers()
 		{
 			UnityEngine.Touch[] touches = Input.touches;
 			if (seenFrame != Time.frameCount)
@@ -25,11 +24,9 @@ namespace Lean.Touch
 				foreach (int id in new List<int>(starts.Keys)) if (!ids.Contains(id)) starts.Remove(id);
 			}
 			List<LeanFinger> fingers = new List<LeanFinger>();
-			if (requiredFingerCount > 0 && touches.Length != requiredFingerCount) return fingers;
 			foreach (UnityEngine.Touch t in touches)
 			{
 				LeanFinger f = new LeanFinger();
-				f.Index = t.fingerId;
 				f.ScreenPosition = t.position;
 				f.StartScreenPosition = starts[t.fingerId];
 				fingers.Add(f);
@@ -40,7 +37,6 @@ namespace Lean.Touch
 
 	public class LeanFinger
 	{
-		public int Index;
 		public Vector2 ScreenPosition;
 		public Vector2 StartScreenPosition;
 

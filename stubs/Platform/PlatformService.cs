@@ -10,7 +10,7 @@ namespace PlatformServices
 		public static bool Initialized { get; private set; }
 
 		// persistentDataPath/platform: achievements.txt (one unlocked id a line), progress.txt ("id step steps" a line), cloud/<file>
-		public static string Folder { get { return Path.Combine(Application.persistentDataPath, "platform"); } }
+		static string Folder { get { return Path.Combine(Application.persistentDataPath, "platform"); } }
 		static string AchievementsFile { get { return Path.Combine(Folder, "achievements.txt"); } }
 		static string ProgressFile { get { return Path.Combine(Folder, "progress.txt"); } }
 		static string CloudFile(string fileName) { return Path.Combine(Folder, "cloud", fileName); }
@@ -48,16 +48,6 @@ namespace PlatformServices
 			lines.RemoveAll(l => l.Split(' ')[0] == id);
 			lines.Add(id + " " + step + " " + steps);
 			WriteLines(ProgressFile, lines);
-		}
-
-		public static int GetAchievementProgress(string id)
-		{
-			foreach (string l in ReadLines(ProgressFile))
-			{
-				string[] p = l.Split(' ');
-				if (p[0] == id) return int.Parse(p[1]);
-			}
-			return 0;
 		}
 
 		public static void ResetAchievements()

@@ -11,7 +11,6 @@ namespace UnityEngine
 	public static class Engine
 	{
 		class Op { public AsyncOperation op; public string scene; public bool unload; public LoadSceneMode mode; public int frame; }
-		class Inv { public MonoBehaviour mb; public string method; public float due, repeat; }
 
 		static readonly Dictionary<string, Action> sceneBuilders = new Dictionary<string, Action>();
 		static readonly Dictionary<string, Func<GameObject>> prefabBuilders = new Dictionary<string, Func<GameObject>>();
@@ -26,7 +25,6 @@ namespace UnityEngine
 		static List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		static List<MonoBehaviour> pendingStart = new List<MonoBehaviour>();
 		static List<Coroutine> routines = new List<Coroutine>();
-		static List<Inv> invokes = new List<Inv>();
 		static List<Op> ops = new List<Op>();
 		static List<Object> toDestroy = new List<Object>();
 		static List<KeyValuePair<Object, float>> timedDestroy = new List<KeyValuePair<Object, float>>();
@@ -44,7 +42,6 @@ namespace UnityEngine
 		public static void Frame(float deltaTime = 1f / 60f)
 		{
 			Time.frameCount++;
-			Time.unscaledDeltaTime = deltaTime;
 			Time.unscaledTime += deltaTime;
 			Time.realtimeSinceStartup += deltaTime;
 			Time.deltaTime = deltaTime * Time.timeScale;
@@ -57,7 +54,6 @@ namespace UnityEngine
 				Broadcast("FixedUpdate", true);
 			}
 			Broadcast("Update", true);
-			RunInvokes();
 			RunRoutines();
 			Broadcast("LateUpdate", true);
 			RunOps();
@@ -80,7 +76,6 @@ namespace UnityEngine
 			behaviours = new List<MonoBehaviour>();
 			pendingStart = new List<MonoBehaviour>();
 			routines = new List<Coroutine>();
-			invokes = new List<Inv>();
 			ops = new List<Op>();
 			toDestroy = new List<Object>();
 			timedDestroy = new List<KeyValuePair<Object, float>>();
@@ -254,7 +249,7 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in behaviours.ToArray()) if (!mb.destroyed) Call(mb, "OnApplicationQuit");
 		}
 
-		// coroutines and invokes
+		// coroutines
 		internal static Coroutine StartRoutine(MonoBehaviour mb, IEnumerator e)
 		{
 			Coroutine co = new Coroutine { owner = mb, root = e };
@@ -285,7 +280,6 @@ namespace UnityEngine
 				if (y is IEnumerator) { co.stack.Push((IEnumerator)y); continue; }
 				co.wait = y;
 				if (y is WaitForSeconds) co.resumeAt = Time.time + ((WaitForSeconds)y).seconds;
-				if (y is WaitForSecondsRealtime) co.resumeAt = Time.realtimeSinceStartup + ((WaitForSecondsRealtime)y).seconds;
 				return;
 			}
 		}
@@ -294,9 +288,7 @@ namespace UnityEngine
 		{
 			object w = co.wait;
 			if (w is WaitForSeconds) return Time.time >= co.resumeAt;
-			if (w is WaitForSecondsRealtime) return Time.realtimeSinceStartup >= co.resumeAt;
 			if (w is WaitUntil) return ((WaitUntil)w).predicate();
-			if (w is WaitWhile) return !((WaitWhile)w).predicate();
 			if (w is AsyncOperation) return ((AsyncOperation)w).isDone;
 			if (w is Coroutine) return ((Coroutine)w).done;
 			return true;
@@ -320,21 +312,6 @@ namespace UnityEngine
 		{
 			foreach (Coroutine co in routines)
 				if (co.owner == (object)mb && (e == null || co.root == e) && (c == null || co == c)) co.done = true;
-		}
-
-		internal static void AddInvoke(MonoBehaviour mb, string name, float t, float repeat) { invokes.Add(new Inv { mb = mb, method = name, due = Time.time + t, repeat = repeat }); }
-		internal static void CancelInvoke(MonoBehaviour mb, string name) { invokes.RemoveAll(i => i.mb == (object)mb && (name == null || i.method == name)); }
-		internal static bool IsInvoking(MonoBehaviour mb, string name) { return invokes.Exists(i => i.mb == (object)mb && i.method == name); }
-
-		static void RunInvokes()
-		{
-			foreach (Inv i in invokes.ToArray())
-			{
-				if (i.mb.destroyed) { invokes.Remove(i); continue; }
-				if (Time.time < i.due) continue;
-				if (i.repeat > 0) i.due += i.repeat; else invokes.Remove(i);
-				if (i.mb.go.activeInHierarchy) Call(i.mb, i.method);
-			}
 		}
 
 		// destroy
@@ -378,7 +355,6 @@ namespace UnityEngine
 				StopRoutines(mb, null, null);
 				if (mb.awoken) Call(mb, "OnDestroy");
 				behaviours.Remove(mb);
-				invokes.RemoveAll(i => i.mb == (object)mb);
 			}
 			c.destroyed = true;
 		}
@@ -527,7 +503,6 @@ namespace UnityEngine
 			foreach (Op o in ops.ToArray())
 			{
 				if (o.frame >= Time.frameCount) continue;
-				if (!o.unload && !o.op.allowSceneActivation) { o.op.progress = 0.9f; continue; }
 				ops.Remove(o);
 				if (o.unload) DoUnload(o.scene); else DoLoad(o.scene, o.mode);
 				o.op.Finish();
@@ -547,7 +522,6 @@ namespace UnityEngine
 			s.loaded = false;
 			scenes.Remove(s);
 			if (activeScene == s) activeScene = scenes.Count > 0 ? scenes[0] : null;
-			SceneManager.RaiseUnloaded(new Scene(s));
 		}
 
 		static void DoLoad(string name, LoadSceneMode mode)
@@ -558,7 +532,6 @@ namespace UnityEngine
 			{
 				foreach (SceneData old in scenes.ToArray()) UnloadNow(old);
 				foreach (GameObject g in Objects()) if (g.sceneData == null && g.transform.parentT == null) DestroyTree(g);
-				Time.levelLoadTime = Time.time;
 			}
 			SceneData s = new SceneData(name);
 			scenes.Add(s);
@@ -575,7 +548,6 @@ namespace UnityEngine
 			foreach (GameObject g in mine) if (!g.destroyed) foreach (Component c in g.components) if (c is MonoBehaviour) all.Add((MonoBehaviour)c);
 			all.Sort((a, b) => a.Order.CompareTo(b.Order));
 			foreach (MonoBehaviour mb in all) Refresh(mb);
-			SceneManager.RaiseLoaded(new Scene(s), mode);
 		}
 	}
 }

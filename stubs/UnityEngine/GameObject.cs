@@ -23,10 +23,6 @@ namespace UnityEngine
 			Engine.OnCreate(this);
 			Attach(new Transform());
 		}
-		public GameObject(string name, params Type[] types) : this(name)
-		{
-			foreach (Type t in types) AddComponent(t);
-		}
 
 		public Transform transform { get { return tr; } }
 		public GameObject gameObject { get { return this; } }
@@ -35,7 +31,6 @@ namespace UnityEngine
 		public bool activeSelf { get { return activeFlag; } }
 		public bool activeInHierarchy { get { return activeFlag && (tr.parentT == null || tr.parentT.go.activeInHierarchy); } }
 		public Scene scene { get { return new Scene(sceneData); } }
-		public bool isStatic { get; set; }
 		internal bool IsLive
 		{
 			get
@@ -45,7 +40,6 @@ namespace UnityEngine
 				return true;
 			}
 		}
-		public bool CompareTag(string t) { return tagName == t; }
 
 		public void SetActive(bool value)
 		{
@@ -64,9 +58,6 @@ namespace UnityEngine
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public Component AddComponent(Type type)
 		{
-			foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type need in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-					if (need != null && GetComponent(need) == null) AddComponent(need);
 			if (typeof(Transform).IsAssignableFrom(type))
 			{
 				if (type.IsInstanceOfType(tr)) return tr;
@@ -84,26 +75,11 @@ namespace UnityEngine
 			return null;
 		}
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in components) if (!c.destroyed && c.GetType().Name == type) return c;
-			return null;
-		}
 		public Component[] GetComponents(Type type) { List<Component> l = new List<Component>(); Collect(type, l, false, false); return l.ToArray(); }
-		public T[] GetComponents<T>() { return ToArray<T>(Gather(typeof(T), false, true)); }
 		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 		public T GetComponentInChildren<T>(bool includeInactive) { List<Component> l = Gather(typeof(T), true, includeInactive); return l.Count > 0 ? (T)(object)l[0] : default(T); }
-		public Component GetComponentInChildren(Type type) { List<Component> l = Gather(type, true, false); return l.Count > 0 ? l[0] : null; }
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return ToArray<T>(Gather(typeof(T), true, includeInactive)); }
-		public T GetComponentInParent<T>() { T[] all = GetComponentsInParent<T>(false); return all.Length > 0 ? all[0] : default(T); }
-		public T[] GetComponentsInParent<T>(bool includeInactive)
-		{
-			List<Component> l = new List<Component>();
-			for (Transform t = tr; t != null; t = t.parentT)
-				if (includeInactive || t.go.activeInHierarchy) t.go.Collect(typeof(T), l, false, true);
-			return ToArray<T>(l);
-		}
 
 		List<Component> Gather(Type type, bool children, bool includeInactive)
 		{
@@ -121,7 +97,6 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
 			bool any = false;
@@ -144,14 +119,6 @@ namespace UnityEngine
 				if (t != null && t.go.activeInHierarchy) return t.go;
 			}
 			return null;
-		}
-		public static GameObject FindWithTag(string tag) { GameObject[] a = FindGameObjectsWithTag(tag); return a.Length > 0 ? a[0] : null; }
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			List<GameObject> l = new List<GameObject>();
-			foreach (GameObject g in Engine.Objects()) if (g.activeInHierarchy && g.tag == tag) l.Add(g);
-			return l.ToArray();
 		}
 	}
 }

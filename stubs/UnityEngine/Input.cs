@@ -19,12 +19,7 @@ namespace UnityEngine
 	{
 		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 rawPosition { get; set; }
-		public Vector2 deltaPosition { get; set; }
-		public float deltaTime { get; set; }
-		public int tapCount { get; set; }
 		public TouchPhase phase { get; set; }
-		public float pressure { get; set; }
 	}
 
 	public static class Input
@@ -63,29 +58,18 @@ namespace UnityEngine
 
 		static bool Held(KeyCode k) { return k >= KeyCode.Mouse0 && k <= KeyCode.Mouse2 ? buttons[k - KeyCode.Mouse0] : keys.Contains(k); }
 		static bool WasHeld(KeyCode k) { return k >= KeyCode.Mouse0 && k <= KeyCode.Mouse2 ? lastButtons[k - KeyCode.Mouse0] : lastKeys.Contains(k); }
-		public static bool GetKey(KeyCode key) { return Held(key); }
 		public static bool GetKeyDown(KeyCode key) { return Held(key) && !WasHeld(key); }
-		public static bool GetKeyUp(KeyCode key) { return !Held(key) && WasHeld(key); }
-		public static bool anyKey { get { return keys.Count > 0 || Array.IndexOf(buttons, true) >= 0; } }
-		public static bool anyKeyDown { get { foreach (KeyCode k in keys) if (!lastKeys.Contains(k)) return true; for (int i = 0; i < 3; i++) if (buttons[i] && !lastButtons[i]) return true; return false; } }
 		public static bool GetMouseButton(int button) { return buttons[button]; }
-		public static bool GetMouseButtonDown(int button) { return buttons[button] && !lastButtons[button]; }
-		public static bool GetMouseButtonUp(int button) { return !buttons[button] && lastButtons[button]; }
 		public static Vector3 mousePosition { get { return mouse; } }
 
-		public static float GetAxisRaw(string axisName)
+		public static float GetAxis(string axisName)
 		{
 			if (axisName == "Horizontal") return (keys.Contains(KeyCode.RightArrow) ? 1f : 0f) - (keys.Contains(KeyCode.LeftArrow) ? 1f : 0f);
 			if (axisName == "Vertical") return (keys.Contains(KeyCode.UpArrow) ? 1f : 0f) - (keys.Contains(KeyCode.DownArrow) ? 1f : 0f);
 			throw new ArgumentException("Input Axis " + axisName + " is not setup.");
 		}
-		public static float GetAxis(string axisName) { return GetAxisRaw(axisName); }
 
 		public static Touch[] touches { get { return (Touch[])touchList.Clone(); } }
-		public static int touchCount { get { return touchList.Length; } }
-		public static Touch GetTouch(int index) { return touchList[index]; }
-		public static bool touchSupported { get { return true; } }
-		public static bool multiTouchEnabled { get; set; } = true;
 		public static string[] GetJoystickNames() { return (string[])joysticks.Clone(); }
 	}
 }

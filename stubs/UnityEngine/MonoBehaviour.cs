@@ -19,14 +19,7 @@ namespace UnityEngine
 			return Engine.StartRoutine(this, routine);
 		}
 		public void StopCoroutine(IEnumerator routine) { Engine.StopRoutines(this, routine, null); }
-		public void StopCoroutine(Coroutine routine) { Engine.StopRoutines(this, null, routine); }
 		public void StopAllCoroutines() { Engine.StopRoutines(this, null, null); }
-		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, 0f); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
-		public void CancelInvoke() { Engine.CancelInvoke(this, null); }
-		public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
-		public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class YieldInstruction { }
@@ -48,33 +41,16 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public sealed class WaitForSecondsRealtime : YieldInstruction
-	{
-		internal float seconds;
-		public WaitForSecondsRealtime(float seconds) { this.seconds = seconds; }
-	}
-
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-
 	public sealed class WaitUntil : YieldInstruction
 	{
 		internal Func<bool> predicate;
 		public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
 	}
 
-	public sealed class WaitWhile : YieldInstruction
-	{
-		internal Func<bool> predicate;
-		public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-	}
-
 	public class AsyncOperation : YieldInstruction
 	{
 		Action<AsyncOperation> handlers;
 		public bool isDone { get; internal set; }
-		public float progress { get; internal set; }
-		public bool allowSceneActivation { get; set; } = true;
-		public int priority { get; set; }
 		public event Action<AsyncOperation> completed
 		{
 			add { if (isDone) Engine.Safe(() => value(this)); else handlers += value; }
@@ -83,7 +59,6 @@ namespace UnityEngine
 		internal void Finish()
 		{
 			isDone = true;
-			progress = 1f;
 			Action<AsyncOperation> h = handlers;
 			handlers = null;
 			if (h != null) foreach (Action<AsyncOperation> a in h.GetInvocationList()) Engine.Safe(() => a(this));

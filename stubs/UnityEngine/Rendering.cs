@@ -113,7 +113,6 @@ namespace UnityEngine
 		public Sprite sprite { get; set; }
 		public Color color { get; set; } = Color.white;
 		public bool flipX { get; set; }
-		public bool flipY { get; set; }
 	}
 
 	public class SkinnedMeshRenderer : Renderer
@@ -143,7 +142,6 @@ namespace UnityEngine
 
 	public class Collider : Component
 	{
-		public bool enabled { get; set; } = true;
 		public bool isTrigger { get; set; }
 	}
 
@@ -186,7 +184,6 @@ namespace UnityEngine
 	{
 		public float alpha { get; set; } = 1f;
 		public bool blocksRaycasts { get; set; } = true;
-		public bool interactable { get; set; } = true;
 	}
 
 	public class CanvasRenderer : Component { }

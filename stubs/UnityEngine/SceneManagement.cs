@@ -20,12 +20,9 @@ namespace UnityEngine.SceneManagement
 		internal SceneData d;
 		internal Scene(SceneData d) { this.d = d; }
 		public string name { get { return d != null ? d.name : null; } }
-		public string path { get { return d != null ? "Assets/Scenes/" + d.name + ".unity" : null; } }
 		public bool isLoaded { get { return d != null && d.loaded; } }
 		public int handle { get { return d != null ? d.handle : 0; } }
-		public int buildIndex { get { return -1; } }
 		public bool IsValid() { return d != null; }
-		public int rootCount { get { return GetRootGameObjects().Length; } }
 		public GameObject[] GetRootGameObjects()
 		{
 			List<GameObject> l = new List<GameObject>();
@@ -40,26 +37,17 @@ namespace UnityEngine.SceneManagement
 
 	public static class SceneManager
 	{
-		public static event Action<Scene, LoadSceneMode> sceneLoaded;
-		public static event Action<Scene> sceneUnloaded;
-		internal static void RaiseLoaded(Scene s, LoadSceneMode m) { if (sceneLoaded != null) Engine.Safe(() => sceneLoaded(s, m)); }
-		internal static void RaiseUnloaded(Scene s) { if (sceneUnloaded != null) Engine.Safe(() => sceneUnloaded(s)); }
-
 		public static int sceneCount { get { return Engine.scenes.Count; } }
 		public static Scene GetSceneAt(int index) { return new Scene(Engine.scenes[index]); }
-		public static Scene GetActiveScene() { return new Scene(Engine.activeScene); }
-		public static bool SetActiveScene(Scene scene) { if (!scene.isLoaded) return false; Engine.activeScene = scene.d; return true; }
 		public static Scene GetSceneByName(string name)
 		{
 			foreach (SceneData s in Engine.scenes) if (s.name == name) return new Scene(s);
 			return new Scene(null);
 		}
 		public static void LoadScene(string sceneName) { Engine.RequestLoad(sceneName, LoadSceneMode.Single); }
-		public static void LoadScene(string sceneName, LoadSceneMode mode) { Engine.RequestLoad(sceneName, mode); }
 		public static AsyncOperation LoadSceneAsync(string sceneName) { return Engine.RequestLoad(sceneName, LoadSceneMode.Single); }
 		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) { return Engine.RequestLoad(sceneName, mode); }
 		public static AsyncOperation UnloadSceneAsync(string sceneName) { return Engine.RequestUnload(sceneName); }
-		public static AsyncOperation UnloadSceneAsync(Scene scene) { return Engine.RequestUnload(scene.name); }
 		public static void MoveGameObjectToScene(GameObject go, Scene scene)
 		{
 			if (go == null || !scene.isLoaded) { Debug.LogError("MoveGameObjectToScene: invalid GameObject or scene"); return; }
