@@ -14,15 +14,6 @@ public class InputTests
 	// the start in the middle of a 3x3 floor, the end two rows above
 	const string Cross = "E..\n...\n.S.\n...\n";
 
-	static string Printed(Action act)
-	{
-		TextWriter old = Console.Out;
-		StringWriter w = new StringWriter();
-		Console.SetOut(w);
-		try { act(); } finally { Console.SetOut(old); }
-		return w.ToString();
-	}
-
 	static string At(int x, int z) { return "character: x=" + x + " z=" + z + " floor=1"; }
 
 	static void Pad(InputControlType c) { Game.Pad(c); Game.Run(0.8f); }
@@ -35,7 +26,7 @@ public class InputTests
 		Assert.Equal(PEGameController.ControllerTypeConnected.None, gc.controllerTypeConnected);
 		Game.Run(2.5f);
 		Assert.True(Cursor.visible); // without a controller the menu keeps the cursor
-		Assert.Contains("Xbox controller detected", Printed(() => Game.Pad(InputControlType.None)));
+		Assert.Contains("Xbox controller detected", TestGame.Printed(() => Game.Pad(InputControlType.None)));
 		Assert.Equal(PEGameController.ControllerTypeConnected.Xbox, gc.controllerTypeConnected);
 		Game.Frame();
 		Assert.False(Cursor.visible); // the mouse has not moved since the start
@@ -45,7 +36,7 @@ public class InputTests
 		Assert.True(Cursor.visible);
 		Game.Run(1f);
 		Assert.False(Cursor.visible);
-		Assert.Contains("Playstation controller detected", Printed(() => Game.Pad(InputControlType.None, 0, "Wireless PlayStation Controller")));
+		Assert.Contains("Playstation controller detected", TestGame.Printed(() => Game.Pad(InputControlType.None, 0, "Wireless PlayStation Controller")));
 		Assert.Equal(PEGameController.ControllerTypeConnected.Playstation, gc.controllerTypeConnected);
 	}
 

@@ -45,15 +45,6 @@ public class MenuTests
 
 	static void Down() { Game.Press(KeyCode.DownArrow); Game.Run(0.6f); }
 
-	static string Printed(Action act)
-	{
-		TextWriter old = Console.Out;
-		StringWriter w = new StringWriter();
-		Console.SetOut(w);
-		try { act(); } finally { Console.SetOut(old); }
-		return w.ToString();
-	}
-
 	[Fact]
 	public void StartMenuShowsTheSavedProgressAndTheVersion()
 	{
@@ -212,12 +203,12 @@ public class MenuTests
 	public void CreditsAndLinks()
 	{
 		Menu();
-		string urls = Printed(() => { Game.Click("ButtonPremium"); Game.Click("ButtonRating"); });
+		string urls = TestGame.Printed(() => { Game.Click("ButtonPremium"); Game.Click("ButtonRating"); });
 		Assert.Contains("OpenURL: http://www.studio.example/", urls);
 		Assert.Contains("OpenURL: https://www.studio.example", urls);
 		Game.Click("ButtonCredits");
 		TestGame.RunUntil(() => TestGame.Loaded(PEValuesMapping.SCENENAME_CREDIT), 3);
-		urls = Printed(() =>
+		urls = TestGame.Printed(() =>
 		{
 			foreach (string b in new[] { "Internet", "Instagram", "Facebook", "Twitter", "Discord", "Wishlist" }) Game.Click("Credits" + b);
 		});

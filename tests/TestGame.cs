@@ -59,4 +59,14 @@ static class TestGame
 			Game.Frame();
 		}
 	}
+
+	// What the game prints to the console while the action runs.
+	public static string Printed(Action act)
+	{
+		TextWriter old = Console.Out;
+		StringWriter w = new StringWriter();
+		Console.SetOut(w);
+		try { act(); } finally { Console.SetOut(old); }
+		return w.ToString();
+	}
 }
