@@ -235,6 +235,7 @@ public partial class PELevelController : MonoBehaviour
 								((PEBoxElement)aboveElement.GetElementActions()).AddRenderAction(beginFall);
 								((PEBoxElement)aboveElement.GetElementActions()).AddRenderAction(PEBoxElement.GetAnimationActionFall(1));
 								aboveElement.SetSimulatedFloor(0);
+								aboveElement.MarkForDestruction(false);
 							}
 							else
 							{

@@ -195,19 +195,21 @@ public class TerrainRulesTests
 	}
 
 	[Fact]
-	public void RiverKillsAndCarriesABoxDownstreamUntilItFallsOff()
+	public void RiverKillsAndCarriesABoxAndWhatStandsOnItUntilTheyFallOff()
 	{
-		Enter("S..\nB..\n>>>");
-		Go(Down);
-		Assert.Equal("0,2", At("B1"));
-		Go(Right);
-		Assert.Equal("0,1", At("B1"));
-		Go(Right);
-		Assert.Equal("0,0", At("B1"));
-		Go(Up);
-		Assert.Equal("gone", At("B1")); // fell off the river's end
+		Enter("...\nSBv\n.Bv\n<<<");
+		Go(Right, Up);
+		Assert.Equal("1,0", At("B1")); // pushed in at 2,0, drifted one tile
 		Go(Down, Down);
-		Assert.Equal("2,2", Char()); // drowned, back on the start
+		Assert.Equal("0,1", At("B2")); // pushed onto B1 as it drifted there
+		Assert.Equal(1, Info("B2").Floor);
+		Go(Right);
+		Assert.Equal("0,2", At("B1"));
+		Assert.Equal("0,2", At("B2")); // carried
+		Assert.Equal("2,2", Char()); // drowned at 1,0, back on the start
+		Go(Right);
+		Assert.Equal("gone", At("B1")); // fell off the river's end
+		Assert.Equal("gone", At("B2")); // with what it carried
 	}
 
 	[Fact]
