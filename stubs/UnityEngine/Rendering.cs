@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: renderers, materials, sprites, textures, meshes, colliders, camera, screen, canvas (values only, nothing drawn)
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine.Rendering
 {
@@ -25,18 +24,13 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
-		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-		public void SetColor(string name, Color value) { colors[name] = value; }
-		public Color GetColor(string name) { Color c; return colors.TryGetValue(name, out c) ? c : Color.white; }
+		public void SetColor(string name, Color value) { }
 	}
 
 	public class Sprite : Object { }
 
 	public class Texture : Object
 	{
-		public int width { get; protected set; }
-		public int height { get; protected set; }
 		public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
 		public int anisoLevel { get; set; } = 1;
 		public TextureWrapMode wrapMode { get; set; }
@@ -46,43 +40,21 @@ namespace UnityEngine
 	public class Texture2D : Texture
 	{
 		byte[] raw;
-		public Texture2D(int width, int height) { this.width = width; this.height = height; raw = new byte[width * height * 4]; }
+		public Texture2D(int width, int height) { raw = new byte[width * height * 4]; }
 		public byte[] GetRawTextureData() { return (byte[])raw.Clone(); }
 		public void LoadRawTextureData(byte[] data) { raw = (byte[])data.Clone(); }
 		public void Apply() { }
 	}
 
-	public class Mesh : Object
-	{
-		public Vector3[] vertices { get; set; } = new Vector3[0];
-		public int[] triangles { get; set; } = new int[0];
-	}
+	public class Mesh : Object { }
 
-	public struct BoneWeight
-	{
-		public int boneIndex0, boneIndex1, boneIndex2, boneIndex3;
-		public float weight0, weight1, weight2, weight3;
-	}
+	public struct BoneWeight { }
 
-	public struct GradientColorKey
-	{
-		public Color color;
-		public float time;
-		public GradientColorKey(Color col, float time) { color = col; this.time = time; }
-	}
+	public struct GradientColorKey { }
 
-	public struct GradientAlphaKey
-	{
-		public float alpha;
-		public float time;
-		public GradientAlphaKey(float alpha, float time) { this.alpha = alpha; this.time = time; }
-	}
+	public struct GradientAlphaKey { }
 
-	public class Gradient
-	{
-		public GradientColorKey[] colorKeys { get; set; } = new GradientColorKey[0];
-		public GradientAlphaKey[] alphaKeys { get; set; } = new GradientAlphaKey[0];
-	}
+	public class Gradient { }
 
 	public class Renderer : Component
 	{
@@ -115,10 +87,7 @@ namespace UnityEngine
 		public bool flipX { get; set; }
 	}
 
-	public class SkinnedMeshRenderer : Renderer
-	{
-		public Mesh sharedMesh { get; set; }
-	}
+	public class SkinnedMeshRenderer : Renderer { }
 
 	public class LineRenderer : Renderer
 	{
@@ -140,45 +109,19 @@ namespace UnityEngine
 		public void SetPositions(Vector3[] positions) { points = (Vector3[])positions.Clone(); }
 	}
 
-	public class Collider : Component
-	{
-		public bool isTrigger { get; set; }
-	}
+	public class Collider : Component { }
 
-	public class BoxCollider : Collider
-	{
-		public Vector3 center { get; set; }
-		public Vector3 size { get; set; } = Vector3.one;
-	}
+	public class BoxCollider : Collider { }
 
-	public class SphereCollider : Collider
-	{
-		public Vector3 center { get; set; }
-		public float radius { get; set; } = 0.5f;
-	}
+	public class SphereCollider : Collider { }
 
-	public class CapsuleCollider : Collider
-	{
-		public Vector3 center { get; set; }
-		public float radius { get; set; } = 0.5f;
-		public float height { get; set; } = 2f;
-	}
+	public class CapsuleCollider : Collider { }
 
-	public class MeshCollider : Collider
-	{
-		public Mesh sharedMesh { get; set; }
-		public bool convex { get; set; }
-	}
+	public class MeshCollider : Collider { }
 
-	public class Collider2D : Behaviour
-	{
-		public bool isTrigger { get; set; }
-	}
+	public class Collider2D : Behaviour { }
 
-	public class PolygonCollider2D : Collider2D
-	{
-		public Vector2[] points { get; set; } = new Vector2[0];
-	}
+	public class PolygonCollider2D : Collider2D { }
 
 	public class CanvasGroup : Behaviour
 	{
