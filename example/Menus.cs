@@ -17,7 +17,7 @@ namespace Example
 		}
 
 		// A menu scene's first part: its loader and the fading screen.
-		static void MenuLoader<T>() where T : PEGUIMenuLoader
+		internal static void MenuLoader<T>() where T : PEGUIMenuLoader
 		{
 			Scenes.FadingScreen();
 			Add<T>(Go("MenuLoader"));
@@ -29,7 +29,7 @@ namespace Example
 		}
 
 		// A level button with the children the menu looks for (todo, finish, images).
-		static Button LevelButton(GameObject parent, string name, UnityEngine.Events.UnityAction onClick)
+		internal static Button LevelButton(GameObject parent, string name, UnityEngine.Events.UnityAction onClick)
 		{
 			Button b = Build.Button(parent, name, onClick);
 			Add<Image>(Go("todo", b.gameObject));
@@ -38,13 +38,35 @@ namespace Example
 			return b;
 		}
 
-		static GameObject Window(GameObject parent, PEGUIStartMenuV2 menu)
+		// The quit window, its buttons named <prefix>QuitYes and <prefix>QuitNo.
+		internal static GameObject Window(GameObject parent, string prefix, UnityEngine.Events.UnityAction quit, UnityEngine.Events.UnityAction cancel)
 		{
 			GameObject q = Go("QuitWindow", parent);
-			Build.Button(q, "QuitYes", menu.QuitGame);
-			Build.Button(q, "QuitNo", () => menu.ToggleQuitScreen(false));
+			Build.Button(q, prefix + "QuitYes", quit);
+			Build.Button(q, prefix + "QuitNo", cancel);
 			q.SetActive(false);
 			return q;
+		}
+
+		// The pad navigation for that many chapters; with the settings screen's sliders, its controller settings too.
+		internal static PEControllerButtonNavigationManager Navigation(GameObject root, int chapters, Slider music = null, Slider sfx = null)
+		{
+			GameObject nav = Go("ButtonNavigation", root);
+			PEControllerButtonNavigationManager bm = Add<PEControllerButtonNavigationManager>(nav);
+			bm.audioSource = Add<AudioSource>(nav);
+			bm.clipSelection = Clip("selection");
+			bm.clipClick = Clip("click");
+			if (music != null)
+			{
+				PEControllerSettings cs = Add<PEControllerSettings>(Go("ControllerSettings", nav));
+				cs.music = music;
+				cs.soundFX = sfx;
+				cs.audioSource = bm.audioSource;
+				cs.clipSelection = bm.clipSelection;
+				bm.buttonSettings = cs;
+			}
+			bm.chapters = new PEControllerMenuNavigationManager[chapters];
+			return bm;
 		}
 
 		// ---------- STARTCONTENT: the Persephone menu ----------
@@ -127,21 +149,10 @@ namespace Example
 			menu.hadesCube4 = Inactive(Go("HadesCube4", main));
 			menu.hadesCube5 = Inactive(Go("HadesCube5", main));
 			menu.hadesButton = Inactive(Build.Button(main, "HadesButton", menu.toHadesMenu).gameObject);
-			menu.QuitWindow = Window(root, menu);
+			menu.QuitWindow = Window(root, "", menu.QuitGame, () => menu.ToggleQuitScreen(false));
 
 			// controller navigation
-			GameObject nav = Go("ButtonNavigation", root);
-			PEControllerButtonNavigationManager bm = Add<PEControllerButtonNavigationManager>(nav);
-			bm.audioSource = Add<AudioSource>(nav);
-			bm.clipSelection = Clip("selection");
-			bm.clipClick = Clip("click");
-			PEControllerSettings cs = Add<PEControllerSettings>(Go("ControllerSettings", nav));
-			cs.music = music;
-			cs.soundFX = sfx;
-			cs.audioSource = bm.audioSource;
-			cs.clipSelection = bm.clipSelection;
-			bm.buttonSettings = cs;
-			bm.chapters = new PEControllerMenuNavigationManager[5];
+			PEControllerButtonNavigationManager bm = Navigation(root, 5, music, sfx);
 			menu.buttonManager = bm;
 
 			// chapters 1 to 5
@@ -184,7 +195,7 @@ namespace Example
 			em.effect = Inactive(Go("ClickEffect", fx));
 		}
 
-		static void SetLevelField(PEControllerMenuNavigationManager cn, string field, PEControllerButton b)
+		internal static void SetLevelField(PEControllerMenuNavigationManager cn, string field, PEControllerButton b)
 		{
 			System.Reflection.FieldInfo f = typeof(PEControllerMenuNavigationManager).GetField(field);
 			if (f != null) f.SetValue(cn, b);

@@ -1,5 +1,4 @@
 // The Unity player's part: the Demeter and Hades menus, the credits and the notice ("HW") screen, built in code with their buttons wired as the scene files wire them.
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.UI;
@@ -14,27 +13,12 @@ namespace Example
 
 		public static void Register()
 		{
-			Engine.RegisterScene(PEValuesMapping.SCENENAME_DEMETER, () => Loader<PEGUIDemeterMenuLoader>());
+			Engine.RegisterScene(PEValuesMapping.SCENENAME_DEMETER, () => Menus.MenuLoader<PEGUIDemeterMenuLoader>());
 			Engine.RegisterScene(PEValuesMapping.SCENENAME_DEMETERCONTENT, BuildDemeterContent);
-			Engine.RegisterScene(PEValuesMapping.SCENENAME_HADES, () => Loader<PEGUIHadesMenuLoader>());
+			Engine.RegisterScene(PEValuesMapping.SCENENAME_HADES, () => Menus.MenuLoader<PEGUIHadesMenuLoader>());
 			Engine.RegisterScene(PEValuesMapping.SCENENAME_HADESCONTENT, BuildHadesContent);
 			Engine.RegisterScene(PEValuesMapping.SCENENAME_CREDIT, BuildCredits);
 			Engine.RegisterScene(Notice, BuildNotice);
-		}
-
-		static void Loader<T>() where T : PEGUIMenuLoader
-		{
-			Scenes.FadingScreen();
-			Add<T>(Go("MenuLoader"));
-		}
-
-		static Button LevelButton(GameObject parent, string name, UnityEngine.Events.UnityAction onClick)
-		{
-			Button b = Build.Button(parent, name, onClick);
-			Add<Image>(Go("todo", b.gameObject));
-			Add<Image>(Go("finish", b.gameObject));
-			Add<PEControllerButton>(b.gameObject);
-			return b;
 		}
 
 		// The level buttons of a chapter screen, named Level<chapter>_<nn>, with the pad navigation's fields.
@@ -44,30 +28,9 @@ namespace Example
 			for (int l = 1; l <= count; l++)
 			{
 				int level = l;
-				Button b = LevelButton(levels, "Level" + chapter + "_" + l.ToString("00"), () => load(level));
-				FieldInfo f = typeof(PEControllerMenuNavigationManager).GetField("level" + l);
-				if (f != null) f.SetValue(cn, b.GetComponent<PEControllerButton>());
+				Button b = Menus.LevelButton(levels, "Level" + chapter + "_" + l.ToString("00"), () => load(level));
+				Menus.SetLevelField(cn, "level" + l, b.GetComponent<PEControllerButton>());
 			}
-		}
-
-		static GameObject Window(GameObject parent, string prefix, UnityEngine.Events.UnityAction quit, UnityEngine.Events.UnityAction cancel)
-		{
-			GameObject q = Go("QuitWindow", parent);
-			Build.Button(q, prefix + "QuitYes", quit);
-			Build.Button(q, prefix + "QuitNo", cancel);
-			q.SetActive(false);
-			return q;
-		}
-
-		static PEControllerButtonNavigationManager Navigation(GameObject root, int chapters)
-		{
-			GameObject nav = Go("ButtonNavigation", root);
-			PEControllerButtonNavigationManager bm = Add<PEControllerButtonNavigationManager>(nav);
-			bm.audioSource = Add<AudioSource>(nav);
-			bm.clipSelection = Clip("selection");
-			bm.clipClick = Clip("click");
-			bm.chapters = new PEControllerMenuNavigationManager[chapters];
-			return bm;
 		}
 
 		static PEControllerMenuNavigationManager ChapterNavigation(GameObject levels, PEControllerButtonNavigationManager bm, int chapter, int index)
@@ -130,15 +93,9 @@ namespace Example
 			menu.hadesCube4 = Inactive(Go("HadesCube4", main));
 			menu.hadesCube5 = Inactive(Go("HadesCube5", main));
 			menu.hadesButton = Inactive(Build.Button(main, "DemeterToHades", menu.ToHadesMenu).gameObject);
-			menu.QuitWindow = Window(root, "Demeter", menu.QuitGame, () => menu.ToggleQuitScreen(false));
+			menu.QuitWindow = Menus.Window(root, "Demeter", menu.QuitGame, () => menu.ToggleQuitScreen(false));
 
-			PEControllerButtonNavigationManager bm = Navigation(root, 4);
-			PEControllerSettings cs = Add<PEControllerSettings>(Go("ControllerSettings", bm.gameObject));
-			cs.music = music;
-			cs.soundFX = sfx;
-			cs.audioSource = bm.audioSource;
-			cs.clipSelection = bm.clipSelection;
-			bm.buttonSettings = cs;
+			PEControllerButtonNavigationManager bm = Menus.Navigation(root, 4, music, sfx);
 			menu.buttonManager = bm;
 
 			for (int c = 6; c <= 9; c++)
@@ -163,7 +120,7 @@ namespace Example
 				LevelButtons(levels, cn, c, menu.LoadLevel);
 				// a chapter's secret is its third secret state (PEGameController.SetChapterSecretState); secret number c-1 (5..8)
 				int secret = c - 1;
-				cn.levelSecret = LevelButton(levels, "LevelBonus" + c + "_3", () => menu.LoadSecret(secret)).GetComponent<PEControllerButton>();
+				cn.levelSecret = Menus.LevelButton(levels, "LevelBonus" + c + "_3", () => menu.LoadSecret(secret)).GetComponent<PEControllerButton>();
 			}
 			ButtonEffects(root);
 		}
@@ -184,9 +141,9 @@ namespace Example
 			Build.Button(hm, "HadesCredits", menu.LoadCredit);
 			Build.Button(hm, "HadesExit", menu.Exit);
 			Build.Button(hm, "HadesCinematic1", () => menu.LoadCinematic(1));
-			menu.QuitWindow = Window(root, "Hades", menu.QuitGame, () => menu.ToggleQuitScreen(false));
+			menu.QuitWindow = Menus.Window(root, "Hades", menu.QuitGame, () => menu.ToggleQuitScreen(false));
 
-			PEControllerButtonNavigationManager bm = Navigation(root, 1);
+			PEControllerButtonNavigationManager bm = Menus.Navigation(root, 1);
 			menu.buttonManager = bm;
 			GameObject levels = Go("LevelsChapter", hm);
 			Menus.Anm(levels, "LvlPillar");
