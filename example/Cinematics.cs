@@ -7,14 +7,11 @@ namespace Example
 {
 	public static class Cinematics
 	{
-		// The pre-end cinematic (PreEndCinematicScript): no code names its scene; it leads to SCENENAME_CINEMATIC_END2.
-		public const string PreEnd = "cinematic_pre_end";
-
 		public static void Register()
 		{
 			Reg<FirstCinematicScript>(PEValuesMapping.SCENENAME_CINEMATIC_1, 12f, true);
 			Reg<EndCinematic01Script>(PEValuesMapping.SCENENAME_CINEMATIC_END1, 12f, false);
-			Reg<PreEndCinematicScript>(PreEnd, 8f, false);
+			Reg<PreEndCinematicScript>(PEValuesMapping.SCENENAME_CINEMATIC_PRE_END, 8f, false);
 			Reg<EndCinematic02Script>(PEValuesMapping.SCENENAME_CINEMATIC_END2, 12f, false);
 			Reg<FirstDemeterCinematicScript>(PEValuesMapping.SCENENAME_DEMETER_CINEMATIC_1, 12f, true);
 			Reg<DemeterCinematicCh9Script>(PEValuesMapping.SCENENAME_DEMETER_CINEMATIC_2, 12f, true);

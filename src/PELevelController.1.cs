@@ -471,18 +471,9 @@ public partial class PELevelController : MonoBehaviour
 	{
 		PEDebugUtils.FlushPatternDirection();
 		gameController.SetPlayerMoveInputActive(false);
-		gameController.SetBossLevelFinished(true);
-		AnalyticsEvent.LevelComplete(gameController.GetCurrentChapterName() + "-" + platformList[currentPlatform], null);
 		PEAchievementManager.Instance.CheckAndUnlockAchievement(PEValuesMapping.ACH_THE_END);
 
-		gui.SetNextSceneToLoad(PEValuesMapping.SCENENAME_CINEMATIC_END2);
-		gameController.SetCurrentChapterNumber(5);
-		gameController.SetCurrentPlatform(0);
-		if (gameController.GetCurrentDiscoveresdChapter() == PEValuesMapping.MAX_CHAPTER_PERSEPHONE)
-		{
-			gameController.SetDiscoveredChapter(PEValuesMapping.MAX_CHAPTER_PERSEPHONE + 1);
-			gameController.SetMostAdvancedPlatform(0);
-		}
+		gui.SetNextSceneToLoad(PEValuesMapping.SCENENAME_CINEMATIC_PRE_END);
 		gui.FadeIn();
 	}
 }

@@ -122,6 +122,7 @@ public static class PEValuesMapping
 	public const string SCENENAME_CINEMATIC_1 = "cinematic_1";
 	public const string SCENENAME_CINEMATIC_END1 = "cinematic_end1";
 	public const string SCENENAME_CINEMATIC_END2 = "cinematic_end2";
+	public const string SCENENAME_CINEMATIC_PRE_END = "cinematic_pre_end";
 	public const string SCENENAME_CREDIT = "credits";
 	public const string SCENENAME_DEMETER = "menu_demeter";
 	public const string SCENENAME_DEMETERCONTENT = "menu_demeter_content";

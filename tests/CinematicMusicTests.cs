@@ -56,13 +56,12 @@ public class CinematicMusicTests
 		Assert.Equal(music, Playing(Music) + " " + Playing(Ambient));
 	}
 
-	// How each ending starts: a chapter's last end tile, the boss's closing flames (their clip's event), or a direct load
-	// where no code names the scene (the pre-end cinematic) or the chapter cannot be finished here (Hades).
+	// How each ending starts: a chapter's last end tile, the boss's closing flames (their clip's event, through the pre-end
+	// cinematic), or a direct load where the chapter cannot be finished here (Hades).
 	[Theory]
 	[InlineData("ch9", PEValuesMapping.SCENENAME_DEMETER_CINEMATIC_END, "demeterEnd0", PEValuesMapping.SCENENAME_CREDIT)]
 	[InlineData("boss", PEValuesMapping.SCENENAME_CINEMATIC_END1, "end20", PEValuesMapping.SCENENAME_CREDIT)]
-	[InlineData("flames", PEValuesMapping.SCENENAME_CINEMATIC_END2, "end20", PEValuesMapping.SCENENAME_CREDIT)]
-	[InlineData("load", Cinematics.PreEnd, "startMenu", PEValuesMapping.SCENENAME_CINEMATIC_END2)]
+	[InlineData("flames", PEValuesMapping.SCENENAME_CINEMATIC_PRE_END, "boss", PEValuesMapping.SCENENAME_CINEMATIC_END2)]
 	[InlineData("load", PEValuesMapping.SCENENAME_HADES_CINEMATIC_END, "-", PEValuesMapping.SCENENAME_CREDIT)]
 	public void EndingsPlayTheirCinematicIntoTheNextScene(string how, string cinematic, string music, string next)
 	{
@@ -84,7 +83,7 @@ public class CinematicMusicTests
 		TestGame.RunUntil(() => TestGame.Loaded(cinematic), 10);
 		Game.Run(1.5f);
 		Assert.StartsWith(music, Playing(Music));
-		if (how != "flames") Assert.False(Gc.IsBossFightModeOn()); // the second ending's script does not turn it off
+		Assert.False(Gc.IsBossFightModeOn());
 		Assert.Equal(next == PEValuesMapping.SCENENAME_CINEMATIC_END2 ? next : PEValuesMapping.SCENENAME_CREDIT, Gc.GetCurrentChapterName());
 		Game.Run(8f);
 		Assert.True(TestGame.Loaded(cinematic));
@@ -93,6 +92,16 @@ public class CinematicMusicTests
 		{
 			// it fades with the Hades menu's music into the credits, whose Back leads to the Hades menu
 			Assert.Equal("hadesMenu0", Playing(Music));
+		}
+		if (how == "flames")
+		{
+			// then the second ending, the credits, and Demeter's first chapter opens at its first platform
+			TestGame.RunUntil(() => TestGame.Loaded(PEValuesMapping.SCENENAME_CREDIT), 20);
+			Game.Run(2f);
+			ClickTo("CreditsBack DemeterButton ButtonDown Level6_01", PEValuesMapping.SCENENAME_CHAPTER_6);
+			TestGame.RunUntil(() => Gc.GetCurrentLevelController() != null && Gc.GetCurrentLevelController().GetCharacter() != null, 10);
+			Assert.Equal(0, Gc.GetCurrentLevelController().GetCurrentPlatformNumber());
+			Assert.False(Gc.IsBossFightModeOn());
 		}
 	}
 
