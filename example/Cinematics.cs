@@ -30,13 +30,6 @@ namespace Example
 
 		public const float FlamesLength = 3f;
 
-		// A level scene's music: its scene file starts it (no script of the chapters does).
-		public static void SceneMusic(string scene)
-		{
-			Timed t = Add<Timed>(Go("SceneMusic"));
-			t.action = () => PEMusicManager.GetInstance().PlayMusicFor(scene);
-		}
-
 		static void Reg<T>(string scene, float length, bool wall) where T : PECinematicScript
 		{
 			Engine.RegisterScene(scene, () => BuildCinematic<T>(length, wall));
@@ -84,8 +77,7 @@ namespace Example
 		}
 	}
 
-	// A cinematic's timeline: fades in, puts the game in cinematic mode (the pad's pass button skips), shows the skip
-	// button once visible, signals the props half way and calls the director's EndCinematic at the end.
+	// A cinematic's timeline: fades in, shows the skip button once visible, signals the props half way and calls the director's EndCinematic at the end.
 	public class CinematicTimeline : MonoBehaviour
 	{
 		public PECinematicScript director;
@@ -101,9 +93,6 @@ namespace Example
 		void Start()
 		{
 			start = Time.time;
-			PEGameController gc = PEGameController.GetInstance();
-			gc.SetMenuMode(false);
-			gc.SetCinematicModeOn();
 			fading.FadOut();
 		}
 

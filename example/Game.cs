@@ -18,7 +18,7 @@ namespace Example
 		static InputDevice pad;
 
 		// Starts the game as the player does: the first scene, with the save under dataDir and layouts from layoutsDir.
-		public static void Boot(string dataDir, string layoutsDir = null)
+		public static void Boot(string dataDir, string layoutsDir = null, string firstScene = Scenes.Splash)
 		{
 			if (dataDir != null) Application.SetPersistentDataPath(dataDir);
 			Layouts.Dir = layoutsDir;
@@ -31,7 +31,7 @@ namespace Example
 			else Engine.Reset();
 			Anim.Clear();
 			pad = null;
-			Engine.LoadFirstScene(Scenes.Splash);
+			Scenes.LoadFirst(firstScene);
 		}
 
 		public static void Frame()
@@ -165,7 +165,7 @@ namespace Example
 			List<PEElementInfo> map = (List<PEElementInfo>)typeof(PELevelController).GetField("currentPlatformMap", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(lc);
 			foreach (PEElementInfo info in map.ToArray())
 			{
-				if (info == null || info.gameObject == ch || info.tag == PEValuesMapping.TAG_GROUND_TILE) continue;
+				if (info == null || info.IsMarkedForDestruction() || info.gameObject == ch || info.tag == PEValuesMapping.TAG_GROUND_TILE) continue;
 				if (info.tag == PEValuesMapping.TAG_CORPS) { corpses++; sb.AppendLine("corpse: " + Where(info.gameObject)); continue; }
 				elements.Add(info.name + " " + info.tag + " " + Where(info.gameObject));
 			}
@@ -183,7 +183,7 @@ namespace Example
 			return string.Format(CultureInfo.InvariantCulture, "x={0} z={1} floor={2}", Math.Round(p.x, 2) + 0.0, Math.Round(p.z, 2) + 0.0, info != null ? info.Floor : 0);
 		}
 
-		// Runs one typed command; returns false on quit.
+		// Runs one typed command; returns false once the game quits.
 		public static bool Execute(string line)
 		{
 			string[] w = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
@@ -199,7 +199,7 @@ namespace Example
 				case "mouse": Mouse(F(w[1]), F(w[2]), w.Length < 4 || w[3] != "hover"); break;
 				case "pad": Pad((InputControlType)Enum.Parse(typeof(InputControlType), w[1], true), w.Length > 2 ? F(w[2]) : 0f, w.Length > 3 ? string.Join(" ", w, 3, w.Length - 3) : "Xbox Controller"); break;
 				case "show": Console.Write(Show()); break;
-				case "quit": return false;
+				case "quit": Application.Quit(); break;
 				default: Console.WriteLine("unknown command: " + w[0]); break;
 			}
 			return !Engine.QuitRequested;

@@ -141,13 +141,13 @@ namespace Example
 						Get(w[1]).GetComponent<PETeleporterTile>().linkedTeleporter = Get(w[2]).GetComponent<PEElementInfo>();
 						Get(w[2]).GetComponent<PETeleporterTile>().linkedTeleporter = Get(w[1]).GetComponent<PEElementInfo>();
 						break;
-					case "set": // set D1 open=false [field=value ...] on the tile's script, else on its PEElementInfo
+					case "set": // set D1 open=false [field=value ...] on the tile's script, else on its PEElementInfo (a part without either: its SpriteRenderer)
 						GameObject go = Get(w[1]);
 						for (int k = 2; k < w.Length; k++)
 						{
 							string[] kv = w[k].Split('=');
 							PEElementInfo info = go.GetComponent<PEElementInfo>();
-							object script = info != null ? (object)info.GetElementActions() : go.GetComponent<MonoBehaviour>();
+							object script = info != null ? (object)info.GetElementActions() : (object)go.GetComponent<MonoBehaviour>() ?? go.GetComponent<SpriteRenderer>();
 							if ((script == null || !SetMember(script, kv[0], kv[1], s => Get(s))) && (info == null || !SetMember(info, kv[0], kv[1], s => Get(s))))
 								Debug.LogWarning("layout " + scene + ": no member " + kv[0] + " on " + w[1]);
 						}

@@ -6,10 +6,11 @@ namespace Example
 {
 	public static partial class Layouts
 	{
-		// a arrow trap firing Sud, b arrow path (FX_ARROW over ground), c 360 arrow trap (set c1 pattern=NES0),
+		// a arrow trap firing Sud (firing Est: set a1launcher flipX=true), b arrow path (FX_ARROW over ground), c 360 arrow trap (set c1 pattern=NES0),
 		// d delayed poison (instant poison: set ground_X_Z tag=Poison isDeadlyToWalkOn=true), f artefact (stone; set f1 tag=ArtefactFire / ArtefactPuppet),
 		// g boulder launcher firing Sud (set g1 frequency=2; firing Est: set g1 hole=g1flip), h box generator, i oil barrel, j fire circuit ground
-		// (set j1 connectNord=true ...), k wood wall, l bad root, m deadly plant, e a door over an arrow path (set e1 open=false).
+		// (set j1 connectNord=true ...), k wood wall, l bad root, m deadly plant, e a door over an arrow path (set e1 open=false),
+		// t a bad root over an arrow path.
 		static partial void KindsHazards()
 		{
 			Kinds['a'] = (p, x, z, n) =>
@@ -17,7 +18,7 @@ namespace Example
 				p.Ground(x, z);
 				PEArrowTrapTile t = p.Tile<PEArrowTrapTile>(n, x, 1, z, PEValuesMapping.TAG_LAUNCH_ARROW, true, true, false, false);
 				Add<SpriteRenderer>(t.gameObject);
-				Child<SpriteRenderer>(t.gameObject, "launcher");
+				p.named[n + "launcher"] = Child<SpriteRenderer>(t.gameObject, "launcher").gameObject;
 			};
 			Kinds['b'] = (p, x, z, n) =>
 			{
@@ -91,14 +92,12 @@ namespace Example
 			Kinds['l'] = (p, x, z, n) =>
 			{
 				p.Ground(x, z);
-				PEBadRoot t = p.Tile<PEBadRoot>(n, x, 1, z, PEValuesMapping.TAG_BAD_ROOT, true, true, false, false);
-				t.rootAnimator = Anim.Add(t.gameObject, "badRoot");
-				Menus.Anm(t.gameObject, "impact");
-				Menus.Anm(t.gameObject, "BadRoot_FX_4");
-				Flames(t.gameObject);
-				GameObject m;
-				if (!p.named.TryGetValue("rootsManager", out m)) p.named["rootsManager"] = m = Go("rootsManager");
-				t.rootsManager = m.GetComponent<PEBadRootManager>() ?? Add<PEBadRootManager>(m);
+				BadRoot(p, x, z, n);
+			};
+			Kinds['t'] = (p, x, z, n) =>
+			{
+				Kinds['b'](p, x, z, n + "path");
+				BadRoot(p, x, z, n);
 			};
 			Kinds['m'] = (p, x, z, n) =>
 			{
@@ -109,6 +108,18 @@ namespace Example
 				t.attachedKickSud = Kick(t.gameObject, "kickSud");
 				t.attachedKickWest = Kick(t.gameObject, "kickWest");
 			};
+		}
+
+		static void BadRoot(Platform p, int x, int z, string n)
+		{
+			PEBadRoot t = p.Tile<PEBadRoot>(n, x, 1, z, PEValuesMapping.TAG_BAD_ROOT, true, true, false, false);
+			t.rootAnimator = Anim.Add(t.gameObject, "badRoot");
+			Menus.Anm(t.gameObject, "impact");
+			Menus.Anm(t.gameObject, "BadRoot_FX_4");
+			Flames(t.gameObject);
+			GameObject m;
+			if (!p.named.TryGetValue("rootsManager", out m)) p.named["rootsManager"] = m = Go("rootsManager");
+			t.rootsManager = m.GetComponent<PEBadRootManager>() ?? Add<PEBadRootManager>(m);
 		}
 
 		static GameObject Kick(GameObject parent, string name)

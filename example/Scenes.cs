@@ -11,6 +11,8 @@ namespace Example
 	public static class Scenes
 	{
 		public const string Splash = "Splash";
+		// What the splash holds that lives on (game controller, music, plug-ins, achievements, ES2), for another first scene.
+		const string Persistent = "Persistent";
 
 		// The chapter scenes: scene name -> (level data type, Demeter, Hades)
 		public static readonly List<KeyValuePair<string, Type>> Chapters = new List<KeyValuePair<string, Type>>
@@ -40,6 +42,7 @@ namespace Example
 		public static void RegisterAll()
 		{
 			Engine.RegisterScene(Splash, BuildSplash);
+			Engine.RegisterScene(Persistent, BuildPersistent);
 			Menus.Register();
 			MenusOther.Register(); Cinematics.Register();
 			foreach (KeyValuePair<string, Type> c in Chapters)
@@ -60,8 +63,27 @@ namespace Example
 			Prefabs.Register();
 		}
 
+		// The first scene (the splash by default): another one gets the splash's persistent objects built before it.
+		public static void LoadFirst(string scene)
+		{
+			if (scene != Splash) Engine.LoadFirstScene(Persistent);
+			Engine.LoadFirstScene(scene);
+		}
+
 		// ---------- splash (the first scene) ----------
 		static void BuildSplash()
+		{
+			BuildPersistent();
+			PEFadingScreenGUI fading = FadingScreen();
+			PEGUISplashFading splash = Add<PEGUISplashFading>(Go("GUI_Splash"));
+			splash.fadingScreen = fading;
+			// the splash logo's animation ends with an event that fades to the next scene
+			Timed logo = Add<Timed>(Go("SplashLogo"));
+			logo.delay = 3f;
+			logo.action = () => splash.CallFadeIn("");
+		}
+
+		static void BuildPersistent()
 		{
 			GameObject gc = Go("GameController");
 			PEGameController g = Add<PEGameController>(gc);
@@ -93,14 +115,6 @@ namespace Example
 			Add<PEPluginsManager>(Go("PluginsManager"));
 			Add<PEAchievementManager>(Go("AchievementManager"));
 			Add<ES2Init>(Go("ES2Init"));
-
-			PEFadingScreenGUI fading = FadingScreen();
-			PEGUISplashFading splash = Add<PEGUISplashFading>(Go("GUI_Splash"));
-			splash.fadingScreen = fading;
-			// the splash logo's animation ends with an event that fades to the next scene
-			Timed logo = Add<Timed>(Go("SplashLogo"));
-			logo.delay = 3f;
-			logo.action = () => splash.CallFadeIn("");
 		}
 
 		public static PEFadingScreenGUI FadingScreen(string name = null)
@@ -126,7 +140,6 @@ namespace Example
 				choice.GUI_menu = Go("GUI_menu");
 			}
 			if (scene == PEValuesMapping.SCENENAME_BOSS) Add<PEBossFightManager>(Go(PEValuesMapping.BOSS_FIGHT_MANAGER));
-			Cinematics.SceneMusic(scene);
 			if (scene == PEValuesMapping.SCENENAME_SECRET)
 			{
 				PESecretBackgroundManager bg = Add<PESecretBackgroundManager>(Go(PEValuesMapping.GO_BG_SECRET_MANAGER));

@@ -29,10 +29,6 @@ public class PEBossFightManager : MonoBehaviour
 	{
 		PEGameController.GetInstance().SetBossFightModeOn();
 		PEGameController.GetInstance().SetCurrentChapterName(PEValuesMapping.SCENENAME_BOSS);
-		if (PEMusicManager.GetInstance() != null)
-		{
-			PEMusicManager.GetInstance().PlayMusicFor(PEValuesMapping.SCENENAME_BOSS);
-		}
 	}
 
 	public void RegisterAsRandomKill(GameObject tile)

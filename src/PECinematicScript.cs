@@ -8,6 +8,8 @@ public abstract class PECinematicScript : MonoBehaviour
     public virtual void Awake()
     {
         sortingStrategy = GetComponent<SortingStrategy>();
+        PEGameController.GetInstance().SetMenuMode(false);
+        PEGameController.GetInstance().SetCinematicModeOn();
     }
 
     void Update()

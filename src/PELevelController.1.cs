@@ -35,6 +35,7 @@ public partial class PELevelController : MonoBehaviour
 			LoadPlatformAhead(currentPlatform + i, i == 1 ? PEValuesMapping.LAYER_NEXT : PEValuesMapping.LAYER_UNDER);
 		}
 		ResetSceneReloaded(op);
+		PEMusicManager.GetInstance().PlayMusicFor(gameObject.scene.name);
 	}
 
 	private void LoadPlatformAhead(int platformIndex, string layerName)

@@ -16,4 +16,13 @@ public class BootTests
 		TestGame.ToStartMenu();
 		Assert.False(TestGame.Loaded(PEValuesMapping.SCENENAME_CHOICE));
 	}
+
+	[Fact]
+	public void QuittingSavesThePlayedTime()
+	{
+		TestGame.Boot();
+		Example.Game.Run(5f);
+		Assert.False(Example.Game.Execute("quit"));
+		Assert.True(PEGameController.GetInstance().GetPlayedTime() >= 5f);
+	}
 }

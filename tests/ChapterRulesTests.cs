@@ -93,7 +93,7 @@ public class ChapterRulesTests
 		Step(KeyCode.UpArrow);
 		Assert.False(q.IsDeadlyThisTurn());
 		Step(KeyCode.UpArrow, 2.5f);
-		Assert.Contains("corpse: x=3 z=0 floor=1", Game.Show());
+		Assert.DoesNotContain("corpse:", Game.Show()); // it vanishes
 		Assert.Contains("character: x=0 z=0 floor=1", Game.Show());
 	}
 
@@ -180,8 +180,7 @@ public class ChapterRulesTests
 		Assert.Contains("character: x=3 z=1 floor=1", Game.Show());
 		Step(KeyCode.RightArrow);
 		Step(KeyCode.RightArrow, 2.5f);
-		Assert.Contains("character: x=0 z=1 floor=1", Game.Show());
-		Assert.Contains("corpse:", Game.Show());
+		Assert.Contains("character: x=0 z=1 floor=1", Game.Show()); // fell through the closed bridge
 	}
 
 	[Fact]

@@ -193,7 +193,7 @@ public class DemeterHadesTests
 		Game.Press(KeyCode.UpArrow);
 		TestGame.RunUntil(() => lc.desaturateScript.GetDesaturation() > 0.5f, 2); // the pylon fades the colours
 		Assert.False(door.IsOpen());
-		Assert.Contains("*1 Trash x=4 z=1", Game.Show());
+		Assert.DoesNotContain("*1 Trash", Game.Show()); // crushed
 		TestGame.RunUntil(() => lc.GetCharacter() != null && Game.Show().Contains("character: x=0 z=1") && !lc.IsWaitingForRender(), 5);
 		Assert.Contains("*1 Trash x=2 z=1 floor=1", Game.Show());
 		Assert.False(GameObject.Find("D1").GetComponent<PEDoorTile>().IsOpen());

@@ -244,16 +244,14 @@ public class MenuTests
 	[Fact]
 	public void NoticeScreenLeadsToTheMenuTheSaveImplies()
 	{
-		TestGame.Boot();
-		TestGame.RunUntil(() => TestGame.Loaded(PEValuesMapping.SCENENAME_CHOICE), 20);
-		PEGameController gc = PEGameController.GetInstance();
 		foreach (var c in new[] { Tuple.Create(false, PEGameController.LastMenu.Persephone, PEValuesMapping.SCENENAME_CHOICE),
 			Tuple.Create(true, PEGameController.LastMenu.Persephone, PEValuesMapping.SCENENAME_START),
 			Tuple.Create(true, PEGameController.LastMenu.Demeter, PEValuesMapping.SCENENAME_DEMETER),
 			Tuple.Create(true, PEGameController.LastMenu.Hades, PEValuesMapping.SCENENAME_HADES) })
 		{
-			SceneManager.LoadScene(MenusOther.Notice);
+			TestGame.BootAt(MenusOther.Notice);
 			Game.Run(1.5f);
+			PEGameController gc = PEGameController.GetInstance();
 			gc.SetMainMenuSeen(c.Item1);
 			gc.SetLastMenu(c.Item2);
 			Game.Click("NoticeNext");

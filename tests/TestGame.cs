@@ -13,11 +13,17 @@ static class TestGame
 	// Boots from the splash on a fresh save; layouts are pairs (platform scene name, layout text).
 	public static void Boot(params string[] layouts)
 	{
+		BootAt(Scenes.Splash, layouts);
+	}
+
+	// Boots from the given first scene, as `--first` does.
+	public static void BootAt(string firstScene, params string[] layouts)
+	{
 		string root = Path.Combine(Path.GetTempPath(), "persephone-tests", Guid.NewGuid().ToString("N"));
 		string dir = Path.Combine(root, "layouts");
 		Directory.CreateDirectory(dir);
 		for (int i = 0; i + 1 < layouts.Length; i += 2) File.WriteAllText(Path.Combine(dir, layouts[i] + ".txt"), layouts[i + 1]);
-		Game.Boot(Path.Combine(root, "data"), dir);
+		Game.Boot(Path.Combine(root, "data"), dir, firstScene);
 		Game.Frame();
 	}
 
