@@ -48,11 +48,6 @@ public class PECerberManager : PEGameElement
 		}
 	}
 
-	public Boolean IsActive()
-	{
-		return active;
-	}
-
 	public Boolean IsAttackTurn(int cycle)
 	{
 		return active && attackEvery > 0 && sequence.Length > 0 && cycle % attackEvery == 0;

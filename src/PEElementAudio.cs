@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Plays the one sound of an element (fire, boulder, sample of the settings) at the saved SFX level.
+/// Plays the one sound of an element (fire, boulder, sample of the settings).
 /// </summary>
 public class PEElementAudio : MonoBehaviour
 {
@@ -15,17 +15,7 @@ public class PEElementAudio : MonoBehaviour
 		{
 			source.clip = clip;
 		}
-		source.volume = PESupervisorAudio.GetSFXVolume();
 		source.Play();
-	}
-
-	// the SFX level applies to a playing sound too, as the mixer's does
-	void Update()
-	{
-		if (audioSource != null && audioSource.isPlaying)
-		{
-			audioSource.volume = PESupervisorAudio.GetSFXVolume();
-		}
 	}
 
 	public void StopAudio()

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Plays the sound effects of a menu or an element by clip name, at the saved SFX level.
+/// Plays the sound effects of a menu or an element by clip name (the mixer's SFX group sets their level).
 /// </summary>
 public class PESupervisorAudio : MonoBehaviour
 {
@@ -14,7 +14,7 @@ public class PESupervisorAudio : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Plays the clip, if any, on the source (else the object's own, added if none) at the SFX level; returns the source.
+	/// Plays the clip, if any, on the source (else the object's own, added if none); returns the source.
 	/// </summary>
 	public static AudioSource Play(GameObject owner, AudioSource source, AudioClip clip)
 	{
@@ -30,33 +30,9 @@ public class PESupervisorAudio : MonoBehaviour
 		{
 			source.Stop();
 			source.clip = clip;
-			source.volume = GetSFXVolume();
 			source.Play();
 		}
 		return source;
-	}
-
-	// the SFX level applies to a playing sound too, as the mixer's does
-	void Update()
-	{
-		if (audioSource != null && audioSource.isPlaying)
-		{
-			audioSource.volume = GetSFXVolume();
-		}
-	}
-
-	/// <summary>
-	/// The volume of the SFX level saved by the menus' settings (mixer decibels, -80 = mute).
-	/// </summary>
-	public static float GetSFXVolume()
-	{
-		PEGameController gameController = PEGameController.GetInstance();
-		float level = gameController != null ? gameController.GetCurrentSFXLvl() : 0f;
-		if (level <= -80f)
-		{
-			return 0f;
-		}
-		return Mathf.Clamp01(Mathf.Pow(10f, level / 20f));
 	}
 
 	public static AudioClip GetClip(AudioClip[] clips, string clipName)

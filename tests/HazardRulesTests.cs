@@ -85,7 +85,7 @@ public class HazardRulesTests
 	}
 
 	[Fact]
-	public void ArrowTrapsKillBreakBoxesOnTheFourthHitAndStopAtClosedDoors()
+	public void ArrowTrapsKillBreakBoxesOnTheFourthHitAndStopAtClosedDoorsAndStoneCorpses()
 	{
 		// trap at x=4 z=2 firing Sud along z=2; box at x=3 z=1; closed door on the path at x=1; S at x=0 z=0
 		Enter("a..\nbB.\nb..\ne..\nb.S\n---\nset e1 open=false\nset a1 frequency=2\n", "ch1_platform_learnCorps", "...\n.c.\n.b.\n.bS\n---\nset c1 pattern=0S\n");
@@ -104,6 +104,15 @@ public class HazardRulesTests
 		}
 		Assert.Equal(3, stages);
 		Assert.DoesNotContain("B1", Game.Show()); // broken by the fourth hit
+		// trap at x=1 z=3 firing Est each turn along x=1, a bad root on its path at z=1; stone artefact at x=0 z=3; S at x=0 z=0
+		Enter("....\nabtb\nf..S\n---\nset a1launcher flipX=true\n");
+		Move(KeyCode.LeftArrow);
+		Assert.DoesNotContain("t1 BadRoot", Game.Show()); // killed by the first arrow
+		Moves(KeyCode.LeftArrow, KeyCode.UpArrow);
+		See("corpse: x=1 z=2 floor=1", "character: x=0 z=0 floor=1");
+		// a stone corpse on the path stops the arrows: standing behind it is safe
+		Moves(KeyCode.UpArrow, KeyCode.LeftArrow);
+		See("character: x=1 z=1 floor=1", "corpses left: 2");
 	}
 
 	[Fact]
@@ -132,23 +141,6 @@ public class HazardRulesTests
 		string s = Game.Show();
 		Assert.DoesNotContain("l1", s);
 		Assert.Equal(2, s.Split("BolderEnemies").Length - 1); // the ones past the root fell off the edge
-	}
-
-	[Fact]
-	public void ArrowsEveryTurnBreakABoxOnceAndAStoneCorpseStopsThem()
-	{
-		// trap at x=3 z=3 firing Sud each turn along z=3; box at x=2 z=2; stone artefact at x=0 z=1; S at x=0 z=0
-		Enter("a...\nbB..\nb...\nb.fS\n");
-		Moves(KeyCode.UpArrow, KeyCode.UpArrow, KeyCode.LeftArrow, KeyCode.LeftArrow);
-		See("B1 BoxTile x=2 z=3 floor=1");
-		// hit each turn: broken by the fourth hit, then gone from the map (not hit again and again)
-		for (int i = 0; i < 6; i++) Move(i % 2 == 0 ? KeyCode.RightArrow : KeyCode.LeftArrow);
-		Assert.DoesNotContain("B1", Game.Show());
-		// a stone corpse on the path stops the arrows: standing behind it is safe
-		Moves(KeyCode.RightArrow, KeyCode.DownArrow, KeyCode.LeftArrow, KeyCode.LeftArrow);
-		See("corpse: x=1 z=3 floor=1", "character: x=0 z=0 floor=1");
-		Moves(KeyCode.UpArrow, KeyCode.LeftArrow, KeyCode.LeftArrow, KeyCode.DownArrow, KeyCode.LeftArrow, KeyCode.RightArrow, KeyCode.LeftArrow);
-		See("character: x=0 z=3 floor=1", "corpses left: 2");
 	}
 
 	[Fact]

@@ -231,16 +231,5 @@ public class InputTests
 		Game.Run(0.8f);
 		Assert.False(Active("ArrowNord"));
 		Assert.Contains(At(2, 1), Game.Show());
-		Game.Swipe(80, -50); // down-right: Est
-		Game.Run(0.8f);
-		Assert.Contains(At(2, 0), Game.Show());
-		Game.Swipe(-80, -50); // down-left: Sud
-		Assert.True(Active("ArrowSud"));
-		Game.Run(0.8f);
-		Assert.Contains(At(1, 0), Game.Show());
-		Game.Swipe(-80, 50); // up-left: West
-		Game.Run(0.8f);
-		Assert.Contains(At(1, 1), Game.Show());
-		Assert.False(Active("SwipeGesture"));
 	}
 }

@@ -160,22 +160,6 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void MenuSoundsPlayAtTheSavedSfxLevel()
-	{
-		Menu();
-		Game.SetSlider(PEValuesMapping.SLIDER_SFX, -20f);
-		AudioSource sample = GameObject.Find("SampleSFX").GetComponent<AudioSource>();
-		Assert.True(sample.isPlaying);
-		Assert.Equal(0.1f, sample.volume, 3);
-		// the move to chapter 1 ends with the character's teleport sound
-		Down();
-		AudioSource fx = GameObject.Find("AudioFX").GetComponent<AudioSource>();
-		Assert.Equal("TPIn", fx.clip.name);
-		Assert.True(fx.isPlaying);
-		Assert.Equal(0.1f, fx.volume, 3);
-	}
-
-	[Fact]
 	public void QuitAsksForConfirmation()
 	{
 		Menu();
@@ -222,7 +206,7 @@ public class MenuTests
 	[Fact]
 	public void FillSavePresetsAndResetAchievements()
 	{
-		PEGameController gc = Menu();
+		PEGameController gc = Menu(null, "ch1_platform_learnMove", "H\nS\n");
 		Game.Click("FillSave0");
 		Assert.Equal(1, gc.GetCurrentDiscoveresdChapter());
 		Assert.False(Btn("Level1_02").interactable);
@@ -235,8 +219,16 @@ public class MenuTests
 		Assert.True(Btn("Level1_02").interactable);
 		Assert.True(Btn("Level5_10").interactable);
 		Assert.True(Btn("LevelBonus1_4").interactable);
-		PEAchievementManager.Instance.CheckAndUnlockAchievement(PEValuesMapping.ACH_FIRST_STEPS);
+		// a death unlocks an achievement
+		Down();
+		Game.Click("Level1_01");
+		TestGame.RunUntil(() => gc.GetCurrentLevelController() != null && gc.GetCurrentLevelController().GetCharacter() != null && !gc.GetCurrentLevelController().IsWaitingForRender(), 20);
+		Game.Run(1f);
+		Game.Press(KeyCode.UpArrow);
+		Game.Run(2f);
 		Assert.NotEmpty(PlatformService.GetUnlockedAchievements());
+		Game.Click("BackButton");
+		Opened();
 		Game.Click("ResetAchievements");
 		Assert.Empty(PlatformService.GetUnlockedAchievements());
 	}

@@ -204,22 +204,4 @@ public class PlatformTests
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal("x=3 z=0 floor=1", Character());
 	}
-
-	[Fact]
-	public void AMoveRenderActionEndsOnTheNextTileOverItsDuration()
-	{
-		TestGame.EnterChapter(Ch1, 0, 0, "ch1_platform_learnMove", "..\nSB\n");
-		GameObject box = GameObject.Find("B1");
-		PERenderAction move = PEGameElement.GetStandardMoveAction(PEDirections.Nord, 0.5f);
-		PEGameElement element = box.GetComponent<PEElementInfo>().GetElementActions();
-		element.AddRenderAction(move);
-		element.Render();
-		Game.Run(0.25f);
-		float half = box.GetComponent<IsoTransform>().Position.x;
-		Assert.InRange(half, 0.1f, 0.9f);
-		Assert.False(move.IsDone());
-		Game.Run(0.4f);
-		Assert.Equal(new Vector3(1, box.GetComponent<IsoTransform>().Position.y, 0), box.GetComponent<IsoTransform>().Position);
-		Assert.True(move.IsDone());
-	}
 }

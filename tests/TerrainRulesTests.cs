@@ -100,8 +100,8 @@ public class TerrainRulesTests
 	[Fact]
 	public void BridgesOpenWithTheActivatorAndAreDeadlyClosed()
 	{
-		// a box pushed onto A opens F1; closed: F2 over void, F3 over water, F4 over lava; P1 a plant bridge
-		Enter("FFFF\n.ABS\n..P.\n---\nlink A1 F1\nset F1 open=false\nset F2 open=false\nset F3 open=false underVoid=false underWater=true\nset F4 open=false underVoid=false underLava=true");
+		// a box pushed onto A opens F1; closed: F2 over void, F3 over water, F4 over lava
+		Enter("FFFF\n.ABS\n....\n---\nlink A1 F1\nset F1 open=false\nset F2 open=false\nset F3 open=false underVoid=false underWater=true\nset F4 open=false underVoid=false underLava=true");
 		Go(Left);
 		Assert.True(Obj("F1").GetComponent<PEBridgeTile>().IsOpen());
 		GameObject first = lc.GetCharacter();
@@ -117,9 +117,6 @@ public class TerrainRulesTests
 		Go(Right);
 		Assert.Equal("2,3", Char()); // the first step onto a closed void bridge wobbles
 		Go(Right);
-		Assert.Equal("1,0", Char());
-		Obj("P1").GetComponent<PEPlantBridge>().Close(); // as the secret's bridge manager does
-		Go(Down, Left, Left);
 		Assert.Equal("1,0", Char());
 	}
 

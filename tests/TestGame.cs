@@ -1,15 +1,30 @@
 using System;
 using System.IO;
+using System.Reflection;
 using Example;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using Xunit.Sdk;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
+[assembly: FailOnLoggedErrors]
+
+// A test fails when a frame of its run threw (the stand-in catches and logs it) or logged an error; a test that expects
+// one takes it off TestGame.Errors.
+[AttributeUsage(AttributeTargets.Assembly)]
+public class FailOnLoggedErrorsAttribute : BeforeAfterTestAttribute
+{
+	public override void Before(MethodInfo test) { TestGame.Errors = -Engine.LoggedErrors; }
+	public override void After(MethodInfo test) { Assert.True(TestGame.Errors + Engine.LoggedErrors == 0, "the run threw or logged an error (see the output)"); }
+}
 
 // Runs the game the way example/ runs it: a fresh save folder, the test's own platform layouts.
 static class TestGame
 {
+	// errors of the test's runs so far (a boot starts the stand-in's count again)
+	public static int Errors;
+
 	// Boots from the splash on a fresh save; layouts are pairs (platform scene name, layout text).
 	public static void Boot(params string[] layouts)
 	{
@@ -23,6 +38,7 @@ static class TestGame
 		string dir = Path.Combine(root, "layouts");
 		Directory.CreateDirectory(dir);
 		for (int i = 0; i + 1 < layouts.Length; i += 2) File.WriteAllText(Path.Combine(dir, layouts[i] + ".txt"), layouts[i + 1]);
+		Errors += Engine.LoggedErrors;
 		Game.Boot(Path.Combine(root, "data"), dir, firstScene);
 		Game.Frame();
 	}
