@@ -173,26 +173,41 @@ namespace Example
 				GameObject levels = Go("LevelsChapter" + c, ch);
 				Anm(levels, "LvlPillar");
 				Add<PEGUIMenuLevelButtonManager>(levels);
-				PEControllerMenuNavigationManager cn = Add<PEControllerMenuNavigationManager>(levels);
-				cn.forChapter = c;
-				cn.manager = bm;
-				bm.chapters[c - 1] = cn;
-				int count = Scenes.Data(Scenes.Chapters[c - 1].Value).GetPlatformList().Count;
-				for (int l = 1; l <= count; l++)
-				{
-					int level = l;
-					Button b = LevelButton(levels, "Level" + c + "_" + l.ToString("00"), () => menu.LoadLevel(level));
-					SetLevelField(cn, "level" + l, b.GetComponent<PEControllerButton>());
-				}
+				PEControllerMenuNavigationManager cn = ChapterNavigation(levels, bm, c, c - 1);
+				LevelButtons(levels, cn, c, menu.LoadLevel);
 				int secret = c - 1;
 				// its last digit is the chapter's slot in the saved secrets (PEGameController.GetSecretLevelState)
 				Button bonus = LevelButton(levels, "LevelBonus" + c + "_" + "42433"[c - 1], () => menu.LoadSecret(secret));
 				cn.levelSecret = bonus.GetComponent<PEControllerButton>();
 			}
 
+			ButtonEffects(root);
+		}
+
+		internal static void LevelButtons(GameObject levels, PEControllerMenuNavigationManager cn, int chapter, System.Action<int> load)
+		{
+			int count = Scenes.Data(Scenes.Chapters[chapter - 1].Value).GetPlatformList().Count;
+			for (int l = 1; l <= count; l++)
+			{
+				int level = l;
+				Button b = LevelButton(levels, "Level" + chapter + "_" + l.ToString("00"), () => load(level));
+				SetLevelField(cn, "level" + l, b.GetComponent<PEControllerButton>());
+			}
+		}
+
+		internal static PEControllerMenuNavigationManager ChapterNavigation(GameObject levels, PEControllerButtonNavigationManager bm, int chapter, int index)
+		{
+			PEControllerMenuNavigationManager cn = Add<PEControllerMenuNavigationManager>(levels);
+			cn.forChapter = chapter;
+			cn.manager = bm;
+			bm.chapters[index] = cn;
+			return cn;
+		}
+
+		internal static void ButtonEffects(GameObject root)
+		{
 			GameObject fx = Go("ButtonEffects", root);
-			PEGUIButtonEffectManager em = Add<PEGUIButtonEffectManager>(fx);
-			em.effect = Inactive(Go("ClickEffect", fx));
+			Add<PEGUIButtonEffectManager>(fx).effect = Inactive(Go("ClickEffect", fx));
 		}
 
 		internal static void SetLevelField(PEControllerMenuNavigationManager cn, string field, PEControllerButton b)

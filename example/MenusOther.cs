@@ -22,32 +22,6 @@ namespace Example
 		}
 
 		// The level buttons of a chapter screen, named Level<chapter>_<nn>, with the pad navigation's fields.
-		static void LevelButtons(GameObject levels, PEControllerMenuNavigationManager cn, int chapter, System.Action<int> load)
-		{
-			int count = Scenes.Data(Scenes.Chapters[chapter - 1].Value).GetPlatformList().Count;
-			for (int l = 1; l <= count; l++)
-			{
-				int level = l;
-				Button b = Menus.LevelButton(levels, "Level" + chapter + "_" + l.ToString("00"), () => load(level));
-				Menus.SetLevelField(cn, "level" + l, b.GetComponent<PEControllerButton>());
-			}
-		}
-
-		static PEControllerMenuNavigationManager ChapterNavigation(GameObject levels, PEControllerButtonNavigationManager bm, int chapter, int index)
-		{
-			PEControllerMenuNavigationManager cn = Add<PEControllerMenuNavigationManager>(levels);
-			cn.forChapter = chapter;
-			cn.manager = bm;
-			bm.chapters[index] = cn;
-			return cn;
-		}
-
-		static void ButtonEffects(GameObject root)
-		{
-			GameObject fx = Go("ButtonEffects", root);
-			Add<PEGUIButtonEffectManager>(fx).effect = Inactive(Go("ClickEffect", fx));
-		}
-
 		// ---------- DEMETERCONTENT: the Demeter menu (settings, main, chapters 6 to 9) ----------
 		static void BuildDemeterContent()
 		{
@@ -116,13 +90,13 @@ namespace Example
 				GameObject levels = Go("LevelsChapter" + c, ch);
 				Menus.Anm(levels, "LvlPillar");
 				Add<PEGUIMenuLevelButtonManager>(levels);
-				PEControllerMenuNavigationManager cn = ChapterNavigation(levels, bm, c, c - 6);
-				LevelButtons(levels, cn, c, menu.LoadLevel);
+				PEControllerMenuNavigationManager cn = Menus.ChapterNavigation(levels, bm, c, c - 6);
+				Menus.LevelButtons(levels, cn, c, menu.LoadLevel);
 				// a chapter's secret is its third secret state (PEGameController.SetChapterSecretState); secret number c-1 (5..8)
 				int secret = c - 1;
 				cn.levelSecret = Menus.LevelButton(levels, "LevelBonus" + c + "_3", () => menu.LoadSecret(secret)).GetComponent<PEControllerButton>();
 			}
-			ButtonEffects(root);
+			Menus.ButtonEffects(root);
 		}
 
 		// ---------- HADESCONTENT: the Hades menu (chapter 10) ----------
@@ -148,8 +122,8 @@ namespace Example
 			GameObject levels = Go("LevelsChapter", hm);
 			Menus.Anm(levels, "LvlPillar");
 			Add<PEGUIMenuLevelButtonManager>(levels);
-			LevelButtons(levels, ChapterNavigation(levels, bm, 10, 0), 10, menu.LoadLevel);
-			ButtonEffects(root);
+			Menus.LevelButtons(levels, Menus.ChapterNavigation(levels, bm, 10, 0), 10, menu.LoadLevel);
+			Menus.ButtonEffects(root);
 		}
 
 		// ---------- the credits ----------

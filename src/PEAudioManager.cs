@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Persistent player of the cinematics' sound effects, at the saved SFX level.
+/// Persistent player of the cinematics' sound effects.
 /// </summary>
 public class PEAudioManager : MonoBehaviour
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Plays, by name, the sounds of an element's part (impact, move, close) at the saved SFX level.
+/// Plays, by name, the sounds of an element's part (impact, move, close).
 /// </summary>
 public class PEElementAudioProxy : MonoBehaviour
 {
