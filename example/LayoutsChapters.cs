@@ -63,7 +63,7 @@ namespace Example
 			Kinds['w'] = (p, x, z, n) =>
 			{
 				PECharonManager c = p.Tile<PECharonManager>(n, x, 2, z, "Untagged", false, true, false, false);
-				Add<PEElementAudio>(c.gameObject);
+				Add<PEElementAudio>(c.gameObject).clip = Clip("charon");
 				string[] dirs = { "nord", "est", "sud", "west" };
 				PECharonWind[] winds = new PECharonWind[4];
 				for (int i = 0; i < 4; i++)
@@ -72,6 +72,7 @@ namespace Example
 					winds[i] = Add<PECharonWind>(go);
 					winds[i].animator = Anim.Add(go);
 					winds[i].supervisorAudio = Add<PESupervisorAudio>(go);
+					winds[i].supervisorAudio.clips = new[] { Clip("WheelOut"), Clip("ArmsUp"), Clip("Teleport") };
 					SetMember(winds[i], dirs[i], "true", null);
 				}
 				c.nord = winds[0]; c.est = winds[1]; c.sud = winds[2]; c.west = winds[3];

@@ -22,7 +22,7 @@ namespace Example
 				PETrashElement t = Add<PETrashElement>(go);
 				t.boxAnimator = Anim.Add(go, "trash");
 				t.boxSprite = Add<SpriteRenderer>(go);
-				Add<PEElementAudioProxy>(Go("audio", go));
+				Add<PEElementAudioProxy>(Go("audio", go)).clips = new[] { Clip("move") };
 				Info(go, t, 1, true, false, true, false);
 				p.named[n] = go;
 			};
@@ -30,7 +30,7 @@ namespace Example
 			{
 				PETrashHoleElement h = p.Tile<PETrashHoleElement>(n, x, 0, z, PEValuesMapping.TAG_TRASH_HOLE, false, true, true, false);
 				h.hole = Menus.Anm(h.gameObject, "hole");
-				Add<PEElementAudioProxy>(h.hole.gameObject);
+				Add<PEElementAudioProxy>(h.hole.gameObject).clips = new[] { Clip("close") };
 			};
 			Kinds['&'] = (p, x, z, n) =>
 			{

@@ -131,17 +131,17 @@ namespace Example
 		}
 
 		// Damage stages and the impact of a box or barrel.
-		static void Damage(GameObject go)
+		public static void Damage(GameObject go)
 		{
 			for (int i = 1; i <= 3; i++) Go("BoxBreak_" + i, go);
-			Add<PEElementAudioProxy>(Anim.Add(Go("impact", go)).gameObject);
+			Add<PEElementAudioProxy>(Anim.Add(Go("impact", go)).gameObject).clips = new[] { Clip("BoxImpact") };
 			Flames(go);
-			Add<PESupervisorAudio>(Go("Audio", go));
+			Add<PESupervisorAudio>(Go("Audio", go)).clips = new[] { Clip(PEValuesMapping.PUSHWOOD_AUDIO) };
 		}
 
 		static void Flames(GameObject go)
 		{
-			Add<PEElementAudio>(Anim.Add(Go("Element_Flams", go)).gameObject);
+			Add<PEElementAudio>(Anim.Add(Go("Element_Flams", go)).gameObject).clip = Clip("flames");
 		}
 	}
 }

@@ -21,11 +21,10 @@ namespace Example
 			Engine.RegisterScene(Notice, BuildNotice);
 		}
 
-		// The level buttons of a chapter screen, named Level<chapter>_<nn>, with the pad navigation's fields.
 		// ---------- DEMETERCONTENT: the Demeter menu (settings, main, chapters 6 to 9) ----------
 		static void BuildDemeterContent()
 		{
-			Add<PESupervisorAudio>(Go("AudioFX"));
+			Add<PESupervisorAudio>(Go("AudioFX")).clips = new[] { Clip("TPIn"), Clip("TPOut"), Clip(PEValuesMapping.INTERSCREEN_AUDIO) };
 			GameObject root = Go("GUI_DemeterMenuContent");
 			Add<RectTransform>(root);
 			PEGUIDemeterMenu menu = Add<PEGUIDemeterMenu>(root);
@@ -34,6 +33,7 @@ namespace Example
 			menu.verticalHeightRef = 1080f;
 			menu.masterMixer = new AudioMixer();
 			menu.sampleSFX = Add<PEElementAudio>(Go("SampleSFX", root));
+			menu.sampleSFX.clip = Clip("SampleSFX");
 			GameObject screens = Go("Screens", root);
 			Add<RectTransform>(screens);
 			menu.screens = screens;
@@ -102,7 +102,7 @@ namespace Example
 		// ---------- HADESCONTENT: the Hades menu (chapter 10) ----------
 		static void BuildHadesContent()
 		{
-			Add<PESupervisorAudio>(Go("AudioFX"));
+			Add<PESupervisorAudio>(Go("AudioFX")).clips = new[] { Clip("TPIn"), Clip("TPOut") };
 			GameObject root = Go("GUI_HadesMenuContent");
 			Add<RectTransform>(root);
 			PEGUIHadesMenu menu = Add<PEGUIHadesMenu>(root);

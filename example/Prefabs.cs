@@ -28,7 +28,7 @@ namespace Example
 			PEMainCharacter mc = Add<PEMainCharacter>(go);
 			mc.characterAnimator = Anim.Add(go, "character");
 			Add<SpriteRenderer>(go);
-			Add<PEElementAudioProxy>(Go("AudioProxy", go));
+			Add<PEElementAudioProxy>(Go("AudioProxy", go)).clips = new[] { Clip(PEValuesMapping.PC_AUDIO_IMPACT_FLESH), Clip(PEValuesMapping.PC_AUDIO_IMPACT_STONE) };
 			Layouts.Info(go, mc, 1, true, false, false, false);
 			GameObject mi = Go("MouseIndicator", go);
 			PEMouseIndicatorManager m = Add<PEMouseIndicatorManager>(mi);
@@ -49,10 +49,7 @@ namespace Example
 			PEBoxElement box = Add<PEBoxElement>(go);
 			box.boxAnimator = Anim.Add(go, "box");
 			box.boxSprite = Add<SpriteRenderer>(go);
-			for (int i = 1; i <= 3; i++) Go("BoxBreak_" + i, go);
-			Add<PEElementAudioProxy>(Anim.Add(Go("impact", go)).gameObject);
-			Add<PEElementAudio>(Anim.Add(Go("Element_Flams", go)).gameObject);
-			Add<PESupervisorAudio>(Go("Audio", go));
+			Layouts.Damage(go);
 			Layouts.Info(go, box, 1, true, false, true, false);
 			return go;
 		}
@@ -63,7 +60,7 @@ namespace Example
 			Iso(go, Vector3.zero);
 			Anim.Add(go);
 			PEBoulderElement b = Add<PEBoulderElement>(go);
-			Add<PEElementAudio>(go);
+			Add<PEElementAudio>(go).clip = Clip("boulder");
 			Layouts.Info(go, b, 1, false, false, false, false);
 			return go;
 		}
