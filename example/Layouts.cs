@@ -152,6 +152,11 @@ namespace Example
 								Debug.LogWarning("layout " + scene + ": no member " + kv[0] + " on " + w[1]);
 						}
 						break;
+					case "on": // on B1 A1: B1 stands on A1's cell (a box on an activator or breaking ground when the platform loads)
+						IsoTransform on = Get(w[1]).GetComponent<IsoTransform>();
+						Vector3 cell = Get(w[2]).GetComponent<IsoTransform>().Position;
+						on.Position = new Vector3(cell.x, on.Position.y, cell.z);
+						break;
 					default:
 						Debug.LogWarning("layout " + scene + ": unknown line " + line);
 						break;

@@ -82,6 +82,15 @@ namespace Example
 				t.blockAnimator = t.GetComponent<Animator>();
 				Flames(t.gameObject);
 			};
+			Kinds['M'] = (p, x, z, n) =>
+			{
+				p.Ground(x, z);
+				PEFireCircuitGroundTile t = p.Tile<PEFireCircuitGroundTile>(n, x, 1, z, PEValuesMapping.TAG_POWDER_CIRC_MOVABLE, true, false, false, false);
+				t.circuit = Go("circuit", t.gameObject);
+				t.blockAnimator = t.GetComponent<Animator>();
+				Flames(t.gameObject);
+				Add<PEElementAudio>(t.gameObject).clip = Clip("pushPowder");
+			};
 			Kinds['k'] = (p, x, z, n) =>
 			{
 				p.Ground(x, z);

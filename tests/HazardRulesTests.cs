@@ -184,13 +184,15 @@ public class HazardRulesTests
 	public void FireFromAFireCorpseRunsAlongTheCircuitAndBurnsBarrelsAndWalls()
 	{
 		// fire artefact at x=1 z=1, delayed poison at x=2 z=0, circuit j2 (x=5 z=0) -> j1 (x=5 z=1) -> barrel (x=5 z=2) -> wood wall (x=5 z=3);
-		// a bad root at x=4 z=2, an unconnected circuit j3 at x=4 z=0; S at x=0 z=0
-		Enter("kijj\n.l.j\n....\n...d\n..f.\n...S\n---\nset f1 tag=ArtefactFire\nset j2 connectWest=true\nset j1 connectWest=true connectEst=true\n");
-		Moves(KeyCode.UpArrow, KeyCode.UpArrow, KeyCode.UpArrow, KeyCode.UpArrow, KeyCode.UpArrow);
+		// j2 -> powder block M1 (x=3 z=0), pushed on the way into the spike hole at x=4 z=0 -> j3 (x=4 z=1), which is
+		// connected to nothing; an unconnected circuit j4 at x=3 z=1, a bad root at x=4 z=2; S at x=0 z=0
+		Enter("kijj\n.ljH\n..jM\n...d\n..f.\n...S\n---\nset f1 tag=ArtefactFire\nset j2 connectWest=true connectSud=true\nset j1 connectWest=true connectEst=true\nset M1 connectWest=true\n");
+		Moves(KeyCode.UpArrow, KeyCode.UpArrow, KeyCode.UpArrow);
+		See("M1 PowderCircMovable x=4 z=0 floor=0");
+		Moves(KeyCode.UpArrow, KeyCode.UpArrow);
 		See("character: x=0 z=0 floor=1");
-		Assert.True(GameObject.Find("j2").GetComponent<PEFireCircuitGroundTile>().IsBurned());
-		Assert.True(GameObject.Find("j1").GetComponent<PEFireCircuitGroundTile>().IsBurned());
-		Assert.False(GameObject.Find("j3").GetComponent<PEFireCircuitGroundTile>().IsBurned());
+		foreach (string j in new[] { "j2", "j1", "M1", "j3" }) Assert.True(GameObject.Find(j).GetComponent<PEFireCircuitGroundTile>().IsBurned(), j);
+		Assert.False(GameObject.Find("j4").GetComponent<PEFireCircuitGroundTile>().IsBurned());
 		Moves(KeyCode.UpArrow, KeyCode.DownArrow);
 		string s = Game.Show();
 		Assert.DoesNotContain("i1", s);

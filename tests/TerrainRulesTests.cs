@@ -55,8 +55,10 @@ public class TerrainRulesTests
 	[Fact]
 	public void ActivatorTogglesItsDoorWhileSomethingStandsOnIt()
 	{
-		Enter("E\nD\n.\nA\nS\n---\nlink A1 D1\nset D1 open=false");
+		// B1 stands on A2 (x=0 z=1) when the platform loads: D2 (x=2 z=1) opens, at load and again after a reset
+		Enter("BE\n.D\nD.\n.A\nAS\n---\nlink A1 D1\nlink A2 D2\nset D1 open=false\nset D2 open=false\non B1 A2");
 		PEDoorTile door = Obj("D1").GetComponent<PEDoorTile>();
+		Assert.True(Obj("D2").GetComponent<PEDoorTile>().IsOpen());
 		Go(Up);
 		Assert.Equal("1,0", Char());
 		Assert.True(door.IsOpen());
@@ -64,6 +66,10 @@ public class TerrainRulesTests
 		Assert.False(door.IsOpen());
 		Go(Up);
 		Assert.Equal("2,0", Char());
+		Game.Click("ResetButton");
+		Game.Run(2f);
+		Go(Up, Left, Up);
+		Assert.Equal("2,1", Char());
 	}
 
 	[Fact]
