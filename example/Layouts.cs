@@ -148,7 +148,7 @@ namespace Example
 							string[] kv = w[k].Split('=');
 							PEElementInfo info = go.GetComponent<PEElementInfo>();
 							object script = info != null ? (object)info.GetElementActions() : (object)go.GetComponent<MonoBehaviour>() ?? go.GetComponent<SpriteRenderer>();
-							if ((script == null || !SetMember(script, kv[0], kv[1], s => Get(s))) && (info == null || !SetMember(info, kv[0], kv[1], s => Get(s))))
+							if (kv.Length < 2 || (script == null || !SetMember(script, kv[0], kv[1], s => Get(s))) && (info == null || !SetMember(info, kv[0], kv[1], s => Get(s))))
 								Debug.LogWarning("layout " + scene + ": no member " + kv[0] + " on " + w[1]);
 						}
 						break;

@@ -8,7 +8,11 @@ public sealed class ES2_RawTexture2D : ES2Type {
 		// write texture version
 		writer.writer.Write( (byte)6 );
 
-		// save texture bytes
+		// save texture size and format, then its bytes
+		writer.writer.Write( texture.width );
+		writer.writer.Write( texture.height );
+		writer.writer.Write( (int)texture.format );
+		writer.writer.Write( texture.mipmapCount > 1 );
 		byte[] rawTextureData = texture.GetRawTextureData();
 		writer.writer.Write(rawTextureData.Length);
 		writer.writer.Write(rawTextureData);
@@ -35,7 +39,8 @@ public sealed class ES2_RawTexture2D : ES2Type {
 		for(int i = 0; i < numberOfProperties; i++){
 			switch(i){
 			case 0:
-				// read texture bytes
+				// read texture size and format, then its bytes
+				texture.Resize( reader.reader.ReadInt32(), reader.reader.ReadInt32(), (TextureFormat)reader.reader.ReadInt32(), reader.reader.ReadBoolean() );
 				byte[] bytes = reader.reader.ReadBytes( reader.reader.ReadInt32() );
 				// load into texture
 				texture.LoadRawTextureData(bytes);

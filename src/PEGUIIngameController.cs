@@ -13,6 +13,7 @@ public class PEGUIIngameController : MonoBehaviour, IPEGUIMenuController{
 	private bool isQuad = false;
 	private PEGUIArrowSwipeManager arrowSwipeManager;
 	private bool blockButtons=false;
+	private GameObject touch;
 
 	private PEGameController gameController;
 	public GameObject GUI;
@@ -54,7 +55,10 @@ public class PEGUIIngameController : MonoBehaviour, IPEGUIMenuController{
 			this.GUI.SetActive (inGame);
 		}
 		arrowSwipeManager = this.GetComponentInChildren <PEGUIArrowSwipeManager>();
-		GameObject touch = GameObject.Find ("LeanTouch");
+		if (touch == null)
+		{
+			touch = GameObject.Find ("LeanTouch");
+		}
 		if (touch != null)
 		{
 			touch.SetActive (inGame);

@@ -187,6 +187,8 @@ public class PEGUIStartMenuV2 : MonoBehaviour, IPEGUIMenu
 
     private bool exitConfirmation;
 
+    private GameObject bossButtonParticles;
+
 
 
     /// <summary>
@@ -277,8 +279,8 @@ public class PEGUIStartMenuV2 : MonoBehaviour, IPEGUIMenu
 
             if (!gameController.IsBossLevelFinished())
             {
-                GameObject newParticles = (GameObject)Instantiate(Resources.Load("levelButtonParticles"));
-                newParticles.transform.SetParent(bossButon.transform, false);
+                bossButtonParticles = (GameObject)Instantiate(Resources.Load("levelButtonParticles"));
+                bossButtonParticles.transform.SetParent(bossButon.transform, false);
 
                 if (!gameController.IsBossButtonAnimationSeen())
                 {
@@ -937,6 +939,13 @@ public class PEGUIStartMenuV2 : MonoBehaviour, IPEGUIMenu
         {
             images[i].enabled = false;
         }
+        Destroy(bossButtonParticles);
+        demeterCh5AccessButton.SetActive(false);
+        finalPlatformBossButon.GetComponent<Button>().interactable = false;
+        foreach (Image image in finalPlatformBossButon.GetComponentsInChildren<Image>())
+        {
+            image.enabled = false;
+        }
 
         PEGUIMenuLevelButtonManager[] levelButtonsManagers = GetComponentsInChildren<PEGUIMenuLevelButtonManager>();
         foreach (PEGUIMenuLevelButtonManager levelButtonManager in levelButtonsManagers)
@@ -993,8 +1002,8 @@ public class PEGUIStartMenuV2 : MonoBehaviour, IPEGUIMenu
 
             if (!gameController.IsBossLevelFinished())
             {
-                GameObject newParticles = (GameObject)Instantiate(Resources.Load("levelButtonParticles"));
-                newParticles.transform.SetParent(bossButon.transform, false);
+                bossButtonParticles = (GameObject)Instantiate(Resources.Load("levelButtonParticles"));
+                bossButtonParticles.transform.SetParent(bossButon.transform, false);
 
                 if (!gameController.IsBossButtonAnimationSeen())
                 {
@@ -1014,6 +1023,12 @@ public class PEGUIStartMenuV2 : MonoBehaviour, IPEGUIMenu
             if (demeterAccessHalo != null)
             {
                 demeterAccessHalo.GetComponent<RectTransform>().anchoredPosition = new Vector2(167, 103);
+            }
+            demeterCh5AccessButton.SetActive(true);
+            finalPlatformBossButon.GetComponent<Button>().interactable = true;
+            foreach (Image image in finalPlatformBossButon.GetComponentsInChildren<Image>())
+            {
+                image.enabled = true;
             }
         }
 

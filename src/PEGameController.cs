@@ -167,8 +167,8 @@ public class PEGameController : MonoBehaviour
 
         //Xbox
         actions.padNorth.AddDefaultBinding(InputControlType.Action4);
-        actions.padEst.AddDefaultBinding(InputControlType.Action1);
-        actions.padSud.AddDefaultBinding(InputControlType.Action2);
+        actions.padEst.AddDefaultBinding(InputControlType.Action2);
+        actions.padSud.AddDefaultBinding(InputControlType.Action1);
         actions.padWest.AddDefaultBinding(InputControlType.Action3);
 
         actions.resetPlatform.AddDefaultBinding(InputControlType.RightStickClick);
@@ -197,11 +197,17 @@ public class PEGameController : MonoBehaviour
         {
             if (Input.GetKeyDown(KeyCode.UpArrow))
             {
-                currentMenu.PreparePreviousScreen();
+                if (currentMenu != null)
+                {
+                    currentMenu.PreparePreviousScreen();
+                }
             }
             else if (Input.GetKeyDown(KeyCode.DownArrow))
             {
-                currentMenu.PrepareNextScreen();
+                if (currentMenu != null)
+                {
+                    currentMenu.PrepareNextScreen();
+                }
             }
             else if (Input.GetKeyDown(KeyCode.Escape))
             {
@@ -437,6 +443,7 @@ public class PEGameController : MonoBehaviour
                 else if (moveStack != null && moveStack.Count == 0)
                 {
                     Time.timeScale = 1;
+                    timeAfterLasInput += Time.deltaTime;
                 }
                 else
                 {

@@ -21,7 +21,8 @@ public class PEHadesTransition : MonoBehaviour
 
 	protected IEnumerator Fade(float finalAlpha)
 	{
-		if (isFading)
+		System.Action callback = fadeCallback;
+		while (isFading)
 		{
 			yield return null;
 		}
@@ -52,9 +53,9 @@ public class PEHadesTransition : MonoBehaviour
 
 		transitionCanvasGroup.blocksRaycasts = false;
 
-		if (fadeCallback != null)
+		if (callback != null)
 		{
-			fadeCallback();
+			callback();
 		}
 	}
 
@@ -65,13 +66,14 @@ public class PEHadesTransition : MonoBehaviour
 
 	public void FadeSceneIn(System.Action callback)
 	{
+		fadeCallback = callback;
 		coFadeIn = Fade(0f);
 		StartCoroutine(coFadeIn);
-		fadeCallback = callback;
 	}
 
 	public void FadeSceneOut(System.Action callback)
 	{
+		fadeCallback = callback;
 		coFadeOut = Fade(1f);
 
 		transitionCanvasGroup.blocksRaycasts = true;
@@ -80,8 +82,6 @@ public class PEHadesTransition : MonoBehaviour
 		transitionAnimator.SetTrigger("start");
 
 		StartCoroutine(coFadeOut);
-
-		fadeCallback += callback;
 	}
 
 	private bool isFading;

@@ -185,6 +185,7 @@ public class PEMainCharacter : PEGameElement
 		PEGameController gameController = PEGameController.GetInstance ();
 		if (gameController == null || IsACorps () || departing)
 		{
+			ResetAcceleration ();
 			return;
 		}
 		PELevelController levelController = gameController.GetCurrentLevelController ();
@@ -192,6 +193,7 @@ public class PEMainCharacter : PEGameElement
 		{
 			lastInput = Vector2.zero;
 			wasWaitingForRender = false;
+			ResetAcceleration ();
 			return;
 		}
 
@@ -204,14 +206,15 @@ public class PEMainCharacter : PEGameElement
 		}
 
 		// a key pressed while the platform renders waits in the stack (the game controller plays the others)
-		if (wasWaitingForRender && input != Vector2.zero && input != lastInput && moveStack.Count < gameController.maxMoveStack)
+		PEGameController.ControlMode controlMode = gameController.GetCurrentControlMode ();
+		if (wasWaitingForRender && input != Vector2.zero && gameController.GetDirectionVector (input.x, input.y, controlMode) != gameController.GetDirectionVector (lastInput.x, lastInput.y, controlMode) && moveStack.Count < gameController.maxMoveStack)
 		{
 			moveStack.Enqueue (input);
 		}
 		if (!levelController.IsWaitingForRender () && moveStack.Count > 0)
 		{
 			Vector2 stacked = moveStack.Dequeue ();
-			Vector3 direction = gameController.GetDirectionVector (stacked.x, stacked.y, gameController.GetCurrentControlMode ());
+			Vector3 direction = gameController.GetDirectionVector (stacked.x, stacked.y, controlMode);
 			if (direction != PEDirections.None)
 			{
 				levelController.Calculate (direction);
@@ -225,7 +228,15 @@ public class PEMainCharacter : PEGameElement
 			Time.timeScale = ACCELERATED_TIME_SCALE;
 			accelerated = true;
 		}
-		else if (accelerated && moveStack.Count == 0)
+		else if (moveStack.Count == 0)
+		{
+			ResetAcceleration ();
+		}
+	}
+
+	void ResetAcceleration ()
+	{
+		if (accelerated)
 		{
 			Time.timeScale = 1;
 			accelerated = false;

@@ -77,6 +77,7 @@ public class PEMouseIndicatorManager : MonoBehaviour
                 Vector3 origin = lvlCtr.GetCamera().WorldToScreenPoint(centerReference.transform.position);
                 Vector3 results = PEGameController.GetInstance().GetLastMousePostion() - origin;
                 StopAllCoroutines();
+                currentShownDirection = PEDirections.None;
                 if (results.x > 0 && results.y > 0)//if mouse is in north cone
                 {
                     ShowNorth();
@@ -92,6 +93,10 @@ public class PEMouseIndicatorManager : MonoBehaviour
                 else if (results.x < 0 && results.y > 0)//if mouse is in west cone
                 {
                     ShowWest();
+                }
+                if (currentShownDirection == PEDirections.None)//the pointed move is not possible
+                {
+                    Hide(false);
                 }
 
                 if (Input.GetMouseButton(0))

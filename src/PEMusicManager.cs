@@ -258,6 +258,7 @@ public class PEMusicManager : MonoBehaviour{
 
         if (currentlyPlaying != sceneName || !MusicAudioSource.isPlaying){
             currentlyPlaying = sceneName;
+            stoppingMusic = false;
             if(sceneName == PEValuesMapping.SCENENAME_START){//menu
                 PlayRandom(musicsStartMenu, musicStartMenuVolume);
             }else if (sceneName == PEValuesMapping.SCENENAME_DEMETER){
@@ -418,6 +419,7 @@ public class PEMusicManager : MonoBehaviour{
                 savedMusicVolume = MusicAudioSource.volume;
                 savedAmbientVolume = AmbientAudioSource.volume;
             }else{
+                MusicAudioSource.volume = musicVolume;
                 MusicAudioSource.loop = loop;
                 MusicAudioSource.Play();
                 PlayAmbient();

@@ -42,8 +42,8 @@ public class PESkipCinematicButton : MonoBehaviour
 		}
 		else 
 		{
-			newColor = new Color(ArrowA.color.r, ArrowA.color.g, ArrowA.color.b, Mathf.SmoothStep(0f, 1f, Time.time - timestamp + apparitionTime));
-			newColorController = new Color(ControllerButtonBG.color.r, ControllerButtonBG.color.g, ControllerButtonBG.color.b, Mathf.SmoothStep(0f, 1f, Time.time - timestamp + apparitionTime));
+			newColor = new Color(ArrowA.color.r, ArrowA.color.g, ArrowA.color.b, Mathf.SmoothStep(0f, 1f, (Time.time - timestamp + apparitionTime) / apparitionTime));
+			newColorController = new Color(ControllerButtonBG.color.r, ControllerButtonBG.color.g, ControllerButtonBG.color.b, Mathf.SmoothStep(0f, 1f, (Time.time - timestamp + apparitionTime) / apparitionTime));
 			ArrowA.color = newColor;
 			ArrowB.color = newColor;
 			ControllerButtonLetter.color = newColor;

@@ -150,6 +150,17 @@ public class DemeterHadesTests
 	}
 
 	[Fact]
+	public void HadesResetWhileTheScreenFadesOutStillChangesPlatform()
+	{
+		PELevelControllerHades lc = (PELevelControllerHades)HadesLevel(1, 2, "hades_platform_tuto2", "%\n*\n.\nK\n");
+		Keys(KeyCode.UpArrow);
+		Game.Press(KeyCode.UpArrow);
+		TestGame.RunUntil(() => lc.hadesTransition.transitionCanvasGroup.alpha > 0f && !lc.IsWaitingForRender(), 5);
+		Game.Click("ResetButton");
+		TestGame.RunUntil(() => lc.GetCurrentPlatformNumber() == 2 && lc.hadesTransition.transitionCanvasGroup.alpha == 0f, 10);
+	}
+
+	[Fact]
 	public void HadesTrashLostResetsThePlatformAndOnlyTheCharacterWalksOnTransparentGround()
 	{
 		PELevelControllerHades lc = (PELevelControllerHades)HadesLevel(0, 1, "hades_platform_tuto1", ".~.\n.*.\n~K.\n");

@@ -52,9 +52,9 @@ public class InputTests
 		Assert.True(glyph.GetComponent<Image>().enabled);
 		Assert.True(glyph.transform.Find("Xbox").gameObject.activeSelf);
 		Assert.False(glyph.transform.Find("Playstation").gameObject.activeSelf);
-		Pad(InputControlType.Action2); // B: Sud
+		Pad(InputControlType.Action1); // A: Sud
 		Assert.Contains(At(1, 1), Game.Show());
-		Pad(InputControlType.Action1); // A: Est
+		Pad(InputControlType.Action2); // B: Est
 		Assert.Contains(At(1, 0), Game.Show());
 		Pad(InputControlType.Action3); // X: West
 		Assert.Contains(At(1, 1), Game.Show());

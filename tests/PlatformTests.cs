@@ -203,5 +203,13 @@ public class PlatformTests
 		Game.Run(3f);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal("x=3 z=0 floor=1", Character());
+		// moves still queued when the character departs from the intro platform's end: the menu comes at normal speed
+		TestGame.Boot("chchoice_platform_all", "E\n.\n.\nS\n");
+		TestGame.RunUntil(() => Gc.GetCurrentLevelController() != null && Gc.GetCurrentLevelController().GetCharacter() != null, 20);
+		Game.Run(1f);
+		for (int i = 0; i < 5; i++) Game.Press(KeyCode.UpArrow);
+		Assert.Equal(2f, Time.timeScale);
+		TestGame.RunUntil(() => TestGame.Loaded(PEValuesMapping.SCENENAME_STARTCONTENT), 10);
+		Assert.Equal(1f, Time.timeScale);
 	}
 }

@@ -18,6 +18,7 @@ namespace UnityEngine
 	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
 	public enum FilterMode { Point, Bilinear, Trilinear }
 	public enum TextureWrapMode { Repeat, Clamp, Mirror, MirrorOnce }
+	public enum TextureFormat { Alpha8 = 1, ARGB4444, RGB24, RGBA32, ARGB32 }
 	public enum LineTextureMode { Stretch, Tile, DistributePerSegment, RepeatPerSegment }
 	public enum LineAlignment { View, TransformZ }
 	public enum MotionVectorGenerationMode { Camera, Object, ForceNoMotion }
@@ -40,7 +41,12 @@ namespace UnityEngine
 	public class Texture2D : Texture
 	{
 		byte[] raw;
-		public Texture2D(int width, int height) { raw = new byte[width * height * 4]; }
+		public int width { get; private set; }
+		public int height { get; private set; }
+		public TextureFormat format { get; private set; }
+		public int mipmapCount { get { return 1; } } // the stand-in keeps no mip levels
+		public Texture2D(int width, int height) { Resize(width, height, TextureFormat.RGBA32, false); }
+		public bool Resize(int width, int height, TextureFormat format, bool hasMipMap) { this.width = width; this.height = height; this.format = format; raw = new byte[width * height * 4]; return true; }
 		public byte[] GetRawTextureData() { return (byte[])raw.Clone(); }
 		public void LoadRawTextureData(byte[] data) { raw = (byte[])data.Clone(); }
 		public void Apply() { }
