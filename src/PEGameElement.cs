@@ -273,7 +273,7 @@ public abstract class PEGameElement : MonoBehaviour
         if (action.GetActionType() == PERenderAction.actionType.WaitFor)
         {
             string clip = PERenderAction.GetParameterValue("animationClip", action.GetActionParameters());
-            currentWaitingActionId = PERenderAction.GetParameterValue("waitActionId", action.GetActionParameters());
+            string waitActionId = PERenderAction.GetParameterValue("waitActionId", action.GetActionParameters());
 
             if(clip != null)
             {
@@ -282,9 +282,10 @@ public abstract class PEGameElement : MonoBehaviour
                 animationEndToWait = clip;
                 waitOnAnimationEnd = true;
             }
-            else if(currentWaitingActionId != null)
+            else if(waitActionId != null)
             {
                 //wait for an action
+                currentWaitingActionId = waitActionId;
                 currentWaitingAction = action;
                 waitingOnAction = true;
             }
@@ -487,6 +488,7 @@ public abstract class PEGameElement : MonoBehaviour
             catch (ArgumentException)
             {
                 PEDebugUtils.LogError(typeof(PEGameElement), "Try to add duplicate key on waitingRoom. Key : " + key + " Render action id : " + waitingOn.GetActionId());
+                waitingRoom[key] = waitingOn;
             }
             
         }

@@ -67,6 +67,9 @@ public class PEHadesPylon : PEGameElement
                 action.Done ();
                 return;
             }
+
+            action.Done ();
+            PEDebugUtils.ActionDismissed (action, GetType (), PEDebugUtils.causes.TypeNotUsed);
         }
         else if (action.GetActionType () == PERenderAction.actionType.Engine)
         {

@@ -53,7 +53,7 @@ public partial class PELevelController : MonoBehaviour
 							collision.MarkForDestruction(false);
 							((PEBoulderElement)spawnInfo.GetElementActions()).AddRenderAction(PEBoulderElement.GetAnimationActionDestroy(0));
 							spawnInfo.MarkForDestruction(false);
-							break;
+							continue;
 						}
 						if (collision.IsAnObstacle())
 						{
@@ -131,7 +131,7 @@ public partial class PELevelController : MonoBehaviour
 				}
 				else if(info.tag == PEValuesMapping.TAG_BOX_TILE)
 				{
-					failure = CascadeCheckRiverBox(info, flowDirection);
+					failure |= CascadeCheckRiverBox(info, flowDirection);
 				}
 			}
 		}
@@ -184,7 +184,7 @@ public partial class PELevelController : MonoBehaviour
 										}
 										else if (cinfo.tag == PEValuesMapping.TAG_BOX_TILE)
 										{
-											failure = CascadeCheckRiverBox(cinfo, flowDirection);
+											failure |= CascadeCheckRiverBox(cinfo, flowDirection);
 										}
 									}
 								}
@@ -249,7 +249,7 @@ public partial class PELevelController : MonoBehaviour
 		}
 		if (corpsLine != null && corpsLine.Count > 0)
 		{
-			foreach(PEElementInfo info in corpsLine)
+			foreach(PEElementInfo info in corpsLine.ToArray())
 			{
 				if(((PEMainCharacter)info.GetElementActions()).GetCurrentArefact() == PEValuesMapping.ARTEFACT_PUPPET)
 				{

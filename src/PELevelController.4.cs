@@ -72,7 +72,8 @@ public partial class PELevelController : MonoBehaviour
                         }
 
 
-                        KillCurrentCharacter();
+                        if (character == currentPlayableCharacter)
+                            KillCurrentCharacter();
                         RemoveCorpsFromLine(((MonoBehaviour)pemc).GetComponent<PEElementInfo>());
                         
                         returnValue = false;
@@ -1118,8 +1119,8 @@ public partial class PELevelController : MonoBehaviour
                                         }
                                         else if (toBelow.gameObject.tag == PEValuesMapping.TAG_STILL_WATER_TILE || toBelow.gameObject.tag == PEValuesMapping.TAG_RIVER_TILE)
                                         {
-                                            if (GetBelowElement(currentPlayableCharacter.GetComponent<PEElementInfo>(), true, PEValuesMapping.TAG_BOX_TILE, true) != null ||
-                                                GetBelowElement(currentPlayableCharacter.GetComponent<PEElementInfo>(), true, PEValuesMapping.TAG_CORPS, true) != null)
+                                            if (GetBelowElement(character.GetComponent<PEElementInfo>(), true, PEValuesMapping.TAG_BOX_TILE, true) != null ||
+                                                GetBelowElement(character.GetComponent<PEElementInfo>(), true, PEValuesMapping.TAG_CORPS, true) != null)
                                             {
                                                 ((PEMainCharacter)boulderAtackee.GetElementActions()).AddRenderAction(PEMainCharacter.GetAnimationActionKillBolder(characterMoveOrder + 1));
                                                 ((PEMainCharacter)boulderAtackee.GetElementActions()).AddRenderAction(PEMainCharacter.GetActivationActionKillBolder());

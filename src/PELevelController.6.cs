@@ -474,6 +474,7 @@ public partial class PELevelController : MonoBehaviour {
 								moveAction = PEGameElement.GetStandardMoveAction (moveDirection * slideDistance + dirSmallScale * stepSmallScare, gameController.GetUnifiedSpeed (), obstacleOrder);
 								(nextCoordinate.GetComponent<PEElementInfo> ().GetElementActions () as PEOilBarrelElement).AddRenderAction (PEOilBarrelElement.GetAnimationActionFall (obstacleOrder + 1));
 								(nextCoordinate.GetElementActions () as PEOilBarrelElement).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScare), obstacleOrder + 1));
+								nextCoordinate.SetSimulatedFloor (0);
 								nextCoordinate.MarkForDestruction (true);
 							}
 						}

@@ -95,6 +95,14 @@ public class ChapterRulesTests
 		Step(KeyCode.UpArrow, 2.5f);
 		Assert.DoesNotContain("corpse:", Game.Show()); // it vanishes
 		Assert.Contains("character: x=0 z=0 floor=1", Game.Show());
+		// a puppet corpse (f1 at x=1 z=0, death on the poison at x=1 z=1) led onto q1 at x=3 z=1 on its deadly turn dies alone
+		TestGame.EnterChapter(PEValuesMapping.SCENENAME_BOSS, 4, 0, "fbf_platform_stage3", "...\n.q.\n...\n..f\nS..\n---\nset f1 tag=ArtefactPuppet\n"
+			+ "set ground_1_1 tag=Poison isDeadlyToWalkOn=true\n");
+		foreach (KeyCode k in new[] { KeyCode.RightArrow, KeyCode.RightArrow, KeyCode.LeftArrow, KeyCode.UpArrow, KeyCode.UpArrow }) Step(k, 2f);
+		Assert.Contains("corpse: x=2 z=1 floor=1", Game.Show());
+		Step(KeyCode.UpArrow, 2.5f);
+		Assert.DoesNotContain("corpse:", Game.Show());
+		Assert.Contains("character: x=2 z=2 floor=1", Game.Show());
 	}
 
 	[Fact]
@@ -226,5 +234,16 @@ public class ChapterRulesTests
 		Assert.Equal(1f, bg.GetComponent<SpriteRenderer>().color.a);
 		Assert.Equal(new Color(0.5f, 1f, 0.4f, 1f), end.color);
 		Assert.True(bg.GetComponent<PESecretDemeterBackgroundManager>().resolvedParticules[0].activeSelf);
+		// a wait on an action and one on an animation's end in the same order both end
+		PEGameElement root = GameObject.Find("p1").GetComponent<PEGameElement>();
+		Animator anim = Gc.GetCurrentLevelController().GetCharacter().GetComponent<PEMainCharacter>().characterAnimator;
+		PERenderAction step = PEGameElement.GetTimeWaitAction(0f, 0), onStep = PEGameElement.GetStandarddWaitForAction("root", step);
+		PERenderAction onEnd = PEGameElement.GetWaitForAnimationEnd(PEGameElement.GetAnimationClipNamed("D_PlantSeed", anim), anim);
+		root.RunWaitingAction(onStep);
+		root.RunWaitingAction(onEnd);
+		step.Done();
+		PEGameElement.RelayedNotificationAnimationEnd("D_PlantSeed");
+		Game.Run(0.1f);
+		Assert.True(onStep.IsDone() && onEnd.IsDone());
 	}
 }

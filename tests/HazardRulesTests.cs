@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using Assets.UltimateIsometricToolkit.Scripts.Core;
 using Example;
 using Xunit;
 
@@ -160,6 +161,17 @@ public class HazardRulesTests
 		See("character: x=2 z=2 floor=1", "BolderEnemies x=1 z=2 floor=1");
 		Move(KeyCode.RightArrow);
 		Assert.DoesNotContain("BolderEnemies", Game.Show()); // broke on the wall
+		// a puppet corpse (f1 at x=2 z=1, death on the poison at x=1 z=2) led into a boulder: knocked back onto the box pushed
+		// into the water at x=0 z=2, not into the water, and taken away; the character's move is played
+		Enter("g..\n...\n.f.\n...\nWBS\n---\nset g1 frequency=4\nset f1 tag=ArtefactPuppet\nset ground_1_2 tag=Poison isDeadlyToWalkOn=true\n");
+		Moves(KeyCode.LeftArrow, KeyCode.UpArrow);
+		IsoTransform puppet = lc.GetCharacter().GetComponent<IsoTransform>();
+		Move(KeyCode.LeftArrow);
+		See("corpse: x=1 z=2 floor=1", "BolderEnemies x=2 z=2 floor=1");
+		Move(KeyCode.UpArrow);
+		See("character: x=1 z=0 floor=1", "corpses left: 3");
+		Assert.Equal(0, (int)Math.Round(puppet.Position.x));
+		Assert.True(puppet.Position.y > Layouts.FloorHeight / 2, "sank through the box");
 	}
 
 	[Fact]
@@ -178,6 +190,11 @@ public class HazardRulesTests
 		string s = Game.Show();
 		Assert.Equal(1, s.Split("BolderEnemies").Length - 1); // only the new one at x=1 z=3
 		See("BolderEnemies x=1 z=3 floor=1");
+		// Sud launchers at x=5 z=2 and x=3 z=0, the Est one at x=3 z=3 comes out onto the first one's boulder on the second turn:
+		// the launcher read after it still fires; S at x=0 z=4
+		Enter("..g..\n.....\n.g..g\n.....\n.....\nS....\n---\nset g2 hole=g2flip\n");
+		Moves(KeyCode.UpArrow, KeyCode.DownArrow);
+		See("BolderEnemies x=0 z=0 floor=1", "BolderEnemies x=1 z=0 floor=1");
 	}
 
 	[Fact]
