@@ -48,6 +48,9 @@ public class PETrashElement : PEBoxElement
 					cc.desaturateScript.Desaturate ();
 				}
 				action.Done ();
+			} else {
+				action.Done ();
+				PEDebugUtils.ActionDismissed (action, GetType (), PEDebugUtils.causes.TypeNotUsed);
 			}
 
 		} else if(action.GetActionType()== PERenderAction.actionType.Move) {

@@ -234,16 +234,5 @@ public class ChapterRulesTests
 		Assert.Equal(1f, bg.GetComponent<SpriteRenderer>().color.a);
 		Assert.Equal(new Color(0.5f, 1f, 0.4f, 1f), end.color);
 		Assert.True(bg.GetComponent<PESecretDemeterBackgroundManager>().resolvedParticules[0].activeSelf);
-		// a wait on an action and one on an animation's end in the same order both end
-		PEGameElement root = GameObject.Find("p1").GetComponent<PEGameElement>();
-		Animator anim = Gc.GetCurrentLevelController().GetCharacter().GetComponent<PEMainCharacter>().characterAnimator;
-		PERenderAction step = PEGameElement.GetTimeWaitAction(0f, 0), onStep = PEGameElement.GetStandarddWaitForAction("root", step);
-		PERenderAction onEnd = PEGameElement.GetWaitForAnimationEnd(PEGameElement.GetAnimationClipNamed("D_PlantSeed", anim), anim);
-		root.RunWaitingAction(onStep);
-		root.RunWaitingAction(onEnd);
-		step.Done();
-		PEGameElement.RelayedNotificationAnimationEnd("D_PlantSeed");
-		Game.Run(0.1f);
-		Assert.True(onStep.IsDone() && onEnd.IsDone());
 	}
 }

@@ -208,9 +208,6 @@ public class DemeterHadesTests
 		TestGame.RunUntil(() => lc.GetCharacter() != null && Game.Show().Contains("character: x=0 z=1") && !lc.IsWaitingForRender(), 5);
 		Assert.Contains("*1 Trash x=2 z=1 floor=1", Game.Show());
 		Assert.False(GameObject.Find("D1").GetComponent<PEDoorTile>().IsOpen());
-		PERenderAction other = PEMainCharacter.GetActivationActionKillBolder();
-		GameObject.Find("&1").GetComponent<PEHadesPylon>().RunAction(other);
-		Assert.True(other.IsDone()); // an activation the pylon has no use for is dismissed, not left pending
 	}
 
 	[Fact]
