@@ -18,7 +18,7 @@ namespace UnityEngine
 	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
 	public enum FilterMode { Point, Bilinear, Trilinear }
 	public enum TextureWrapMode { Repeat, Clamp, Mirror, MirrorOnce }
-	public enum TextureFormat { Alpha8 = 1, ARGB4444, RGB24, RGBA32, ARGB32 }
+	public enum TextureFormat { RGBA32 = 4 }
 	public enum LineTextureMode { Stretch, Tile, DistributePerSegment, RepeatPerSegment }
 	public enum LineAlignment { View, TransformZ }
 	public enum MotionVectorGenerationMode { Camera, Object, ForceNoMotion }
