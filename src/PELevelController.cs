@@ -30,8 +30,8 @@ public partial class PELevelController : MonoBehaviour
 	protected string[] platformList;
 	protected int currentPlatform;
     private int initLoading;
-	private AsyncOperation loadinOp;
-    private AsyncOperation inGameLoadinOp;
+	private AsyncOperation loadingOp;
+    private AsyncOperation inGameLoadingOp;
     private string inGameDynamicSceneLoaded;
     private int newPlatformIndex;
     private bool changePlatform;
@@ -71,7 +71,7 @@ public partial class PELevelController : MonoBehaviour
     private PERenderAction characterWalkStart;
     private bool mustReturnOnIdle;
     private float fadeStartTime;
-    private bool fadeStartImeSet;
+    private bool fadeStartTimeSet;
 
     private Animator cameraThirdPartyAnimator;
 
@@ -228,8 +228,8 @@ public partial class PELevelController : MonoBehaviour
             }   
         }
 
-		loadinOp = SceneManager.LoadSceneAsync(platformList[initLoading], LoadSceneMode.Additive);
-		loadinOp.completed += Init;
+		loadingOp = SceneManager.LoadSceneAsync(platformList[initLoading], LoadSceneMode.Additive);
+		loadingOp.completed += Init;
 
         CamerasMove(currentPlatform,true);
 		
@@ -241,9 +241,9 @@ public partial class PELevelController : MonoBehaviour
 
 
         if (changePlatform) {
-            if (!fadeStartImeSet) {
+            if (!fadeStartTimeSet) {
                 fadeStartTime = Time.time;
-                fadeStartImeSet = true;
+                fadeStartTimeSet = true;
             }
             float duration = 1f;
             if (gameController.IsStartChoiceModeOn()) {
@@ -265,7 +265,7 @@ public partial class PELevelController : MonoBehaviour
                 }
                 
                 changePlatform = false;
-                fadeStartImeSet = false;
+                fadeStartTimeSet = false;
                 Destroy(currentPlayableCharacter);
                 currentPlatform++;
                 
@@ -302,11 +302,11 @@ public partial class PELevelController : MonoBehaviour
             
         }
 
-        if (inGameLoadinOp != null) {
-            if (inGameLoadinOp.isDone) {
+        if (inGameLoadingOp != null) {
+            if (inGameLoadingOp.isDone) {
                 SetElementsSceneForLayer(inGameDynamicSceneLoaded, PEValuesMapping.LAYER_UNDER, true, newPlatformIndex);
                 KillSceneParticules(platformList[newPlatformIndex], false);
-                inGameLoadinOp = null;
+                inGameLoadingOp = null;
                 inGameDynamicSceneLoaded = null;
             }
         }
@@ -704,7 +704,7 @@ public partial class PELevelController : MonoBehaviour
             newPlatformIndex = currentPlatform + maxPlatformAtOnce;
 
             if (newPlatformIndex < platformList.Length) {
-                inGameLoadinOp = SceneManager.LoadSceneAsync(platformList[newPlatformIndex], LoadSceneMode.Additive);
+                inGameLoadingOp = SceneManager.LoadSceneAsync(platformList[newPlatformIndex], LoadSceneMode.Additive);
                 inGameDynamicSceneLoaded = platformList[newPlatformIndex];
             }
             
