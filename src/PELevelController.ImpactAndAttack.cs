@@ -7,7 +7,7 @@ public partial class PELevelController : MonoBehaviour
     #region BoltMovingKill
     private bool CheckImpactAndAttack()
     {
-        bool needsResolv = false;
+        bool needsResolve = false;
         // Check random kill
         if (gameController.IsBossFightModeOn())
         {
@@ -27,7 +27,7 @@ public partial class PELevelController : MonoBehaviour
         }
         foreach (PEElementInfo info in currentPlatformMap)
         {
-            if (info.gameObject.tag == PEValuesMapping.TAG_LAUNCH_ARROW && resolvCount % ((PEArrowTrapTile)info.GetElementActions()).GetFrequency() == 0)
+            if (info.gameObject.tag == PEValuesMapping.TAG_LAUNCH_ARROW && resolveCount % ((PEArrowTrapTile)info.GetElementActions()).GetFrequency() == 0)
             {
                 if(characterMove != null)
                 {
@@ -46,7 +46,7 @@ public partial class PELevelController : MonoBehaviour
                         {
                             ((PEArrowTrapTile)info.GetElementActions()).AddRenderAction(PEArrowTrapTile.GetAnimationActionFire(1));
                             if (CascadeArrowLine(pathInfo, firedDirection))
-                                needsResolv = true;
+                                needsResolve = true;
                         }
                     }
                 }
@@ -72,7 +72,7 @@ public partial class PELevelController : MonoBehaviour
                             {
                                 ((PEArrow360TrapTile)info.GetElementActions()).AddRenderAction(PEArrow360TrapTile.GetAnimationActionFire(1));
                                 if (CascadeArrowLine(pathInfo, firedDirection))
-                                    needsResolv = true;
+                                    needsResolve = true;
                             }
                         }
                     }
@@ -108,7 +108,7 @@ public partial class PELevelController : MonoBehaviour
                     {
                         if (moveInfoEnemiees.gameObject.tag == PEValuesMapping.TAG_CHARACTER)
                         {
-                            needsResolv = true;
+                            needsResolve = true;
                             if (moveInfoEnemiees.GetComponent<PEMainCharacter>().GetCurrentArefact() == PEValuesMapping.ARTEFACT_STONE)
                                 ((PEMainCharacter)moveInfoEnemiees.GetElementActions()).AddRenderAction(PEMainCharacter.GetAnimationActionImpact(characterMoveOrder + 1, PEValuesMapping.PC_AUDIO_IMPACT_STONE));
                             else
@@ -329,7 +329,7 @@ public partial class PELevelController : MonoBehaviour
             }
         }
         SpawnElements(true);
-        return needsResolv;
+        return needsResolve;
     }
     #endregion BoltMovingKill
 }

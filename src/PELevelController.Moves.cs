@@ -15,7 +15,7 @@ public partial class PELevelController : MonoBehaviour
 			{
 				PEElementInfo spawnInfo = null;
 				PELaunchBolderTile bolderLauncher = (PELaunchBolderTile)levelElement.GetElementActions();
-				if ((resolvCount + 1) % bolderLauncher.GetSpawnFrequency() == 0)
+				if ((resolveCount + 1) % bolderLauncher.GetSpawnFrequency() == 0)
 				{
 					GameObject firstBolder = bolderLauncher.GetSpawnInstance();
 					firstBolder.name = "Bolder-" + firstBolder.GetInstanceID();
@@ -404,7 +404,7 @@ public partial class PELevelController : MonoBehaviour
 		}
 	}
 
-	bool PreCheckForUnblancedMove(Vector3 characterMoveDirection)
+	bool PreCheckForUnbalancedMove(Vector3 characterMoveDirection)
 	{
 		Vector3 nextCoordinates = new Vector3(currentPlayableCharacter.gameObject.GetComponent<IsoTransform>().Position.x + characterMoveDirection.x, (currentPlayableCharacter.GetComponent<PEElementInfo>().Floor - 1) * gameController.GetSnapDistances().y + currentPlatform * (yOffsetTiles * gameController.GetSnapDistances().y) + platformPositionOffsets[currentPlatform] * gameController.GetSnapDistances().y, currentPlayableCharacter.gameObject.GetComponent<IsoTransform>().Position.z + characterMoveDirection.z);
 		PEElementInfo checkCollision = GetInfoForCoordinate(nextCoordinates, false, "", false);

@@ -36,7 +36,7 @@ public partial class PELevelController : MonoBehaviour
     private int newPlatformIndex;
     private bool changePlatform;
     private List<PEElementInfo> currentPlatformMap;
-    private int resolvCount;
+    private int resolveCount;
     private int resetCount;
 
     protected PEGUIIngameController gui;
@@ -44,7 +44,7 @@ public partial class PELevelController : MonoBehaviour
     private Dictionary<Vector3, bool> possibleMove;
 
     protected bool waitingForRender;
-    private bool wasAUnbalencedRender;
+    private bool wasAnUnbalancedRender;
     private int totalCompleteRender;
     protected bool allRenderDone;
 
@@ -323,7 +323,7 @@ public partial class PELevelController : MonoBehaviour
                 CheckActivation(false, charon.GetMoveDirection());
 
                 allRenderDone = false;
-                wasAUnbalencedRender = false;
+                wasAnUnbalancedRender = false;
                 totalCompleteRender = 0;
 
                 if (respawnNeeded)  {
@@ -337,14 +337,14 @@ public partial class PELevelController : MonoBehaviour
                 
                 if (!changePlatform) {
                     CalculatePossiblePlayerMove();
-                    if (! wasAUnbalencedRender) {
-                        resolvCount++;
+                    if (! wasAnUnbalancedRender) {
+                        resolveCount++;
                     }
                 }
          
                 waitingForRender = false;
                 allRenderDone = false;
-                wasAUnbalencedRender = false;
+                wasAnUnbalancedRender = false;
                 totalCompleteRender = 0;
             }
         } 
@@ -468,7 +468,7 @@ public partial class PELevelController : MonoBehaviour
         gameController.PlatformReset();
         
         PEGameElement.ResetWaitingRoom();
-        resolvCount = 0;
+        resolveCount = 0;
         resetCount++;
 
         //reset character :
@@ -585,7 +585,7 @@ public partial class PELevelController : MonoBehaviour
             PEGameElement.ResetWaitingRoom();
         }
 
-        resolvCount = 0;
+        resolveCount = 0;
 
         if ((currentPlatform + 1) == platformList.Length ) {
 
@@ -747,7 +747,7 @@ public partial class PELevelController : MonoBehaviour
     }
 
     public int GetResolveCount() {
-    	return resolvCount;
+    	return resolveCount;
     }
 
     public int GetResetCount() {
@@ -777,9 +777,9 @@ public partial class PELevelController : MonoBehaviour
                     spawnWaitAction = null;
                 }
 
-                if (!PreCheckForUnblancedMove((Vector3)characterMoveDirection)) {
+                if (!PreCheckForUnbalancedMove((Vector3)characterMoveDirection)) {
                     if (gameController.IsBossFightModeOn()) {
-                        bossFightManager.CalculateNotification(resolvCount);
+                        bossFightManager.CalculateNotification(resolveCount);
                     }
                     bool respawn = SpawnElements(false);
                 	CalculateMoves(characterMoveDirection, respawn);
@@ -794,7 +794,7 @@ public partial class PELevelController : MonoBehaviour
                     c.AddRenderAction(PEMainCharacter.GetSetCharacterDirection(characterMoveDirection, 0));
                     c.AddRenderAction(PEMainCharacter.GetAnimationActionUnbalanced(0));
                     c.AddRenderAction(PEGameElement.GetTimeWaitAction(0.7f, 0));
-                    wasAUnbalencedRender = true;
+                    wasAnUnbalancedRender = true;
                     
                 }
 
