@@ -18,8 +18,7 @@ public partial class PELevelController : MonoBehaviour
                 {
                     if (generator.GetComponent<PERandomKillTile>().IsDeadlyThisTurn())
                     {
-                        PEGameElement act = bf.GetComponent<PEElementInfo>().GetElementActions();
-                        ((PEBoxElement)act).AddRenderAction(PEBoxElement.GetAnimationActionDestroy(0)); //add animation before move anim (0)
+                        ((PEBoxElement)bf.GetComponent<PEElementInfo>().GetElementActions()).AddRenderAction(PEBoxElement.GetAnimationActionDestroy(0)); //add animation before move anim (0)
                         bf.MarkForDestruction(true);
                     }
                 }

@@ -195,8 +195,8 @@ public partial class PELevelController : MonoBehaviour
 									if(aboveElement != null && aboveElement.gameObject.tag != PEValuesMapping.TAG_BOLDER_ENEMIES && 
 										aboveElement.gameObject.tag != PEValuesMapping.TAG_CHARACTER)
 									{
-										((PEGameElement)aboveElement.GetElementActions()).AddRenderAction(PEGameElement.GetStandarddWaitForAction(aboveElement.gameObject.GetInstanceID().ToString(), characterWalkStart, 0));
-										((PEGameElement)aboveElement.GetElementActions()).AddRenderAction(PEGameElement.GetStandardMoveAction(flowDirection, gameController.GetUnifiedSpeed(), 1));
+										aboveElement.GetElementActions().AddRenderAction(PEGameElement.GetStandarddWaitForAction(aboveElement.gameObject.GetInstanceID().ToString(), characterWalkStart, 0));
+										aboveElement.GetElementActions().AddRenderAction(PEGameElement.GetStandardMoveAction(flowDirection, gameController.GetUnifiedSpeed(), 1));
 										aboveElement.SetSimulatedLoaction(aboveElement.GetComponent<IsoTransform>().Position + flowDirection);
 									}
 									info.isDeadlyToWalkOn = false;

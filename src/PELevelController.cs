@@ -777,7 +777,7 @@ public partial class PELevelController : MonoBehaviour
                     spawnWaitAction = null;
                 }
 
-                if (!PreCheckForUnbalancedMove((Vector3)characterMoveDirection)) {
+                if (!PreCheckForUnbalancedMove(characterMoveDirection)) {
                     if (gameController.IsBossFightModeOn()) {
                         bossFightManager.CalculateNotification(resolveCount);
                     }
@@ -790,7 +790,7 @@ public partial class PELevelController : MonoBehaviour
                     }
                 } else {
                 	PEMainCharacter c = (PEMainCharacter) currentPlayableCharacter.GetComponent<PEElementInfo>().GetElementActions();
-                    c.SetFirstTry((Vector3)characterMoveDirection);
+                    c.SetFirstTry(characterMoveDirection);
                     c.AddRenderAction(PEMainCharacter.GetSetCharacterDirection(characterMoveDirection, 0));
                     c.AddRenderAction(PEMainCharacter.GetAnimationActionUnbalanced(0));
                     c.AddRenderAction(PEGameElement.GetTimeWaitAction(0.7f, 0));
