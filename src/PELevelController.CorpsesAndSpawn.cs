@@ -136,8 +136,8 @@ public partial class PELevelController : MonoBehaviour {
 					} else if (belowMeElement.gameObject.tag == PEValuesMapping.TAG_LAVA) {
 						belowMeElement.isDeadlyToWalkOn = true;
 						List<PEElementInfo> elementsForLava = GetAboveElements (belowMeElement, false, true);
-						string[] tagsToIGnore = new string[]{ PEValuesMapping.TAG_FX, PEValuesMapping.TAG_FX_ARROW, PEValuesMapping.TAG_CERBER_FX };
-						PEElementInfo elementForLava = GetFirstElementWithoutTag (elementsForLava, tagsToIGnore);
+						string[] tagsToIgnore = new string[]{ PEValuesMapping.TAG_FX, PEValuesMapping.TAG_FX_ARROW, PEValuesMapping.TAG_CERBER_FX };
+						PEElementInfo elementForLava = GetFirstElementWithoutTag (elementsForLava, tagsToIgnore);
 						if (elementForLava != null) {
 							if (elementForLava.gameObject.tag == PEValuesMapping.TAG_CORPS) {
 								((PEMainCharacter)elementForLava.GetElementActions ()).AddRenderAction (PEMainCharacter.GetAnimationActionKillDrowning (1));

@@ -11,15 +11,15 @@ public partial class PELevelController : MonoBehaviour
         // Check random kill
         if (gameController.IsBossFightModeOn())
         {
-            foreach (PEElementInfo bf in GetElementInfoForTag(PEValuesMapping.TAG_BOX_TILE))
+            foreach (PEElementInfo box in GetElementInfoForTag(PEValuesMapping.TAG_BOX_TILE))
             {
-                PEElementInfo generator = GetBelowElement(bf, true, PEValuesMapping.TAG_BOX_GENERATOR, false);
+                PEElementInfo generator = GetBelowElement(box, true, PEValuesMapping.TAG_BOX_GENERATOR, false);
                 if (generator != null && generator.tag == PEValuesMapping.TAG_BF_RANDOM_KILL)
                 {
                     if (generator.GetComponent<PERandomKillTile>().IsDeadlyThisTurn())
                     {
-                        ((PEBoxElement)bf.GetComponent<PEElementInfo>().GetElementActions()).AddRenderAction(PEBoxElement.GetAnimationActionDestroy(0)); //add animation before move anim (0)
-                        bf.MarkForDestruction(true);
+                        ((PEBoxElement)box.GetComponent<PEElementInfo>().GetElementActions()).AddRenderAction(PEBoxElement.GetAnimationActionDestroy(0)); //add animation before move anim (0)
+                        box.MarkForDestruction(true);
                     }
                 }
             }
@@ -90,8 +90,8 @@ public partial class PELevelController : MonoBehaviour
             {
                 PERenderAction onCharacterMove = null;
                 Vector3 directionMove = ((PEBoulderElement)info.GetElementActions()).GetSimpleMoveDirection();
-                int movingMultipicator = ((PEBoulderElement)info.GetElementActions()).GetMovingMultipicator();
-                for (int i = 0; i < movingMultipicator; i++)
+                int movingMultiplicator = ((PEBoulderElement)info.GetElementActions()).GetMovingMultipicator();
+                for (int i = 0; i < movingMultiplicator; i++)
                 {
                     if (info.IsMarkedForDestruction()) break;
                     Vector3 possibleCoordinate = NormalizeCoordinate(info) + directionMove * (i + 1);
@@ -102,26 +102,26 @@ public partial class PELevelController : MonoBehaviour
                         info.MarkForDestruction(false);
                         break;
                     }
-                    PEElementInfo moveInfoEnemiees = GetInfoForCoordinate(possibleCoordinate, true, PEValuesMapping.TAG_BOLDER_ENEMIES, false);
-                    if (moveInfoEnemiees != null && moveInfoEnemiees.IsAnObstacle())
+                    PEElementInfo moveInfoEnemies = GetInfoForCoordinate(possibleCoordinate, true, PEValuesMapping.TAG_BOLDER_ENEMIES, false);
+                    if (moveInfoEnemies != null && moveInfoEnemies.IsAnObstacle())
                     {
-                        if (moveInfoEnemiees.gameObject.tag == PEValuesMapping.TAG_CHARACTER)
+                        if (moveInfoEnemies.gameObject.tag == PEValuesMapping.TAG_CHARACTER)
                         {
                             needsResolve = true;
-                            if (moveInfoEnemiees.GetComponent<PEMainCharacter>().GetCurrentArefact() == PEValuesMapping.ARTEFACT_STONE)
-                                ((PEMainCharacter)moveInfoEnemiees.GetElementActions()).AddRenderAction(PEMainCharacter.GetAnimationActionImpact(characterMoveOrder + 1, PEValuesMapping.PC_AUDIO_IMPACT_STONE));
+                            if (moveInfoEnemies.GetComponent<PEMainCharacter>().GetCurrentArefact() == PEValuesMapping.ARTEFACT_STONE)
+                                ((PEMainCharacter)moveInfoEnemies.GetElementActions()).AddRenderAction(PEMainCharacter.GetAnimationActionImpact(characterMoveOrder + 1, PEValuesMapping.PC_AUDIO_IMPACT_STONE));
                             else
-                                ((PEMainCharacter)moveInfoEnemiees.GetElementActions()).AddRenderAction(PEMainCharacter.GetAnimationActionImpact(characterMoveOrder + 1, PEValuesMapping.PC_AUDIO_IMPACT_FLESH));
+                                ((PEMainCharacter)moveInfoEnemies.GetElementActions()).AddRenderAction(PEMainCharacter.GetAnimationActionImpact(characterMoveOrder + 1, PEValuesMapping.PC_AUDIO_IMPACT_FLESH));
 
-                            if (CanMove(moveInfoEnemiees, directionMove, true))
+                            if (CanMove(moveInfoEnemies, directionMove, true))
                             {
-                                PEElementInfo nextMoveIsCharacter = GetInfoForCoordinate(moveInfoEnemiees.GetSimulatedlocation() + directionMove, false, PEValuesMapping.TAG_CHARACTER, false);
-                                ((PEMainCharacter)(moveInfoEnemiees.GetElementActions())).AddRenderAction(PEGameElement.GetStandardMoveAction(directionMove, gameController.GetUnifiedSpeed(), characterMoveOrder + 1));
-                                moveInfoEnemiees.SetSimulatedLoaction(moveInfoEnemiees.GetSimulatedlocation() + directionMove);
-                                moveInfoEnemiees.SetSimulatedFloor(moveInfoEnemiees.Floor);
+                                PEElementInfo nextMoveIsCharacter = GetInfoForCoordinate(moveInfoEnemies.GetSimulatedlocation() + directionMove, false, PEValuesMapping.TAG_CHARACTER, false);
+                                ((PEMainCharacter)(moveInfoEnemies.GetElementActions())).AddRenderAction(PEGameElement.GetStandardMoveAction(directionMove, gameController.GetUnifiedSpeed(), characterMoveOrder + 1));
+                                moveInfoEnemies.SetSimulatedLoaction(moveInfoEnemies.GetSimulatedlocation() + directionMove);
+                                moveInfoEnemies.SetSimulatedFloor(moveInfoEnemies.Floor);
                                 if (nextMoveIsCharacter != null)
                                 {
-                                    CascadeObstacleMove(moveInfoEnemiees, directionMove, 1, 0.02f, true);
+                                    CascadeObstacleMove(moveInfoEnemies, directionMove, 1, 0.02f, true);
                                 }
 
                                 List<PEElementInfo> nextSimulatedInfos = GetBelowElements((currentPlayableCharacter.GetComponent<PEElementInfo>()), true);
@@ -131,37 +131,37 @@ public partial class PELevelController : MonoBehaviour
                                     {
                                         if (nextMoveInfos.gameObject.tag == PEValuesMapping.TAG_GROUND_TILE || nextMoveInfos.gameObject.tag == PEValuesMapping.TAG_ACTIVATOR_TILE)
                                         {
-                                            ((PEMainCharacter)(moveInfoEnemiees.GetElementActions())).AddRenderAction(PEMainCharacter.GetAnimationActionKillBolder(characterMoveOrder + 1));
-                                            ((PEMainCharacter)(moveInfoEnemiees.GetElementActions())).AddRenderAction(PEMainCharacter.GetActivationActionKillBolder());
+                                            ((PEMainCharacter)(moveInfoEnemies.GetElementActions())).AddRenderAction(PEMainCharacter.GetAnimationActionKillBolder(characterMoveOrder + 1));
+                                            ((PEMainCharacter)(moveInfoEnemies.GetElementActions())).AddRenderAction(PEMainCharacter.GetActivationActionKillBolder());
                                         }
                                         else if (nextMoveInfos.gameObject.tag == PEValuesMapping.TAG_SPIKE_HOLE_TILE)
                                         {
-                                            ((PEMainCharacter)(moveInfoEnemiees.GetElementActions())).AddRenderAction(PEMainCharacter.GetAnimationActionKillTrapHole(characterMoveOrder + 2));
-                                            ((PEMainCharacter)(moveInfoEnemiees.GetElementActions())).AddRenderAction(PEMainCharacter.GetActivationActionKillTrapHole());
-                                            ((PEMainCharacter)(moveInfoEnemiees.GetElementActions())).AddRenderAction(PEGameElement.GetInstantMoveAction(PEDirections.Down, characterMoveOrder + 3));
-                                            moveInfoEnemiees.SetSimulatedFloor(0);
+                                            ((PEMainCharacter)(moveInfoEnemies.GetElementActions())).AddRenderAction(PEMainCharacter.GetAnimationActionKillTrapHole(characterMoveOrder + 2));
+                                            ((PEMainCharacter)(moveInfoEnemies.GetElementActions())).AddRenderAction(PEMainCharacter.GetActivationActionKillTrapHole());
+                                            ((PEMainCharacter)(moveInfoEnemies.GetElementActions())).AddRenderAction(PEGameElement.GetInstantMoveAction(PEDirections.Down, characterMoveOrder + 3));
+                                            moveInfoEnemies.SetSimulatedFloor(0);
                                             ((PESpikeHoleTile)(nextMoveInfos.GetElementActions())).AddRenderAction(PESpikeHoleTile.GetTrapTriggerAnimation(1, true));
                                             ((PESpikeHoleTile)(nextMoveInfos.GetElementActions())).AddRenderAction(PESpikeHoleTile.GetTrapTriggerActivation(false, 0));
-                                            RemoveCorpsFromLine(moveInfoEnemiees, true);
+                                            RemoveCorpsFromLine(moveInfoEnemies, true);
                                         }
                                         else if (nextMoveInfos.gameObject.tag == PEValuesMapping.TAG_STILL_WATER_TILE || nextMoveInfos.gameObject.tag == PEValuesMapping.TAG_RIVER_TILE)
                                         {
                                             if (GetBelowElement(currentPlayableCharacter.GetComponent<PEElementInfo>(), true, PEValuesMapping.TAG_BOX_TILE, true) != null || GetBelowElement(currentPlayableCharacter.GetComponent<PEElementInfo>(), true, PEValuesMapping.TAG_CORPS, true) != null)
                                             {
-                                                ((PEMainCharacter)(moveInfoEnemiees.GetElementActions())).AddRenderAction(PEMainCharacter.GetAnimationActionKillBolder(characterMoveOrder + 1));
-                                                ((PEMainCharacter)(moveInfoEnemiees.GetElementActions())).AddRenderAction(PEMainCharacter.GetActivationActionKillBolder());
+                                                ((PEMainCharacter)(moveInfoEnemies.GetElementActions())).AddRenderAction(PEMainCharacter.GetAnimationActionKillBolder(characterMoveOrder + 1));
+                                                ((PEMainCharacter)(moveInfoEnemies.GetElementActions())).AddRenderAction(PEMainCharacter.GetActivationActionKillBolder());
                                             }
                                             else
                                             {
-                                                ((PEMainCharacter)(moveInfoEnemiees.GetElementActions())).AddRenderAction(PEMainCharacter.GetAnimationActionKillDrowning(characterMoveOrder + 3));
-                                                ((PEMainCharacter)(moveInfoEnemiees.GetElementActions())).AddRenderAction(PEMainCharacter.GetActivationActionKillStillWater());
-                                                ((PEMainCharacter)(moveInfoEnemiees.GetElementActions())).AddRenderAction(PEGameElement.GetInstantMoveAction(PEDirections.Down, characterMoveOrder + 3));
-                                                moveInfoEnemiees.SetSimulatedFloor(0);
-                                                if (moveInfoEnemiees.GetComponent<PEMainCharacter>().GetCurrentArefact() != PEValuesMapping.ARTEFACT_STONE)
-                                                    RemoveCorpsFromLine(moveInfoEnemiees, true);
+                                                ((PEMainCharacter)(moveInfoEnemies.GetElementActions())).AddRenderAction(PEMainCharacter.GetAnimationActionKillDrowning(characterMoveOrder + 3));
+                                                ((PEMainCharacter)(moveInfoEnemies.GetElementActions())).AddRenderAction(PEMainCharacter.GetActivationActionKillStillWater());
+                                                ((PEMainCharacter)(moveInfoEnemies.GetElementActions())).AddRenderAction(PEGameElement.GetInstantMoveAction(PEDirections.Down, characterMoveOrder + 3));
+                                                moveInfoEnemies.SetSimulatedFloor(0);
+                                                if (moveInfoEnemies.GetComponent<PEMainCharacter>().GetCurrentArefact() != PEValuesMapping.ARTEFACT_STONE)
+                                                    RemoveCorpsFromLine(moveInfoEnemies, true);
                                                 else
                                                 {
-                                                    moveInfoEnemiees.canWalkOn = true;
+                                                    moveInfoEnemies.canWalkOn = true;
                                                     nextMoveInfos.isDeadlyToWalkOn = false;
                                                 }
 
@@ -172,15 +172,15 @@ public partial class PELevelController : MonoBehaviour
                                 }
                                 else
                                 {
-                                    ((PEMainCharacter)(moveInfoEnemiees.GetElementActions())).AddRenderAction(PEMainCharacter.GetAnimationActionKillFall(characterMoveOrder + 3));
-                                    ((PEMainCharacter)(moveInfoEnemiees.GetElementActions())).AddRenderAction(PEMainCharacter.GetActivationActionKillFall());
-                                    RemoveCorpsFromLine(moveInfoEnemiees, true);
+                                    ((PEMainCharacter)(moveInfoEnemies.GetElementActions())).AddRenderAction(PEMainCharacter.GetAnimationActionKillFall(characterMoveOrder + 3));
+                                    ((PEMainCharacter)(moveInfoEnemies.GetElementActions())).AddRenderAction(PEMainCharacter.GetActivationActionKillFall());
+                                    RemoveCorpsFromLine(moveInfoEnemies, true);
                                 }
                             }
                             else
                             {
-                                ((PEMainCharacter)(moveInfoEnemiees.GetElementActions())).AddRenderAction(PEMainCharacter.GetAnimationActionKillBolder(characterMoveOrder + 1));
-                                ((PEMainCharacter)(moveInfoEnemiees.GetElementActions())).AddRenderAction(PEMainCharacter.GetActivationActionKillBolder());
+                                ((PEMainCharacter)(moveInfoEnemies.GetElementActions())).AddRenderAction(PEMainCharacter.GetAnimationActionKillBolder(characterMoveOrder + 1));
+                                ((PEMainCharacter)(moveInfoEnemies.GetElementActions())).AddRenderAction(PEMainCharacter.GetActivationActionKillBolder());
                             }
                             if (onCharacterMove != null)
                             {
@@ -191,71 +191,71 @@ public partial class PELevelController : MonoBehaviour
                             KillCurrentCharacter();
                             break;
                         }
-                        else if (moveInfoEnemiees.gameObject.tag == PEValuesMapping.TAG_CORPS)
+                        else if (moveInfoEnemies.gameObject.tag == PEValuesMapping.TAG_CORPS)
                         {
-                            ((PEMainCharacter)(moveInfoEnemiees.GetElementActions())).AddRenderAction(PEMainCharacter.GetAnimationActionImpact(0, PEValuesMapping.PC_AUDIO_IMPACT_FLESH));
-                            if (((PEMainCharacter)moveInfoEnemiees.GetElementActions()).GetCurrentArefact() == PEValuesMapping.ARTEFACT_NONE)
+                            ((PEMainCharacter)(moveInfoEnemies.GetElementActions())).AddRenderAction(PEMainCharacter.GetAnimationActionImpact(0, PEValuesMapping.PC_AUDIO_IMPACT_FLESH));
+                            if (((PEMainCharacter)moveInfoEnemies.GetElementActions()).GetCurrentArefact() == PEValuesMapping.ARTEFACT_NONE)
                             {
-                                RemoveCorpsFromLine(moveInfoEnemiees, false);
+                                RemoveCorpsFromLine(moveInfoEnemies, false);
                                 ((PEBoulderElement)info.GetElementActions()).AddRenderAction(PEBoulderElement.GetAnimationActionDestroy(1));
                                 info.MarkForDestruction(false);
                                 break;
                             }
-                            if (((PEMainCharacter)moveInfoEnemiees.GetElementActions()).GetCurrentArefact() == PEValuesMapping.ARTEFACT_STONE || ((PEMainCharacter)moveInfoEnemiees.GetElementActions()).GetCurrentArefact() == PEValuesMapping.ARTEFACT_PUPPET)
+                            if (((PEMainCharacter)moveInfoEnemies.GetElementActions()).GetCurrentArefact() == PEValuesMapping.ARTEFACT_STONE || ((PEMainCharacter)moveInfoEnemies.GetElementActions()).GetCurrentArefact() == PEValuesMapping.ARTEFACT_PUPPET)
                             {
                                 ((PEBoulderElement)info.GetElementActions()).AddRenderAction(PEBoulderElement.GetAnimationActionDestroy(1));
                                 info.MarkForDestruction(false);
-                                if (CanMove(moveInfoEnemiees, directionMove, true, true))
+                                if (CanMove(moveInfoEnemies, directionMove, true, true))
                                 {
-                                    PEElementInfo nextMoveIsCharacter = GetInfoForCoordinate(moveInfoEnemiees.GetSimulatedlocation() + directionMove, false, PEValuesMapping.TAG_CHARACTER, false);
+                                    PEElementInfo nextMoveIsCharacter = GetInfoForCoordinate(moveInfoEnemies.GetSimulatedlocation() + directionMove, false, PEValuesMapping.TAG_CHARACTER, false);
                                     onCharacterMove = PEMainCharacter.GetAnimationWalkStart(characterMoveOrder);
-                                    ((PEMainCharacter)(moveInfoEnemiees.GetElementActions())).AddRenderAction(onCharacterMove);
-                                    ((PEMainCharacter)(moveInfoEnemiees.GetElementActions())).AddRenderAction(PEGameElement.GetStandardMoveAction(directionMove, gameController.GetUnifiedSpeed(), characterMoveOrder + 2));
-                                    moveInfoEnemiees.SetSimulatedLoaction(moveInfoEnemiees.GetSimulatedlocation() + directionMove);
-                                    moveInfoEnemiees.SetSimulatedFloor(moveInfoEnemiees.Floor);
+                                    ((PEMainCharacter)(moveInfoEnemies.GetElementActions())).AddRenderAction(onCharacterMove);
+                                    ((PEMainCharacter)(moveInfoEnemies.GetElementActions())).AddRenderAction(PEGameElement.GetStandardMoveAction(directionMove, gameController.GetUnifiedSpeed(), characterMoveOrder + 2));
+                                    moveInfoEnemies.SetSimulatedLoaction(moveInfoEnemies.GetSimulatedlocation() + directionMove);
+                                    moveInfoEnemies.SetSimulatedFloor(moveInfoEnemies.Floor);
                                     if (nextMoveIsCharacter != null)
                                     {
-                                        CascadeObstacleMove(moveInfoEnemiees, directionMove, 1, 0.02f, true);
+                                        CascadeObstacleMove(moveInfoEnemies, directionMove, 1, 0.02f, true);
                                     }
-                                    List<PEElementInfo> nextSimulatedInfos = GetBelowElements(moveInfoEnemiees, true);
+                                    List<PEElementInfo> nextSimulatedInfos = GetBelowElements(moveInfoEnemies, true);
                                     if (nextSimulatedInfos.Count > 0)
                                     {
                                         foreach (PEElementInfo nextMoveInfos in nextSimulatedInfos)
                                         {
                                             if (nextMoveInfos.gameObject.tag == PEValuesMapping.TAG_GROUND_TILE || nextMoveInfos.gameObject.tag == PEValuesMapping.TAG_ACTIVATOR_TILE)
                                             {
-                                                ((PEMainCharacter)(moveInfoEnemiees.GetElementActions())).AddRenderAction(PEMainCharacter.GetAnimationActionKillBolder(characterMoveOrder + 2));
-                                                ((PEMainCharacter)(moveInfoEnemiees.GetElementActions())).AddRenderAction(PEMainCharacter.GetActivationActionKillBolder());
+                                                ((PEMainCharacter)(moveInfoEnemies.GetElementActions())).AddRenderAction(PEMainCharacter.GetAnimationActionKillBolder(characterMoveOrder + 2));
+                                                ((PEMainCharacter)(moveInfoEnemies.GetElementActions())).AddRenderAction(PEMainCharacter.GetActivationActionKillBolder());
                                             }
                                             else if (nextMoveInfos.gameObject.tag == PEValuesMapping.TAG_SPIKE_HOLE_TILE)
                                             {
-                                                ((PEMainCharacter)(moveInfoEnemiees.GetElementActions())).AddRenderAction(PEMainCharacter.GetAnimationActionKillTrapHole(characterMoveOrder + 3));
-                                                ((PEMainCharacter)(moveInfoEnemiees.GetElementActions())).AddRenderAction(PEMainCharacter.GetActivationActionKillTrapHole());
-                                                ((PEMainCharacter)(moveInfoEnemiees.GetElementActions())).AddRenderAction(PEGameElement.GetInstantMoveAction(PEDirections.Down, characterMoveOrder + 4));
-                                                moveInfoEnemiees.SetSimulatedFloor(0);
+                                                ((PEMainCharacter)(moveInfoEnemies.GetElementActions())).AddRenderAction(PEMainCharacter.GetAnimationActionKillTrapHole(characterMoveOrder + 3));
+                                                ((PEMainCharacter)(moveInfoEnemies.GetElementActions())).AddRenderAction(PEMainCharacter.GetActivationActionKillTrapHole());
+                                                ((PEMainCharacter)(moveInfoEnemies.GetElementActions())).AddRenderAction(PEGameElement.GetInstantMoveAction(PEDirections.Down, characterMoveOrder + 4));
+                                                moveInfoEnemies.SetSimulatedFloor(0);
                                                 ((PESpikeHoleTile)(nextMoveInfos.GetElementActions())).AddRenderAction(PESpikeHoleTile.GetTrapTriggerAnimation(1, true));
                                                 ((PESpikeHoleTile)(nextMoveInfos.GetElementActions())).AddRenderAction(PESpikeHoleTile.GetTrapTriggerActivation(false, 0));
-                                                RemoveCorpsFromLine(moveInfoEnemiees, true);
+                                                RemoveCorpsFromLine(moveInfoEnemies, true);
                                             }
                                             else if (nextMoveInfos.gameObject.tag == PEValuesMapping.TAG_RIVER_TILE || nextMoveInfos.gameObject.tag == PEValuesMapping.TAG_STILL_WATER_TILE || nextMoveInfos.gameObject.tag == PEValuesMapping.TAG_LAVA)
                                             {
                                                 if (nextMoveInfos.IsDeadlyToWalkOn())
                                                 {
-                                                    ((PEMainCharacter)(moveInfoEnemiees.GetElementActions())).AddRenderAction(PEMainCharacter.GetAnimationActionKillDrowning(characterMoveOrder + 3));
-                                                    ((PEMainCharacter)(moveInfoEnemiees.GetElementActions())).AddRenderAction(PEGameElement.GetInstantMoveAction(PEDirections.Down, characterMoveOrder + 4));
-                                                    moveInfoEnemiees.SetSimulatedFloor(0);
-                                                    if (((PEMainCharacter)moveInfoEnemiees.GetElementActions()).GetCurrentArefact() == PEValuesMapping.ARTEFACT_NONE)
+                                                    ((PEMainCharacter)(moveInfoEnemies.GetElementActions())).AddRenderAction(PEMainCharacter.GetAnimationActionKillDrowning(characterMoveOrder + 3));
+                                                    ((PEMainCharacter)(moveInfoEnemies.GetElementActions())).AddRenderAction(PEGameElement.GetInstantMoveAction(PEDirections.Down, characterMoveOrder + 4));
+                                                    moveInfoEnemies.SetSimulatedFloor(0);
+                                                    if (((PEMainCharacter)moveInfoEnemies.GetElementActions()).GetCurrentArefact() == PEValuesMapping.ARTEFACT_NONE)
                                                     {
-                                                        RemoveCorpsFromLine(moveInfoEnemiees.GetComponent<PEElementInfo>(), true);
+                                                        RemoveCorpsFromLine(moveInfoEnemies.GetComponent<PEElementInfo>(), true);
                                                     }
-                                                    else if (((PEMainCharacter)moveInfoEnemiees.GetElementActions()).GetCurrentArefact() == PEValuesMapping.ARTEFACT_STONE)
+                                                    else if (((PEMainCharacter)moveInfoEnemies.GetElementActions()).GetCurrentArefact() == PEValuesMapping.ARTEFACT_STONE)
                                                     {
-                                                        moveInfoEnemiees.GetComponent<PEElementInfo>().canWalkOn = true;
+                                                        moveInfoEnemies.GetComponent<PEElementInfo>().canWalkOn = true;
                                                         nextMoveInfos.isDeadlyToWalkOn = false;
                                                     }
-                                                    else if (((PEMainCharacter)moveInfoEnemiees.GetElementActions()).GetCurrentArefact() == PEValuesMapping.ARTEFACT_PUPPET)
+                                                    else if (((PEMainCharacter)moveInfoEnemies.GetElementActions()).GetCurrentArefact() == PEValuesMapping.ARTEFACT_PUPPET)
                                                     {
-                                                        RemoveCorpsFromLine(moveInfoEnemiees.GetComponent<PEElementInfo>(), true);
+                                                        RemoveCorpsFromLine(moveInfoEnemies.GetComponent<PEElementInfo>(), true);
                                                     }
                                                     if (nextMoveInfos.gameObject.tag == PEValuesMapping.TAG_LAVA)
                                                     {
@@ -268,57 +268,57 @@ public partial class PELevelController : MonoBehaviour
                                                 }
                                                 else
                                                 {
-                                                    ((PEMainCharacter)(moveInfoEnemiees.GetElementActions())).AddRenderAction(PEMainCharacter.GetAnimationActionKillBolder(characterMoveOrder + 2));
-                                                    ((PEMainCharacter)(moveInfoEnemiees.GetElementActions())).AddRenderAction(PEMainCharacter.GetActivationActionKillBolder());
+                                                    ((PEMainCharacter)(moveInfoEnemies.GetElementActions())).AddRenderAction(PEMainCharacter.GetAnimationActionKillBolder(characterMoveOrder + 2));
+                                                    ((PEMainCharacter)(moveInfoEnemies.GetElementActions())).AddRenderAction(PEMainCharacter.GetActivationActionKillBolder());
                                                 }
                                             }
                                         }
                                     }
                                     else
                                     {
-                                        ((PEMainCharacter)(moveInfoEnemiees.GetElementActions())).AddRenderAction(PEMainCharacter.GetAnimationActionKillFall(characterMoveOrder + 3));
-                                        ((PEMainCharacter)(moveInfoEnemiees.GetElementActions())).AddRenderAction(PEMainCharacter.GetActivationActionKillFall());
-                                        RemoveCorpsFromLine(moveInfoEnemiees, true);
+                                        ((PEMainCharacter)(moveInfoEnemies.GetElementActions())).AddRenderAction(PEMainCharacter.GetAnimationActionKillFall(characterMoveOrder + 3));
+                                        ((PEMainCharacter)(moveInfoEnemies.GetElementActions())).AddRenderAction(PEMainCharacter.GetActivationActionKillFall());
+                                        RemoveCorpsFromLine(moveInfoEnemies, true);
                                     }
                                 }
                                 else
                                 {
-                                    ((PEMainCharacter)(moveInfoEnemiees.GetElementActions())).AddRenderAction(PEMainCharacter.GetAnimationActionKillBolder(characterMoveOrder + 2));
-                                    ((PEMainCharacter)(moveInfoEnemiees.GetElementActions())).AddRenderAction(PEMainCharacter.GetActivationActionKillBolder());
+                                    ((PEMainCharacter)(moveInfoEnemies.GetElementActions())).AddRenderAction(PEMainCharacter.GetAnimationActionKillBolder(characterMoveOrder + 2));
+                                    ((PEMainCharacter)(moveInfoEnemies.GetElementActions())).AddRenderAction(PEMainCharacter.GetActivationActionKillBolder());
                                 }
                             }
                             break;
                         }
-                        else if (moveInfoEnemiees.gameObject.tag == PEValuesMapping.TAG_BOX_TILE)
+                        else if (moveInfoEnemies.gameObject.tag == PEValuesMapping.TAG_BOX_TILE)
                         {
-                            ((PEBoxElement)(moveInfoEnemiees.GetElementActions())).AddRenderAction(PEBoxElement.GetAnimationActionDestroy(0));
-                            moveInfoEnemiees.MarkForDestruction(false);
+                            ((PEBoxElement)(moveInfoEnemies.GetElementActions())).AddRenderAction(PEBoxElement.GetAnimationActionDestroy(0));
+                            moveInfoEnemies.MarkForDestruction(false);
                             ((PEBoulderElement)info.GetElementActions()).AddRenderAction(PEBoulderElement.GetAnimationActionDestroy(1));
                             info.MarkForDestruction(false);
                             break;
                         }
-                        else if (moveInfoEnemiees.gameObject.tag == PEValuesMapping.TAG_BAD_ROOT)
+                        else if (moveInfoEnemies.gameObject.tag == PEValuesMapping.TAG_BAD_ROOT)
                         {
-                            if (characterMove != null && !((PEBadRoot)moveInfoEnemiees.GetElementActions()).IsAWaitingActionExistForOrder(0))
+                            if (characterMove != null && !((PEBadRoot)moveInfoEnemies.GetElementActions()).IsAWaitingActionExistForOrder(0))
                             {
-                                ((PEBadRoot)moveInfoEnemiees.GetElementActions()).AddRenderAction(PEGameElement.GetStandarddWaitForAction(moveInfoEnemiees.gameObject.GetInstanceID().ToString(), characterMove, 0));
+                                ((PEBadRoot)moveInfoEnemies.GetElementActions()).AddRenderAction(PEGameElement.GetStandarddWaitForAction(moveInfoEnemies.gameObject.GetInstanceID().ToString(), characterMove, 0));
                             }
-                            ((PEBadRoot)moveInfoEnemiees.GetElementActions()).AddRenderAction(PEBadRoot.GetAnimationActionImpact(1));
-                            ((PEBadRoot)moveInfoEnemiees.GetElementActions()).AddRenderAction(PEBadRoot.GetDieAnimationAction(2));
-                            ((PEBadRoot)moveInfoEnemiees.GetElementActions()).RegisterDead();
-                            moveInfoEnemiees.MarkForDestruction(true);
+                            ((PEBadRoot)moveInfoEnemies.GetElementActions()).AddRenderAction(PEBadRoot.GetAnimationActionImpact(1));
+                            ((PEBadRoot)moveInfoEnemies.GetElementActions()).AddRenderAction(PEBadRoot.GetDieAnimationAction(2));
+                            ((PEBadRoot)moveInfoEnemies.GetElementActions()).RegisterDead();
+                            moveInfoEnemies.MarkForDestruction(true);
                             ((PEBoulderElement)info.GetElementActions()).AddRenderAction(PEBoulderElement.GetAnimationActionDestroy(1));
                             info.MarkForDestruction(false);
                             break;
                         }
-                        else if (moveInfoEnemiees.IsStatic())
+                        else if (moveInfoEnemies.IsStatic())
                         {
                             ((PEBoulderElement)info.GetElementActions()).AddRenderAction(PEBoulderElement.GetAnimationActionDestroy(1));
                             info.MarkForDestruction(false);
                             break;
                         }
                     }
-                    else if (moveInfoEnemiees != null && moveInfoEnemiees.gameObject.tag == PEValuesMapping.TAG_BOLDER_ENEMIES && moveInfoEnemiees != info)
+                    else if (moveInfoEnemies != null && moveInfoEnemies.gameObject.tag == PEValuesMapping.TAG_BOLDER_ENEMIES && moveInfoEnemies != info)
                     {
                         ((PEBoulderElement)info.GetElementActions()).AddRenderAction(PEBoulderElement.GetAnimationActionDestroy(1));
                         info.MarkForDestruction(false);

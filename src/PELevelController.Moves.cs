@@ -24,8 +24,8 @@ public partial class PELevelController : MonoBehaviour
 					firstBolder.GetComponent<PEBoulderElement>().SetBolderMovingDirection(bolderLauncher.GetBolderMovingDirection());
 					SceneManager.MoveGameObjectToScene(firstBolder, GetCurrentPlatformScene());
 					currentPlatformMap.Add(firstBolder.GetComponent<PEElementInfo>());
-					Vector3 boludeSpawnPosition = NormalizeCoordinate(levelElement, false) + bolderLauncher.GetSpawnDirection();
-					firstBolder.GetComponent<IsoTransform>().Position = boludeSpawnPosition;
+					Vector3 bolderSpawnPosition = NormalizeCoordinate(levelElement, false) + bolderLauncher.GetSpawnDirection();
+					firstBolder.GetComponent<IsoTransform>().Position = bolderSpawnPosition;
 					firstBolder.GetComponent<PEBoulderElement>().Initialize();
 					PEBoulderElement firstBolderAction = (PEBoulderElement)firstBolder.GetComponent<PEElementInfo>().GetElementActions();
 					firstBolder.GetComponent<PEElementInfo>().SetCurrentMove(firstBolderAction.GetFinalMoveVector());
@@ -144,27 +144,27 @@ public partial class PELevelController : MonoBehaviour
 		PEMainCharacter mainCharacter;
 		if (!characterDeathOnSpawn)
 		{
-			foreach (PEElementInfo pelementInfo in GetElementInfoIsStatic(false))
+			foreach (PEElementInfo element in GetElementInfoIsStatic(false))
 			{
-				IsoTransform isoTransform = pelementInfo.GetComponent<IsoTransform>();
+				IsoTransform isoTransform = element.GetComponent<IsoTransform>();
 				if (isoTransform != null)
 				{
-					pelementInfo.SetSimulatedLoaction(isoTransform.Position);
-					pelementInfo.SetSimulatedFloor(pelementInfo.Floor);
+					element.SetSimulatedLoaction(isoTransform.Position);
+					element.SetSimulatedFloor(element.Floor);
 				}
 			}
 		}
-		foreach (PEElementInfo pelementInfo2 in GetElementInfoForTag(PEValuesMapping.TAG_RIVER_TILE))
+		foreach (PEElementInfo river in GetElementInfoForTag(PEValuesMapping.TAG_RIVER_TILE))
 		{
-			PEElementInfo riverWater = GetInfoForCoordinate(NormalizeCoordinate(pelementInfo2, false), false, PEValuesMapping.TAG_RIVER_TILE, false);
-			if(riverWater != null)
+			PEElementInfo elementInRiver = GetInfoForCoordinate(NormalizeCoordinate(river, false), false, PEValuesMapping.TAG_RIVER_TILE, false);
+			if(elementInRiver != null)
 			{
-				if(riverWater.gameObject.tag == PEValuesMapping.TAG_BOX_TILE)
+				if(elementInRiver.gameObject.tag == PEValuesMapping.TAG_BOX_TILE)
 				{
-					((PEBoxElement)riverWater.GetComponent<PEElementInfo>().GetElementActions()).SetInRiver();
-					Vector3 flowDirection = ((PERiverTile)pelementInfo2.GetElementActions()).GetFlowDirection();
+					((PEBoxElement)elementInRiver.GetComponent<PEElementInfo>().GetElementActions()).SetInRiver();
+					Vector3 flowDirection = ((PERiverTile)river.GetElementActions()).GetFlowDirection();
 					//is there any place to go in the downstream
-					List<PEElementInfo> destinationInfos = GetInfosForCoordinate(NormalizeCoordinate(pelementInfo2, false) + flowDirection, false, "", false);
+					List<PEElementInfo> destinationInfos = GetInfosForCoordinate(NormalizeCoordinate(river, false) + flowDirection, false, "", false);
 			
 					if (destinationInfos.Count > 0)
 					{
@@ -191,7 +191,7 @@ public partial class PELevelController : MonoBehaviour
 								if (!failure)
 								{
 									//now check if there is an element above the box
-									PEElementInfo aboveElement = GetAboveElement(riverWater, true, false, PEValuesMapping.TAG_FX_ARROW, false);
+									PEElementInfo aboveElement = GetAboveElement(elementInRiver, true, false, PEValuesMapping.TAG_FX_ARROW, false);
 									if(aboveElement != null && aboveElement.gameObject.tag != PEValuesMapping.TAG_BOLDER_ENEMIES && 
 										aboveElement.gameObject.tag != PEValuesMapping.TAG_CHARACTER)
 									{
@@ -200,11 +200,11 @@ public partial class PELevelController : MonoBehaviour
 										aboveElement.SetSimulatedLoaction(aboveElement.GetComponent<IsoTransform>().Position + flowDirection);
 									}
 									info.isDeadlyToWalkOn = false;
-									((PEBoxElement)riverWater.GetElementActions()).AddRenderAction(PEGameElement.GetStandarddWaitForAction(riverWater.gameObject.GetInstanceID().ToString(), characterWalkStart, 0));
-									((PEBoxElement)riverWater.GetElementActions()).AddRenderAction(PEGameElement.GetStandardMoveAction(flowDirection, gameController.GetUnifiedSpeed(), 1));
-									riverWater.SetCurrentMove(flowDirection);
-									riverWater.SetSimulatedLoaction(riverWater.gameObject.GetComponent<IsoTransform>().Position + flowDirection);
-									pelementInfo2.isDeadlyToWalkOn = true;
+									((PEBoxElement)elementInRiver.GetElementActions()).AddRenderAction(PEGameElement.GetStandarddWaitForAction(elementInRiver.gameObject.GetInstanceID().ToString(), characterWalkStart, 0));
+									((PEBoxElement)elementInRiver.GetElementActions()).AddRenderAction(PEGameElement.GetStandardMoveAction(flowDirection, gameController.GetUnifiedSpeed(), 1));
+									elementInRiver.SetCurrentMove(flowDirection);
+									elementInRiver.SetSimulatedLoaction(elementInRiver.gameObject.GetComponent<IsoTransform>().Position + flowDirection);
+									river.isDeadlyToWalkOn = true;
 								}
 							}
 						}
@@ -213,14 +213,14 @@ public partial class PELevelController : MonoBehaviour
 					{
 						Vector3 nanoFlowDirection = flowDirection / 10;
 						float shiftFPS = gameController.GetUnifiedSpeed() / 10;
-						int speeedCarevilingCoerfs = 6;
-						PERenderAction beginFall = PEGameElement.GetStandardMoveAction(nanoFlowDirection * speeedCarevilingCoerfs, shiftFPS * speeedCarevilingCoerfs, 0);
-						((PEBoxElement)riverWater.GetElementActions()).AddRenderAction(beginFall);
-						((PEBoxElement)riverWater.GetElementActions()).AddRenderAction(PEBoxElement.GetAnimationActionFall(1));
-						((PEBoxElement)riverWater.GetElementActions()).AddRenderAction(PEGameElement.GetInstantMoveAction(nanoFlowDirection * (10 - speeedCarevilingCoerfs), 1));
-						pelementInfo2.isDeadlyToWalkOn = true;
-						riverWater.MarkForDestruction(false);
-						PEElementInfo aboveElement = GetAboveElement(riverWater, true, false, PEValuesMapping.TAG_FX_ARROW, false);
+						int tenthsBeforeFall = 6;
+						PERenderAction beginFall = PEGameElement.GetStandardMoveAction(nanoFlowDirection * tenthsBeforeFall, shiftFPS * tenthsBeforeFall, 0);
+						((PEBoxElement)elementInRiver.GetElementActions()).AddRenderAction(beginFall);
+						((PEBoxElement)elementInRiver.GetElementActions()).AddRenderAction(PEBoxElement.GetAnimationActionFall(1));
+						((PEBoxElement)elementInRiver.GetElementActions()).AddRenderAction(PEGameElement.GetInstantMoveAction(nanoFlowDirection * (10 - tenthsBeforeFall), 1));
+						river.isDeadlyToWalkOn = true;
+						elementInRiver.MarkForDestruction(false);
+						PEElementInfo aboveElement = GetAboveElement(elementInRiver, true, false, PEValuesMapping.TAG_FX_ARROW, false);
 						if(aboveElement != null && aboveElement.gameObject.tag != PEValuesMapping.TAG_CHARACTER)
 						{
 							if(aboveElement.gameObject.tag == PEValuesMapping.TAG_CORPS)
@@ -284,19 +284,19 @@ public partial class PELevelController : MonoBehaviour
 			}
 		}
 		List<PEElementInfo> boulders = GetElementInfoForTag(PEValuesMapping.TAG_BOLDER_ENEMIES);
-		foreach (PEElementInfo pelementInfo3 in boulders)
+		foreach (PEElementInfo boulderInfo in boulders)
 		{
-			if (!pelementInfo3.IsMarkedForDestruction())
+			if (!boulderInfo.IsMarkedForDestruction())
 			{
-				PEBoulderElement boulder = (PEBoulderElement)pelementInfo3.GetElementActions();
-				pelementInfo3.SetCurrentMove(boulder.GetFinalMoveVector());
-				pelementInfo3.SetSimulatedLoaction(NormalizeCoordinate(pelementInfo3, false) + boulder.GetFinalMoveVector());
-				pelementInfo3.SetSimulatedFloor(pelementInfo3.Floor);
+				PEBoulderElement boulder = (PEBoulderElement)boulderInfo.GetElementActions();
+				boulderInfo.SetCurrentMove(boulder.GetFinalMoveVector());
+				boulderInfo.SetSimulatedLoaction(NormalizeCoordinate(boulderInfo, false) + boulder.GetFinalMoveVector());
+				boulderInfo.SetSimulatedFloor(boulderInfo.Floor);
 				boulder.AddRenderAction(PEGameElement.GetStandardMoveAction(boulder.GetFinalMoveVector(), gameController.GetUnifiedSpeed(), 1));
-				if (GetBelowElement(pelementInfo3, true, "", false) == null)
+				if (GetBelowElement(boulderInfo, true, "", false) == null)
 				{
-					((PEBoulderElement)pelementInfo3.GetElementActions()).AddRenderAction(PEBoulderElement.GetFallingAnimationAction(((PEBoulderElement)pelementInfo3.GetElementActions()).GetSimpleMoveDirection()));
-					pelementInfo3.MarkForDestruction(false);
+					((PEBoulderElement)boulderInfo.GetElementActions()).AddRenderAction(PEBoulderElement.GetFallingAnimationAction(((PEBoulderElement)boulderInfo.GetElementActions()).GetSimpleMoveDirection()));
+					boulderInfo.MarkForDestruction(false);
 				}
 			}
 		}
