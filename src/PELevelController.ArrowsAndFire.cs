@@ -49,20 +49,20 @@ public partial class PELevelController : MonoBehaviour {
     }
 
     private void KillSceneParticules(string sceneName, bool nextScene) {
-        foreach (PEElementInfo a in FindObjectsOfType(typeof(PEElementInfo))) {
-            if (a.gameObject.scene.name == sceneName) {
-                var fx = a.GetComponentsInChildren<ParticleSystem>();
-                foreach (ParticleSystem f in fx) {
+        foreach (PEElementInfo info in FindObjectsOfType(typeof(PEElementInfo))) {
+            if (info.gameObject.scene.name == sceneName) {
+                var fx = info.GetComponentsInChildren<ParticleSystem>();
+                foreach (ParticleSystem particles in fx) {
                     if (nextScene) {
-                        if (f != null && f.isPlaying) {
-                            f.Stop();
-                            if (a.tag != PEValuesMapping.TAG_RIVER_TILE) {
-                                f.Clear();
+                        if (particles != null && particles.isPlaying) {
+                            particles.Stop();
+                            if (info.tag != PEValuesMapping.TAG_RIVER_TILE) {
+                                particles.Clear();
                             }
                         }
                     }
                     else {
-                        f.gameObject.SetActive(false);
+                        particles.gameObject.SetActive(false);
                     }
                 }
             }

@@ -193,18 +193,18 @@ public partial class PELevelController : MonoBehaviour
 
         //Start the level with the boss/start choice manager if one of them is selected :
         if (gameController.IsBossFightModeOn()) {
-            GameObject g = GameObject.Find(PEValuesMapping.BOSS_FIGHT_MANAGER);
-			if (g != null) {
-				bossFightManager = g.GetComponent<PEBossFightManager>();
+            GameObject managerObject = GameObject.Find(PEValuesMapping.BOSS_FIGHT_MANAGER);
+			if (managerObject != null) {
+				bossFightManager = managerObject.GetComponent<PEBossFightManager>();
 			} else {
 				throw new PEException("Cannot find the Boss fight manager on the boss fight scene");
 			}
 		}
 
         if (gameController.IsStartChoiceModeOn()) {
-            GameObject g = GameObject.Find(PEValuesMapping.START_CHOICE_MANAGER);
-            if (g != null) {
-                startChoiceManager = g.GetComponent<PESceneChoiceManager>();
+            GameObject managerObject = GameObject.Find(PEValuesMapping.START_CHOICE_MANAGER);
+            if (managerObject != null) {
+                startChoiceManager = managerObject.GetComponent<PESceneChoiceManager>();
             } else {
                 throw new PEException("Cannot find the Start Choice manager on the Start choice scene");
             }
@@ -216,8 +216,8 @@ public partial class PELevelController : MonoBehaviour
             camerasSizes = ((IPELevelData)levelData).GetCameraSize();
             camerasOriginalPosition = cameras.GetComponent<IsoTransform>().Position;
             //we pre-set the camera to the end of the last level for the camera effects : 
-            float offsetForYRepoRepair = yOffsetTiles * gameController.GetSnapDistances().y;
-            cameras.GetComponent<IsoTransform>().Position += camerasOffsets[currentPlatform] + new Vector3(0f, offsetForYRepoRepair*currentPlatform, 0f);
+            float yPlatformOffset = yOffsetTiles * gameController.GetSnapDistances().y;
+            cameras.GetComponent<IsoTransform>().Position += camerasOffsets[currentPlatform] + new Vector3(0f, yPlatformOffset*currentPlatform, 0f);
         }
 
         if (thirdPartyCameraMove)
@@ -789,11 +789,11 @@ public partial class PELevelController : MonoBehaviour
                     	SpawnACharacter(false);
                     }
                 } else {
-                	PEMainCharacter c = (PEMainCharacter) currentPlayableCharacter.GetComponent<PEElementInfo>().GetElementActions();
-                    c.SetFirstTry(characterMoveDirection);
-                    c.AddRenderAction(PEMainCharacter.GetSetCharacterDirection(characterMoveDirection, 0));
-                    c.AddRenderAction(PEMainCharacter.GetAnimationActionUnbalanced(0));
-                    c.AddRenderAction(PEGameElement.GetTimeWaitAction(0.7f, 0));
+                	PEMainCharacter mainCharacter = (PEMainCharacter) currentPlayableCharacter.GetComponent<PEElementInfo>().GetElementActions();
+                    mainCharacter.SetFirstTry(characterMoveDirection);
+                    mainCharacter.AddRenderAction(PEMainCharacter.GetSetCharacterDirection(characterMoveDirection, 0));
+                    mainCharacter.AddRenderAction(PEMainCharacter.GetAnimationActionUnbalanced(0));
+                    mainCharacter.AddRenderAction(PEGameElement.GetTimeWaitAction(0.7f, 0));
                     wasAnUnbalancedRender = true;
                     
                 }
