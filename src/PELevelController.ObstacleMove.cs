@@ -12,7 +12,7 @@ using UnityEngine.UI;
  */
 public partial class PELevelController : MonoBehaviour {
 
-	protected virtual void CascadeObstacleMove(PEElementInfo pusher, Vector3 moveDirection, int multiplicator, float waitBeforMove, bool cascade = true, PEElementInfo toMove = null) {
+	protected virtual void CascadeObstacleMove(PEElementInfo pusher, Vector3 moveDirection, int multiplicator, float waitBeforeMove, bool cascade = true, PEElementInfo toMove = null) {
 		float moveTime = 0.02f;
 		bool mainCharacterKilled = false;
 		PEElementInfo nextCoordinate = CheckObstacleDoorFX (pusher, moveDirection, multiplicator, false);
@@ -33,10 +33,10 @@ public partial class PELevelController : MonoBehaviour {
 				}
 			}
 			bool cascadeKeepGoing = true;
-			foreach (PEElementInfo fxGO in GetInfosForCoordinate(NormalizeCoordinate(nextCoordinate) + moveDirection, false, PEValuesMapping.TAG_FX_ARROW)) {
-				if (fxGO.isStatic && fxGO.isAnObstacle) {
-					if (fxGO.tag == PEValuesMapping.TAG_DOOR_TILE) {
-						if (!(fxGO.GetElementActions() as PEDoorTile).IsOpen()) {
+			foreach (PEElementInfo elementAhead in GetInfosForCoordinate(NormalizeCoordinate(nextCoordinate) + moveDirection, false, PEValuesMapping.TAG_FX_ARROW)) {
+				if (elementAhead.isStatic && elementAhead.isAnObstacle) {
+					if (elementAhead.tag == PEValuesMapping.TAG_DOOR_TILE) {
+						if (!(elementAhead.GetElementActions() as PEDoorTile).IsOpen()) {
 							cascadeKeepGoing = false;
 							nextCoordinate.SetSimulatedLoaction (NormalizeCoordinate (nextCoordinate));
 							nextCoordinate.SetSimulatedFloor (nextCoordinate.Floor);
@@ -56,7 +56,7 @@ public partial class PELevelController : MonoBehaviour {
 				PERenderAction moveAction = PEGameElement.GetStandardMoveAction (moveDirection, gameController.GetUnifiedSpeed (), obstacleOrder);
 
 				if (cascade) {									
-					CascadeObstacleMove (nextCoordinate, moveDirection, 1, waitBeforMove + moveTime);
+					CascadeObstacleMove (nextCoordinate, moveDirection, 1, waitBeforeMove + moveTime);
 				}
 				if (nextCoordinate.gameObject.tag == PEValuesMapping.TAG_BOX_TILE) {
 
@@ -72,10 +72,10 @@ public partial class PELevelController : MonoBehaviour {
 							if (tile.gameObject.tag == PEValuesMapping.TAG_SPIKE_HOLE_TILE) {
 								Vector3 dirSmallScale = moveDirection / 10.0f;
 								float timeSmallScale = gameController.GetUnifiedSpeed () / 10.0f;
-								int stepSmallScare = 6;
-								moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScare, timeSmallScale * stepSmallScare, obstacleOrder);
+								int stepSmallScale = 6;
+								moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScale, timeSmallScale * stepSmallScale, obstacleOrder);
 								(nextCoordinate.GetComponent<PEElementInfo> ().GetElementActions () as PEBoxElement).AddRenderAction (PEBoxElement.GetAnimationActionDestroyHole (obstacleOrder + 1));
-								(nextCoordinate.GetElementActions () as PEBoxElement).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScare), obstacleOrder + 1));
+								(nextCoordinate.GetElementActions () as PEBoxElement).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScale), obstacleOrder + 1));
 								nextCoordinate.SetSimulatedFloor (0);
 								(tile.GetElementActions () as PESpikeHoleTile).AddRenderAction (PESpikeHoleTile.GetTrapTriggerAnimation (obstacleOrder + 1, true));
 								(tile.GetElementActions () as PESpikeHoleTile).AddRenderAction (PESpikeHoleTile.GetTrapTriggerAnimation (obstacleOrder + 2, false));
@@ -111,10 +111,10 @@ public partial class PELevelController : MonoBehaviour {
 							} else if (tile.gameObject.tag == PEValuesMapping.TAG_PLANT_BRIDGE_TILE) {
 								Vector3 dirSmallScale = moveDirection / 10.0f;
 								float timeSmallScale = gameController.GetUnifiedSpeed () / 10.0f;
-								int stepSmallScare = 6;
-								moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScare, timeSmallScale * stepSmallScare, obstacleOrder);
+								int stepSmallScale = 6;
+								moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScale, timeSmallScale * stepSmallScale, obstacleOrder);
 								(nextCoordinate.GetComponent<PEElementInfo> ().GetElementActions () as PEBoxElement).AddRenderAction (PEBoxElement.GetAnimationActionFall (obstacleOrder + 1));
-								(nextCoordinate.GetElementActions () as PEBoxElement).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScare), obstacleOrder + 1));
+								(nextCoordinate.GetElementActions () as PEBoxElement).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScale), obstacleOrder + 1));
 								nextCoordinate.SetSimulatedFloor (0);
 								nextCoordinate.MarkForDestruction (true);
 								if ((nextCoordinate.GetElementActions () as PEBoxElement).GetAttachedGenerator () != null) {
@@ -126,10 +126,10 @@ public partial class PELevelController : MonoBehaviour {
 								if ((tile.GetElementActions () as PEBridgeTile).underVoid) {
 									Vector3 dirSmallScale = moveDirection / 10.0f;
 									float timeSmallScale = gameController.GetUnifiedSpeed () / 10.0f;
-									int stepSmallScare = 6;
-									moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScare, timeSmallScale * stepSmallScare, obstacleOrder);
+									int stepSmallScale = 6;
+									moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScale, timeSmallScale * stepSmallScale, obstacleOrder);
 									(nextCoordinate.GetComponent<PEElementInfo> ().GetElementActions () as PEBoxElement).AddRenderAction (PEBoxElement.GetAnimationActionFall (obstacleOrder + 1));
-									(nextCoordinate.GetElementActions () as PEBoxElement).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScare), obstacleOrder + 1));
+									(nextCoordinate.GetElementActions () as PEBoxElement).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScale), obstacleOrder + 1));
 									nextCoordinate.SetSimulatedFloor (0);
 									nextCoordinate.MarkForDestruction (true);
 									if ((nextCoordinate.GetElementActions () as PEBoxElement).GetAttachedGenerator () != null) {
@@ -164,7 +164,7 @@ public partial class PELevelController : MonoBehaviour {
 						} else if (tile.gameObject.tag == PEValuesMapping.TAG_GROUND_BREAKING && (tile.GetElementActions () as PEGroundBreakTile).IsBreaked ()) {
 							Vector3 dirSmallScale = moveDirection / 10.0f;
 							float timeSmallScale = gameController.GetUnifiedSpeed () / 10.0f;
-							int stepSmallScare = 6;
+							int stepSmallScale = 6;
 							if (tile.gameObject.GetComponent<PEDoubleGroundBreakTile> () != null) {
 								if (tile.gameObject.GetComponent<PEDoubleGroundBreakTile> ().water) {
 									(nextCoordinate.GetComponent<PEElementInfo> ().GetElementActions () as PEBoxElement).AddRenderAction (PEBoxElement.GetAnimationActionInWater (obstacleOrder + 1));
@@ -191,7 +191,7 @@ public partial class PELevelController : MonoBehaviour {
 									}
 								} else if (tile.gameObject.GetComponent<PEDoubleGroundBreakTile> ().spike) {							
 									(nextCoordinate.GetComponent<PEElementInfo> ().GetElementActions () as PEBoxElement).AddRenderAction (PEBoxElement.GetAnimationActionDestroyHole (obstacleOrder + 1));
-									(nextCoordinate.GetElementActions () as PEBoxElement).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScare), obstacleOrder + 1));
+									(nextCoordinate.GetElementActions () as PEBoxElement).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScale), obstacleOrder + 1));
 									nextCoordinate.SetSimulatedFloor (0);
 									(tile.GetElementActions () as PEDoubleGroundBreakTile).AddRenderAction (PESpikeHoleTile.GetTrapTriggerAnimation (obstacleOrder + 1, true));
 									(tile.GetElementActions () as PEDoubleGroundBreakTile).AddRenderAction (PESpikeHoleTile.GetTrapTriggerAnimation (obstacleOrder + 2, false));
@@ -204,9 +204,9 @@ public partial class PELevelController : MonoBehaviour {
 									}
 								}
 							} else {
-								moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScare, timeSmallScale * stepSmallScare, obstacleOrder);
+								moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScale, timeSmallScale * stepSmallScale, obstacleOrder);
 								(nextCoordinate.GetComponent<PEElementInfo> ().GetElementActions () as PEBoxElement).AddRenderAction (PEBoxElement.GetAnimationActionFall (obstacleOrder + 1));
-								(nextCoordinate.GetElementActions () as PEBoxElement).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScare), obstacleOrder + 1));
+								(nextCoordinate.GetElementActions () as PEBoxElement).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScale), obstacleOrder + 1));
 								nextCoordinate.SetSimulatedFloor (0);
 								nextCoordinate.MarkForDestruction (false);
 								if ((nextCoordinate.GetElementActions () as PEBoxElement).GetAttachedGenerator () != null) {
@@ -235,7 +235,7 @@ public partial class PELevelController : MonoBehaviour {
 								}
 							}
 							if (cascade) {								
-								CascadeObstacleMove (nextCoordinate, moveDirection, slideDistance + 1, waitBeforMove + moveTime);
+								CascadeObstacleMove (nextCoordinate, moveDirection, slideDistance + 1, waitBeforeMove + moveTime);
 							}
 							if (CheckObstacleDoorFX (nextCoordinate, moveDirection, slideDistance + 1, true) != null) {
 								slideDistance--;
@@ -243,9 +243,9 @@ public partial class PELevelController : MonoBehaviour {
 							if (iceSlideEnd != null && iceSlideEnd.tag != PEValuesMapping.TAG_GROUND_HADES) {
 								if (iceSlideEnd.tag == PEValuesMapping.TAG_SPIKE_HOLE_TILE) {
 									Vector3 dirSmallScale = moveDirection / 10.0f;
-									int stepSmallScare = 6;
+									int stepSmallScale = 6;
 									(nextCoordinate.GetComponent<PEElementInfo> ().GetElementActions () as PEBoxElement).AddRenderAction (PEBoxElement.GetAnimationActionDestroyHole (obstacleOrder + 1));
-									(nextCoordinate.GetElementActions () as PEBoxElement).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScare), obstacleOrder + 1));
+									(nextCoordinate.GetElementActions () as PEBoxElement).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScale), obstacleOrder + 1));
 									nextCoordinate.SetSimulatedFloor (0);
 									(iceSlideEnd.GetElementActions () as PESpikeHoleTile).AddRenderAction (PESpikeHoleTile.GetTrapTriggerAnimation (1, true));
 									(iceSlideEnd.GetElementActions () as PESpikeHoleTile).AddRenderAction (PESpikeHoleTile.GetTrapTriggerActivation (false, 0));
@@ -277,10 +277,10 @@ public partial class PELevelController : MonoBehaviour {
 								nextCoordinate.SetSimulatedLoaction (NormalizeCoordinate (nextCoordinate) + moveDirection * (slideDistance + 1));
 							} else {
 								Vector3 dirSmallScale = moveDirection / 10.0f;
-								int stepSmallScare = 6;
-								moveAction = PEGameElement.GetStandardMoveAction (moveDirection * slideDistance + dirSmallScale * stepSmallScare, gameController.GetUnifiedSpeed (), obstacleOrder);
+								int stepSmallScale = 6;
+								moveAction = PEGameElement.GetStandardMoveAction (moveDirection * slideDistance + dirSmallScale * stepSmallScale, gameController.GetUnifiedSpeed (), obstacleOrder);
 								(nextCoordinate.GetComponent<PEElementInfo> ().GetElementActions () as PEBoxElement).AddRenderAction (PEBoxElement.GetAnimationActionFall (obstacleOrder + 1));
-								(nextCoordinate.GetElementActions () as PEBoxElement).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScare), obstacleOrder + 1));
+								(nextCoordinate.GetElementActions () as PEBoxElement).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScale), obstacleOrder + 1));
 								nextCoordinate.SetSimulatedFloor (0);
 								nextCoordinate.MarkForDestruction (true);
 								if ((nextCoordinate.GetElementActions () as PEBoxElement).GetAttachedGenerator () != null) {
@@ -293,10 +293,10 @@ public partial class PELevelController : MonoBehaviour {
 					} else {
 						Vector3 dirSmallScale = moveDirection / 10.0f;
 						float timeSmallScale = gameController.GetUnifiedSpeed () / 10.0f;
-						int stepSmallScare = 6;
-						moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScare, timeSmallScale * stepSmallScare, obstacleOrder);
+						int stepSmallScale = 6;
+						moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScale, timeSmallScale * stepSmallScale, obstacleOrder);
 						(nextCoordinate.GetComponent<PEElementInfo> ().GetElementActions () as PEBoxElement).AddRenderAction (PEBoxElement.GetAnimationActionFall (obstacleOrder + 1));
-						(nextCoordinate.GetElementActions () as PEBoxElement).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScare), obstacleOrder + 1));
+						(nextCoordinate.GetElementActions () as PEBoxElement).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScale), obstacleOrder + 1));
 						nextCoordinate.SetSimulatedFloor (0);
 						nextCoordinate.MarkForDestruction (true);
 						if ((nextCoordinate.GetElementActions () as PEBoxElement).GetAttachedGenerator () != null) {
@@ -314,10 +314,10 @@ public partial class PELevelController : MonoBehaviour {
 							if (tile.gameObject.tag == PEValuesMapping.TAG_SPIKE_HOLE_TILE) {
 								Vector3 dirSmallScale = moveDirection / 10.0f;
 								float timeSmallScale = gameController.GetUnifiedSpeed () / 10.0f;
-								int stepSmallScare = 6;
-								moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScare, timeSmallScale * stepSmallScare, obstacleOrder);
+								int stepSmallScale = 6;
+								moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScale, timeSmallScale * stepSmallScale, obstacleOrder);
 								(nextCoordinate.GetComponent<PEElementInfo> ().GetElementActions () as PEOilBarrelElement).AddRenderAction (PEOilBarrelElement.GetAnimationActionDestroyHole (obstacleOrder + 1));
-								(nextCoordinate.GetElementActions () as PEOilBarrelElement).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScare), obstacleOrder + 1));
+								(nextCoordinate.GetElementActions () as PEOilBarrelElement).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScale), obstacleOrder + 1));
 								nextCoordinate.SetSimulatedFloor (0);
 								(tile.GetElementActions () as PESpikeHoleTile).AddRenderAction (PEGameElement.GetStandarddWaitForAction (tile.gameObject.GetInstanceID ().ToString (), moveAction));
 								(tile.GetElementActions () as PESpikeHoleTile).AddRenderAction (PESpikeHoleTile.GetTrapTriggerAnimation (1, true));
@@ -345,20 +345,20 @@ public partial class PELevelController : MonoBehaviour {
 							} else if (tile.gameObject.tag == PEValuesMapping.TAG_PLANT_BRIDGE_TILE) {
 								Vector3 dirSmallScale = moveDirection / 10.0f;
 								float timeSmallScale = gameController.GetUnifiedSpeed () / 10.0f;
-								int stepSmallScare = 6;
-								moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScare, timeSmallScale * stepSmallScare, obstacleOrder);
+								int stepSmallScale = 6;
+								moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScale, timeSmallScale * stepSmallScale, obstacleOrder);
 								(nextCoordinate.GetComponent<PEElementInfo> ().GetElementActions () as PEOilBarrelElement).AddRenderAction (PEOilBarrelElement.GetAnimationActionFall (obstacleOrder + 1));
-								(nextCoordinate.GetElementActions () as PEOilBarrelElement).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScare), obstacleOrder + 1));
+								(nextCoordinate.GetElementActions () as PEOilBarrelElement).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScale), obstacleOrder + 1));
 								nextCoordinate.SetSimulatedFloor (0);
 								nextCoordinate.MarkForDestruction (true);
 							} else if (tile.gameObject.tag == PEValuesMapping.TAG_BRIDGE_TILE) {
 								if ((tile.GetElementActions () as PEBridgeTile).underVoid) {
 									Vector3 dirSmallScale = moveDirection / 10.0f;
 									float timeSmallScale = gameController.GetUnifiedSpeed () / 10.0f;
-									int stepSmallScare = 6;
-									moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScare, timeSmallScale * stepSmallScare, obstacleOrder);
+									int stepSmallScale = 6;
+									moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScale, timeSmallScale * stepSmallScale, obstacleOrder);
 									(nextCoordinate.GetComponent<PEElementInfo> ().GetElementActions () as PEOilBarrelElement).AddRenderAction (PEOilBarrelElement.GetAnimationActionFall (obstacleOrder + 1));
-									(nextCoordinate.GetElementActions () as PEOilBarrelElement).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScare), obstacleOrder + 1));
+									(nextCoordinate.GetElementActions () as PEOilBarrelElement).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScale), obstacleOrder + 1));
 									nextCoordinate.SetSimulatedFloor (0);
 									nextCoordinate.MarkForDestruction (true);
 								} else if ((tile.GetElementActions () as PEBridgeTile).underWater) {
@@ -384,7 +384,7 @@ public partial class PELevelController : MonoBehaviour {
 						} else if (tile.gameObject.tag == PEValuesMapping.TAG_GROUND_BREAKING && (tile.GetElementActions () as PEGroundBreakTile).IsBreaked ()) {
 							Vector3 dirSmallScale = moveDirection / 10.0f;
 							float timeSmallScale = gameController.GetUnifiedSpeed () / 10.0f;
-							int stepSmallScare = 6;
+							int stepSmallScale = 6;
 							if (tile.gameObject.GetComponent<PEDoubleGroundBreakTile> () != null) {
 								if (tile.gameObject.GetComponent<PEDoubleGroundBreakTile> ().water) {
 									(nextCoordinate.GetComponent<PEElementInfo> ().GetElementActions () as PEOilBarrelElement).AddRenderAction (PEOilBarrelElement.GetAnimationActionInWater (obstacleOrder + 1));
@@ -405,7 +405,7 @@ public partial class PELevelController : MonoBehaviour {
 									(tile.GetElementActions () as PEDoubleGroundBreakTile).AddRenderAction (PELavaTile.GetAnimationSmokeFire (1));
 								} else if (tile.gameObject.GetComponent<PEDoubleGroundBreakTile> ().spike) {
 									(nextCoordinate.GetComponent<PEElementInfo> ().GetElementActions () as PEOilBarrelElement).AddRenderAction (PEOilBarrelElement.GetAnimationActionDestroyHole (obstacleOrder + 1));
-									(nextCoordinate.GetElementActions () as PEOilBarrelElement).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScare), obstacleOrder + 1));
+									(nextCoordinate.GetElementActions () as PEOilBarrelElement).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScale), obstacleOrder + 1));
 									nextCoordinate.SetSimulatedFloor (0);
 									(tile.GetElementActions () as PEDoubleGroundBreakTile).AddRenderAction (PESpikeHoleTile.GetTrapTriggerAnimation (obstacleOrder + 1, true));
 									(tile.GetElementActions () as PEDoubleGroundBreakTile).AddRenderAction (PESpikeHoleTile.GetTrapTriggerAnimation (obstacleOrder + 2, false));
@@ -413,9 +413,9 @@ public partial class PELevelController : MonoBehaviour {
 									nextCoordinate.canWalkOn = true;
 								}
 							} else {
-								moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScare, timeSmallScale * stepSmallScare, obstacleOrder);
+								moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScale, timeSmallScale * stepSmallScale, obstacleOrder);
 								(nextCoordinate.GetComponent<PEElementInfo> ().GetElementActions () as PEOilBarrelElement).AddRenderAction (PEOilBarrelElement.GetAnimationActionFall (obstacleOrder + 1));
-								(nextCoordinate.GetElementActions () as PEOilBarrelElement).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScare), obstacleOrder + 1));
+								(nextCoordinate.GetElementActions () as PEOilBarrelElement).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScale), obstacleOrder + 1));
 								nextCoordinate.SetSimulatedFloor (0);
 								nextCoordinate.MarkForDestruction (false);
 							}
@@ -439,14 +439,14 @@ public partial class PELevelController : MonoBehaviour {
 								}
 							}
 							if (cascade) {								
-								CascadeObstacleMove (nextCoordinate, moveDirection, slideDistance + 1, waitBeforMove + moveTime);
+								CascadeObstacleMove (nextCoordinate, moveDirection, slideDistance + 1, waitBeforeMove + moveTime);
 							}
 							if (iceSlideEnd != null && iceSlideEnd.tag != PEValuesMapping.TAG_GROUND_HADES) {
 								if (iceSlideEnd.tag == PEValuesMapping.TAG_SPIKE_HOLE_TILE) {
 									Vector3 dirSmallScale = moveDirection / 10.0f;
-									int stepSmallScare = 6;
+									int stepSmallScale = 6;
 									(nextCoordinate.GetComponent<PEElementInfo> ().GetElementActions () as PEOilBarrelElement).AddRenderAction (PEOilBarrelElement.GetAnimationActionDestroyHole (obstacleOrder + 1));
-									(nextCoordinate.GetElementActions () as PEOilBarrelElement).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScare), obstacleOrder + 1));
+									(nextCoordinate.GetElementActions () as PEOilBarrelElement).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScale), obstacleOrder + 1));
 									nextCoordinate.SetSimulatedFloor (0);
 									(iceSlideEnd.GetElementActions () as PESpikeHoleTile).AddRenderAction (PESpikeHoleTile.GetTrapTriggerAnimation (1, true));
 									(iceSlideEnd.GetElementActions () as PESpikeHoleTile).AddRenderAction (PESpikeHoleTile.GetTrapTriggerActivation (false, 0));
@@ -470,10 +470,10 @@ public partial class PELevelController : MonoBehaviour {
 								}
 							} else {
 								Vector3 dirSmallScale = moveDirection / 10.0f;
-								int stepSmallScare = 6;
-								moveAction = PEGameElement.GetStandardMoveAction (moveDirection * slideDistance + dirSmallScale * stepSmallScare, gameController.GetUnifiedSpeed (), obstacleOrder);
+								int stepSmallScale = 6;
+								moveAction = PEGameElement.GetStandardMoveAction (moveDirection * slideDistance + dirSmallScale * stepSmallScale, gameController.GetUnifiedSpeed (), obstacleOrder);
 								(nextCoordinate.GetComponent<PEElementInfo> ().GetElementActions () as PEOilBarrelElement).AddRenderAction (PEOilBarrelElement.GetAnimationActionFall (obstacleOrder + 1));
-								(nextCoordinate.GetElementActions () as PEOilBarrelElement).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScare), obstacleOrder + 1));
+								(nextCoordinate.GetElementActions () as PEOilBarrelElement).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScale), obstacleOrder + 1));
 								nextCoordinate.SetSimulatedFloor (0);
 								nextCoordinate.MarkForDestruction (true);
 							}
@@ -481,10 +481,10 @@ public partial class PELevelController : MonoBehaviour {
 					} else {
 						Vector3 dirSmallScale = moveDirection / 10.0f;
 						float timeSmallScale = gameController.GetUnifiedSpeed () / 10.0f;
-						int stepSmallScare = 6;
-						moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScare, timeSmallScale * stepSmallScare, obstacleOrder);
+						int stepSmallScale = 6;
+						moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScale, timeSmallScale * stepSmallScale, obstacleOrder);
 						(nextCoordinate.GetComponent<PEElementInfo> ().GetElementActions () as PEOilBarrelElement).AddRenderAction (PEOilBarrelElement.GetAnimationActionFall (obstacleOrder + 1));
-						(nextCoordinate.GetElementActions () as PEOilBarrelElement).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScare), obstacleOrder + 1));
+						(nextCoordinate.GetElementActions () as PEOilBarrelElement).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScale), obstacleOrder + 1));
 						nextCoordinate.SetSimulatedFloor (0);
 						nextCoordinate.MarkForDestruction (true);
 					}
@@ -496,10 +496,10 @@ public partial class PELevelController : MonoBehaviour {
 							if (tile.gameObject.tag == PEValuesMapping.TAG_SPIKE_HOLE_TILE) {
 								Vector3 dirSmallScale = moveDirection / 10.0f;
 								float timeSmallScale = gameController.GetUnifiedSpeed () / 10.0f;
-								int stepSmallScare = 6;
-								moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScare, timeSmallScale * stepSmallScare, obstacleOrder);
+								int stepSmallScale = 6;
+								moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScale, timeSmallScale * stepSmallScale, obstacleOrder);
 								(nextCoordinate.GetComponent<PEElementInfo> ().GetElementActions () as PEFireCircuitGroundTile).AddRenderAction (PEFireCircuitGroundTile.GetAnimationActionFallHole (obstacleOrder + 1));
-								(nextCoordinate.GetElementActions () as PEFireCircuitGroundTile).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScare), obstacleOrder + 1));
+								(nextCoordinate.GetElementActions () as PEFireCircuitGroundTile).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScale), obstacleOrder + 1));
 								nextCoordinate.canWalkOn = true;
 								nextCoordinate.isAnObstacle = false;
 								nextCoordinate.SetSimulatedFloor (0);
@@ -525,10 +525,10 @@ public partial class PELevelController : MonoBehaviour {
 							} else if (tile.gameObject.tag == PEValuesMapping.TAG_PLANT_BRIDGE_TILE) {
 								Vector3 dirSmallScale = moveDirection / 10.0f;
 								float timeSmallScale = gameController.GetUnifiedSpeed () / 10.0f;
-								int stepSmallScare = 6;
-								moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScare, timeSmallScale * stepSmallScare, obstacleOrder);
+								int stepSmallScale = 6;
+								moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScale, timeSmallScale * stepSmallScale, obstacleOrder);
 								(nextCoordinate.GetComponent<PEElementInfo> ().GetElementActions () as PEFireCircuitGroundTile).AddRenderAction (PEFireCircuitGroundTile.GetAnimationActionFall (obstacleOrder + 1));
-								(nextCoordinate.GetElementActions () as PEFireCircuitGroundTile).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScare), obstacleOrder + 1));
+								(nextCoordinate.GetElementActions () as PEFireCircuitGroundTile).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScale), obstacleOrder + 1));
 								nextCoordinate.SetSimulatedFloor (0);
 								(nextCoordinate.GetComponent<PEElementInfo> ().GetElementActions () as PEFireCircuitGroundTile).AddRenderAction (PEFireCircuitGroundTile.GetRemoveCircuitAnimation (obstacleOrder + 3));
 								nextCoordinate.MarkForDestruction (true);
@@ -536,10 +536,10 @@ public partial class PELevelController : MonoBehaviour {
 								if ((tile.GetElementActions () as PEBridgeTile).underVoid) {
 									Vector3 dirSmallScale = moveDirection / 10.0f;
 									float timeSmallScale = gameController.GetUnifiedSpeed () / 10.0f;
-									int stepSmallScare = 6;
-									moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScare, timeSmallScale * stepSmallScare, obstacleOrder);
+									int stepSmallScale = 6;
+									moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScale, timeSmallScale * stepSmallScale, obstacleOrder);
 									(nextCoordinate.GetComponent<PEElementInfo> ().GetElementActions () as PEFireCircuitGroundTile).AddRenderAction (PEFireCircuitGroundTile.GetAnimationActionFall (obstacleOrder + 1));
-									(nextCoordinate.GetElementActions () as PEFireCircuitGroundTile).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScare), obstacleOrder + 1));
+									(nextCoordinate.GetElementActions () as PEFireCircuitGroundTile).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScale), obstacleOrder + 1));
 									nextCoordinate.SetSimulatedFloor (0);
 									(nextCoordinate.GetComponent<PEElementInfo> ().GetElementActions () as PEFireCircuitGroundTile).AddRenderAction (PEFireCircuitGroundTile.GetRemoveCircuitAnimation (obstacleOrder + 3));
 									nextCoordinate.MarkForDestruction (true);
@@ -566,7 +566,7 @@ public partial class PELevelController : MonoBehaviour {
 						} else if (tile.gameObject.tag == PEValuesMapping.TAG_GROUND_BREAKING && (tile.GetElementActions () as PEGroundBreakTile).IsBreaked ()) {
 							Vector3 dirSmallScale = moveDirection / 10.0f;
 							float timeSmallScale = gameController.GetUnifiedSpeed () / 10.0f;
-							int stepSmallScare = 6;
+							int stepSmallScale = 6;
 							if (tile.gameObject.GetComponent<PEDoubleGroundBreakTile> () != null) {
 								if (tile.gameObject.GetComponent<PEDoubleGroundBreakTile> ().water) {
 									(nextCoordinate.GetComponent<PEElementInfo> ().GetElementActions () as PEFireCircuitGroundTile).AddRenderAction (PEFireCircuitGroundTile.GetAnimationActionInWater (obstacleOrder + 1));
@@ -587,9 +587,9 @@ public partial class PELevelController : MonoBehaviour {
 									}
 									(tile.GetElementActions () as PEDoubleGroundBreakTile).AddRenderAction (PELavaTile.GetAnimationSmokeFire (1));
 								} else if (tile.gameObject.GetComponent<PEDoubleGroundBreakTile> ().spike) {
-									moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScare, timeSmallScale * stepSmallScare, obstacleOrder);
+									moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScale, timeSmallScale * stepSmallScale, obstacleOrder);
 									(nextCoordinate.GetComponent<PEElementInfo> ().GetElementActions () as PEFireCircuitGroundTile).AddRenderAction (PEFireCircuitGroundTile.GetAnimationActionFallHole (obstacleOrder + 1));
-									(nextCoordinate.GetElementActions () as PEFireCircuitGroundTile).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScare), obstacleOrder + 1));
+									(nextCoordinate.GetElementActions () as PEFireCircuitGroundTile).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScale), obstacleOrder + 1));
 									nextCoordinate.canWalkOn = true;
 									nextCoordinate.isAnObstacle = false;
 									nextCoordinate.SetSimulatedFloor (0);
@@ -597,9 +597,9 @@ public partial class PELevelController : MonoBehaviour {
 									tile.gameObject.GetComponent<PEDoubleGroundBreakTile> ().DoNotChangeWalkOn ();
 								}
 							} else {
-								moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScare, timeSmallScale * stepSmallScare, obstacleOrder);
+								moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScale, timeSmallScale * stepSmallScale, obstacleOrder);
 								(nextCoordinate.GetComponent<PEElementInfo> ().GetElementActions () as PEFireCircuitGroundTile).AddRenderAction (PEFireCircuitGroundTile.GetAnimationActionFall (obstacleOrder + 1));
-								(nextCoordinate.GetElementActions () as PEFireCircuitGroundTile).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScare), obstacleOrder + 1));
+								(nextCoordinate.GetElementActions () as PEFireCircuitGroundTile).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScale), obstacleOrder + 1));
 								nextCoordinate.SetSimulatedFloor (0);
 								nextCoordinate.MarkForDestruction (false);
 							}
@@ -623,14 +623,14 @@ public partial class PELevelController : MonoBehaviour {
 								}
 							}
 							if (cascade) {
-								CascadeObstacleMove (nextCoordinate, moveDirection, slideDistance + 1, waitBeforMove + moveTime);
+								CascadeObstacleMove (nextCoordinate, moveDirection, slideDistance + 1, waitBeforeMove + moveTime);
 							}
 							if (iceSlideEnd != null && iceSlideEnd.tag != PEValuesMapping.TAG_GROUND_HADES) {
 								if (iceSlideEnd.tag == PEValuesMapping.TAG_SPIKE_HOLE_TILE) {
 									Vector3 dirSmallScale = moveDirection / 10.0f;
-									int stepSmallScare = 6;
+									int stepSmallScale = 6;
 									(nextCoordinate.GetComponent<PEElementInfo> ().GetElementActions () as PEFireCircuitGroundTile).AddRenderAction (PEFireCircuitGroundTile.GetAnimationActionFallHole (obstacleOrder + 1));
-									(nextCoordinate.GetElementActions () as PEFireCircuitGroundTile).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScare), obstacleOrder + 1));
+									(nextCoordinate.GetElementActions () as PEFireCircuitGroundTile).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScale), obstacleOrder + 1));
 									nextCoordinate.canWalkOn = true;
 									nextCoordinate.isAnObstacle = false;
 									nextCoordinate.SetSimulatedFloor (0);
@@ -649,10 +649,10 @@ public partial class PELevelController : MonoBehaviour {
 								nextCoordinate.SetSimulatedLoaction (NormalizeCoordinate (nextCoordinate) + moveDirection * (slideDistance + 1));
 							} else {
 								Vector3 dirSmallScale = moveDirection / 10.0f;
-								int stepSmallScare = 6;
-								moveAction = PEGameElement.GetStandardMoveAction (moveDirection * slideDistance + dirSmallScale * stepSmallScare, gameController.GetUnifiedSpeed (), obstacleOrder);
+								int stepSmallScale = 6;
+								moveAction = PEGameElement.GetStandardMoveAction (moveDirection * slideDistance + dirSmallScale * stepSmallScale, gameController.GetUnifiedSpeed (), obstacleOrder);
 								(nextCoordinate.GetComponent<PEElementInfo> ().GetElementActions () as PEFireCircuitGroundTile).AddRenderAction (PEFireCircuitGroundTile.GetAnimationActionFall (obstacleOrder + 1));
-								(nextCoordinate.GetElementActions () as PEFireCircuitGroundTile).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScare), obstacleOrder + 1));
+								(nextCoordinate.GetElementActions () as PEFireCircuitGroundTile).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScale), obstacleOrder + 1));
 								nextCoordinate.SetSimulatedFloor (0);
 								(nextCoordinate.GetComponent<PEElementInfo> ().GetElementActions () as PEFireCircuitGroundTile).AddRenderAction (PEFireCircuitGroundTile.GetRemoveCircuitAnimation (obstacleOrder + 2));
 								nextCoordinate.MarkForDestruction (true);
@@ -661,10 +661,10 @@ public partial class PELevelController : MonoBehaviour {
 					} else {
 						Vector3 dirSmallScale = moveDirection / 10.0f;
 						float timeSmallScale = gameController.GetUnifiedSpeed () / 10.0f;
-						int stepSmallScare = 6;
-						moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScare, timeSmallScale * stepSmallScare, obstacleOrder);
+						int stepSmallScale = 6;
+						moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScale, timeSmallScale * stepSmallScale, obstacleOrder);
 						(nextCoordinate.GetComponent<PEElementInfo> ().GetElementActions () as PEFireCircuitGroundTile).AddRenderAction (PEFireCircuitGroundTile.GetAnimationActionFall (obstacleOrder + 1));
-						(nextCoordinate.GetElementActions () as PEFireCircuitGroundTile).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScare), obstacleOrder + 1));
+						(nextCoordinate.GetElementActions () as PEFireCircuitGroundTile).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScale), obstacleOrder + 1));
 						nextCoordinate.SetSimulatedFloor (0);
 						(nextCoordinate.GetComponent<PEElementInfo> ().GetElementActions () as PEFireCircuitGroundTile).AddRenderAction (PEFireCircuitGroundTile.GetRemoveCircuitAnimation (obstacleOrder + 2));
 						nextCoordinate.MarkForDestruction (true);
@@ -677,11 +677,11 @@ public partial class PELevelController : MonoBehaviour {
 							if (tile.gameObject.tag == PEValuesMapping.TAG_SPIKE_HOLE_TILE) {
 								Vector3 dirSmallScale = moveDirection / 10.0f;
 								float timeSmallScale = gameController.GetUnifiedSpeed () / 10.0f;
-								int stepSmallScare = 6;
-								moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScare, timeSmallScale * stepSmallScare, obstacleOrder);
+								int stepSmallScale = 6;
+								moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScale, timeSmallScale * stepSmallScale, obstacleOrder);
 								(nextCoordinate.GetComponent<PEElementInfo> ().GetElementActions () as PEMainCharacter).AddRenderAction (PEMainCharacter.GetAnimationActionKillTrapHole (obstacleOrder + 1));
 								(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEMainCharacter.GetActivationActionKillTrapHole ());
-								(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScare), obstacleOrder + 1));
+								(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScale), obstacleOrder + 1));
 								nextCoordinate.SetSimulatedFloor (0);
 								(tile.GetElementActions () as PESpikeHoleTile).AddRenderAction (PESpikeHoleTile.GetTrapTriggerAnimation (obstacleOrder + 1, true));
 								(tile.GetElementActions () as PESpikeHoleTile).AddRenderAction (PESpikeHoleTile.GetTrapTriggerActivation (false, 0));
@@ -696,11 +696,11 @@ public partial class PELevelController : MonoBehaviour {
 							} else if (tile.gameObject.tag == PEValuesMapping.TAG_STILL_WATER_TILE || tile.gameObject.tag == PEValuesMapping.TAG_RIVER_TILE) {
 								Vector3 dirSmallScale = moveDirection / 10.0f;
 								float timeSmallScale = gameController.GetUnifiedSpeed () / 10.0f;
-								int stepSmallScare = 6;
-								moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScare, timeSmallScale * stepSmallScare, obstacleOrder);
+								int stepSmallScale = 6;
+								moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScale, timeSmallScale * stepSmallScale, obstacleOrder);
 								(nextCoordinate.GetComponent<PEElementInfo> ().GetElementActions () as PEMainCharacter).AddRenderAction (PEMainCharacter.GetAnimationActionKillDrowning (obstacleOrder + 1));
 								(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEMainCharacter.GetActivationActionKillStillWater ());
-								(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScare), obstacleOrder + 1));
+								(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScale), obstacleOrder + 1));
 								nextCoordinate.SetSimulatedFloor (0);
 								if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArefact () == PEValuesMapping.ARTEFACT_NONE) {
 									mainCharacterKilled = true;
@@ -710,11 +710,11 @@ public partial class PELevelController : MonoBehaviour {
 							} else if (tile.gameObject.tag == PEValuesMapping.TAG_LAVA) {
 								Vector3 dirSmallScale = moveDirection / 10.0f;
 								float timeSmallScale = gameController.GetUnifiedSpeed () / 10.0f;
-								int stepSmallScare = 6;
-								moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScare, timeSmallScale * stepSmallScare, obstacleOrder);
+								int stepSmallScale = 6;
+								moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScale, timeSmallScale * stepSmallScale, obstacleOrder);
 								(nextCoordinate.GetComponent<PEElementInfo> ().GetElementActions () as PEMainCharacter).AddRenderAction (PEMainCharacter.GetAnimationActionKillDrowning (obstacleOrder + 1));
 								(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEMainCharacter.GetActivationActionKillStillWater ());
-								(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScare), obstacleOrder + 1));
+								(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScale), obstacleOrder + 1));
 								nextCoordinate.SetSimulatedFloor (0);
 								if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArefact () == PEValuesMapping.ARTEFACT_NONE) {
 									mainCharacterKilled = true;	
@@ -728,11 +728,11 @@ public partial class PELevelController : MonoBehaviour {
 							} else if (tile.gameObject.tag == PEValuesMapping.TAG_PLANT_BRIDGE_TILE) {
 								Vector3 dirSmallScale = moveDirection / 10.0f;
 								float timeSmallScale = gameController.GetUnifiedSpeed () / 10.0f;
-								int stepSmallScare = 6;
-								moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScare, timeSmallScale * stepSmallScare, obstacleOrder);
+								int stepSmallScale = 6;
+								moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScale, timeSmallScale * stepSmallScale, obstacleOrder);
 								(nextCoordinate.GetComponent<PEElementInfo> ().GetElementActions () as PEMainCharacter).AddRenderAction (PEMainCharacter.GetAnimationActionKillFall (obstacleOrder + 1));
 								(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEMainCharacter.GetActivationActionKillFall ());
-								(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScare), obstacleOrder + 1));
+								(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScale), obstacleOrder + 1));
 								nextCoordinate.SetSimulatedFloor (0);
 								if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArefact () == PEValuesMapping.ARTEFACT_NONE) {
 									mainCharacterKilled = true;
@@ -743,11 +743,11 @@ public partial class PELevelController : MonoBehaviour {
 								if ((tile.GetElementActions () as PEBridgeTile).underVoid) {
 									Vector3 dirSmallScale = moveDirection / 10.0f;
 									float timeSmallScale = gameController.GetUnifiedSpeed () / 10.0f;
-									int stepSmallScare = 6;
-									moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScare, timeSmallScale * stepSmallScare, obstacleOrder);
+									int stepSmallScale = 6;
+									moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScale, timeSmallScale * stepSmallScale, obstacleOrder);
 									(nextCoordinate.GetComponent<PEElementInfo> ().GetElementActions () as PEMainCharacter).AddRenderAction (PEMainCharacter.GetAnimationActionKillFall (obstacleOrder + 1));
 									(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEMainCharacter.GetActivationActionKillFall ());
-									(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScare), obstacleOrder + 1));
+									(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScale), obstacleOrder + 1));
 									nextCoordinate.SetSimulatedFloor (0);
 									if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArefact () == PEValuesMapping.ARTEFACT_NONE) {
 										mainCharacterKilled = true;
@@ -757,11 +757,11 @@ public partial class PELevelController : MonoBehaviour {
 								} else if ((tile.GetElementActions () as PEBridgeTile).underWater) {
 									Vector3 dirSmallScale = moveDirection / 10.0f;
 									float timeSmallScale = gameController.GetUnifiedSpeed () / 10.0f;
-									int stepSmallScare = 6;
-									moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScare, timeSmallScale * stepSmallScare, obstacleOrder);
+									int stepSmallScale = 6;
+									moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScale, timeSmallScale * stepSmallScale, obstacleOrder);
 									(nextCoordinate.GetComponent<PEElementInfo> ().GetElementActions () as PEMainCharacter).AddRenderAction (PEMainCharacter.GetAnimationActionKillDrowning (obstacleOrder + 1));
 									(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEMainCharacter.GetActivationActionKillStillWater ());
-									(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScare), obstacleOrder + 1));
+									(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScale), obstacleOrder + 1));
 									nextCoordinate.SetSimulatedFloor (0);
 									if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArefact () == PEValuesMapping.ARTEFACT_NONE) {
 										mainCharacterKilled = true;
@@ -769,11 +769,11 @@ public partial class PELevelController : MonoBehaviour {
 								} else if ((tile.GetElementActions () as PEBridgeTile).underLava) {
 									Vector3 dirSmallScale = moveDirection / 10.0f;
 									float timeSmallScale = gameController.GetUnifiedSpeed () / 10.0f;
-									int stepSmallScare = 6;
-									moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScare, timeSmallScale * stepSmallScare, obstacleOrder);
+									int stepSmallScale = 6;
+									moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScale, timeSmallScale * stepSmallScale, obstacleOrder);
 									(nextCoordinate.GetComponent<PEElementInfo> ().GetElementActions () as PEMainCharacter).AddRenderAction (PEMainCharacter.GetAnimationActionKillDrowning (obstacleOrder + 1));
 									(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEMainCharacter.GetActivationActionKillStillWater ());
-									(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScare), obstacleOrder + 1));
+									(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScale), obstacleOrder + 1));
 									nextCoordinate.SetSimulatedFloor (0);
 									if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArefact () == PEValuesMapping.ARTEFACT_NONE) {
 										mainCharacterKilled = true;											
@@ -787,13 +787,13 @@ public partial class PELevelController : MonoBehaviour {
 						} else if (tile.gameObject.tag == PEValuesMapping.TAG_GROUND_BREAKING && (tile.GetElementActions () as PEGroundBreakTile).IsBreaked ()) {
 							Vector3 dirSmallScale = moveDirection / 10.0f;
 							float timeSmallScale = gameController.GetUnifiedSpeed () / 10.0f;
-							int stepSmallScare = 6;
+							int stepSmallScale = 6;
 							if (tile.gameObject.GetComponent<PEDoubleGroundBreakTile> () != null) {
 								if (tile.gameObject.GetComponent<PEDoubleGroundBreakTile> ().water) {
-									moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScare, timeSmallScale * stepSmallScare, obstacleOrder);
+									moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScale, timeSmallScale * stepSmallScale, obstacleOrder);
 									(nextCoordinate.GetComponent<PEElementInfo> ().GetElementActions () as PEMainCharacter).AddRenderAction (PEMainCharacter.GetAnimationActionKillDrowning (obstacleOrder + 1));
 									(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEMainCharacter.GetActivationActionKillStillWater ());
-									(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScare), obstacleOrder + 1));
+									(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScale), obstacleOrder + 1));
 									nextCoordinate.SetSimulatedFloor (0);
 									if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArefact () == PEValuesMapping.ARTEFACT_NONE) {
 										mainCharacterKilled = true;
@@ -802,10 +802,10 @@ public partial class PELevelController : MonoBehaviour {
 										tile.gameObject.GetComponent<PEDoubleGroundBreakTile> ().DoNotChangeWalkOn ();
 									}
 								} else if (tile.gameObject.GetComponent<PEDoubleGroundBreakTile> ().lava) {
-									moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScare, timeSmallScale * stepSmallScare, obstacleOrder);
+									moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScale, timeSmallScale * stepSmallScale, obstacleOrder);
 									(nextCoordinate.GetComponent<PEElementInfo> ().GetElementActions () as PEMainCharacter).AddRenderAction (PEMainCharacter.GetAnimationActionKillDrowning (obstacleOrder + 1));
 									(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEMainCharacter.GetActivationActionKillStillWater ());
-									(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScare), obstacleOrder + 1));
+									(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScale), obstacleOrder + 1));
 									nextCoordinate.SetSimulatedFloor (0);
 									if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArefact () == PEValuesMapping.ARTEFACT_NONE) {
 										mainCharacterKilled = true;
@@ -818,10 +818,10 @@ public partial class PELevelController : MonoBehaviour {
 									}
 									(tile.GetElementActions () as PEDoubleGroundBreakTile).AddRenderAction (PELavaTile.GetAnimationSmokeFire (1));
 								} else if (tile.gameObject.GetComponent<PEDoubleGroundBreakTile> ().spike) {
-									moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScare, timeSmallScale * stepSmallScare, obstacleOrder);
+									moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScale, timeSmallScale * stepSmallScale, obstacleOrder);
 									(nextCoordinate.GetComponent<PEElementInfo> ().GetElementActions () as PEMainCharacter).AddRenderAction (PEMainCharacter.GetAnimationActionKillTrapHole (obstacleOrder + 1));
 									(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEMainCharacter.GetActivationActionKillTrapHole ());
-									(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScare), obstacleOrder + 1));
+									(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScale), obstacleOrder + 1));
 									nextCoordinate.SetSimulatedFloor (0);
 									(tile.GetElementActions () as PEDoubleGroundBreakTile).AddRenderAction (PESpikeHoleTile.GetTrapTriggerAnimation (obstacleOrder + 1, true));
 									(tile.GetElementActions () as PEDoubleGroundBreakTile).AddRenderAction (PESpikeHoleTile.GetTrapTriggerActivation (false, 0));
@@ -834,10 +834,10 @@ public partial class PELevelController : MonoBehaviour {
 									}
 								}
 							} else {
-								moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScare, timeSmallScale * stepSmallScare, obstacleOrder);
+								moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScale, timeSmallScale * stepSmallScale, obstacleOrder);
 								(nextCoordinate.GetComponent<PEElementInfo> ().GetElementActions () as PEMainCharacter).AddRenderAction (PEMainCharacter.GetAnimationActionKillFall (obstacleOrder + 1));
 								(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEMainCharacter.GetActivationActionKillFall ());
-								(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScare), obstacleOrder + 1));
+								(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScale), obstacleOrder + 1));
 								nextCoordinate.SetSimulatedFloor (0);
 								if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArefact () == PEValuesMapping.ARTEFACT_NONE) {
 									mainCharacterKilled = true;
@@ -868,11 +868,11 @@ public partial class PELevelController : MonoBehaviour {
 								if (iceSlideEnd.tag == PEValuesMapping.TAG_LAVA) {
 									Vector3 dirSmallScale = moveDirection / 10.0f;
 									float timeSmallScale = gameController.GetUnifiedSpeed () / 10.0f;
-									int stepSmallScare = 6;
-									moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScare, timeSmallScale * stepSmallScare, obstacleOrder);
+									int stepSmallScale = 6;
+									moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScale, timeSmallScale * stepSmallScale, obstacleOrder);
 									(nextCoordinate.GetComponent<PEElementInfo> ().GetElementActions () as PEMainCharacter).AddRenderAction (PEMainCharacter.GetAnimationActionKillDrowning (obstacleOrder + 1));
 									(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEMainCharacter.GetActivationActionKillStillWater ());
-									(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScare), obstacleOrder + 1));
+									(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScale), obstacleOrder + 1));
 									nextCoordinate.SetSimulatedFloor (0);
 									if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArefact () == PEValuesMapping.ARTEFACT_NONE) {
 										mainCharacterKilled = true;
@@ -886,15 +886,15 @@ public partial class PELevelController : MonoBehaviour {
 								}
 								moveAction = PEGameElement.GetStandardMoveAction (moveDirection * (slideDistance + 1), gameController.GetUnifiedSpeed (), obstacleOrder);
 								if (cascade) {
-									CascadeObstacleMove (nextCoordinate, moveDirection, slideDistance + 1, waitBeforMove + moveTime);
+									CascadeObstacleMove (nextCoordinate, moveDirection, slideDistance + 1, waitBeforeMove + moveTime);
 								}
 								nextCoordinate.SetSimulatedLoaction (NormalizeCoordinate (nextCoordinate) + moveDirection * (slideDistance + 1));
 							} else {
 								Vector3 dirSmallScale = moveDirection / 10.0f;
-								int stepSmallScare = 6;
-								moveAction = PEGameElement.GetStandardMoveAction (moveDirection * slideDistance + dirSmallScale * stepSmallScare, gameController.GetUnifiedSpeed (), obstacleOrder);
+								int stepSmallScale = 6;
+								moveAction = PEGameElement.GetStandardMoveAction (moveDirection * slideDistance + dirSmallScale * stepSmallScale, gameController.GetUnifiedSpeed (), obstacleOrder);
 								(nextCoordinate.GetComponent<PEElementInfo> ().GetElementActions () as PEMainCharacter).AddRenderAction (PEMainCharacter.GetAnimationActionKillFall (obstacleOrder + 1));
-								(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScare), obstacleOrder + 1));
+								(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScale), obstacleOrder + 1));
 								nextCoordinate.SetSimulatedFloor (0);
 								mainCharacterKilled = true;
 							}
@@ -902,11 +902,11 @@ public partial class PELevelController : MonoBehaviour {
 					} else {
 						Vector3 dirSmallScale = moveDirection / 10.0f;
 						float timeSmallScale = gameController.GetUnifiedSpeed () / 10.0f;
-						int stepSmallScare = 6;
-						moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScare, timeSmallScale * stepSmallScare, obstacleOrder);
+						int stepSmallScale = 6;
+						moveAction = PEGameElement.GetStandardMoveAction (dirSmallScale * stepSmallScale, timeSmallScale * stepSmallScale, obstacleOrder);
 						(nextCoordinate.GetComponent<PEElementInfo> ().GetElementActions () as PEMainCharacter).AddRenderAction (PEMainCharacter.GetAnimationActionKillFall (obstacleOrder + 1));
 						(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEMainCharacter.GetActivationActionKillFall ());
-						(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScare), obstacleOrder + 1));
+						(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScale), obstacleOrder + 1));
 						nextCoordinate.SetSimulatedFloor (0);
 						if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArefact () == PEValuesMapping.ARTEFACT_NONE) {
 							mainCharacterKilled = true;
@@ -919,10 +919,10 @@ public partial class PELevelController : MonoBehaviour {
 					RemoveCorpsFromLine (nextCoordinate, true);
 				}
 				if (characterMove != null && characterWalkStart != null) {
-					(nextCoordinate.GetElementActions () as PEGameElement).AddRenderAction (PEGameElement.GetStandarddWaitForAction (nextCoordinate.gameObject.GetInstanceID ().ToString (), characterWalkStart));
-					(nextCoordinate.GetElementActions () as PEGameElement).AddRenderAction (PEGameElement.GetTimeWaitAction (waitBeforMove, 1));
+					nextCoordinate.GetElementActions ().AddRenderAction (PEGameElement.GetStandarddWaitForAction (nextCoordinate.gameObject.GetInstanceID ().ToString (), characterWalkStart));
+					nextCoordinate.GetElementActions ().AddRenderAction (PEGameElement.GetTimeWaitAction (waitBeforeMove, 1));
 				}
-				(nextCoordinate.GetElementActions () as PEGameElement).AddRenderAction (moveAction);
+				nextCoordinate.GetElementActions ().AddRenderAction (moveAction);
 			}
 			/* Push all bolder enemies*/
 			if (pusher != null && nextCoordinate.tag == PEValuesMapping.TAG_BOLDER_ENEMIES && !nextCoordinate.IsMarkedForDestruction () && pusher.tag != PEValuesMapping.TAG_CHARACTER) {

@@ -212,7 +212,7 @@ public class PELevelControllerHades : PELevelController
 		}
 	}
 
-	protected override void CascadeObstacleMove (PEElementInfo pusher, Vector3 moveDirection, int multiplicator, float waitBeforMove, bool cascade = true, PEElementInfo toMove = null)
+	protected override void CascadeObstacleMove (PEElementInfo pusher, Vector3 moveDirection, int multiplicator, float waitBeforeMove, bool cascade = true, PEElementInfo toMove = null)
 	{
 		PEElementInfo potentialyMobileObject = CheckObstacleDoorFX (pusher, moveDirection, multiplicator, false);
 		if (potentialyMobileObject != null) {
@@ -223,7 +223,7 @@ public class PELevelControllerHades : PELevelController
 
 				PEElementInfo nextCase = GetInfoForCoordinate (NormalizeCoordinate (potentialyMobileObject, false) + moveDirection + PEDirections.Down, false, "", false);
 				
-				base.CascadeObstacleMove (pusher, moveDirection, multiplicator, waitBeforMove, cascade, toMove);
+				base.CascadeObstacleMove (pusher, moveDirection, multiplicator, waitBeforeMove, cascade, toMove);
 				if (potentialyMobileObject.IsMarkedForDestruction () || potentialyMobileObject.GetSimulatedFloor () == 0) {
 					PETrashElement trashInfo = (PETrashElement)(potentialyMobileObject.GetElementActions ());
 					trashInfo.RemoveAllRenderAction ();
@@ -293,7 +293,7 @@ public class PELevelControllerHades : PELevelController
 
 				return;
 			} else {
-				base.CascadeObstacleMove (pusher, moveDirection, multiplicator, waitBeforMove, cascade, toMove);
+				base.CascadeObstacleMove (pusher, moveDirection, multiplicator, waitBeforeMove, cascade, toMove);
 				PEElementInfo floor = GetBelowElement(potentialyMobileObject.GetComponent<PEElementInfo>(),true,PEValuesMapping.TAG_CORPS,false);
 				if (floor != null) {
 					if (floor.tag == PEValuesMapping.TAG_TRASH_HOLE) {
