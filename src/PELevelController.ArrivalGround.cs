@@ -74,7 +74,7 @@ public partial class PELevelController : MonoBehaviour
 
                         if (character == currentPlayableCharacter)
                             KillCurrentCharacter();
-                        RemoveCorpsFromLine(((MonoBehaviour)pemc).GetComponent<PEElementInfo>());
+                        RemoveCorpsFromLine(pemc.GetComponent<PEElementInfo>());
                         
                         returnValue = false;
                     }
@@ -92,9 +92,7 @@ public partial class PELevelController : MonoBehaviour
                     pemc.AddRenderAction(currentCharacterMove);
                 }
 
-                PERenderAction bXFoundRootAnim = PEMainCharacter.GetAnimationActionDemeterKillSecretRoot(characterMoveOrder + 3);
-
-                pemc.AddRenderAction(bXFoundRootAnim);
+                pemc.AddRenderAction(PEMainCharacter.GetAnimationActionDemeterKillSecretRoot(characterMoveOrder + 3));
                 pemc.AddRenderAction(PEMainCharacter.GetActivationActioDemeterKillSecretRoot());
 
                 Animator anim = pemc.characterAnimator;
@@ -526,13 +524,13 @@ public partial class PELevelController : MonoBehaviour
                             gameController.SetMostAdvancedPlatform(0);
                         }
 
-                        GameObject gathering = GameObject.Find("Element_Flam_end2");
-                        if (gathering != null)
+                        GameObject endFlames = GameObject.Find("Element_Flam_end2");
+                        if (endFlames != null)
                         {
-                            Animator an = gathering.GetComponent<Animator>();
-                            if (an != null)
+                            Animator flamesAnimator = endFlames.GetComponent<Animator>();
+                            if (flamesAnimator != null)
                             {
-                                an.SetTrigger("startFlames");
+                                flamesAnimator.SetTrigger("startFlames");
                             }
                         }
 
@@ -880,7 +878,7 @@ public partial class PELevelController : MonoBehaviour
                     PEElementInfo linkedTP = ((PETeleporterTile)belowElement.GetElementActions()).GetLinkedTeleporter();
                     PEElementInfo teleportedElement = GetAboveElement(linkedTP, false);
 
-                    Vector3 teleporToSimulatedCoordinates = new Vector3(linkedTP.GetSimulatedlocation().x, ((1) * gameController.GetSnapDistances().y) + (currentPlatform * (yOffsetTiles * gameController.GetSnapDistances().y)) + (platformPositionOffsets[currentPlatform] * gameController.GetSnapDistances().y), linkedTP.GetSimulatedlocation().z)
+                    Vector3 teleportToSimulatedCoordinates = new Vector3(linkedTP.GetSimulatedlocation().x, ((1) * gameController.GetSnapDistances().y) + (currentPlatform * (yOffsetTiles * gameController.GetSnapDistances().y)) + (platformPositionOffsets[currentPlatform] * gameController.GetSnapDistances().y), linkedTP.GetSimulatedlocation().z)
                      - character.GetComponent<PEElementInfo>().GetSimulatedlocation();
 
                     if (makeMove)
@@ -889,7 +887,7 @@ public partial class PELevelController : MonoBehaviour
                         pemc.AddRenderAction(currentCharacterMove);
 
 
-                        pemc.AddRenderAction(PEGameElement.GetInstantMoveAction(teleporToSimulatedCoordinates, characterMoveOrder + 1));
+                        pemc.AddRenderAction(PEGameElement.GetInstantMoveAction(teleportToSimulatedCoordinates, characterMoveOrder + 1));
 
                         ((PETeleporterTile)belowElement.GetElementActions()).AddRenderAction(PEGameElement.GetStandarddWaitForAction(belowElement.gameObject.GetInstanceID().ToString(), currentCharacterMove, 1));
 
@@ -901,9 +899,7 @@ public partial class PELevelController : MonoBehaviour
                             {
                                 PEMainCharacter other = (PEMainCharacter)teleportedElement.GetComponent<PEElementInfo>().GetElementActions();
 
-                                Predicate<PERenderAction> condition = LEThanCharacterMoveRA;
-
-                                List<PERenderAction> reducedActions = other.GetCurrentActions().FindAll(condition);
+                                List<PERenderAction> reducedActions = other.GetCurrentActions().FindAll(LEThanCharacterMoveRA);
 
                                 reducedActions.Add(PEMainCharacter.GetActivationActionKillFall());
 
@@ -918,10 +914,10 @@ public partial class PELevelController : MonoBehaviour
                             }
                             else
                             {
-                                ((PEGameElement)teleportedElement.GetElementActions()).AddRenderAction(PEGameElement.GetStandarddWaitForAction(teleportedElement.gameObject.GetInstanceID().ToString(), currentCharacterMove,0));
+                                teleportedElement.GetElementActions().AddRenderAction(PEGameElement.GetStandarddWaitForAction(teleportedElement.gameObject.GetInstanceID().ToString(), currentCharacterMove,0));
 
 
-                                ((PEGameElement)teleportedElement.GetElementActions()).AddRenderAction(PEGameElement.GetInstantMoveAction(teleporToSimulatedCoordinates * -1f, 1));
+                                teleportedElement.GetElementActions().AddRenderAction(PEGameElement.GetInstantMoveAction(teleportToSimulatedCoordinates * -1f, 1));
 
                                 ((PETeleporterTile)linkedTP.GetElementActions()).AddRenderAction(PETeleporterTile.GetTeleporterAnimationAction(1));
 
@@ -1065,9 +1061,9 @@ public partial class PELevelController : MonoBehaviour
                             if (PEDirections.AreDirectionsOpposed(((PEBoulderElement)bolder.GetElementActions()).GetSimpleMoveDirection(), characterMoveDirection))
                             {
 
-                                PEElementInfo boulderAtackee = character.GetComponent<PEElementInfo>();
+                                PEElementInfo boulderAttackee = character.GetComponent<PEElementInfo>();
 
-                                 ((PEMainCharacter)boulderAtackee.GetElementActions()).AddRenderAction(PEMainCharacter.GetAnimationActionImpact(0, PEValuesMapping.PC_AUDIO_IMPACT_FLESH));
+                                 ((PEMainCharacter)boulderAttackee.GetElementActions()).AddRenderAction(PEMainCharacter.GetAnimationActionImpact(0, PEValuesMapping.PC_AUDIO_IMPACT_FLESH));
 
 
                                 if (character == currentPlayableCharacter)
@@ -1077,21 +1073,21 @@ public partial class PELevelController : MonoBehaviour
 
                                 if (character.GetComponent<PEMainCharacter>().GetCurrentArefact() == PEValuesMapping.ARTEFACT_STONE)
                                 {
-                                    ((PEMainCharacter)boulderAtackee.GetElementActions()).AddRenderAction(PEMainCharacter.GetAnimationActionImpact(characterMoveOrder + 1, PEValuesMapping.PC_AUDIO_IMPACT_STONE));
+                                    ((PEMainCharacter)boulderAttackee.GetElementActions()).AddRenderAction(PEMainCharacter.GetAnimationActionImpact(characterMoveOrder + 1, PEValuesMapping.PC_AUDIO_IMPACT_STONE));
                                 }
                                 else
                                 {
-                                    ((PEMainCharacter)boulderAtackee.GetElementActions()).AddRenderAction(PEMainCharacter.GetAnimationActionImpact(characterMoveOrder + 1, PEValuesMapping.PC_AUDIO_IMPACT_FLESH));
+                                    ((PEMainCharacter)boulderAttackee.GetElementActions()).AddRenderAction(PEMainCharacter.GetAnimationActionImpact(characterMoveOrder + 1, PEValuesMapping.PC_AUDIO_IMPACT_FLESH));
                                 }
 
-                                if (CanMove(boulderAtackee, bolder.GetCurrentMove())) //S'il le peut alors on le produit en avance, sinon, il aura un effet en mode non-stone?                         
+                                if (CanMove(boulderAttackee, bolder.GetCurrentMove())) //S'il le peut alors on le produit en avance, sinon, il aura un effet en mode non-stone?                         
                                 {
 
-                                    ((PEMainCharacter)boulderAtackee.GetElementActions()).AddRenderAction(PEGameElement.GetStandardMoveAction(bolder.GetCurrentMove(), gameController.GetUnifiedSpeed(), characterMoveOrder + 1));
+                                    ((PEMainCharacter)boulderAttackee.GetElementActions()).AddRenderAction(PEGameElement.GetStandardMoveAction(bolder.GetCurrentMove(), gameController.GetUnifiedSpeed(), characterMoveOrder + 1));
 
-                                    boulderAtackee.SetSimulatedLoaction(character.GetComponent<IsoTransform>().Position + bolder.GetCurrentMove());
+                                    boulderAttackee.SetSimulatedLoaction(character.GetComponent<IsoTransform>().Position + bolder.GetCurrentMove());
 
-                                    boulderAtackee.SetSimulatedFloor(boulderAtackee.Floor);
+                                    boulderAttackee.SetSimulatedFloor(boulderAttackee.Floor);
 
 
                                     PEElementInfo toBelow = GetBelowElement(character.GetComponent<PEElementInfo>(), true);
@@ -1101,45 +1097,45 @@ public partial class PELevelController : MonoBehaviour
                                         if (toBelow.gameObject.tag == PEValuesMapping.TAG_GROUND_TILE || toBelow.gameObject.tag == PEValuesMapping.TAG_ACTIVATOR_TILE)
                                         {
 
-                                            ((PEMainCharacter)boulderAtackee.GetElementActions()).AddRenderAction(PEMainCharacter.GetAnimationActionKillBolder(characterMoveOrder + 1));
-                                            ((PEMainCharacter)boulderAtackee.GetElementActions()).AddRenderAction(PEMainCharacter.GetActivationActionKillBolder());
+                                            ((PEMainCharacter)boulderAttackee.GetElementActions()).AddRenderAction(PEMainCharacter.GetAnimationActionKillBolder(characterMoveOrder + 1));
+                                            ((PEMainCharacter)boulderAttackee.GetElementActions()).AddRenderAction(PEMainCharacter.GetActivationActionKillBolder());
                                         }
                                         else if (toBelow.gameObject.tag == PEValuesMapping.TAG_SPIKE_HOLE_TILE)
                                         {
-                                            ((PEMainCharacter)boulderAtackee.GetElementActions()).AddRenderAction(PEMainCharacter.GetAnimationActionKillTrapHole(characterMoveOrder + 2));
-                                            ((PEMainCharacter)boulderAtackee.GetElementActions()).AddRenderAction(PEMainCharacter.GetActivationActionKillTrapHole());
-                                            ((PEMainCharacter)boulderAtackee.GetElementActions()).AddRenderAction(PEGameElement.GetInstantMoveAction(PEDirections.Down, characterMoveOrder + 3));
+                                            ((PEMainCharacter)boulderAttackee.GetElementActions()).AddRenderAction(PEMainCharacter.GetAnimationActionKillTrapHole(characterMoveOrder + 2));
+                                            ((PEMainCharacter)boulderAttackee.GetElementActions()).AddRenderAction(PEMainCharacter.GetActivationActionKillTrapHole());
+                                            ((PEMainCharacter)boulderAttackee.GetElementActions()).AddRenderAction(PEGameElement.GetInstantMoveAction(PEDirections.Down, characterMoveOrder + 3));
 
-                                            boulderAtackee.SetSimulatedFloor(0);
+                                            boulderAttackee.SetSimulatedFloor(0);
 
                                             ((PESpikeHoleTile)toBelow.GetElementActions()).AddRenderAction(PESpikeHoleTile.GetTrapTriggerAnimation(1, true));
                                             ((PESpikeHoleTile)toBelow.GetElementActions()).AddRenderAction(PESpikeHoleTile.GetTrapTriggerActivation(false));
 
-                                            RemoveCorpsFromLine(boulderAtackee);
+                                            RemoveCorpsFromLine(boulderAttackee);
                                         }
                                         else if (toBelow.gameObject.tag == PEValuesMapping.TAG_STILL_WATER_TILE || toBelow.gameObject.tag == PEValuesMapping.TAG_RIVER_TILE)
                                         {
                                             if (GetBelowElement(character.GetComponent<PEElementInfo>(), true, PEValuesMapping.TAG_BOX_TILE, true) != null ||
                                                 GetBelowElement(character.GetComponent<PEElementInfo>(), true, PEValuesMapping.TAG_CORPS, true) != null)
                                             {
-                                                ((PEMainCharacter)boulderAtackee.GetElementActions()).AddRenderAction(PEMainCharacter.GetAnimationActionKillBolder(characterMoveOrder + 1));
-                                                ((PEMainCharacter)boulderAtackee.GetElementActions()).AddRenderAction(PEMainCharacter.GetActivationActionKillBolder());
+                                                ((PEMainCharacter)boulderAttackee.GetElementActions()).AddRenderAction(PEMainCharacter.GetAnimationActionKillBolder(characterMoveOrder + 1));
+                                                ((PEMainCharacter)boulderAttackee.GetElementActions()).AddRenderAction(PEMainCharacter.GetActivationActionKillBolder());
                                             }
                                             else
                                             {
-                                                ((PEMainCharacter)boulderAtackee.GetElementActions()).AddRenderAction(PEMainCharacter.GetAnimationActionKillDrowning(characterMoveOrder + 3));
-                                                ((PEMainCharacter)boulderAtackee.GetElementActions()).AddRenderAction(PEMainCharacter.GetActivationActionKillStillWater());
-                                                ((PEMainCharacter)boulderAtackee.GetElementActions()).AddRenderAction(PEGameElement.GetInstantMoveAction(PEDirections.Down, characterMoveOrder + 3));
+                                                ((PEMainCharacter)boulderAttackee.GetElementActions()).AddRenderAction(PEMainCharacter.GetAnimationActionKillDrowning(characterMoveOrder + 3));
+                                                ((PEMainCharacter)boulderAttackee.GetElementActions()).AddRenderAction(PEMainCharacter.GetActivationActionKillStillWater());
+                                                ((PEMainCharacter)boulderAttackee.GetElementActions()).AddRenderAction(PEGameElement.GetInstantMoveAction(PEDirections.Down, characterMoveOrder + 3));
 
-                                                boulderAtackee.SetSimulatedFloor(0);
+                                                boulderAttackee.SetSimulatedFloor(0);
 
-                                                if (boulderAtackee.GetComponent<PEMainCharacter>().GetCurrentArefact() != PEValuesMapping.ARTEFACT_STONE)     //Artifact
+                                                if (boulderAttackee.GetComponent<PEMainCharacter>().GetCurrentArefact() != PEValuesMapping.ARTEFACT_STONE)     //Artifact
                                                 {
-                                                    RemoveCorpsFromLine(boulderAtackee);
+                                                    RemoveCorpsFromLine(boulderAttackee);
                                                 }
                                                 else
                                                 {
-                                                    boulderAtackee.canWalkOn = true;
+                                                    boulderAttackee.canWalkOn = true;
                                                     toBelow.isDeadlyToWalkOn = false;
                                                 }
                                             }
@@ -1153,7 +1149,7 @@ public partial class PELevelController : MonoBehaviour
                                         pemc.AddRenderAction(PEMainCharacter.GetAnimationActionKillFall(2));
                                         pemc.AddRenderAction(PEMainCharacter.GetActivationActionKillFall());
 
-                                        RemoveCorpsFromLine(boulderAtackee);
+                                        RemoveCorpsFromLine(boulderAttackee);
                                     }
 
                                 }
@@ -1165,10 +1161,10 @@ public partial class PELevelController : MonoBehaviour
                                 }
 
 
-                                if (((PEMainCharacter)boulderAtackee.GetElementActions()).GetCurrentArefact() == PEValuesMapping.ARTEFACT_NONE)     //Artifact
+                                if (((PEMainCharacter)boulderAttackee.GetElementActions()).GetCurrentArefact() == PEValuesMapping.ARTEFACT_NONE)     //Artifact
                                 {
-                                    ((PEMainCharacter)boulderAtackee.GetElementActions()).AddRenderAction(PEMainCharacter.GetAnimationActionKillBolder(0));
-                                    ((PEMainCharacter)boulderAtackee.GetElementActions()).AddRenderAction(PEMainCharacter.GetActivationActionKillBolder());
+                                    ((PEMainCharacter)boulderAttackee.GetElementActions()).AddRenderAction(PEMainCharacter.GetAnimationActionKillBolder(0));
+                                    ((PEMainCharacter)boulderAttackee.GetElementActions()).AddRenderAction(PEMainCharacter.GetActivationActionKillBolder());
                                 }
 
 
