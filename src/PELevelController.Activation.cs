@@ -216,10 +216,10 @@ public partial class PELevelController : MonoBehaviour
                     ((PEDoorTile)doorTile.GetElementActions()).AddRenderAction(PEDoorTile.GetCloseAnimationAction(2));
 
                     // Kill everything that as still on the door
-                    List<PEElementInfo> inOtherDimmension = GetInfosForCoordinate(doorTile.GetComponent<IsoTransform>().Position, true, "", false);
+                    List<PEElementInfo> elementsOnDoor = GetInfosForCoordinate(doorTile.GetComponent<IsoTransform>().Position, true, "", false);
 
-                    string[] ingoreThoses =  {PEValuesMapping.TAG_DOOR_TILE, PEValuesMapping.TAG_FX_ARROW,  PEValuesMapping.TAG_CERBER_FX, PEValuesMapping.TAG_FX};
-                    PEElementInfo closeElement = GetFirstElementWithoutTag(inOtherDimmension, ingoreThoses);
+                    string[] ignoredTags =  {PEValuesMapping.TAG_DOOR_TILE, PEValuesMapping.TAG_FX_ARROW,  PEValuesMapping.TAG_CERBER_FX, PEValuesMapping.TAG_FX};
+                    PEElementInfo closeElement = GetFirstElementWithoutTag(elementsOnDoor, ignoredTags);
 
                     if (closeElement != null)
                     {
