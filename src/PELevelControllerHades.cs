@@ -214,23 +214,23 @@ public class PELevelControllerHades : PELevelController
 
 	protected override void CascadeObstacleMove (PEElementInfo pusher, Vector3 moveDirection, int multiplicator, float waitBeforeMove, bool cascade = true, PEElementInfo toMove = null)
 	{
-		PEElementInfo potentialyMobileObject = CheckObstacleDoorFX (pusher, moveDirection, multiplicator, false);
-		if (potentialyMobileObject != null) {
-			if (potentialyMobileObject.tag == PEValuesMapping.TAG_TRASH) {
+		PEElementInfo potentiallyMobileObject = CheckObstacleDoorFX (pusher, moveDirection, multiplicator, false);
+		if (potentiallyMobileObject != null) {
+			if (potentiallyMobileObject.tag == PEValuesMapping.TAG_TRASH) {
 
-				string tempTag = potentialyMobileObject.tag;
-				potentialyMobileObject.tag = PEValuesMapping.TAG_BOX_TILE;
+				string tempTag = potentiallyMobileObject.tag;
+				potentiallyMobileObject.tag = PEValuesMapping.TAG_BOX_TILE;
 
-				PEElementInfo nextCase = GetInfoForCoordinate (NormalizeCoordinate (potentialyMobileObject, false) + moveDirection + PEDirections.Down, false, "", false);
+				PEElementInfo nextCase = GetInfoForCoordinate (NormalizeCoordinate (potentiallyMobileObject, false) + moveDirection + PEDirections.Down, false, "", false);
 				
 				base.CascadeObstacleMove (pusher, moveDirection, multiplicator, waitBeforeMove, cascade, toMove);
-				if (potentialyMobileObject.IsMarkedForDestruction () || potentialyMobileObject.GetSimulatedFloor () == 0) {
-					PETrashElement trashInfo = (PETrashElement)(potentialyMobileObject.GetElementActions ());
+				if (potentiallyMobileObject.IsMarkedForDestruction () || potentiallyMobileObject.GetSimulatedFloor () == 0) {
+					PETrashElement trashInfo = (PETrashElement)(potentiallyMobileObject.GetElementActions ());
 					trashInfo.RemoveAllRenderAction ();
 					Vector3 iceAccumulator = PEDirections.None;
 					while(nextCase != null && nextCase.tag == PEValuesMapping.TAG_ICE_GROUND){
 						iceAccumulator += moveDirection;
-						nextCase = GetInfoForCoordinate (NormalizeCoordinate (potentialyMobileObject, false) + moveDirection + iceAccumulator + PEDirections.Down, false, "", false);
+						nextCase = GetInfoForCoordinate (NormalizeCoordinate (potentiallyMobileObject, false) + moveDirection + iceAccumulator + PEDirections.Down, false, "", false);
 					}
 
 					Vector3 boxTileMove = moveDirection/10f;
@@ -239,22 +239,18 @@ public class PELevelControllerHades : PELevelController
 					int timing = 6;
 					AnimationClip goingClip = null;
 
-					PERenderAction  move6 = PEGameElement.GetStandardMoveAction (iceAccumulator + boxTileMove*timing , speed*timing , 0);
-					trashInfo.AddRenderAction (move6);
+					trashInfo.AddRenderAction (PEGameElement.GetStandardMoveAction (iceAccumulator + boxTileMove*timing , speed*timing , 0));
 
 					if(nextCase == null || nextCase.tag == PEValuesMapping.TAG_GROUND_HADES){
-						PERenderAction boxHoleFallActionR = PETrashElement.GetAnimationFall(1);
-						trashInfo.AddRenderAction(boxHoleFallActionR);
+						trashInfo.AddRenderAction(PETrashElement.GetAnimationFall(1));
 						goingClip = PEGameElement.GetAnimationClipNamed("Trash_Fall",trashInfo.boxAnimator);
 						
 					} else {
-						PERenderAction boxHoleFallActionR = PETrashElement.GetAnimationSpikes(1);
-						trashInfo.AddRenderAction(boxHoleFallActionR);
+						trashInfo.AddRenderAction(PETrashElement.GetAnimationSpikes(1));
 						goingClip = PEGameElement.GetAnimationClipNamed("Trash_Spike",trashInfo.boxAnimator);
 					}
 
-					PERenderAction  moveR3 = PEGameElement.GetInstantMoveAction ( PEDirections.Down + (boxTileMove*(10-timing)), 1);
-					trashInfo.AddRenderAction (moveR3);
+					trashInfo.AddRenderAction (PEGameElement.GetInstantMoveAction ( PEDirections.Down + (boxTileMove*(10-timing)), 1));
 					
 
 					trashInfo.AddRenderAction (PEGameElement.GetWaitForAnimationEnd(goingClip ,trashInfo.boxAnimator,2));
@@ -267,41 +263,40 @@ public class PELevelControllerHades : PELevelController
 
 				} else if (nextCase != null) {
 					if (nextCase.tag == PEValuesMapping.TAG_ICE_GROUND) {
-						nextCase = GetInfoForCoordinate (potentialyMobileObject.GetSimulatedlocation () + PEDirections.Down, false, "", false);
+						nextCase = GetInfoForCoordinate (potentiallyMobileObject.GetSimulatedlocation () + PEDirections.Down, false, "", false);
 					}
 					if (nextCase.tag == PEValuesMapping.TAG_TRASH_HOLE) {
 						((PETrashHoleElement)nextCase.GetElementActions ()).AddRenderAction (PETrashHoleElement.GetAnimationHoleEat (3));
 
 
-						PERenderAction boxHoleEatActionR = PETrashElement.GetAnimationDestroy (5);
-						((PETrashElement)potentialyMobileObject.GetElementActions ()).AddRenderAction (boxHoleEatActionR);
+						((PETrashElement)potentiallyMobileObject.GetElementActions ()).AddRenderAction (PETrashElement.GetAnimationDestroy (5));
 
-						AnimationClip boxHoleEatClipR = PEGameElement.GetAnimationClipNamed ("Trash_Destroy", ((PETrashElement)potentialyMobileObject.GetElementActions ()).boxAnimator);
-						((PETrashElement)potentialyMobileObject.GetElementActions ()).AddRenderAction (PEGameElement.GetWaitForAnimationEnd (boxHoleEatClipR, ((PETrashElement)potentialyMobileObject.GetElementActions ()).boxAnimator, 6));
+						AnimationClip boxHoleEatClipR = PEGameElement.GetAnimationClipNamed ("Trash_Destroy", ((PETrashElement)potentiallyMobileObject.GetElementActions ()).boxAnimator);
+						((PETrashElement)potentiallyMobileObject.GetElementActions ()).AddRenderAction (PEGameElement.GetWaitForAnimationEnd (boxHoleEatClipR, ((PETrashElement)potentiallyMobileObject.GetElementActions ()).boxAnimator, 6));
 
-						potentialyMobileObject.MarkForDestruction (false);
+						potentiallyMobileObject.MarkForDestruction (false);
 
 						if(trashManager.RemoveATrash()){
 							((PETrashHoleElement)nextCase.GetElementActions ()).AddRenderAction (PETrashHoleElement.GetAnimationHoleClose (4));
-							((PETrashElement)potentialyMobileObject.GetElementActions ()).AddRenderAction (PETrashElement.GetStartEndLevelParticule (5));
-							((PETrashElement)potentialyMobileObject.GetElementActions ()).AddRenderAction (PEGameElement.GetTimeWaitAction (1f, 6));
-							((PETrashElement)potentialyMobileObject.GetElementActions ()).AddRenderAction (PEGameElement.GetChangePlatformEvent (7));
+							((PETrashElement)potentiallyMobileObject.GetElementActions ()).AddRenderAction (PETrashElement.GetStartEndLevelParticule (5));
+							((PETrashElement)potentiallyMobileObject.GetElementActions ()).AddRenderAction (PEGameElement.GetTimeWaitAction (1f, 6));
+							((PETrashElement)potentiallyMobileObject.GetElementActions ()).AddRenderAction (PEGameElement.GetChangePlatformEvent (7));
 						}
 					}
 				}
-				potentialyMobileObject.tag = tempTag;
+				potentiallyMobileObject.tag = tempTag;
 
 				return;
 			} else {
 				base.CascadeObstacleMove (pusher, moveDirection, multiplicator, waitBeforeMove, cascade, toMove);
-				PEElementInfo floor = GetBelowElement(potentialyMobileObject.GetComponent<PEElementInfo>(),true,PEValuesMapping.TAG_CORPS,false);
+				PEElementInfo floor = GetBelowElement(potentiallyMobileObject.GetComponent<PEElementInfo>(),true,PEValuesMapping.TAG_CORPS,false);
 				if (floor != null) {
 					if (floor.tag == PEValuesMapping.TAG_TRASH_HOLE) {
 						((PETrashHoleElement)floor.GetElementActions ()).AddRenderAction (PETrashHoleElement.GetAnimationHoleClose (1));
 					}
 				}
 
-				floor = GetBelowElement(potentialyMobileObject.GetComponent<PEElementInfo>(),false,PEValuesMapping.TAG_CORPS,false);
+				floor = GetBelowElement(potentiallyMobileObject.GetComponent<PEElementInfo>(),false,PEValuesMapping.TAG_CORPS,false);
 
 				if (floor != null) {
 					if (floor.tag == PEValuesMapping.TAG_TRASH_HOLE) {
@@ -354,7 +349,7 @@ public class PELevelControllerHades : PELevelController
 	}
 
 	private List<PEElementInfo> getNeighbourHadesTransparentGrounds(PEElementInfo ground){
-		List<PEElementInfo> lstt = new List<PEElementInfo> ();
+		List<PEElementInfo> neighbourGrounds = new List<PEElementInfo> ();
 		PEElementInfo floorInfo;
 		floorInfo = GetInfoForCoordinate (NormalizeCoordinate(ground, false) + PEDirections.Nord, false, PEValuesMapping.TAG_GROUND_HADES,true);
 		
@@ -381,36 +376,36 @@ public class PELevelControllerHades : PELevelController
 
 
 		if(floorInfo != null){
-			lstt.Add(floorInfo);
+			neighbourGrounds.Add(floorInfo);
 		}
 		if(sideFloor != null ){
-			lstt.Add(sideFloor);
+			neighbourGrounds.Add(sideFloor);
 		}
 		if(sideFloor2 != null){
-			lstt.Add(sideFloor2);
+			neighbourGrounds.Add(sideFloor2);
 		}
 
 
 		if(floorInfo2 != null){
-			lstt.Add(floorInfo2);
+			neighbourGrounds.Add(floorInfo2);
 		}
 
 		if(floorInfo3 != null){
-			lstt.Add(floorInfo3);
+			neighbourGrounds.Add(floorInfo3);
 		}
 
 		if(floorInfo4 != null){
-			lstt.Add(floorInfo4);
+			neighbourGrounds.Add(floorInfo4);
 		}
 
 		if(sideFloor4 != null ){
-			lstt.Add(sideFloor4);
+			neighbourGrounds.Add(sideFloor4);
 		}
 		if(sideFloor5 != null){
-			lstt.Add(sideFloor5);
+			neighbourGrounds.Add(sideFloor5);
 		}
 
-		return lstt;
+		return neighbourGrounds;
 	}
 
 }
