@@ -25,7 +25,7 @@ public class PEGameController : MonoBehaviour
     private float vertical;
     private float horizontal;
 
-    private float timeAfterLasInput;
+    private float timeAfterLastInput;
 
     private bool moveInputActive = true;
 
@@ -67,7 +67,7 @@ public class PEGameController : MonoBehaviour
 
     private float solutionCameraSize = -1;
 
-    private Vector3 solutionCameraOffest = Vector3.zero;
+    private Vector3 solutionCameraOffset = Vector3.zero;
 
     private string solutionComeFromChapter = "";
 
@@ -384,43 +384,39 @@ public class PEGameController : MonoBehaviour
                                 GetInstance().GetCurrentLevelController().Calculate(direction);
                             }
 
-                            timeAfterLasInput = 0f;
+                            timeAfterLastInput = 0f;
                         }
                     }
                     else if (actions.padNorth.WasPressed)
                     {
                         if (GetInstance().GetCurrentLevelController().IsWaitingForRender() == false)
                         {
-                            Vector3 direction = PEDirections.Nord;
-                            GetInstance().GetCurrentLevelController().Calculate(direction);
-                            timeAfterLasInput = 0f;
+                            GetInstance().GetCurrentLevelController().Calculate(PEDirections.Nord);
+                            timeAfterLastInput = 0f;
                         }
                     }
                     else if (actions.padEst.WasPressed)
                     {
                         if (GetInstance().GetCurrentLevelController().IsWaitingForRender() == false)
                         {
-                            Vector3 direction = PEDirections.Est;
-                            GetInstance().GetCurrentLevelController().Calculate(direction);
-                            timeAfterLasInput = 0f;
+                            GetInstance().GetCurrentLevelController().Calculate(PEDirections.Est);
+                            timeAfterLastInput = 0f;
                         }
                     }
                     else if (actions.padSud.WasPressed)
                     {
                         if (GetInstance().GetCurrentLevelController().IsWaitingForRender() == false)
                         {
-                            Vector3 direction = PEDirections.Sud;
-                            GetInstance().GetCurrentLevelController().Calculate(direction);
-                            timeAfterLasInput = 0f;
+                            GetInstance().GetCurrentLevelController().Calculate(PEDirections.Sud);
+                            timeAfterLastInput = 0f;
                         }
                     }
                     else if (actions.padWest.WasPressed)
                     {
                         if (GetInstance().GetCurrentLevelController().IsWaitingForRender() == false)
                         {
-                            Vector3 direction = PEDirections.West;
-                            GetInstance().GetCurrentLevelController().Calculate(direction);
-                            timeAfterLasInput = 0f;
+                            GetInstance().GetCurrentLevelController().Calculate(PEDirections.West);
+                            timeAfterLastInput = 0f;
                         }
                     }
                 }
@@ -437,17 +433,17 @@ public class PEGameController : MonoBehaviour
                             GetInstance().GetCurrentLevelController().Calculate(direction);
                         }
 
-                        timeAfterLasInput = 0f;
+                        timeAfterLastInput = 0f;
                     }
                 }
                 else if (moveStack != null && moveStack.Count == 0)
                 {
                     Time.timeScale = 1;
-                    timeAfterLasInput += Time.deltaTime;
+                    timeAfterLastInput += Time.deltaTime;
                 }
                 else
                 {
-                    timeAfterLasInput += Time.deltaTime;
+                    timeAfterLastInput += Time.deltaTime;
                 }
             }
         }
@@ -565,7 +561,7 @@ public class PEGameController : MonoBehaviour
 
     public Vector3 GetSolutionCameraOffset()
     {
-        return solutionCameraOffest;
+        return solutionCameraOffset;
     }
 
     public bool GetSolutionGetUsePersephone()
@@ -577,7 +573,7 @@ public class PEGameController : MonoBehaviour
     {
         solutionLevel = level;
         solutionCameraSize = zoom;
-        solutionCameraOffest = cameraOffs;
+        solutionCameraOffset = cameraOffs;
         solutionComeFromChapter = comeFromChapter;
         solutionComeFromLevelNumber = comeFromLevelNumber;
         solutionUsePersephone = persephone;
@@ -585,17 +581,17 @@ public class PEGameController : MonoBehaviour
 
     public void PlatformReset()
     {
-        timeAfterLasInput = 0.0f;
+        timeAfterLastInput = 0.0f;
     }
 
     public float GetTimeAfterLastInput()
     {
-        return timeAfterLasInput;
+        return timeAfterLastInput;
     }
 
     public void ResetTimeAfterLastInput()
     {
-        timeAfterLasInput = 0f;
+        timeAfterLastInput = 0f;
     }
 
     public void SetPlayerMoveInputActive(bool active)
@@ -834,14 +830,14 @@ public class PEGameController : MonoBehaviour
         return ES3.Load<int>(PEValuesMapping.SAVE_FINISHED_CHAPTER, PEValuesMapping.SAVE_FILE_NAME, 0);
     }
 
-    public void SetFinishedChapter(int fl)
+    public void SetFinishedChapter(int finishedChapter)
     {
-        ES3.Save<int>(PEValuesMapping.SAVE_FINISHED_CHAPTER, fl, PEValuesMapping.SAVE_FILE_NAME);
+        ES3.Save<int>(PEValuesMapping.SAVE_FINISHED_CHAPTER, finishedChapter, PEValuesMapping.SAVE_FILE_NAME);
     }
 
-    public void SetDiscoveredChapter(int dl)
+    public void SetDiscoveredChapter(int discoveredChapter)
     {
-        ES3.Save<int>(PEValuesMapping.SAVE_CURRENT_DISCOVERED_CHAPTER, dl, PEValuesMapping.SAVE_FILE_NAME);
+        ES3.Save<int>(PEValuesMapping.SAVE_CURRENT_DISCOVERED_CHAPTER, discoveredChapter, PEValuesMapping.SAVE_FILE_NAME);
     }
 
     public void SetCurrentChapterName(string levelName)
@@ -1425,23 +1421,23 @@ public class PEGameController : MonoBehaviour
     {
         if (ES3.KeyExists(PEValuesMapping.SAVE_CHAPTER_SECRETS, PEValuesMapping.SAVE_FILE_NAME) == true)
         {
-            int[][] test = ES3.Load<int[][]>(PEValuesMapping.SAVE_CHAPTER_SECRETS, PEValuesMapping.SAVE_FILE_NAME);
-            if (test.Length != PEValuesMapping.MAX_CHAPTER)
+            int[][] savedSecrets = ES3.Load<int[][]>(PEValuesMapping.SAVE_CHAPTER_SECRETS, PEValuesMapping.SAVE_FILE_NAME);
+            if (savedSecrets.Length != PEValuesMapping.MAX_CHAPTER)
             {
-                int[][] chp = GetDefaultChaptersSecrets();
-                for (int i = 0; i < test.Length; i++)
+                int[][] chapterSecrets = GetDefaultChaptersSecrets();
+                for (int i = 0; i < savedSecrets.Length; i++)
                 {
-                    chp[i] = test[i];
+                    chapterSecrets[i] = savedSecrets[i];
                 }
 
-                ES3.Save<int[][]>(PEValuesMapping.SAVE_CHAPTER_SECRETS, chp, PEValuesMapping.SAVE_FILE_NAME);
+                ES3.Save<int[][]>(PEValuesMapping.SAVE_CHAPTER_SECRETS, chapterSecrets, PEValuesMapping.SAVE_FILE_NAME);
             }
 
-            test = ES3.Load<int[][]>(PEValuesMapping.SAVE_CHAPTER_SECRETS, PEValuesMapping.SAVE_FILE_NAME);
-            if (test[5][2] == -1)
+            savedSecrets = ES3.Load<int[][]>(PEValuesMapping.SAVE_CHAPTER_SECRETS, PEValuesMapping.SAVE_FILE_NAME);
+            if (savedSecrets[5][2] == -1)
             {
-                test[5][2] = 0;
-                ES3.Save<int[][]>(PEValuesMapping.SAVE_CHAPTER_SECRETS, test, PEValuesMapping.SAVE_FILE_NAME);
+                savedSecrets[5][2] = 0;
+                ES3.Save<int[][]>(PEValuesMapping.SAVE_CHAPTER_SECRETS, savedSecrets, PEValuesMapping.SAVE_FILE_NAME);
             }
         }
     }
