@@ -564,7 +564,7 @@ public class PEGameController : MonoBehaviour
         return solutionCameraOffset;
     }
 
-    public bool GetSolutionGetUsePersephone()
+    public bool GetSolutionUsePersephone()
     {
         return solutionUsePersephone;
     }

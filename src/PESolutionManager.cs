@@ -25,20 +25,19 @@ public class PESolutionManager : MonoBehaviour {
             DestroyImmediate(gameObject);
             return;
         }
-        var solutionsData = new solutions_data();
-        solutions = solutionsData.GetSolutions();
+        solutions = new solutions_data().GetSolutions();
         GetComponent<solution_chapter_data>().SetPlatformData(gc.GetSolutionLevel(), gc.GetSolutionCameraSize(), gc.GetSolutionCameraOffset());
         comeFromLevelNumber = gc.GetComeFromLevelNumber();
         comeFromChapter = gc.GetComeFromChapter();
         sol = GetSolutionFor(comeFromChapter, comeFromLevelNumber).ToCharArray();
-        if (!gc.GetSolutionGetUsePersephone()) {
+        if (!gc.GetSolutionUsePersephone()) {
             gameObject.GetComponent<PELevelController>().usingDemeter = true;
         }
     }
 
     void Update() {
         if (startSolution && !gc.GetCurrentLevelController().IsWaitingForRender()) {
-            ApplyIntruction(sol[currentInstruction]);
+            ApplyInstruction(sol[currentInstruction]);
             currentInstruction = currentInstruction + 1;
             if (sol.Length < currentInstruction + 1) {
                 startSolution = false;
@@ -60,7 +59,7 @@ public class PESolutionManager : MonoBehaviour {
         gui.LoadNextSceen(null);
     }
 
-    public void ApplyIntruction(char c) {
+    public void ApplyInstruction(char c) {
         switch (c) {
             case 'N': PEGameController.GetInstance().GetCurrentLevelController().Calculate(PEDirections.Nord); break;
             case 'E': PEGameController.GetInstance().GetCurrentLevelController().Calculate(PEDirections.Est); break;
