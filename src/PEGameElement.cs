@@ -219,7 +219,7 @@ public abstract class PEGameElement : MonoBehaviour
         if(renderActions.Count > 0)
         {
             doRender = true;
-            CalculateHeighestSlice();
+            CalculateHighestSlice();
         }
         else
         {
@@ -606,7 +606,7 @@ public abstract class PEGameElement : MonoBehaviour
         return result;
     }
 
-    private void CalculateHeighestSlice()
+    private void CalculateHighestSlice()
     {
         foreach(PERenderAction a in renderActions)
         {
