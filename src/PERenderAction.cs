@@ -5,21 +5,21 @@ using UnityEngine;
 public class PERenderAction {
     public enum actionType{Engine,Move,Activation,Animation,Sound,WaitFor,WaitTime,FreeMove};
 
-    actionType renderAction;
+    actionType type;
     string actionId;
     int actionOrder;
     string[] actionParameters;
     bool isDone;
 
     public PERenderAction(actionType action, string id, string[] parameters = null, int order = 0) {
-        renderAction = action;
+        type = action;
         actionId = id;
         actionOrder = order;
         actionParameters = parameters;
     }
 
     public actionType GetActionType() {
-        return renderAction;
+        return type;
     }
 
     public string GetActionId() {
@@ -44,10 +44,10 @@ public class PERenderAction {
 
     public static string GetParameterValue(string parameterName, string[] parameters) {
         foreach (var item in parameters) {
-            var getter = item.Split('=');
-            if (getter.Length == 2) {
-                if (getter[0].Equals(parameterName)) {
-                    return getter[1];
+            var keyValue = item.Split('=');
+            if (keyValue.Length == 2) {
+                if (keyValue[0].Equals(parameterName)) {
+                    return keyValue[1];
                 }
             }
         }
@@ -59,16 +59,16 @@ public class PERenderAction {
         if (vector.StartsWith("(") && vector.EndsWith(")")) {
             vector = vector.Substring(1, vector.Length - 2);
         }
-        var vectorValue4Get = vector.Split(',');
-        vectorValue4Get[0] = vectorValue4Get[0].Trim();
-        vectorValue4Get[1] = vectorValue4Get[1].Trim();
-        vectorValue4Get[2] = vectorValue4Get[2].Trim();
+        var components = vector.Split(',');
+        components[0] = components[0].Trim();
+        components[1] = components[1].Trim();
+        components[2] = components[2].Trim();
 
         Vector3 result;
         try {
-            result = new Vector3(float.Parse(vectorValue4Get[0], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture), float.Parse(vectorValue4Get[1], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture), float.Parse(vectorValue4Get[2], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture));
+            result = new Vector3(float.Parse(components[0], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture), float.Parse(components[1], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture), float.Parse(components[2], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture));
         } catch (Exception e) {
-            PEDebugUtils.LogError(typeof(PERenderAction), "Parse Error on GetVector from : " + string.Join(",", vectorValue4Get) + " with exception : " + e.Message );
+            PEDebugUtils.LogError(typeof(PERenderAction), "Parse Error on GetVector from : " + string.Join(",", components) + " with exception : " + e.Message );
             result = Vector3.zero;
             throw new Exception("Parse Error on GetVector from: " + vector, e);
         }
