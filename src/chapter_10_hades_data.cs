@@ -7,23 +7,23 @@ public class chapter_10_hades_data : MonoBehaviour, IPELevelData
   
 	public List<string> GetPlatformList()
 	{
-		List<string> tmp = new List<string>();
+		List<string> platformList = new List<string>();
 		
-		tmp.Add("hades_platform_tuto1");
-		tmp.Add("hades_platform_tuto2");
-		tmp.Add("hades_platform_tuto3B");
-		tmp.Add("hades_platform_tuto4");
+		platformList.Add("hades_platform_tuto1");
+		platformList.Add("hades_platform_tuto2");
+		platformList.Add("hades_platform_tuto3B");
+		platformList.Add("hades_platform_tuto4");
 
-		tmp.Add("hades_platform_learnTeleporter2");
-		tmp.Add("hades_platform_maze");
-		tmp.Add("hades_platform_ice");
-		tmp.Add("hades_platform_burna");
-		tmp.Add("hades_platform_threeDoors");
-		tmp.Add("hades_platform_complex");
-		tmp.Add("hades_platform_walls");
-		tmp.Add("hades_platform_boxies");
+		platformList.Add("hades_platform_learnTeleporter2");
+		platformList.Add("hades_platform_maze");
+		platformList.Add("hades_platform_ice");
+		platformList.Add("hades_platform_burna");
+		platformList.Add("hades_platform_threeDoors");
+		platformList.Add("hades_platform_complex");
+		platformList.Add("hades_platform_walls");
+		platformList.Add("hades_platform_boxies");
 
-		return tmp;
+		return platformList;
 	}
 
 	public List<Vector3> GetCameraOffsets()

@@ -6,22 +6,22 @@ public class chapter_1_limbo_data : MonoBehaviour, IPELevelData
 {
 	public List<string> GetPlatformList()
 	{
-		List<string> tmp = new List<string>();
-		tmp.Add("ch1_platform_learnMove");
-		tmp.Add("ch1_platform_learnCorps");
-		tmp.Add("ch1_platform_chessboard");
-		tmp.Add("ch1_platform_learnBox");
-		tmp.Add("ch1_platform_boxies");
+		List<string> platformList = new List<string>();
+		platformList.Add("ch1_platform_learnMove");
+		platformList.Add("ch1_platform_learnCorps");
+		platformList.Add("ch1_platform_chessboard");
+		platformList.Add("ch1_platform_learnBox");
+		platformList.Add("ch1_platform_boxies");
 
-		tmp.Add("ch1_platform_dieactivator");
+		platformList.Add("ch1_platform_dieactivator");
 		
-		tmp.Add("ch1_platform_pushdie");
-		tmp.Add("ch1_platform_boxkill");
-		tmp.Add("ch1_platform_corpsline");
-		tmp.Add("ch1_platform_boxactivator");
+		platformList.Add("ch1_platform_pushdie");
+		platformList.Add("ch1_platform_boxkill");
+		platformList.Add("ch1_platform_corpsline");
+		platformList.Add("ch1_platform_boxactivator");
 		
-		tmp.Add("ch1_platform_allmec");
-		return tmp;
+		platformList.Add("ch1_platform_allmec");
+		return platformList;
 	}
 	
 	public List<Vector3> GetCameraOffsets()

@@ -6,21 +6,21 @@ public class chapter_2_lust_data : MonoBehaviour, IPELevelData
 {
 	public List<string> GetPlatformList()
 	{
-		List<string> tmp = new List<string>();
-		tmp.Add("ch2_platform_learnBolder");
-		tmp.Add("ch2_platform_learnBridge");
-		tmp.Add("ch2_platform_learnBreakingG");
-		tmp.Add("ch2_platform_breakingGround");
+		List<string> platformList = new List<string>();
+		platformList.Add("ch2_platform_learnBolder");
+		platformList.Add("ch2_platform_learnBridge");
+		platformList.Add("ch2_platform_learnBreakingG");
+		platformList.Add("ch2_platform_breakingGround");
 
-		tmp.Add("ch2_platform_sauteBolder");
+		platformList.Add("ch2_platform_sauteBolder");
 		
-		tmp.Add("ch2_platform_breakingGPike");
-		tmp.Add("ch2_platform_bridgeBolder");
+		platformList.Add("ch2_platform_breakingGPike");
+		platformList.Add("ch2_platform_bridgeBolder");
 		
-		tmp.Add("ch2_platform_longLine");
-		tmp.Add("ch2_platform_maze");
-		tmp.Add("ch2_platform_complex");
-		return tmp;
+		platformList.Add("ch2_platform_longLine");
+		platformList.Add("ch2_platform_maze");
+		platformList.Add("ch2_platform_complex");
+		return platformList;
 	}
 	
 	public List<Vector3> GetCameraOffsets()

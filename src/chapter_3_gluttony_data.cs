@@ -6,27 +6,27 @@ public class chapter_3_gluttony_data : MonoBehaviour, IPELevelData
 {
 	public List<string> GetPlatformList()
 	{
-		List<string> tmp = new List<string>();
+		List<string> platformList = new List<string>();
 		
-		tmp.Add ("ch3_platform_learnIce");
-		tmp.Add ("ch3_platform_chesboardIce");
-		tmp.Add ("ch3_platform_learnRiver");
+		platformList.Add ("ch3_platform_learnIce");
+		platformList.Add ("ch3_platform_chesboardIce");
+		platformList.Add ("ch3_platform_learnRiver");
 		
-		tmp.Add ("ch3_platform_pushCorps");
+		platformList.Add ("ch3_platform_pushCorps");
 		
-		tmp.Add ("ch3_platform_learnStone");
-		tmp.Add ("ch3_platform_riverAndStone");
-		tmp.Add ("ch3_platform_iceAndStone");
+		platformList.Add ("ch3_platform_learnStone");
+		platformList.Add ("ch3_platform_riverAndStone");
+		platformList.Add ("ch3_platform_iceAndStone");
 		
-		tmp.Add ("ch3_platform_stackElements");
+		platformList.Add ("ch3_platform_stackElements");
 		
-		tmp.Add ("ch3_platform_chesboardIce2");
-		tmp.Add ("ch3_platform_zigag");
-		tmp.Add ("ch3_platform_threeDoors");
-		tmp.Add ("ch3_platform_riverAndIce");
+		platformList.Add ("ch3_platform_chesboardIce2");
+		platformList.Add ("ch3_platform_zigag");
+		platformList.Add ("ch3_platform_threeDoors");
+		platformList.Add ("ch3_platform_riverAndIce");
 		
 		
-		return tmp;
+		return platformList;
 	}
 	
 	public List<Vector3> GetCameraOffsets()

@@ -6,23 +6,23 @@ public class chapter_4_greed_data : MonoBehaviour, IPELevelData
 {
 	public List<string> GetPlatformList()
 	{
-		List<string> tmp = new List<string>();
+		List<string> platformList = new List<string>();
 		
-		tmp.Add ("ch4_platform_learnFire");
-		tmp.Add ("ch4_platform_lavaRiver");
-		tmp.Add ("ch4_platform_slide2");
+		platformList.Add ("ch4_platform_learnFire");
+		platformList.Add ("ch4_platform_lavaRiver");
+		platformList.Add ("ch4_platform_slide2");
 		
-		tmp.Add ("ch4_platform_learnCircuit");
+		platformList.Add ("ch4_platform_learnCircuit");
 		
-		tmp.Add ("ch4_platform_stoneAndFire");
-		tmp.Add ("ch4_platform_learnPowderbox");
+		platformList.Add ("ch4_platform_stoneAndFire");
+		platformList.Add ("ch4_platform_learnPowderbox");
 		
-		tmp.Add ("ch4_platform_maze");
-		tmp.Add ("ch4_platform_circuit");
-		tmp.Add ("ch4_platform_box");
-		tmp.Add ("ch4_platform_slide");
+		platformList.Add ("ch4_platform_maze");
+		platformList.Add ("ch4_platform_circuit");
+		platformList.Add ("ch4_platform_box");
+		platformList.Add ("ch4_platform_slide");
 		
-		return tmp;
+		return platformList;
 	}
 	
 	public List<Vector3> GetCameraOffsets()

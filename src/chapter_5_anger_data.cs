@@ -6,22 +6,22 @@ public class chapter_5_anger_data : MonoBehaviour, IPELevelData
 {
 	public List<string> GetPlatformList()
 	{
-		List<string> tmp = new List<string>();
+		List<string> platformList = new List<string>();
 		
-		tmp.Add("ch5_platform_learnPoisonAndPuppet");
-		tmp.Add("ch5_platform_bolderJump");
-		tmp.Add("ch5_platform_learnTeleporter");
+		platformList.Add("ch5_platform_learnPoisonAndPuppet");
+		platformList.Add("ch5_platform_bolderJump");
+		platformList.Add("ch5_platform_learnTeleporter");
 		
-		tmp.Add("ch5_platform_learnTeleporter2");
+		platformList.Add("ch5_platform_learnTeleporter2");
 		
-		tmp.Add("ch5_platform_shild");
-		tmp.Add("ch5_platform_remote");
-		tmp.Add("ch5_platform_telecross");
-		tmp.Add("ch5_platform_getBoxBack");
-		tmp.Add("ch5_platform_stack");
-		tmp.Add("ch5_platform_big");
+		platformList.Add("ch5_platform_shild");
+		platformList.Add("ch5_platform_remote");
+		platformList.Add("ch5_platform_telecross");
+		platformList.Add("ch5_platform_getBoxBack");
+		platformList.Add("ch5_platform_stack");
+		platformList.Add("ch5_platform_big");
 		
-		return tmp;
+		return platformList;
 	}
 	
 	public List<Vector3> GetCameraOffsets()
