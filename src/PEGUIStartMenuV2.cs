@@ -141,7 +141,7 @@ public class PEGUIStartMenuV2 : MonoBehaviour, IPEGUIMenu
     private bool prepareDownMove;
 
     /// <summary>Shown chapter in the menu, while navigating.</summary>
-    private int currentChapterNumber, numberOfChapter = 5;
+    private int currentChapterNumber, numberOfChapter = PEValuesMapping.MAX_CHAPTER_PERSEPHONE;
 
     /// <summary>Audio main supervisor. Handles it.</summary>
     private PESupervisorAudio audioSupervisor;
@@ -919,7 +919,7 @@ public class PEGUIStartMenuV2 : MonoBehaviour, IPEGUIMenu
         demeterAccessHalo.GetComponent<Animator>().enabled = false;
         bossButon.GetComponent<Button>().enabled = false;
         demeterAccessHalo.GetComponent<RectTransform>().anchoredPosition = new Vector2(35, 0);
-        for (int i = 5; i >= 1; i--)
+        for (int i = PEValuesMapping.MAX_CHAPTER_PERSEPHONE; i >= 1; i--)
         {
             string s = PEValuesMapping.GO_BUTTON_PROGRESS + i;
             demeterAccessHalo.transform.Find(s).gameObject.SetActive(true);
