@@ -213,20 +213,20 @@ public class PEGUIStartMenuV2 : MonoBehaviour, IPEGUIMenu
         /// Audio options 
         audioSupervisor = GameObject.Find("AudioFX").GetComponent<PESupervisorAudio>();
         float settingsValue = gameController.GetCurrentMusicLvl();
-        Slider resumeSlider;
-        resumeSlider = GameObject.Find(PEValuesMapping.SLIDER_MUSIC).GetComponent<Slider>();
-        resumeSlider.value = settingsValue;
+        Slider volumeSlider;
+        volumeSlider = GameObject.Find(PEValuesMapping.SLIDER_MUSIC).GetComponent<Slider>();
+        volumeSlider.value = settingsValue;
 
 
         settingsValue = gameController.GetCurrentSFXLvl();
-        resumeSlider = GameObject.Find(PEValuesMapping.SLIDER_SFX).GetComponent<Slider>();
+        volumeSlider = GameObject.Find(PEValuesMapping.SLIDER_SFX).GetComponent<Slider>();
 
         // We don't want FX jingle at each start.
-        if (settingsValue != resumeSlider.maxValue)
+        if (settingsValue != volumeSlider.maxValue)
         {
             avoidSFXPlay = true;
         }
-        resumeSlider.value = settingsValue;
+        volumeSlider.value = settingsValue;
 
 
         /// Configuration of buttons and their animation (class GUIMenuManmanger it does the configuration)
@@ -369,13 +369,13 @@ public class PEGUIStartMenuV2 : MonoBehaviour, IPEGUIMenu
         }
 
         /// Demeters life number initialization
-        int demeter = gameController.GetCurrentDiscoveresdChapter();
-        if (demeter <= PEValuesMapping.MAX_CHAPTER_PERSEPHONE)
+        int demeterProgress = gameController.GetCurrentDiscoveresdChapter();
+        if (demeterProgress <= PEValuesMapping.MAX_CHAPTER_PERSEPHONE)
         {
-            demeterAccessHalo.transform.Find(PEValuesMapping.GO_BUTTON_PROGRESS + (demeter--)).gameObject.GetComponent<Animator>().enabled = true;
-            while (demeter >= 1)
+            demeterAccessHalo.transform.Find(PEValuesMapping.GO_BUTTON_PROGRESS + (demeterProgress--)).gameObject.GetComponent<Animator>().enabled = true;
+            while (demeterProgress >= 1)
             {
-                demeterAccessHalo.transform.Find(PEValuesMapping.GO_BUTTON_PROGRESS + (demeter--)).gameObject.SetActive(false);
+                demeterAccessHalo.transform.Find(PEValuesMapping.GO_BUTTON_PROGRESS + (demeterProgress--)).gameObject.SetActive(false);
             }
         }
         else
@@ -921,9 +921,9 @@ public class PEGUIStartMenuV2 : MonoBehaviour, IPEGUIMenu
         demeterAccessHalo.GetComponent<RectTransform>().anchoredPosition = new Vector2(35, 0);
         for (int i = PEValuesMapping.MAX_CHAPTER_PERSEPHONE; i >= 1; i--)
         {
-            string s = PEValuesMapping.GO_BUTTON_PROGRESS + i;
-            demeterAccessHalo.transform.Find(s).gameObject.SetActive(true);
-            demeterAccessHalo.transform.Find(s).gameObject.GetComponent<Animator>().enabled = false;
+            string progressButtonName = PEValuesMapping.GO_BUTTON_PROGRESS + i;
+            demeterAccessHalo.transform.Find(progressButtonName).gameObject.SetActive(true);
+            demeterAccessHalo.transform.Find(progressButtonName).gameObject.GetComponent<Animator>().enabled = false;
         }
         hadesButton.SetActive(false);
         hadesFireBallActive.SetActive(false);
@@ -1033,13 +1033,13 @@ public class PEGUIStartMenuV2 : MonoBehaviour, IPEGUIMenu
         }
 
         // Demeters life number initialization.
-        int demeter = gameController.GetCurrentDiscoveresdChapter();
-        if (demeter <= PEValuesMapping.MAX_CHAPTER_PERSEPHONE)
+        int demeterProgress = gameController.GetCurrentDiscoveresdChapter();
+        if (demeterProgress <= PEValuesMapping.MAX_CHAPTER_PERSEPHONE)
         {
-            demeterAccessHalo.transform.Find(PEValuesMapping.GO_BUTTON_PROGRESS + (demeter--)).gameObject.GetComponent<Animator>().enabled = true;
-            while (demeter >= 1)
+            demeterAccessHalo.transform.Find(PEValuesMapping.GO_BUTTON_PROGRESS + (demeterProgress--)).gameObject.GetComponent<Animator>().enabled = true;
+            while (demeterProgress >= 1)
             {
-                demeterAccessHalo.transform.Find(PEValuesMapping.GO_BUTTON_PROGRESS + (demeter--)).gameObject.SetActive(false);
+                demeterAccessHalo.transform.Find(PEValuesMapping.GO_BUTTON_PROGRESS + (demeterProgress--)).gameObject.SetActive(false);
             }
         }
         else
