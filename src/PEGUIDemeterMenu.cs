@@ -43,7 +43,7 @@ public class PEGUIDemeterMenu : MonoBehaviour, IPEGUIMenu {
 
 	private PEGUIMenuLoader menuLoader;
 	private PEGameController gameController;
-	private int numberOfChapter = 9;
+	private int numberOfChapter = PEValuesMapping.MAX_CHAPTER_DEMETER;
 	private bool exitConfirmation;
 
 	public GameObject hadesFireBallActive;
@@ -139,7 +139,7 @@ public class PEGUIDemeterMenu : MonoBehaviour, IPEGUIMenu {
         }
 
 		//On active les listeners pour les pochettes de secrets
-		if (gameController.IsSecretsForChapterCompleted(6)) {
+		if (gameController.IsSecretsForChapterCompleted(indexOfFirstChapterForMenu)) {
 			listForeGroundManager [0].LaunchPlantsInAnimation ();
 		}
         for (int i = 1; i < PEValuesMapping.MAX_CHAPTER_DEMETER % PEValuesMapping.MAX_CHAPTER_PERSEPHONE + 1; i++)
@@ -259,7 +259,7 @@ public class PEGUIDemeterMenu : MonoBehaviour, IPEGUIMenu {
 						listAnimatorForeground[(int)currentScreen].SetTrigger("MoveDown");
 
                         NextScreen();
-					}else if((int)currentScreen == 0){
+					}else if(currentScreen == ScreensName.settings){
 						listAnimatorForeground[(int)currentScreen+1].SetTrigger("ArrivesUp");
 
 						listAnimatorForeground[(int)currentScreen].SetTrigger("MoveDown");
@@ -300,7 +300,7 @@ public class PEGUIDemeterMenu : MonoBehaviour, IPEGUIMenu {
         if (ignoreButton) return;
         
 		//Note : Vérifier si le level d'après est dévérouillé (à gérer côté Manager ou GC)
-		if(currentScreen == ScreensName.main || (int)currentScreen == 0)
+		if(currentScreen == ScreensName.main || currentScreen == ScreensName.settings)
 		{
 			//On prépare les animations de transition
 			waitForMoveTimeStamp = System.DateTime.Now;
@@ -322,7 +322,7 @@ public class PEGUIDemeterMenu : MonoBehaviour, IPEGUIMenu {
 	{
         if (ignoreButton) return;
 
-        if ((int)currentScreen == 0) return;
+        if (currentScreen == ScreensName.settings) return;
 		
 		//On prépare les animations de transition
 		if(currentScreen == ScreensName.main){
@@ -352,7 +352,7 @@ public class PEGUIDemeterMenu : MonoBehaviour, IPEGUIMenu {
 			listAnimatorForeground[(int)currentScreen].SetTrigger("MoveDown");
 			NextScreen();
 		}else{
-            if ((int)currentScreen - 1 != 1)//Gestion du pilier du menu principal (géré dans le menu Principal)
+            if ((int)currentScreen - 1 != (int)ScreensName.main)//Gestion du pilier du menu principal (géré dans le menu Principal)
                 listAnimatorPillar[currentAdapterChapterNumber - 1 - 1].SetTrigger("ArrivesDown");
             
 			listAnimatorForeground[(int)currentScreen-1].SetTrigger("ArrivesDown");
