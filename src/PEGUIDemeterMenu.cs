@@ -149,31 +149,31 @@ public class PEGUIDemeterMenu : MonoBehaviour, IPEGUIMenu {
         }
 
         //Gestion des éléments liés à Hades
-        int countTemp = 1;
+        int hadesCubes = 1;
         if (gameController.IsSecretsForChapterCompleted(1))
         {
             hadesCube1.SetActive(true);
-            countTemp++;
+            hadesCubes++;
         }
         if (gameController.IsSecretsForChapterCompleted(2))
         {
             hadesCube2.SetActive(true);
-            countTemp++;
+            hadesCubes++;
         }
         if (gameController.IsSecretsForChapterCompleted(3))
         {
             hadesCube3.SetActive(true);
-            countTemp++;
+            hadesCubes++;
         }
         if (gameController.IsSecretsForChapterCompleted(4))
         {
             hadesCube4.SetActive(true);
-            countTemp++;
+            hadesCubes++;
         }
         if (gameController.IsSecretsForChapterCompleted(5))
         {
             hadesCube5.SetActive(true);
-            countTemp++;
+            hadesCubes++;
         }
 
         if (gameController.IsBossBeaten())
@@ -189,10 +189,10 @@ public class PEGUIDemeterMenu : MonoBehaviour, IPEGUIMenu {
         }
         else
         {
-            hadesAccessHalo.transform.Find(PEValuesMapping.GO_HADES_PROGRESS_BAR + (countTemp--)).gameObject.GetComponent<Animator>().enabled = true;
-            while (countTemp >= 1)
+            hadesAccessHalo.transform.Find(PEValuesMapping.GO_HADES_PROGRESS_BAR + (hadesCubes--)).gameObject.GetComponent<Animator>().enabled = true;
+            while (hadesCubes >= 1)
             {
-                hadesAccessHalo.transform.Find(PEValuesMapping.GO_HADES_PROGRESS_BAR + (countTemp--)).gameObject.SetActive(false);
+                hadesAccessHalo.transform.Find(PEValuesMapping.GO_HADES_PROGRESS_BAR + (hadesCubes--)).gameObject.SetActive(false);
             }
         }
         
