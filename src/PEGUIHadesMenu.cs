@@ -34,8 +34,7 @@ public class PEGUIHadesMenu : MonoBehaviour, IPEGUIMenu
 		gameController.SetCurrentMenu (this);
 		audioSupervisor = GameObject.Find("AudioFX").GetComponent<PESupervisorAudio>();
 
-		Transform chapterpillar = screens.transform.Find ("HadesMenu");
-		animatorPillar = chapterpillar.Find("LevelsChapter/LvlPillar").GetComponent<Animator>();
+		animatorPillar = screens.transform.Find ("HadesMenu").Find("LevelsChapter/LvlPillar").GetComponent<Animator>();
 		GetComponentInChildren<PEGUIMenuLevelButtonManager>().ConfigureButtons(10, gameController.GetHadesCurrentLevel(), false, true);
 
         this.AnimationsIn();
