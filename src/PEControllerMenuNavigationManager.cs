@@ -48,11 +48,11 @@ public class PEControllerMenuNavigationManager : MonoBehaviour {
 
 	}
 
-	private PEControllerButton GetButton(PEControllerMenuNavigationManager.Direction d){
+	private PEControllerButton GetButton(PEControllerMenuNavigationManager.Direction direction){
 
 		if (manager.GetCurrent () == this.level1) {
 
-			switch (d) {
+			switch (direction) {
 			case PEControllerMenuNavigationManager.Direction.Down:
 				if (this.level4 != null && this.level4.Interactable) {
 					return this.level4;
@@ -73,7 +73,7 @@ public class PEControllerMenuNavigationManager : MonoBehaviour {
 
 
 		} else if (manager.GetCurrent () == this.level2) {
-			switch (d) {
+			switch (direction) {
 			case PEControllerMenuNavigationManager.Direction.Left:
 				if (this.level1 != null && this.level1.Interactable) {
 					return this.level1;
@@ -105,7 +105,7 @@ public class PEControllerMenuNavigationManager : MonoBehaviour {
 
 
 		} else if (manager.GetCurrent () == this.level3) {
-			switch (d) {
+			switch (direction) {
 			case PEControllerMenuNavigationManager.Direction.Left:
 				if (this.level2 != null && this.level2.Interactable) {
 					return this.level2;
@@ -135,7 +135,7 @@ public class PEControllerMenuNavigationManager : MonoBehaviour {
 			}
 
 		} else if (manager.GetCurrent () == this.level4) {
-			switch (d) {
+			switch (direction) {
 			case PEControllerMenuNavigationManager.Direction.Up:
 				if (this.level1 != null && this.level1.Interactable) {
 					return this.level1;
@@ -163,7 +163,7 @@ public class PEControllerMenuNavigationManager : MonoBehaviour {
 			}
 
 		} else if (manager.GetCurrent () == this.level5) {
-			switch (d) {
+			switch (direction) {
 			case PEControllerMenuNavigationManager.Direction.Up:
 				if (this.level2 != null && this.level2.Interactable) {
 					return this.level2;
@@ -200,7 +200,7 @@ public class PEControllerMenuNavigationManager : MonoBehaviour {
 			}
 
 		} else if (manager.GetCurrent () == this.level6) {
-			switch (d) {
+			switch (direction) {
 			case PEControllerMenuNavigationManager.Direction.Up:
 				if (this.level3 != null && this.level3.Interactable) {
 					return this.level3;
@@ -238,7 +238,7 @@ public class PEControllerMenuNavigationManager : MonoBehaviour {
 			}
 
 		} else if (manager.GetCurrent () == this.level7) {
-			switch (d) {
+			switch (direction) {
 			case PEControllerMenuNavigationManager.Direction.Up:
 				if (this.level4 != null && this.level4.Interactable) {
 					return this.level4;
@@ -266,7 +266,7 @@ public class PEControllerMenuNavigationManager : MonoBehaviour {
 			}
 
 		} else if (manager.GetCurrent () == this.level8) {
-		switch (d) {
+		switch (direction) {
 		case PEControllerMenuNavigationManager.Direction.Up:
 			if (this.level5 != null && this.level5.Interactable) {
 				return this.level5;
@@ -303,7 +303,7 @@ public class PEControllerMenuNavigationManager : MonoBehaviour {
 		}
 
 	} else if (manager.GetCurrent () == this.level9) {
-		switch (d) {
+		switch (direction) {
 		case PEControllerMenuNavigationManager.Direction.Up:
 			if (this.level6 != null && this.level6.Interactable) {
 				return this.level6;
@@ -340,7 +340,7 @@ public class PEControllerMenuNavigationManager : MonoBehaviour {
 		}
 
 	} else if (manager.GetCurrent () == this.level10) {
-		switch (d) {
+		switch (direction) {
 		case PEControllerMenuNavigationManager.Direction.Up:
 			if (this.level7 != null && this.level7.Interactable) {
 				return this.level7;
@@ -362,7 +362,7 @@ public class PEControllerMenuNavigationManager : MonoBehaviour {
 		}
 
 	} else if (manager.GetCurrent () == this.level11) {
-		switch (d) {
+		switch (direction) {
 		case PEControllerMenuNavigationManager.Direction.Up:
 			if (this.level8 != null && this.level8.Interactable) {
 				return this.level8;
@@ -390,7 +390,7 @@ public class PEControllerMenuNavigationManager : MonoBehaviour {
 		}
 
 	} else if (manager.GetCurrent () == this.level12) {
-		switch (d) {
+		switch (direction) {
 		case PEControllerMenuNavigationManager.Direction.Up:
 			if (this.level9 != null && this.level9.Interactable) {
 				return this.level9;
@@ -414,7 +414,7 @@ public class PEControllerMenuNavigationManager : MonoBehaviour {
 		}
 
 	}else if (manager.GetCurrent () == this.levelSecret) {
-		switch (d) {
+		switch (direction) {
 		case PEControllerMenuNavigationManager.Direction.Up:
 				if (this.level3 != null && this.level3.Interactable) {
 					return this.level3;
