@@ -15,6 +15,6 @@ public class EndCinematic01Script : PECinematicScript
 	{
 		PEFadingScreenGUI fadingScreenGUIScript = GameObject.Find(PEValuesMapping.FADING_SCEEN).GetComponent<PEFadingScreenGUI>();
 		fadingScreenGUIScript.SetFadeDuration(4f);
-		fadingScreenGUIScript.FadIn();
+		fadingScreenGUIScript.FadeIn();
 	}
 }

@@ -12,6 +12,6 @@ public class EndCinematic02Script : PECinematicScript
 	{
 		PEFadingScreenGUI fadingScreenGUIScript = GameObject.Find(PEValuesMapping.FADING_SCEEN).GetComponent<PEFadingScreenGUI>();
 		fadingScreenGUIScript.SetFadeDuration(4f);
-		fadingScreenGUIScript.FadIn();
+		fadingScreenGUIScript.FadeIn();
 	}
 }

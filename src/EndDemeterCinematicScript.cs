@@ -13,6 +13,6 @@ public class EndDemeterCinematicScript : PECinematicScript
 	{
 		PEFadingScreenGUI fadingScreenGUIScript = GameObject.Find(PEValuesMapping.FADING_SCEEN).GetComponent<PEFadingScreenGUI>();
 		fadingScreenGUIScript.SetFadeDuration(4f);
-		fadingScreenGUIScript.FadIn();
+		fadingScreenGUIScript.FadeIn();
 	}
 }

@@ -13,6 +13,6 @@ public class EndHadesCinematicScript : PECinematicScript
 	{
 		PEFadingScreenGUI fadingScreenGUIScript = GameObject.Find(PEValuesMapping.FADING_SCEEN).GetComponent<PEFadingScreenGUI>();
 		fadingScreenGUIScript.SetFadeDuration(3f);
-		fadingScreenGUIScript.FadIn(PEValuesMapping.SCENENAME_HADES);
+		fadingScreenGUIScript.FadeIn(PEValuesMapping.SCENENAME_HADES);
 	}
 }

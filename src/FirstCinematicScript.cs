@@ -25,6 +25,6 @@ public class FirstCinematicScript : PECinematicScript
 	{
 		PEFadingScreenGUI fadingScreenGUIScript = GameObject.Find(PEValuesMapping.FADING_SCEEN).GetComponent<PEFadingScreenGUI>();
 		fadingScreenGUIScript.SetFadeDuration(4f);
-		fadingScreenGUIScript.FadIn();
+		fadingScreenGUIScript.FadeIn();
 	}
 }

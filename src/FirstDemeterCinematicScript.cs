@@ -19,6 +19,6 @@ public class FirstDemeterCinematicScript : PECinematicScript
 	{
 		PEFadingScreenGUI fadingScreenGUIScript = GameObject.Find(PEValuesMapping.FADING_SCEEN).GetComponent<PEFadingScreenGUI>();
 		fadingScreenGUIScript.SetFadeDuration(3f);
-		fadingScreenGUIScript.FadIn();
+		fadingScreenGUIScript.FadeIn();
 	}
 }

@@ -94,7 +94,7 @@ public class PEFadingScreenGUI : MonoBehaviour
 	/// <summary>
 	/// Fades to black, then the scene's controller loads the next scene.
 	/// </summary>
-	public void FadIn(string startMusic = null)
+	public void FadeIn(string startMusic = null)
 	{
 		if (!(fading && loadWhenFaded) || startMusic != null)
 		{
@@ -112,7 +112,7 @@ public class PEFadingScreenGUI : MonoBehaviour
 	public void CallFadeIn(float duration)
 	{
 		SetFadeDuration(duration);
-		FadIn();
+		FadeIn();
 	}
 
 	/// <summary>

@@ -29,7 +29,7 @@ public class PEGUICreditMenuController : MonoBehaviour, IPEGUIMenuController
 		{
 			nextSceneToLoad = PEValuesMapping.SCENENAME_DEMETER;
 		}
-		fadingScreen.GetComponent<PEFadingScreenGUI>().FadIn(null);
+		fadingScreen.GetComponent<PEFadingScreenGUI>().FadeIn(null);
 	}
 
 	public void QuitApplication()

@@ -28,7 +28,7 @@ public class PEGUIHWMenuController : MonoBehaviour, IPEGUIMenuController {
 			this.nextSceneToLoad = PEValuesMapping.SCENENAME_HADES;
 		} 
 
-		fadingScreen.GetComponent<PEFadingScreenGUI> ().FadIn (null);
+		fadingScreen.GetComponent<PEFadingScreenGUI> ().FadeIn (null);
 	}
 	
 	public void LoadNextSceen(String startMusic = null){

@@ -41,7 +41,7 @@ public class PEGUIIngameController : MonoBehaviour, IPEGUIMenuController{
 
 	public void FadeIn()
 	{
-		fadingScreen.GetComponent<PEFadingScreenGUI> ().FadIn ();
+		fadingScreen.GetComponent<PEFadingScreenGUI> ().FadeIn ();
 	}
 
 

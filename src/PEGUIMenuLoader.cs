@@ -16,7 +16,7 @@ public class PEGUIMenuLoader : MonoBehaviour, IPEGUIMenuController
 	public void CallFadeIn(string nextSceneToLoad)
 	{
 		this.nextSceneToLoad = nextSceneToLoad;
-		fadingScreen.FadIn();
+		fadingScreen.FadeIn();
 	}
 
 	public void LoadNextSceen(string startMusic=null)

@@ -27,7 +27,7 @@ public class PEGUISplashFading : MonoBehaviour, IPEGUIMenuController
 	public void CallFadeIn(string nextSceneToLoad)
 	{
 		this.nextSceneToLoad = nextSceneToLoad;
-		fadingScreen.FadIn();
+		fadingScreen.FadeIn();
 	}
 
 	//after fade in is done, screen loads new scene
