@@ -16,11 +16,11 @@ public abstract class PECinematicScript : MonoBehaviour
     {
         if (sortingStrategy != null)
         {
-            IsoTransform[] heroes = FindObjectsOfType<IsoTransform>();
+            IsoTransform[] isoTransforms = FindObjectsOfType<IsoTransform>();
             // reset order
-            foreach (IsoTransform c in heroes)
+            foreach (IsoTransform isoTransform in isoTransforms)
             {
-                sortingStrategy.Resolve(c);
+                sortingStrategy.Resolve(isoTransform);
             }
 
             // sorting
