@@ -18,10 +18,10 @@ public class PEGUIButtonEffectManager : MonoBehaviour
 
 	private void Start()
 	{
-		Button[] array = UnityEngine.Object.FindObjectsOfType<Button>();
-		for (int i = 0; i < array.Length; i++)
+		Button[] buttons = UnityEngine.Object.FindObjectsOfType<Button>();
+		for (int i = 0; i < buttons.Length; i++)
 		{
-			Button button = array[i];
+			Button button = buttons[i];
 			if (!button.name.Equals("ResetButton") && !button.name.Equals("Nord") && !button.name.Equals("Est") && !button.name.Equals("West") && !button.name.Equals("Sud"))
 			{
 				button.onClick.AddListener(delegate
@@ -30,10 +30,10 @@ public class PEGUIButtonEffectManager : MonoBehaviour
 				});
 			}
 		}
-		Toggle[] array2 = UnityEngine.Object.FindObjectsOfType<Toggle>();
-		for (int j = 0; j < array2.Length; j++)
+		Toggle[] toggles = UnityEngine.Object.FindObjectsOfType<Toggle>();
+		for (int j = 0; j < toggles.Length; j++)
 		{
-			Toggle toggle = array2[j];
+			Toggle toggle = toggles[j];
 			toggle.onValueChanged.AddListener(delegate
 			{
 				ToggleValueChanged(toggle, toggle.transform);
@@ -51,9 +51,9 @@ public class PEGUIButtonEffectManager : MonoBehaviour
 				LaunchEffect(transform.position, transform);
 				return;
 			}
-			foreach (LeanFinger item in fingers)
+			foreach (LeanFinger finger in fingers)
 			{
-				LaunchEffect(item.GetWorldPosition(10f, guiCamera), transform);
+				LaunchEffect(finger.GetWorldPosition(10f, guiCamera), transform);
 			}
 		}
 	}
@@ -70,27 +70,27 @@ public class PEGUIButtonEffectManager : MonoBehaviour
 			LaunchEffect(transform.position, transform);
 			return;
 		}
-		foreach (LeanFinger item in fingers)
+		foreach (LeanFinger finger in fingers)
 		{
-			LaunchEffect(item.GetWorldPosition(10f, guiCamera), transform);
+			LaunchEffect(finger.GetWorldPosition(10f, guiCamera), transform);
 		}
 	}
 
 	private void LaunchEffect(Vector3 position, Transform transform)
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate(effect, position, transform.rotation);
+		GameObject effectInstance = UnityEngine.Object.Instantiate(effect, position, transform.rotation);
 		if (persistent)
 		{
-			UnityEngine.Object.DontDestroyOnLoad(gameObject);
+			UnityEngine.Object.DontDestroyOnLoad(effectInstance);
 		}
-		else if (relativePosition && gameObject != null)
+		else if (relativePosition && effectInstance != null)
 		{
-			gameObject.transform.parent = transform.parent;
-			gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
+			effectInstance.transform.parent = transform.parent;
+			effectInstance.transform.localScale = new Vector3(1f, 1f, 1f);
 		}
-		if (gameObject != null)
+		if (effectInstance != null)
 		{
-			UnityEngine.Object.Destroy(gameObject, duration);
+			UnityEngine.Object.Destroy(effectInstance, duration);
 		}
 	}
 }
