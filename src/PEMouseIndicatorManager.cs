@@ -36,8 +36,7 @@ public class PEMouseIndicatorManager : MonoBehaviour
             Color spriteColor = sr.color;
             float fadeAmount = spriteColor.a + (fadeSpeed * Time.deltaTime);
 
-            Color tmpColor = new Color(spriteColor.r, spriteColor.g, spriteColor.b, fadeAmount);
-            sr.color = tmpColor;
+            sr.color = new Color(spriteColor.r, spriteColor.g, spriteColor.b, fadeAmount);
             yield return null;
         }
     }
@@ -49,8 +48,7 @@ public class PEMouseIndicatorManager : MonoBehaviour
             Color spriteColor = sr.color;
             float fadeAmount = spriteColor.a - (fadeSpeed * Time.deltaTime);
 
-            Color tmpColor = new Color(spriteColor.r, spriteColor.g, spriteColor.b, fadeAmount);
-            sr.color = tmpColor;
+            sr.color = new Color(spriteColor.r, spriteColor.g, spriteColor.b, fadeAmount);
             yield return null;
         }
     }
@@ -75,22 +73,22 @@ public class PEMouseIndicatorManager : MonoBehaviour
                 }
                 Cursor.visible = true;
                 Vector3 origin = lvlCtr.GetCamera().WorldToScreenPoint(centerReference.transform.position);
-                Vector3 results = PEGameController.GetInstance().GetLastMousePostion() - origin;
+                Vector3 mouseOffset = PEGameController.GetInstance().GetLastMousePostion() - origin;
                 StopAllCoroutines();
                 currentShownDirection = PEDirections.None;
-                if (results.x > 0 && results.y > 0)//if mouse is in north cone
+                if (mouseOffset.x > 0 && mouseOffset.y > 0)//if mouse is in north cone
                 {
                     ShowNorth();
                 }
-                else if (results.x > 0 && results.y < 0)//if mouse is in est cone
+                else if (mouseOffset.x > 0 && mouseOffset.y < 0)//if mouse is in est cone
                 {
                     ShowEst();
                 }
-                else if (results.x < 0 && results.y < 0)//if mouse is in sud cone
+                else if (mouseOffset.x < 0 && mouseOffset.y < 0)//if mouse is in sud cone
                 {
                     ShowSud();
                 }
-                else if (results.x < 0 && results.y > 0)//if mouse is in west cone
+                else if (mouseOffset.x < 0 && mouseOffset.y > 0)//if mouse is in west cone
                 {
                     ShowWest();
                 }
@@ -111,9 +109,9 @@ public class PEMouseIndicatorManager : MonoBehaviour
 
     private void ShowNorth()
     {
-        bool tmp;
-        lvlCtr.GetCurrentPossibleMove().TryGetValue(PEDirections.Nord, out tmp);
-        if (tmp)
+        bool possible;
+        lvlCtr.GetCurrentPossibleMove().TryGetValue(PEDirections.Nord, out possible);
+        if (possible)
         {
             StartCoroutine(FadeIn(north, changeFadeSpeed));
             StartCoroutine(FadeOut(est, changeFadeSpeed));
@@ -125,9 +123,9 @@ public class PEMouseIndicatorManager : MonoBehaviour
 
     private void ShowEst()
     {
-        bool tmp;
-        lvlCtr.GetCurrentPossibleMove().TryGetValue(PEDirections.Est, out tmp);
-        if (tmp)
+        bool possible;
+        lvlCtr.GetCurrentPossibleMove().TryGetValue(PEDirections.Est, out possible);
+        if (possible)
         {
         StartCoroutine(FadeOut(north, changeFadeSpeed));
         StartCoroutine(FadeIn(est, changeFadeSpeed));
@@ -140,9 +138,9 @@ public class PEMouseIndicatorManager : MonoBehaviour
 
     private void ShowSud()
     {
-        bool tmp;
-        lvlCtr.GetCurrentPossibleMove().TryGetValue(PEDirections.Sud, out tmp);
-        if (tmp)
+        bool possible;
+        lvlCtr.GetCurrentPossibleMove().TryGetValue(PEDirections.Sud, out possible);
+        if (possible)
         {
             StartCoroutine(FadeOut(north, changeFadeSpeed));
             StartCoroutine(FadeOut(est, changeFadeSpeed));
@@ -155,9 +153,9 @@ public class PEMouseIndicatorManager : MonoBehaviour
 
     private void ShowWest()
     {
-        bool tmp;
-        lvlCtr.GetCurrentPossibleMove().TryGetValue(PEDirections.West, out tmp);
-        if (tmp)
+        bool possible;
+        lvlCtr.GetCurrentPossibleMove().TryGetValue(PEDirections.West, out possible);
+        if (possible)
         {
             StartCoroutine(FadeOut(north, changeFadeSpeed));
             StartCoroutine(FadeOut(est, changeFadeSpeed));
