@@ -71,17 +71,17 @@ public class PESecretDemeterBackgroundManager : MonoBehaviour {
     }
 
     void ChangeEndTint(float progression) {
-        foreach (PEDemeterSecretEndTint i in endTintChange) {
-            if (i != null) {
-                foreach (PEElementTint et in i.gameObject.GetComponentsInChildren<PEElementTint>()) {
-                    if (et != null) {
-                        et.enabled = false;
+        foreach (PEDemeterSecretEndTint secretEndTint in endTintChange) {
+            if (secretEndTint != null) {
+                foreach (PEElementTint elementTint in secretEndTint.gameObject.GetComponentsInChildren<PEElementTint>()) {
+                    if (elementTint != null) {
+                        elementTint.enabled = false;
                     }
                 }
-                SpriteRenderer endSprite = i.gameObject.GetComponentInChildren<SpriteRenderer>();
-                Color endColor = i.GetOriginalTint();
-                Color transitionTint = i.endTint;
-                Color newTint = new Color(Mathf.SmoothStep(endColor.r, transitionTint.r, progression), Mathf.SmoothStep(endColor.g, transitionTint.g, progression), Mathf.SmoothStep(endColor.b, transitionTint.b, progression), Mathf.SmoothStep(endColor.a, transitionTint.a, progression));
+                SpriteRenderer endSprite = secretEndTint.gameObject.GetComponentInChildren<SpriteRenderer>();
+                Color originalTint = secretEndTint.GetOriginalTint();
+                Color transitionTint = secretEndTint.endTint;
+                Color newTint = new Color(Mathf.SmoothStep(originalTint.r, transitionTint.r, progression), Mathf.SmoothStep(originalTint.g, transitionTint.g, progression), Mathf.SmoothStep(originalTint.b, transitionTint.b, progression), Mathf.SmoothStep(originalTint.a, transitionTint.a, progression));
                 if (endSprite != null) {
                     endSprite.color = newTint;
                 }
