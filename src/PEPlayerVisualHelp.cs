@@ -5,7 +5,7 @@ public class PEPlayerVisualHelp : MonoBehaviour {
     public GameObject swipeGesture;
     [SerializeField]
     public GameObject quadGesture;
-    bool helpNoMoreNedded;
+    bool helpNoMoreNeeded;
     bool shown;
 
     void Awake(){
@@ -31,7 +31,7 @@ public class PEPlayerVisualHelp : MonoBehaviour {
     }
 
     public void FixedUpdate() {
-        if (!helpNoMoreNedded) {
+        if (!helpNoMoreNeeded) {
             if (!shown) {
                 ShowSwipeGesture(true);
                 shown = true;
