@@ -25,7 +25,7 @@ public class PEGUIIconesController : MonoBehaviour
 		}
 	}
 
-	public void SetDiscoverd()
+	public void SetDiscovered()
 	{
 		undiscovered.SetActive( false );
 		finished.SetActive( false );
