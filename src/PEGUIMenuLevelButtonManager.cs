@@ -64,17 +64,17 @@ public class PEGUIMenuLevelButtonManager : MonoBehaviour {
 			foreach(Button button in bonusLevelButtonList)
 			{
 				// depending on the current chapter and the level number configure bonus buttons
-				int secretBit = PEGameController.GetInstance().GetSecretState((int)char.GetNumericValue(gameObject.name[gameObject.name.Length-1]), (int)char.GetNumericValue(button.gameObject.name[button.gameObject.name.Length-1]));
-				if(secretBit < 1)
+				int secretState = PEGameController.GetInstance().GetSecretState((int)char.GetNumericValue(gameObject.name[gameObject.name.Length-1]), (int)char.GetNumericValue(button.gameObject.name[button.gameObject.name.Length-1]));
+				if(secretState < 1)
 				{
 					button.interactable = false;
-					if(secretBit == 0)
+					if(secretState == 0)
 					{
 						button.transform.Find("todo").gameObject.SetActive(false);
 						button.transform.Find("finish").gameObject.SetActive(false);
 					}
 				}
-				if(secretBit == 1)
+				if(secretState == 1)
 				{
 					GameObject secretParticles = (GameObject) Instantiate(Resources.Load ("levelSecretButtonParticles"));
 					secretParticles.transform.SetParent(button.transform, false);
