@@ -18,8 +18,8 @@ public class PEControllerButtonNavigationManager : MonoBehaviour {
 
 	public AudioClip clipClick;
 
-	public void SetCurrent(PEControllerButton c){
-		this.current = c;
+	public void SetCurrent(PEControllerButton button){
+		this.current = button;
 	}
 
 	public PEControllerButton GetCurrent(){
