@@ -41,10 +41,10 @@ public sealed class ES2_GameObject : ES2Type
         GameObject gameObject = (GameObject)c;
 
         // read how many components were written
-        int components = reader.Read<int>();
+        int componentCount = reader.Read<int>();
 
         // read each components ES2 hash code and read this component at the same time
-        for(int i = 0; i < components; i++)
+        for(int i = 0; i < componentCount; i++)
         {
             // get ES2 type from hash
             ES2Type es2Type = ES2TypeManager.GetES2Type( reader.Read<int>() );
