@@ -9,8 +9,8 @@ public class PEArrowTrace : PEGameElement {
 	private Animator fireEW;
 
 	public override void Initialize() {
-		if (this.gameObject.GetComponentsInChildren<Animator>() is var temp && temp != null)
-			foreach(var anim in temp) {
+		if (this.gameObject.GetComponentsInChildren<Animator>() is var animators && animators != null)
+			foreach(var anim in animators) {
 				if (anim.gameObject.name == "arrowLinesNS") {
 					this.fireNS = anim;
 				}

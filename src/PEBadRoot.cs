@@ -15,8 +15,8 @@ public class PEBadRoot : PEGameElement {
 	private Animator impact;
 
 	public override void Initialize() {
-		if (this.gameObject.GetComponentsInChildren<Animator>() is var temp && temp != null)
-			foreach(var anim in temp) {
+		if (this.gameObject.GetComponentsInChildren<Animator>() is var animators && animators != null)
+			foreach(var anim in animators) {
 				if (anim.gameObject.name == "impact") {
 					impact = anim;
 				}

@@ -8,7 +8,7 @@ public class PEBoxElement : PEGameElement {
 
 	private int maxDamage = 3;
 
-	private GameObject[] dammages;
+	private GameObject[] damages;
 
 	private Animator impact;
 
@@ -27,32 +27,32 @@ public class PEBoxElement : PEGameElement {
 	private PEElementInfo attachedGenerator;
 
 	public override void Initialize() {
-		dammages = new GameObject[maxDamage];
-		if (this.gameObject.GetComponentsInChildren<Animator>() is var temp && temp != null)
-			foreach(var anim in temp) {
+		damages = new GameObject[maxDamage];
+		if (this.gameObject.GetComponentsInChildren<Animator>() is var animators && animators != null)
+			foreach(var anim in animators) {
 				if (anim.gameObject.name == "impact") {
 					impact = anim;
 				}
 			}
-		if (gameObject.transform is var temp2 && temp2 != null)
-			foreach(Transform child in temp2) {
+		if (gameObject.transform is var boxTransform && boxTransform != null)
+			foreach(Transform child in boxTransform) {
 				if (child.gameObject.name == "BoxBreak_1") {
-					dammages[0] = child.gameObject;
-					dammages[0].SetActive(false);
+					damages[0] = child.gameObject;
+					damages[0].SetActive(false);
 				}
 				else if (child.gameObject.name == "BoxBreak_2") {
-					dammages[1] = child.gameObject;
-					dammages[1].SetActive(false);
+					damages[1] = child.gameObject;
+					damages[1].SetActive(false);
 				}
 				else if (child.gameObject.name == "BoxBreak_3") {
-					dammages[2] = child.gameObject;
-					dammages[2].SetActive(false);
+					damages[2] = child.gameObject;
+					damages[2].SetActive(false);
 				}
 				child.gameObject.layer = LayerMask.NameToLayer("Current");
 			}
 
-		if (this.gameObject.GetComponentsInChildren<Animator>() is var temp3 && temp3 != null)
-			foreach(var anim in temp3) {
+		if (this.gameObject.GetComponentsInChildren<Animator>() is var childAnimators && childAnimators != null)
+			foreach(var anim in childAnimators) {
 				if (anim.gameObject.name == "Element_Flams") {
 					flames = anim;
 				}
@@ -107,7 +107,7 @@ public class PEBoxElement : PEGameElement {
 						String damage = PERenderAction.GetParameterValue("damage", action.GetActionParameters());
 						if (damage != null) {
 							currentDamage = int.Parse(damage);
-							dammages[int.Parse(damage)].SetActive(true);
+							damages[int.Parse(damage)].SetActive(true);
 							impact.SetTrigger(trigger);
 							impact.GetComponent<PEElementAudioProxy>().PlayClip("BoxImpact");
 						} else {
@@ -126,9 +126,9 @@ public class PEBoxElement : PEGameElement {
 					action.Done();
 				} else {
 					if (trigger == "break" || trigger == "inWater") {
-						dammages[0].SetActive(false);
-						dammages[1].SetActive(false);
-						dammages[2].SetActive(false);
+						damages[0].SetActive(false);
+						damages[1].SetActive(false);
+						damages[2].SetActive(false);
 					}
 					if (trigger == "inWater") {
 						inWater = true;

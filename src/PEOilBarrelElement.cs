@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class PEOilBarrelElement : PEGameElement
 {
-	private GameObject[] dammages;
+	private GameObject[] damages;
 	private Animator impact;
 	private bool destroyed;
 	private Animator flames;
@@ -21,7 +21,7 @@ public class PEOilBarrelElement : PEGameElement
 
 	public override void Initialize()
 	{
-		dammages = new GameObject[maxDamage];
+		damages = new GameObject[maxDamage];
 
 		foreach (Animator anim in gameObject.GetComponentsInChildren<Animator>())
 		{
@@ -34,15 +34,15 @@ public class PEOilBarrelElement : PEGameElement
 		{
 			if (child.gameObject.name == "BoxBreak_1")
 			{
-				dammages[0] = child.gameObject;
-				dammages[0].SetActive(false);
+				damages[0] = child.gameObject;
+				damages[0].SetActive(false);
 			}else if (child.gameObject.name == "BoxBreak_2")
 			{
-				dammages[1] = child.gameObject;
-				dammages[1].SetActive(false);
+				damages[1] = child.gameObject;
+				damages[1].SetActive(false);
 			}else if (child.gameObject.name == "BoxBreak_3") {
-				dammages[2] = child.gameObject;
-				dammages[2].SetActive(false);
+				damages[2] = child.gameObject;
+				damages[2].SetActive(false);
 			}
 			child.gameObject.layer = LayerMask.NameToLayer ("Current");
 		}
@@ -93,9 +93,9 @@ public class PEOilBarrelElement : PEGameElement
 			string duration = PERenderAction.GetParameterValue ("duration", action.GetActionParameters ());
 
 			if (moveVector != null && duration != null) {
-				Vector2 pos = PERenderAction.GetVectorFromString (moveVector);
+				Vector2 moveValue = PERenderAction.GetVectorFromString (moveVector);
 
-				if (pos.y == 0) {
+				if (moveValue.y == 0) {
 					GetComponentInChildren<PESupervisorAudio> ().PlayClip (PEValuesMapping.PUSHWOOD_AUDIO);
 				}
 			}
@@ -111,7 +111,7 @@ public class PEOilBarrelElement : PEGameElement
 					string damage = PERenderAction.GetParameterValue ("damage", action.GetActionParameters ());
 					if (damage != null) {
 						currentDamage = int.Parse (damage);
-						dammages [int.Parse (damage)].SetActive (true);
+						damages [int.Parse (damage)].SetActive (true);
 						impact.SetTrigger (trigger);
 						impact.GetComponent <PEElementAudioProxy>().PlayClip("BoxImpact");
 					} else {
@@ -132,9 +132,9 @@ public class PEOilBarrelElement : PEGameElement
 				} else {
 					if (trigger == "break" || trigger == "inWater")
 					{
-						dammages [0].SetActive (false);
-						dammages [1].SetActive (false);
-						dammages [2].SetActive (false);
+						damages [0].SetActive (false);
+						damages [1].SetActive (false);
+						damages [2].SetActive (false);
 						if (trigger == "break")
 						{
 							powderStack.SetActive (true);
