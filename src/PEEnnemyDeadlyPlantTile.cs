@@ -79,17 +79,17 @@ public class PEEnnemyDeadlyPlantTile : PEGameElement
         return new PERenderAction(PERenderAction.actionType.Animation, "EnemyPlantKickNord", new string[] { PEValuesMapping.PARAMETER_TRIGGER + "=kickNord" }, order);
     }
 
-    public static PERenderAction GetKickEstdAnimationAction(int order)
+    public static PERenderAction GetKickEstAnimationAction(int order)
     {
         return new PERenderAction(PERenderAction.actionType.Animation, "EnemyPlantKickEst", new string[] { PEValuesMapping.PARAMETER_TRIGGER + "=kickEst" }, order);
     }
 
-    public static PERenderAction GetKickWestdAnimationAction(int order)
+    public static PERenderAction GetKickWestAnimationAction(int order)
     {
         return new PERenderAction(PERenderAction.actionType.Animation, "EnemyPlantKickWest", new string[] { PEValuesMapping.PARAMETER_TRIGGER + "=kickWest" }, order);
     }
 
-    public static PERenderAction GetKickSuddAnimationAction(int order)
+    public static PERenderAction GetKickSudAnimationAction(int order)
     {
         return new PERenderAction(PERenderAction.actionType.Animation, "EnemyPlantKickSud", new string[] { PEValuesMapping.PARAMETER_TRIGGER + "=kickSud" }, order);
     }

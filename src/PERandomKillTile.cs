@@ -46,18 +46,18 @@ public class PERandomKillTile : PEGameElement
 	public void TelegraphAndWait(int waitFor) {
 		waitedTurn = 0;
 		waitingTurn = waitFor;
-		AddRenderAction (GeTelegraphAnimation (0));
+		AddRenderAction (GetTelegraphAnimation (0));
 	}
 
 	/// <summary>
 	/// Use this method for custom color.
 	/// The color is applied to the maze element when a pattern tile runs its animations.
 	/// </summary>
-	public void TelegraphAndWait(int waitFor, Color c) {
-		spriteColor = c;
+	public void TelegraphAndWait(int waitFor, Color color) {
+		spriteColor = color;
 		waitedTurn = 0;
 		waitingTurn = waitFor;
-		AddRenderAction (GeTelegraphAnimation (0));
+		AddRenderAction (GetTelegraphAnimation (0));
 	}
 
 	public bool IsWaiting() {
@@ -86,7 +86,7 @@ public class PERandomKillTile : PEGameElement
 				if (charAction != null) {
 					AddRenderAction (PEGameElement.GetStandarddWaitForAction (gameObject.GetInstanceID ().ToString (), charAction, 0));
 				}
-				AddRenderAction (GeKillAnimation (1));
+				AddRenderAction (GetKillAnimation (1));
 
 				waitedTurn = 0;
 				waitingTurn = -1;
@@ -98,7 +98,7 @@ public class PERandomKillTile : PEGameElement
 				if (charAction != null) {
 					AddRenderAction (PEGameElement.GetStandarddWaitForAction (this.gameObject.GetInstanceID().ToString(), charAction, 0));
 				}
-				AddRenderAction (GeTelegraph2Animation (1));
+				AddRenderAction (GetTelegraph2Animation (1));
 			}
 		} else {
 			deadly = false;
@@ -106,7 +106,7 @@ public class PERandomKillTile : PEGameElement
 	}
 
 	public void Pattern2RemoveMush() {
-		AddRenderAction(GeRemoveAnimation(4));
+		AddRenderAction(GetRemoveAnimation(4));
 	}
 		
 	/*
@@ -153,25 +153,25 @@ public class PERandomKillTile : PEGameElement
 			order);
 	}
 
-	public static PERenderAction GeTelegraphAnimation(int order) {
+	public static PERenderAction GetTelegraphAnimation(int order) {
 		return new PERenderAction (PERenderAction.actionType.Animation, "randomKillTelegraphAnimation", 
 			new string[]{ PEValuesMapping.PARAMETER_TRIGGER + "=telegraph"},
 			order);
 	}
 
-	public static PERenderAction GeKillAnimation(int order) {
+	public static PERenderAction GetKillAnimation(int order) {
 		return new PERenderAction (PERenderAction.actionType.Animation, "randomKill_killAnimation", 
 			new string[]{ PEValuesMapping.PARAMETER_TRIGGER + "=kill"},
 			order);
 	}
 
-	public static PERenderAction GeTelegraph2Animation(int order) {
+	public static PERenderAction GetTelegraph2Animation(int order) {
 		return new PERenderAction (PERenderAction.actionType.Animation, "randomKillTelegraph2Animation", 
 			new string[]{ PEValuesMapping.PARAMETER_TRIGGER + "=telegraph2"},
 			order);
 	}
 
-	public static PERenderAction GeRemoveAnimation(int order) {
+	public static PERenderAction GetRemoveAnimation(int order) {
 		return new PERenderAction (PERenderAction.actionType.Animation, "randomKill_RemoveAnimation", 
 			new string[]{ PEValuesMapping.PARAMETER_TRIGGER + "=remove"},
 			order);
