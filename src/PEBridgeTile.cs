@@ -27,10 +27,10 @@ public class PEBridgeTile : PEGameElement {
 	// Use this for initialization
 	void Start() {
 		if (underLava && smokeAndFireTile == null && !GetComponent<PEElementInfo>().isCosmeticOnly()) {
-			GameObject smokeAndFireGO = (GameObject)Instantiate(smokeAndFirePrefab);
+			GameObject smokeAndFireGO = Instantiate(smokeAndFirePrefab);
 			SceneManager.MoveGameObjectToScene(smokeAndFireGO, gameObject.scene);
-			Transform[] tranforms = smokeAndFireGO.GetComponentsInChildren<Transform>();
-			foreach (Transform tr in tranforms) {
+			Transform[] transforms = smokeAndFireGO.GetComponentsInChildren<Transform>();
+			foreach (Transform tr in transforms) {
 				tr.gameObject.layer = gameObject.layer;
 			}
 			smokeAndFireGO.GetComponent<Assets.UltimateIsometricToolkit.Scripts.Core.IsoTransform>().Position = GetComponent<Assets.UltimateIsometricToolkit.Scripts.Core.IsoTransform>().Position + new Vector3(0, PEGameController.GetInstance().GetSnapDistances().y, 0);

@@ -75,12 +75,10 @@ public class PELaunchBolderTile : PESpawnerTile
 
 	public static PERenderAction GetAnimationSmokeFire(int order)
 	{
-		PERenderAction ret = new PERenderAction(
+		return new PERenderAction(
 			PERenderAction.actionType.Animation,
 			"smokeFireAnimation",
 			new string[] {PEValuesMapping.PARAMETER_TRIGGER + "=fire"},
 			order);
-
-		return ret;
 	}
 }

@@ -25,10 +25,10 @@ public class PELavaTile : PEGameElement
             }
 
             // Set the smoke at the good place
-            var bolderIsoTransform = GetComponent<Assets.UltimateIsometricToolkit.Scripts.Core.IsoTransform>();
+            var lavaIsoTransform = GetComponent<Assets.UltimateIsometricToolkit.Scripts.Core.IsoTransform>();
             var smokeIsoTransform = smokeFireInstance.GetComponent<Assets.UltimateIsometricToolkit.Scripts.Core.IsoTransform>();
 
-            smokeIsoTransform.Position = bolderIsoTransform.Position + new Vector3(0f, PEGameController.GetInstance().GetSnapDistances().y, 0f);
+            smokeIsoTransform.Position = lavaIsoTransform.Position + new Vector3(0f, PEGameController.GetInstance().GetSnapDistances().y, 0f);
             this.smokeAndFireTile = smokeFireInstance.GetComponent<PEElementInfo>();
         }
     }
@@ -82,13 +82,11 @@ public class PELavaTile : PEGameElement
 
 	public static PERenderAction GetAnimationSmokeFire(int order)
 	{
-		PERenderAction ret = new PERenderAction(
+		return new PERenderAction(
 			PERenderAction.actionType.Animation,
 			"smokeFireLavaAnimation",
 			new string[] { PEValuesMapping.PARAMETER_TRIGGER + "=smokeFireLavaAnimation" },
 			order);
-
-		return ret;
 	}
 
 }
