@@ -11,8 +11,8 @@ public class PEBoulderElement : PEGameElement {
 
 	}
 
-	public void SetMovingMultiplicator(int m) {
-		movingMultiplicator = m;
+	public void SetMovingMultiplicator(int multiplicator) {
+		movingMultiplicator = multiplicator;
 	}
 	public void SetBolderMovingDirection(Vector3 direction) {
 		movingDirection = direction;

@@ -12,8 +12,8 @@ public class PESecretBridgeManager : MonoBehaviour {
         }
         PEGameController gameController = PEGameController.GetInstance();
         int notSecretOpen = secretsLinked.Length;
-        foreach (var i in secretsLinked) {
-            if (gameController.GetSecretLevelState(i) > (int)PESecretsState.InProgress) {
+        foreach (var secretLevel in secretsLinked) {
+            if (gameController.GetSecretLevelState(secretLevel) > (int)PESecretsState.InProgress) {
                 notSecretOpen--;
             }
         }

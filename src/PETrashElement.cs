@@ -35,17 +35,17 @@ public class PETrashElement : PEBoxElement
 
 		} else if(action.GetActionType() == PERenderAction.actionType.Activation) {
 			if (action.GetActionId () == "endLevelParticule") {
-				PELevelControllerHades cc = (PELevelControllerHades) PEGameController.GetInstance ().GetCurrentLevelController ();
-				cc.StartEndParticle ();
+				PELevelControllerHades levelController = (PELevelControllerHades) PEGameController.GetInstance ().GetCurrentLevelController ();
+				levelController.StartEndParticle ();
 				action.Done ();
 			} else if (action.GetActionId () == "ambiantLevelParticule") {
-				PELevelControllerHades cc = (PELevelControllerHades) PEGameController.GetInstance ().GetCurrentLevelController ();
-				cc.StopAmbiantParticle ();
+				PELevelControllerHades levelController = (PELevelControllerHades) PEGameController.GetInstance ().GetCurrentLevelController ();
+				levelController.StopAmbiantParticle ();
 				action.Done ();
 			} else if (action.GetActionId () == "desaturateBackground") {
-				PELevelControllerHades cc = (PELevelControllerHades)PEGameController.GetInstance().GetCurrentLevelController();
-				if (cc.desaturateScript != null) {
-					cc.desaturateScript.Desaturate ();
+				PELevelControllerHades levelController = (PELevelControllerHades)PEGameController.GetInstance().GetCurrentLevelController();
+				if (levelController.desaturateScript != null) {
+					levelController.desaturateScript.Desaturate ();
 				}
 				action.Done ();
 			} else {
@@ -59,9 +59,9 @@ public class PETrashElement : PEBoxElement
 			string duration = PERenderAction.GetParameterValue ("duration", action.GetActionParameters ());
 
 			if (moveVector != null && duration != null) {
-				Vector2 pos = PERenderAction.GetVectorFromString (moveVector);
+				Vector2 moveValue = PERenderAction.GetVectorFromString (moveVector);
 
-				if (pos.y == 0) {
+				if (moveValue.y == 0) {
 					audioProxy.PlayClip ("move");
 				}
 			}

@@ -6,9 +6,9 @@ public class PEWoodGroundWallTile : PEGameElement {
 
 
 	public override void Initialize () {
-		foreach (Animator a in this.gameObject.GetComponentsInChildren<Animator>()) {
-			if (a.gameObject.name == "Element_Flams") {
-				flames = a;
+		foreach (Animator anim in this.gameObject.GetComponentsInChildren<Animator>()) {
+			if (anim.gameObject.name == "Element_Flams") {
+				flames = anim;
 			}
 		}
 
