@@ -35,8 +35,7 @@ namespace Example
 
 		public static AudioClip Clip(string name, float length = 1f)
 		{
-			AudioClip c = AudioClip.Create(name, Math.Max(1, (int)(length * 100)), 1, 100, false);
-			return c;
+			return AudioClip.Create(name, Math.Max(1, (int)(length * 100)), 1, 100, false);
 		}
 
 		public static AudioClip[] Clips(string name, int n = 1)

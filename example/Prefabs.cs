@@ -79,7 +79,7 @@ namespace Example
 			PEFireSmokeLavaTile t = Add<PEFireSmokeLavaTile>(go);
 			t.smokeAnimator = Menus.Anm(go, "smoke");
 			t.fireAnimator = Menus.Anm(go, "fire");
-			PEElementInfo info = Layouts.Info(go, t, 1, false, true, false, false);
+			Layouts.Info(go, t, 1, false, true, false, false);
 			return go;
 		}
 	}

@@ -167,7 +167,7 @@ namespace Example
 			PEGUIIngameController ig = Add<PEGUIIngameController>(gui);
 			ig.GUI = Go("GUI", gui);
 			ig.helpButton = Go("HelpButton", ig.GUI);
-			UnityEngine.UI.Button reset = Button(ig.GUI, "ResetButton", ig.ResetClicked);
+			Button(ig.GUI, "ResetButton", ig.ResetClicked);
 			Button(ig.helpButton, "Help", ig.HelpClicked);
 			Button(ig.GUI, "BackButton", ig.BackToMenu);
 			Controls.LevelGui(gui, ig.GUI);
