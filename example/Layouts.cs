@@ -44,7 +44,7 @@ namespace Example
 			{ 'W', (p, x, z, n) => p.Tile<PEStillWaterTile>(n, x, 0, z, PEValuesMapping.TAG_STILL_WATER_TILE, false, true, true, true) },
 			{ 'L', (p, x, z, n) => p.Lava(n, x, z) },
 			{ 'I', (p, x, z, n) => p.Tile<PEIceTile>(n, x, 0, z, PEValuesMapping.TAG_ICE_GROUND, false, true, true, false) },
-			{ 'G', (p, x, z, n) => { PEGroundBreakTile g = p.Tile<PEGroundBreakTile>(n, x, 0, z, PEValuesMapping.TAG_GROUND_BREAKING, false, true, true, false); g.smoke = Menus.Anm(g.gameObject, "smoke"); } },
+			{ 'G', (p, x, z, n) => { PEGroundBreakTile g = p.Tile<PEGroundBreakTile>(n, x, 0, z, PEValuesMapping.TAG_GROUND_BREAKING, false, true, true, false); g.smoke = Menus.AnimatedChild(g.gameObject, "smoke"); } },
 			{ 'A', (p, x, z, n) => { PEActivatorTile a = p.Tile<PEActivatorTile>(n, x, 0, z, PEValuesMapping.TAG_ACTIVATOR_TILE, false, true, true, false); a.activator = a.GetComponent<Animator>(); a.linked = new GameObject[0]; } },
 			{ 'D', (p, x, z, n) => { p.Ground(x, z); p.Tile<PEDoorTile>(n, x, 1, z, PEValuesMapping.TAG_DOOR_TILE, false, true, false, false); } },
 			{ 'T', (p, x, z, n) => p.Tile<PETeleporterTile>(n, x, 0, z, PEValuesMapping.TAG_TELEPORTER, false, true, true, false) },
@@ -192,14 +192,14 @@ namespace Example
 			public void Respawn(int x, int z, string name, string tag)
 			{
 				PERespawnPointTile t = Tile<PERespawnPointTile>(name, x, 0, z, tag, false, true, true, false);
-				Menus.Anm(t.gameObject, "StartPoint");
-				t.upperElement = Menus.Anm(t.gameObject, "Upper");
+				Menus.AnimatedChild(t.gameObject, "StartPoint");
+				t.upperElement = Menus.AnimatedChild(t.gameObject, "Upper");
 			}
 
 			public void End(int x, int z, string name)
 			{
 				PEEndPointTile t = Tile<PEEndPointTile>(name, x, 0, z, PEValuesMapping.TAG_END_TILE, false, true, true, false);
-				t.upperElement = Menus.Anm(t.gameObject, "Upper");
+				t.upperElement = Menus.AnimatedChild(t.gameObject, "Upper");
 			}
 
 			public void Box(string name, int x, int z)

@@ -29,7 +29,7 @@ namespace Example
 			Kinds['%'] = (p, x, z, n) =>
 			{
 				PETrashHoleElement h = p.Tile<PETrashHoleElement>(n, x, 0, z, PEValuesMapping.TAG_TRASH_HOLE, false, true, true, false);
-				h.hole = Menus.Anm(h.gameObject, "hole");
+				h.hole = Menus.AnimatedChild(h.gameObject, "hole");
 				Add<PEElementAudioProxy>(h.hole.gameObject).clips = new[] { Clip("close") };
 			};
 			Kinds['&'] = (p, x, z, n) =>

@@ -24,15 +24,15 @@ namespace Example
 			{
 				p.Ground(x, z);
 				PEArrowTrace t = p.Tile<PEArrowTrace>(n, x, 1, z, PEValuesMapping.TAG_FX_ARROW, false, true, false, false);
-				Menus.Anm(t.gameObject, "arrowLinesNS");
-				Menus.Anm(t.gameObject, "arrowLinesEW");
+				Menus.AnimatedChild(t.gameObject, "arrowLinesNS");
+				Menus.AnimatedChild(t.gameObject, "arrowLinesEW");
 			};
 			Kinds['c'] = (p, x, z, n) =>
 			{
 				p.Ground(x, z);
 				PEArrow360TrapTile t = p.Tile<PEArrow360TrapTile>(n, x, 1, z, PEValuesMapping.TAG_DEMETER_ARROW_360, true, true, false, false);
 				t.pattern = "S";
-				t.central = Menus.Anm(t.gameObject, "central");
+				t.central = Menus.AnimatedChild(t.gameObject, "central");
 				t.nordElement = Anim.Add(Inactive(Go("nord", t.gameObject)));
 				t.estElement = Anim.Add(Inactive(Go("est", t.gameObject)));
 				t.sudElement = Anim.Add(Inactive(Go("sud", t.gameObject)));
@@ -60,7 +60,7 @@ namespace Example
 				t.attachedSmoke = Go("smoke", t.gameObject);
 				Add<SpriteRenderer>(t.attachedSmoke);
 				Add<PESmokeBolderTile>(t.attachedSmoke);
-				Menus.Anm(t.attachedSmoke, "smokeAnimator");
+				Menus.AnimatedChild(t.attachedSmoke, "smokeAnimator");
 			};
 			Kinds['h'] = (p, x, z, n) => p.Tile<PEBoxGenerator>(n, x, 0, z, PEValuesMapping.TAG_BOX_GENERATOR, false, true, true, false);
 			Kinds['i'] = (p, x, z, n) =>
@@ -123,8 +123,8 @@ namespace Example
 		{
 			PEBadRoot t = p.Tile<PEBadRoot>(n, x, 1, z, PEValuesMapping.TAG_BAD_ROOT, true, true, false, false);
 			t.rootAnimator = Anim.Add(t.gameObject, "badRoot");
-			Menus.Anm(t.gameObject, "impact");
-			Menus.Anm(t.gameObject, "BadRoot_FX_4");
+			Menus.AnimatedChild(t.gameObject, "impact");
+			Menus.AnimatedChild(t.gameObject, "BadRoot_FX_4");
 			Flames(t.gameObject);
 			GameObject m;
 			if (!p.named.TryGetValue("rootsManager", out m)) p.named["rootsManager"] = m = Go("rootsManager");

@@ -14,7 +14,7 @@ namespace Example
 			Kinds['F'] = (p, x, z, n) =>
 			{
 				PEBridgeTile b = p.Tile<PEBridgeTile>(n, x, 0, z, PEValuesMapping.TAG_BRIDGE_TILE, false, true, true, false);
-				b.bridgeElement = Menus.Anm(b.gameObject, "bridge");
+				b.bridgeElement = Menus.AnimatedChild(b.gameObject, "bridge");
 				b.smokeAndFirePrefab = (GameObject)Resources.Load(Prefabs.LavaSmoke);
 				Add<BridgeStart>(b.gameObject);
 			};
@@ -28,7 +28,7 @@ namespace Example
 			Kinds['J'] = (p, x, z, n) =>
 			{
 				PESpikeHoleDoubleBTile t = p.Tile<PESpikeHoleDoubleBTile>(n, x, 0, z, PEValuesMapping.TAG_SPIKE_HOLE_TILE, false, true, true, true);
-				t.trapAnimator = Menus.Anm(t.gameObject, "trap");
+				t.trapAnimator = Menus.AnimatedChild(t.gameObject, "trap");
 			};
 			Kinds['O'] = (p, x, z, n) => { PEDoubleGroundBreakTile g = DoubleBreak(p, x, z, n); g.water = true; g.secondActionElement = Second(Add<PEStillWaterTile>(g.gameObject)); };
 			Kinds['U'] = (p, x, z, n) =>
@@ -47,7 +47,7 @@ namespace Example
 			Kinds['K'] = (p, x, z, n) =>
 			{
 				PEHadesRespawnPointTile t = p.Tile<PEHadesRespawnPointTile>(n, x, 0, z, PEValuesMapping.TAG_START_TILE, false, true, true, false);
-				t.upperElement = Menus.Anm(t.gameObject, "Upper");
+				t.upperElement = Menus.AnimatedChild(t.gameObject, "Upper");
 			};
 			Kinds['N'] = (p, x, z, n) =>
 			{
@@ -75,7 +75,7 @@ namespace Example
 		static PEDoubleGroundBreakTile DoubleBreak(Platform p, int x, int z, string n)
 		{
 			PEDoubleGroundBreakTile g = p.Tile<PEDoubleGroundBreakTile>(n, x, 0, z, PEValuesMapping.TAG_GROUND_BREAKING, false, true, true, false);
-			g.smoke = Menus.Anm(g.gameObject, "smoke");
+			g.smoke = Menus.AnimatedChild(g.gameObject, "smoke");
 			return g;
 		}
 

@@ -23,7 +23,7 @@ namespace Example
 			Add<T>(Go("MenuLoader"));
 		}
 
-		public static Animator Anm(GameObject parent, string name, string kind = "tile")
+		public static Animator AnimatedChild(GameObject parent, string name, string kind = "tile")
 		{
 			return Anim.Add(Go(name, parent), kind);
 		}
@@ -100,7 +100,7 @@ namespace Example
 			GameObject mainFg = Go("ForeGround", main);
 			Anim.Add(mainFg);
 			Add<PEGUIMenuForeGroundManager>(mainFg);
-			Anm(mainFg, "menu_plant1");
+			AnimatedChild(mainFg, "menu_plant1");
 			Build.Button(mainFg, "ButtonDown", () => menu.PrepareNextScreen(false));
 			Build.Button(main, "ButtonSettings", menu.PreparePreviousScreen);
 			Build.Button(main, "ButtonCredits", menu.LoadCredit);
@@ -127,8 +127,8 @@ namespace Example
 			GameObject finalBoss = Build.Button(main, "FinalPlatformBossButton", () => menu.LoadBoss(true)).gameObject;
 			finalBoss.GetComponent<Button>().interactable = false;
 			menu.finalPlatformBossButon = finalBoss;
-			menu.demeterAccessPlantAnimator = Anm(main, "DemeterAccessPlant");
-			menu.demeterAccessPlantAnimatorB = Anm(main, "DemeterAccessPlantB");
+			menu.demeterAccessPlantAnimator = AnimatedChild(main, "DemeterAccessPlant");
+			menu.demeterAccessPlantAnimatorB = AnimatedChild(main, "DemeterAccessPlantB");
 			menu.demeterAccessEye = Inactive(Go("DemeterAccessEye", main));
 			menu.demeterAccessParticles = Inactive(Go("DemeterAccessParticles", main));
 			GameObject halo = Go("DemeterAccessHalo", main);
@@ -162,16 +162,16 @@ namespace Example
 				GameObject fg = Go("ForeGround", ch);
 				Anim.Add(fg);
 				Add<PEGUIMenuForeGroundManager>(fg);
-				Anm(fg, "menu_plant1");
-				Add<PEGUIPersephone>(Anm(fg, "Persephone", "menuPersephone").gameObject);
-				Anm(fg, "AuraStele");
-				Anm(fg, "Anm_stele");
+				AnimatedChild(fg, "menu_plant1");
+				Add<PEGUIPersephone>(AnimatedChild(fg, "Persephone", "menuPersephone").gameObject);
+				AnimatedChild(fg, "AuraStele");
+				AnimatedChild(fg, "Anm_stele");
 				Build.Button(fg, "ButtonDown", () => menu.PrepareNextScreen(false));
 				Build.Button(fg, "ButtonUp", menu.PreparePreviousScreen);
 				// chapter 1's screen replays the first cinematic (LoadCinematic animates the current chapter screen)
 				if (c == 1) Build.Button(fg, "ButtonCinematic", () => menu.LoadCinematic(1));
 				GameObject levels = Go("LevelsChapter" + c, ch);
-				Anm(levels, "LvlPillar");
+				AnimatedChild(levels, "LvlPillar");
 				Add<PEGUIMenuLevelButtonManager>(levels);
 				PEControllerMenuNavigationManager cn = ChapterNavigation(levels, bm, c, c - 1);
 				LevelButtons(levels, cn, c, menu.LoadLevel);

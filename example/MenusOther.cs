@@ -48,7 +48,7 @@ namespace Example
 			GameObject mainFg = Go("ForeGround", main);
 			Anim.Add(mainFg);
 			Add<PEGUIMenuForeGroundManager>(mainFg);
-			Menus.Anm(mainFg, "menu_plant1");
+			Menus.AnimatedChild(mainFg, "menu_plant1");
 			Build.Button(mainFg, "ButtonDown", () => menu.PrepareNextScreen(false));
 			Build.Button(main, "DemeterSettings", menu.PreparePreviousScreen);
 			Build.Button(main, "DemeterCredits", menu.LoadCredit);
@@ -78,17 +78,17 @@ namespace Example
 				GameObject fg = Go("ForeGround", ch);
 				Anim.Add(fg);
 				Add<PEGUIMenuForeGroundManager>(fg);
-				Menus.Anm(fg, "menu_plant1");
-				Add<PEGUIDemeter>(Menus.Anm(fg, "Demeter", "menuDemeter").gameObject);
-				Menus.Anm(fg, "AuraStele");
-				Menus.Anm(fg, "Anm_stele");
+				Menus.AnimatedChild(fg, "menu_plant1");
+				Add<PEGUIDemeter>(Menus.AnimatedChild(fg, "Demeter", "menuDemeter").gameObject);
+				Menus.AnimatedChild(fg, "AuraStele");
+				Menus.AnimatedChild(fg, "Anm_stele");
 				Build.Button(fg, "ButtonDown", () => menu.PrepareNextScreen(false));
 				Build.Button(fg, "DemeterUp" + c, menu.PreparePreviousScreen);
 				// the chapter 6 and 9 screens replay their cinematic (LoadCinematic needs a chapter screen)
 				if (c == 6) Build.Button(fg, "DemeterCinematic2", () => menu.LoadCinematic(2));
 				if (c == 9) Build.Button(fg, "DemeterCinematic3", () => menu.LoadCinematic(3));
 				GameObject levels = Go("LevelsChapter" + c, ch);
-				Menus.Anm(levels, "LvlPillar");
+				Menus.AnimatedChild(levels, "LvlPillar");
 				Add<PEGUIMenuLevelButtonManager>(levels);
 				PEControllerMenuNavigationManager cn = Menus.ChapterNavigation(levels, bm, c, c - 6);
 				Menus.LevelButtons(levels, cn, c, menu.LoadLevel);
@@ -120,7 +120,7 @@ namespace Example
 			PEControllerButtonNavigationManager bm = Menus.Navigation(root, 1);
 			menu.buttonManager = bm;
 			GameObject levels = Go("LevelsChapter", hm);
-			Menus.Anm(levels, "LvlPillar");
+			Menus.AnimatedChild(levels, "LvlPillar");
 			Add<PEGUIMenuLevelButtonManager>(levels);
 			Menus.LevelButtons(levels, Menus.ChapterNavigation(levels, bm, 10, 0), 10, menu.LoadLevel);
 			Menus.ButtonEffects(root);

@@ -77,8 +77,8 @@ namespace Example
 			GameObject go = Go("SmokeAndFire");
 			Iso(go, Vector3.zero);
 			PEFireSmokeLavaTile t = Add<PEFireSmokeLavaTile>(go);
-			t.smokeAnimator = Menus.Anm(go, "smoke");
-			t.fireAnimator = Menus.Anm(go, "fire");
+			t.smokeAnimator = Menus.AnimatedChild(go, "smoke");
+			t.fireAnimator = Menus.AnimatedChild(go, "fire");
 			Layouts.Info(go, t, 1, false, true, false, false);
 			return go;
 		}
