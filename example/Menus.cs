@@ -134,7 +134,7 @@ namespace Example
 			GameObject halo = Go("DemeterAccessHalo", main);
 			Add<RectTransform>(halo);
 			Anim.Add(halo).enabled = false;
-			for (int i = 1; i <= 5; i++) Anim.Add(Go(PEValuesMapping.GO_BUTTON_PROGRESS + i, halo)).enabled = false;
+			for (int i = 1; i <= PEValuesMapping.MAX_CHAPTER_PERSEPHONE; i++) Anim.Add(Go(PEValuesMapping.GO_BUTTON_PROGRESS + i, halo)).enabled = false;
 			menu.demeterAccessHalo = halo;
 			menu.demeterCh5AccessButton = Inactive(Build.Button(main, "DemeterButton", menu.ChangeToDemeterMenu).gameObject);
 			menu.hadesFireBallActive = Inactive(Go("HadesFireBallActive", main));
@@ -152,11 +152,11 @@ namespace Example
 			menu.QuitWindow = Window(root, "", menu.QuitGame, () => menu.ToggleQuitScreen(false));
 
 			// controller navigation
-			PEControllerButtonNavigationManager bm = Navigation(root, 5, music, sfx);
+			PEControllerButtonNavigationManager bm = Navigation(root, PEValuesMapping.MAX_CHAPTER_PERSEPHONE, music, sfx);
 			menu.buttonManager = bm;
 
 			// chapters 1 to 5
-			for (int c = 1; c <= 5; c++)
+			for (int c = 1; c <= PEValuesMapping.MAX_CHAPTER_PERSEPHONE; c++)
 			{
 				GameObject ch = Go("Chapitre" + c + "Menu", screens);
 				GameObject fg = Go("ForeGround", ch);

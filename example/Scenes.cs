@@ -143,7 +143,7 @@ namespace Example
 			if (scene == PEValuesMapping.SCENENAME_SECRET)
 			{
 				PESecretBackgroundManager bg = Add<PESecretBackgroundManager>(Go(PEValuesMapping.GO_BG_SECRET_MANAGER));
-				bg.backgroundChapter = Backgrounds(5);
+				bg.backgroundChapter = Backgrounds(PEValuesMapping.MAX_CHAPTER_PERSEPHONE);
 				Add<SpriteRenderer>(bg.gameObject);
 			}
 			if (scene == PEValuesMapping.SCENENAME_SECRET_DEMETER) Layouts.SecretDemeterBackground();
