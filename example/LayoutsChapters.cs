@@ -128,7 +128,7 @@ namespace Example
 			}
 		}
 
-		// One manager a platform (the bad roots', Demeter's roots', the secret bridges').
+		// One manager a platform (Demeter's roots', the secret bridges').
 		static T Manager<T>(Platform p, string name) where T : Component
 		{
 			GameObject go;

@@ -14,7 +14,7 @@ namespace Example
 		// What the splash holds that lives on (game controller, music, plug-ins, achievements, ES2), for another first scene.
 		const string Persistent = "Persistent";
 
-		// The chapter scenes: scene name -> (level data type, Demeter, Hades)
+		// The chapter scenes: scene name -> level data type
 		public static readonly List<KeyValuePair<string, Type>> Chapters = new List<KeyValuePair<string, Type>>
 		{
 			new KeyValuePair<string, Type>(PEValuesMapping.SCENENAME_CHAPTER_1, typeof(chapter_1_limbo_data)),
