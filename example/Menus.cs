@@ -23,7 +23,7 @@ namespace Example
 			Add<T>(Go("MenuLoader"));
 		}
 
-		public static Animator Anm(GameObject parent, string name, string kind = "tile")
+		public static Animator AnimatedChild(GameObject parent, string name, string kind = "tile")
 		{
 			return Anim.Add(Go(name, parent), kind);
 		}
@@ -100,7 +100,7 @@ namespace Example
 			GameObject mainFg = Go("ForeGround", main);
 			Anim.Add(mainFg);
 			Add<PEGUIMenuForeGroundManager>(mainFg);
-			Anm(mainFg, "menu_plant1");
+			AnimatedChild(mainFg, "menu_plant1");
 			Build.Button(mainFg, "ButtonDown", () => menu.PrepareNextScreen(false));
 			Build.Button(main, "ButtonSettings", menu.PreparePreviousScreen);
 			Build.Button(main, "ButtonCredits", menu.LoadCredit);
@@ -127,14 +127,14 @@ namespace Example
 			GameObject finalBoss = Build.Button(main, "FinalPlatformBossButton", () => menu.LoadBoss(true)).gameObject;
 			finalBoss.GetComponent<Button>().interactable = false;
 			menu.finalPlatformBossButon = finalBoss;
-			menu.demeterAccessPlantAnimator = Anm(main, "DemeterAccessPlant");
-			menu.demeterAccessPlantAnimatorB = Anm(main, "DemeterAccessPlantB");
+			menu.demeterAccessPlantAnimator = AnimatedChild(main, "DemeterAccessPlant");
+			menu.demeterAccessPlantAnimatorB = AnimatedChild(main, "DemeterAccessPlantB");
 			menu.demeterAccessEye = Inactive(Go("DemeterAccessEye", main));
 			menu.demeterAccessParticles = Inactive(Go("DemeterAccessParticles", main));
 			GameObject halo = Go("DemeterAccessHalo", main);
 			Add<RectTransform>(halo);
 			Anim.Add(halo).enabled = false;
-			for (int i = 1; i <= 5; i++) Anim.Add(Go(PEValuesMapping.GO_BUTTON_PROGRESS + i, halo)).enabled = false;
+			for (int i = 1; i <= PEValuesMapping.MAX_CHAPTER_PERSEPHONE; i++) Anim.Add(Go(PEValuesMapping.GO_BUTTON_PROGRESS + i, halo)).enabled = false;
 			menu.demeterAccessHalo = halo;
 			menu.demeterCh5AccessButton = Inactive(Build.Button(main, "DemeterButton", menu.ChangeToDemeterMenu).gameObject);
 			menu.hadesFireBallActive = Inactive(Go("HadesFireBallActive", main));
@@ -152,26 +152,26 @@ namespace Example
 			menu.QuitWindow = Window(root, "", menu.QuitGame, () => menu.ToggleQuitScreen(false));
 
 			// controller navigation
-			PEControllerButtonNavigationManager bm = Navigation(root, 5, music, sfx);
+			PEControllerButtonNavigationManager bm = Navigation(root, PEValuesMapping.MAX_CHAPTER_PERSEPHONE, music, sfx);
 			menu.buttonManager = bm;
 
 			// chapters 1 to 5
-			for (int c = 1; c <= 5; c++)
+			for (int c = 1; c <= PEValuesMapping.MAX_CHAPTER_PERSEPHONE; c++)
 			{
 				GameObject ch = Go("Chapitre" + c + "Menu", screens);
 				GameObject fg = Go("ForeGround", ch);
 				Anim.Add(fg);
 				Add<PEGUIMenuForeGroundManager>(fg);
-				Anm(fg, "menu_plant1");
-				Add<PEGUIPersephone>(Anm(fg, "Persephone", "menuPersephone").gameObject);
-				Anm(fg, "AuraStele");
-				Anm(fg, "Anm_stele");
+				AnimatedChild(fg, "menu_plant1");
+				Add<PEGUIPersephone>(AnimatedChild(fg, "Persephone", "menuPersephone").gameObject);
+				AnimatedChild(fg, "AuraStele");
+				AnimatedChild(fg, "Anm_stele");
 				Build.Button(fg, "ButtonDown", () => menu.PrepareNextScreen(false));
 				Build.Button(fg, "ButtonUp", menu.PreparePreviousScreen);
 				// chapter 1's screen replays the first cinematic (LoadCinematic animates the current chapter screen)
 				if (c == 1) Build.Button(fg, "ButtonCinematic", () => menu.LoadCinematic(1));
 				GameObject levels = Go("LevelsChapter" + c, ch);
-				Anm(levels, "LvlPillar");
+				AnimatedChild(levels, "LvlPillar");
 				Add<PEGUIMenuLevelButtonManager>(levels);
 				PEControllerMenuNavigationManager cn = ChapterNavigation(levels, bm, c, c - 1);
 				LevelButtons(levels, cn, c, menu.LoadLevel);

@@ -14,7 +14,7 @@ namespace Example
 		// What the splash holds that lives on (game controller, music, plug-ins, achievements, ES2), for another first scene.
 		const string Persistent = "Persistent";
 
-		// The chapter scenes: scene name -> (level data type, Demeter, Hades)
+		// The chapter scenes: scene name -> level data type
 		public static readonly List<KeyValuePair<string, Type>> Chapters = new List<KeyValuePair<string, Type>>
 		{
 			new KeyValuePair<string, Type>(PEValuesMapping.SCENENAME_CHAPTER_1, typeof(chapter_1_limbo_data)),
@@ -143,7 +143,7 @@ namespace Example
 			if (scene == PEValuesMapping.SCENENAME_SECRET)
 			{
 				PESecretBackgroundManager bg = Add<PESecretBackgroundManager>(Go(PEValuesMapping.GO_BG_SECRET_MANAGER));
-				bg.backgroundChapter = Backgrounds(5);
+				bg.backgroundChapter = Backgrounds(PEValuesMapping.MAX_CHAPTER_PERSEPHONE);
 				Add<SpriteRenderer>(bg.gameObject);
 			}
 			if (scene == PEValuesMapping.SCENENAME_SECRET_DEMETER) Layouts.SecretDemeterBackground();
@@ -167,7 +167,7 @@ namespace Example
 			PEGUIIngameController ig = Add<PEGUIIngameController>(gui);
 			ig.GUI = Go("GUI", gui);
 			ig.helpButton = Go("HelpButton", ig.GUI);
-			UnityEngine.UI.Button reset = Button(ig.GUI, "ResetButton", ig.ResetClicked);
+			Button(ig.GUI, "ResetButton", ig.ResetClicked);
 			Button(ig.helpButton, "Help", ig.HelpClicked);
 			Button(ig.GUI, "BackButton", ig.BackToMenu);
 			Controls.LevelGui(gui, ig.GUI);
