@@ -93,7 +93,7 @@ namespace Example
 		void Start()
 		{
 			start = Time.time;
-			fading.FadOut();
+			fading.FadeOut();
 		}
 
 		void Update()

@@ -119,7 +119,7 @@ namespace Example
 
 		public static PEFadingScreenGUI FadingScreen(string name = null)
 		{
-			GameObject go = Go(name ?? PEValuesMapping.FADING_SCEEN);
+			GameObject go = Go(name ?? PEValuesMapping.FADING_SCREEN);
 			Add<RectTransform>(go);
 			Add<CanvasGroup>(go);
 			Add<UnityEngine.UI.Image>(go);

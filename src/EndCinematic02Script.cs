@@ -10,7 +10,7 @@ public class EndCinematic02Script : PECinematicScript
 
 	public override void EndCinematic()
 	{
-		PEFadingScreenGUI fadingScreenGUIScript = GameObject.Find(PEValuesMapping.FADING_SCEEN).GetComponent<PEFadingScreenGUI>();
+		PEFadingScreenGUI fadingScreenGUIScript = GameObject.Find(PEValuesMapping.FADING_SCREEN).GetComponent<PEFadingScreenGUI>();
 		fadingScreenGUIScript.SetFadeDuration(4f);
 		fadingScreenGUIScript.FadeIn();
 	}

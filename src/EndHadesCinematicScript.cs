@@ -11,7 +11,7 @@ public class EndHadesCinematicScript : PECinematicScript
 
 	public override void EndCinematic()
 	{
-		PEFadingScreenGUI fadingScreenGUIScript = GameObject.Find(PEValuesMapping.FADING_SCEEN).GetComponent<PEFadingScreenGUI>();
+		PEFadingScreenGUI fadingScreenGUIScript = GameObject.Find(PEValuesMapping.FADING_SCREEN).GetComponent<PEFadingScreenGUI>();
 		fadingScreenGUIScript.SetFadeDuration(3f);
 		fadingScreenGUIScript.FadeIn(PEValuesMapping.SCENENAME_HADES);
 	}

@@ -17,7 +17,7 @@ public class FirstDemeterCinematicScript : PECinematicScript
 
 	public override void EndCinematic()
 	{
-		PEFadingScreenGUI fadingScreenGUIScript = GameObject.Find(PEValuesMapping.FADING_SCEEN).GetComponent<PEFadingScreenGUI>();
+		PEFadingScreenGUI fadingScreenGUIScript = GameObject.Find(PEValuesMapping.FADING_SCREEN).GetComponent<PEFadingScreenGUI>();
 		fadingScreenGUIScript.SetFadeDuration(3f);
 		fadingScreenGUIScript.FadeIn();
 	}

@@ -28,7 +28,7 @@ public class FirstHadesCinematicScript : PECinematicScript
 
 	public override void EndCinematic()
 	{
-		PEFadingScreenGUI fadingScreenGUIScript = GameObject.Find(PEValuesMapping.FADING_SCEEN).GetComponent<PEFadingScreenGUI>();
+		PEFadingScreenGUI fadingScreenGUIScript = GameObject.Find(PEValuesMapping.FADING_SCREEN).GetComponent<PEFadingScreenGUI>();
 		fadingScreenGUIScript.SetFadeDuration(2f);
 		fadingScreenGUIScript.FadeIn();
 	}

@@ -1,5 +1,5 @@
 // the controller of a scene, called back by PEFadingScreenGUI when a fade to black ends
 public interface IPEGUIMenuController
 {
-	void LoadNextSceen(string startMusic = null);
+	void LoadNextScene(string startMusic = null);
 }

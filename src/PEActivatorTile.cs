@@ -19,12 +19,12 @@ public class PEActivatorTile : PEGameElement
         return this.linked;
     }
 
-    public bool IsSomthingInIt()
+    public bool IsSomethingInIt()
     {
         return this.somethingInIt;
     }
 
-    public void SetSomthingInIt(bool isIn)
+    public void SetSomethingInIt(bool isIn)
     {
         this.somethingInIt = isIn;
     }

@@ -45,7 +45,7 @@ public class PEArrowTrace : PEGameElement {
 			RunWaitingAction(action);
 			return;
 		} else if (action.GetActionType() == PERenderAction.actionType.WaitTime) {
-			RuneWaitTimeAction(action);
+			RunWaitTimeAction(action);
 			return;
 		} else {
 			action.Done();

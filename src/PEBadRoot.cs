@@ -71,7 +71,7 @@ public class PEBadRoot : PEGameElement {
 			RunWaitingAction(action);
 			return;
 		} else if (action.GetActionType() == PERenderAction.actionType.WaitTime) {
-			RuneWaitTimeAction(action);
+			RunWaitTimeAction(action);
 			return;
 		} else {
 			action.Done();

@@ -49,7 +49,7 @@ public class PEBossFightManager : MonoBehaviour
 	/// <summary>
 	/// Called on each player move, before the moves are calculated : the tiles whose telegraph ends are deadly this turn.
 	/// </summary>
-	public void CalculateNotification(int resolvCount)
+	public void CalculateNotification(int resolveCount)
 	{
 		string scene = GetPlatformScene();
 		List<PERandomKillTile> randoms = GetTiles(randomKills, scene);

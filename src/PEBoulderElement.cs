@@ -20,7 +20,7 @@ public class PEBoulderElement : PEGameElement {
 	public Vector3 GetSimpleMoveDirection() {
 		return movingDirection;
 	}
-	public int GetMovingMultipicator() {
+	public int GetMovingMultiplicator() {
 		return movingMultiplicator;
 	}
 
@@ -58,7 +58,7 @@ public class PEBoulderElement : PEGameElement {
 			RunWaitingAction(action);
 			return;
 		} else if (action.GetActionType() == PERenderAction.actionType.WaitTime) {
-			RuneWaitTimeAction(action);
+			RunWaitTimeAction(action);
 			return;
 		} else {
 			action.Done();

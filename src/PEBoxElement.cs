@@ -150,7 +150,7 @@ public class PEBoxElement : PEGameElement {
 			RunWaitingAction(action);
 			return;
 		} else if (action.GetActionType() == PERenderAction.actionType.WaitTime) {
-			RuneWaitTimeAction(action);
+			RunWaitTimeAction(action);
 			return;
 		} else {
 			action.Done();

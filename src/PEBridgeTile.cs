@@ -82,7 +82,7 @@ public class PEBridgeTile : PEGameElement {
 			RunWaitingAction(action);
 			return;
 		} else if (action.GetActionType() == PERenderAction.actionType.WaitTime) {
-			RuneWaitTimeAction(action);
+			RunWaitTimeAction(action);
 			return;
 		} else {
 			action.Done();

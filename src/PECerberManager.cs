@@ -39,7 +39,7 @@ public class PECerberManager : PEGameElement
 		}
 		else if (action.GetActionType() == PERenderAction.actionType.WaitTime)
 		{
-			RuneWaitTimeAction(action);
+			RunWaitTimeAction(action);
 		}
 		else
 		{

@@ -33,6 +33,6 @@ public abstract class PECinematicScript : MonoBehaviour
 
     public virtual void EndCinematic()
     {
-        GameObject.Find(PEValuesMapping.FADING_SCEEN).GetComponent<PEFadingScreenGUI>().FadeIn();
+        GameObject.Find(PEValuesMapping.FADING_SCREEN).GetComponent<PEFadingScreenGUI>().FadeIn();
     }
 }

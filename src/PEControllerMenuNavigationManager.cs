@@ -523,7 +523,7 @@ public class PEControllerMenuNavigationManager : MonoBehaviour {
 	public PEControllerButton GetCurrentOnChapter(){
 		PEGameController gm = PEGameController.GetInstance ();
 	
-		if (gm.GetCurrentDiscoveresdChapter () == this.forChapter) {
+		if (gm.GetCurrentDiscoveredChapter () == this.forChapter) {
 			if (gm.GetMostAdvancedPlatform () == 0) {
 				return this.level1;
 			} else if (gm.GetMostAdvancedPlatform () == 1) {

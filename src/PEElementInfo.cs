@@ -56,7 +56,7 @@ public class PEElementInfo : MonoBehaviour
 	}
 
 	// Until a simulated location is set, the element is simulated where it is
-	public Vector3 GetSimulatedlocation()
+	public Vector3 GetSimulatedLocation()
 	{
 		if (!simulatedLocationSet)
 		{
@@ -69,7 +69,7 @@ public class PEElementInfo : MonoBehaviour
 		return simulatedLocation;
 	}
 
-	public void SetSimulatedLoaction(Vector3 location)
+	public void SetSimulatedLocation(Vector3 location)
 	{
 		simulatedLocation = location;
 		simulatedLocationSet = true;
@@ -124,7 +124,7 @@ public class PEElementInfo : MonoBehaviour
 		return markedForDestruction;
 	}
 
-	public bool IsToBeDestrucOnNextCleanup()
+	public bool IsToBeDestroyedOnNextCleanup()
 	{
 		return destructionDelayed;
 	}

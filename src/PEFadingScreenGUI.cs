@@ -77,7 +77,7 @@ public class PEFadingScreenGUI : MonoBehaviour
 			IPEGUIMenuController controller = GetSceneController();
 			if (controller != null)
 			{
-				controller.LoadNextSceen(startMusic);
+				controller.LoadNextScene(startMusic);
 			}
 		}
 	}
@@ -85,7 +85,7 @@ public class PEFadingScreenGUI : MonoBehaviour
 	/// <summary>
 	/// Fades from black into the scene.
 	/// </summary>
-	public void FadOut()
+	public void FadeOut()
 	{
 		loadWhenFaded = false;
 		StartFade(0f);

@@ -94,7 +94,7 @@ public class PEFireCircuitGroundTile : PEGameElement
         }
         else if(action.GetActionType() == PERenderAction.actionType.WaitTime)
         {
-            RuneWaitTimeAction(action);
+            RunWaitTimeAction(action);
         }
         else
         {

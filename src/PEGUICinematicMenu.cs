@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 
 public class PEGUICinematicMenu : MonoBehaviour, IPEGUIMenuController
 {
-	public void LoadNextSceen(string startMusic = null)
+	public void LoadNextScene(string startMusic = null)
 	{
 		if (startMusic != null)
 		{

@@ -10,8 +10,8 @@ public class PEGUICreditMenuController : MonoBehaviour, IPEGUIMenuController
 	public void Start()
 	{
 		Cursor.visible = true;
-		fadingScreen = GameObject.Find(PEValuesMapping.FADING_SCEEN);
-		fadingScreen.GetComponent<PEFadingScreenGUI>().FadOut();
+		fadingScreen = GameObject.Find(PEValuesMapping.FADING_SCREEN);
+		fadingScreen.GetComponent<PEFadingScreenGUI>().FadeOut();
 		PEGameController.GetInstance().SetCurrentMenu(null);
 	}
 
@@ -38,7 +38,7 @@ public class PEGUICreditMenuController : MonoBehaviour, IPEGUIMenuController
 		Application.Quit();
 	}
 
-	public void LoadNextSceen(string startMusic = null)
+	public void LoadNextScene(string startMusic = null)
 	{
 		if (nextSceneToLoad != null)
 		{

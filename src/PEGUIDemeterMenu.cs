@@ -112,18 +112,18 @@ public class PEGUIDemeterMenu : MonoBehaviour, IPEGUIMenu {
 		//On configure les boutons de ce menu en fonction de l'avancement dans le jeu
 		foreach(PEGUIMenuLevelButtonManager button in transform.GetComponentsInChildren<PEGUIMenuLevelButtonManager>())
 		{
-            button.ConfigureButtons(gameController.GetCurrentDiscoveresdChapter(), gameController.GetMostAdvancedPlatform() );
+            button.ConfigureButtons(gameController.GetCurrentDiscoveredChapter(), gameController.GetMostAdvancedPlatform() );
         }
 
         foreach (PEGUIMenuForeGroundManager foreground in transform.GetComponentsInChildren<PEGUIMenuForeGroundManager>())
         {
             if (!foreground.transform.parent.gameObject.name.Equals("MainMenu"))
-                foreground.ConfigureButtons(gameController.GetCurrentDiscoveresdChapter());
+                foreground.ConfigureButtons(gameController.GetCurrentDiscoveredChapter());
         }
 
         //On positionne sur le bon menu en fonction de la situation
         if (gameController.IsEndOfChapter()) {
-			if((gameController.GetCurrentChapterNumber () + 1) == gameController.GetCurrentDiscoveresdChapter()
+			if((gameController.GetCurrentChapterNumber () + 1) == gameController.GetCurrentDiscoveredChapter()
 			  && gameController.GetMostAdvancedPlatform() == 0)
             {
 				PositionAndConfigureScreens(gameController.GetCurrentChapterNumber() + 1, true);
@@ -306,7 +306,7 @@ public class PEGUIDemeterMenu : MonoBehaviour, IPEGUIMenu {
 			waitForMoveTimeStamp = System.DateTime.Now;
 			waitForDownMove = true;
 		} else {
-			if (currentChapterNumber == gameController.GetCurrentDiscoveresdChapter() 
+			if (currentChapterNumber == gameController.GetCurrentDiscoveredChapter() 
                 || currentChapterNumber == PEValuesMapping.MAX_CHAPTER_DEMETER) return;
 
 			prepareDownMove = true;

@@ -10,7 +10,7 @@ public class PEGUIDemeterMenuLoader : PEGUIMenuLoader, IPEGUIMenuController {
     {
         GC = PEGameController.GetInstance();
         GC.SetMenuLoader(this);
-        fadingScreen = GameObject.Find(PEValuesMapping.FADING_SCEEN).GetComponent<PEFadingScreenGUI>();
+        fadingScreen = GameObject.Find(PEValuesMapping.FADING_SCREEN).GetComponent<PEFadingScreenGUI>();
         SceneManager.LoadSceneAsync(PEValuesMapping.SCENENAME_DEMETERCONTENT, LoadSceneMode.Additive);
 	}
 

@@ -11,8 +11,8 @@ public class PEGUIHWMenuController : MonoBehaviour, IPEGUIMenuController {
 
 	public void Start(){
 
-		fadingScreen = GameObject.Find(PEValuesMapping.FADING_SCEEN);
-		fadingScreen.GetComponent<PEFadingScreenGUI> ().FadOut ();
+		fadingScreen = GameObject.Find(PEValuesMapping.FADING_SCREEN);
+		fadingScreen.GetComponent<PEFadingScreenGUI> ().FadeOut ();
 
 	}
 
@@ -31,7 +31,7 @@ public class PEGUIHWMenuController : MonoBehaviour, IPEGUIMenuController {
 		fadingScreen.GetComponent<PEFadingScreenGUI> ().FadeIn (null);
 	}
 	
-	public void LoadNextSceen(String startMusic = null){
+	public void LoadNextScene(String startMusic = null){
 		if (nextSceneToLoad != null) {
 			SceneManager.LoadScene (nextSceneToLoad);
 		}

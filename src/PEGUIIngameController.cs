@@ -25,7 +25,7 @@ public class PEGUIIngameController : MonoBehaviour, IPEGUIMenuController{
 	{
 		gameController = PEGameController.GetInstance ();
 		lvlController = gameController.GetCurrentLevelController ();
-		fadingScreen =GameObject.Find (PEValuesMapping.FADING_SCEEN);
+		fadingScreen =GameObject.Find (PEValuesMapping.FADING_SCREEN);
 		if (helpButton != null)
 		{
 			helpButton.SetActive (false);
@@ -35,7 +35,7 @@ public class PEGUIIngameController : MonoBehaviour, IPEGUIMenuController{
 	//======================Fade Public =======================
 	public void FadeOut()
 	{
-		fadingScreen.GetComponent<PEFadingScreenGUI> ().FadOut ();
+		fadingScreen.GetComponent<PEFadingScreenGUI> ().FadeOut ();
 
 	}
 
@@ -91,7 +91,7 @@ public class PEGUIIngameController : MonoBehaviour, IPEGUIMenuController{
 		gameController.SetSolutionModeOn();
 		gameController.SetSolutionData(lvlController.GetCurrentPlatform(), lvlController.GetCurrentCameraSize (), lvlController.GetCurrentCameraOffset (), gameObject.scene.name, lvlController.GetCurrentPlatformNumber(), !lvlController.usingDemeter);
 		this.SetNextSceneToLoad (PEValuesMapping.SCENENAME_SOLUTION);
-		this.LoadNextSceen ();
+		this.LoadNextScene ();
 	}
 
 	public void BackToMenu()
@@ -118,7 +118,7 @@ public class PEGUIIngameController : MonoBehaviour, IPEGUIMenuController{
 	}
 
 	// switching scene when fadin over
-	public void LoadNextSceen( string startMusic=null)
+	public void LoadNextScene( string startMusic=null)
 	{
 		if (nextSceneToLoad != null)
 		{

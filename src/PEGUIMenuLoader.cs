@@ -9,7 +9,7 @@ public class PEGUIMenuLoader : MonoBehaviour, IPEGUIMenuController
 	
 	public void CallFadeOut()
 	{
-		fadingScreen.FadOut();
+		fadingScreen.FadeOut();
 		
 	}
 	
@@ -19,7 +19,7 @@ public class PEGUIMenuLoader : MonoBehaviour, IPEGUIMenuController
 		fadingScreen.FadeIn();
 	}
 
-	public void LoadNextSceen(string startMusic=null)
+	public void LoadNextScene(string startMusic=null)
 	{
 		if (nextSceneToLoad != null)
 		{

@@ -19,7 +19,7 @@ public class PEGUISplashFading : MonoBehaviour, IPEGUIMenuController
 
 	public void CallFadeOut()
 	{
-		fadingScreen.FadOut();
+		fadingScreen.FadeOut();
 
 	}
 
@@ -31,7 +31,7 @@ public class PEGUISplashFading : MonoBehaviour, IPEGUIMenuController
 	}
 
 	//after fade in is done, screen loads new scene
-	public void LoadNextSceen(string startMusic = null)
+	public void LoadNextScene(string startMusic = null)
 	{
 		StartCoroutine(WaitForFullInit());
 	}

@@ -8,7 +8,7 @@ public class PEGUIStartMenuLoader : PEGUIMenuLoader, IPEGUIMenuController
 	{
 		GC = PEGameController.GetInstance ();
 		GC.SetMenuLoader (this);
-		fadingScreen = GameObject.Find (PEValuesMapping.FADING_SCEEN).GetComponent<PEFadingScreenGUI> ();
+		fadingScreen = GameObject.Find (PEValuesMapping.FADING_SCREEN).GetComponent<PEFadingScreenGUI> ();
 		// load the content to be able to instantiate it when needed
 		UnityEngine.SceneManagement.SceneManager.LoadSceneAsync (PEValuesMapping.SCENENAME_STARTCONTENT, UnityEngine.SceneManagement.LoadSceneMode.Additive);
 	}

@@ -252,7 +252,7 @@ public class PEGUIStartMenuV2 : MonoBehaviour, IPEGUIMenu
         PEGUIMenuLevelButtonManager[] levelButtonsManagers = GetComponentsInChildren<PEGUIMenuLevelButtonManager>();
         foreach (PEGUIMenuLevelButtonManager levelButtonManager in levelButtonsManagers)
         {
-            levelButtonManager.ConfigureButtons(gameController.GetCurrentDiscoveresdChapter(), gameController.GetMostAdvancedPlatform());
+            levelButtonManager.ConfigureButtons(gameController.GetCurrentDiscoveredChapter(), gameController.GetMostAdvancedPlatform());
         }
 
         // Plants initialization
@@ -261,7 +261,7 @@ public class PEGUIStartMenuV2 : MonoBehaviour, IPEGUIMenu
         {
             if (!foregroundManager.transform.parent.gameObject.name.Equals("MainMenu"))
             {
-                foregroundManager.ConfigureButtons(gameController.GetCurrentDiscoveresdChapter());
+                foregroundManager.ConfigureButtons(gameController.GetCurrentDiscoveredChapter());
             }
         }
 
@@ -305,7 +305,7 @@ public class PEGUIStartMenuV2 : MonoBehaviour, IPEGUIMenu
         /// Player position on main Screen wathever where he/s is coming from.
         if (gameController.IsEndOfChapter())
         {
-            if (gameController.GetCurrentChapterNumber() + 1 == gameController.GetCurrentDiscoveresdChapter() && gameController.GetMostAdvancedPlatform() == 0)
+            if (gameController.GetCurrentChapterNumber() + 1 == gameController.GetCurrentDiscoveredChapter() && gameController.GetMostAdvancedPlatform() == 0)
             {
                 PositionAndConfigureScreens(gameController.GetCurrentChapterNumber() + 1, true);
                 listForeGroundManager[gameController.GetCurrentChapterNumber() + 1].LaunchPlantsGrowthAnimation();
@@ -369,7 +369,7 @@ public class PEGUIStartMenuV2 : MonoBehaviour, IPEGUIMenu
         }
 
         /// Demeters life number initialization
-        int demeterProgress = gameController.GetCurrentDiscoveresdChapter();
+        int demeterProgress = gameController.GetCurrentDiscoveredChapter();
         if (demeterProgress <= PEValuesMapping.MAX_CHAPTER_PERSEPHONE)
         {
             demeterAccessHalo.transform.Find(PEValuesMapping.GO_BUTTON_PROGRESS + (demeterProgress--)).gameObject.GetComponent<Animator>().enabled = true;
@@ -590,7 +590,7 @@ public class PEGUIStartMenuV2 : MonoBehaviour, IPEGUIMenu
         else
         {
             // Swipe forbidden either current Menu is current known menu or last Chapter is not unlocked.
-            if (currentChapterNumber == gameController.GetCurrentDiscoveresdChapter() || currentChapterNumber == PEValuesMapping.MAX_CHAPTER_PERSEPHONE)
+            if (currentChapterNumber == gameController.GetCurrentDiscoveredChapter() || currentChapterNumber == PEValuesMapping.MAX_CHAPTER_PERSEPHONE)
             {
                 if (currentChapterNumber == PEValuesMapping.MAX_CHAPTER_PERSEPHONE)
                 {
@@ -975,7 +975,7 @@ public class PEGUIStartMenuV2 : MonoBehaviour, IPEGUIMenu
         PEGUIMenuLevelButtonManager[] levelButtonsManagers = GetComponentsInChildren<PEGUIMenuLevelButtonManager>();
         foreach (PEGUIMenuLevelButtonManager levelButtonManager in levelButtonsManagers)
         {
-            levelButtonManager.ConfigureButtons(gameController.GetCurrentDiscoveresdChapter(), gameController.GetMostAdvancedPlatform());
+            levelButtonManager.ConfigureButtons(gameController.GetCurrentDiscoveredChapter(), gameController.GetMostAdvancedPlatform());
         }
 
         // Plants initialization
@@ -984,7 +984,7 @@ public class PEGUIStartMenuV2 : MonoBehaviour, IPEGUIMenu
         {
             if (!foregroundManager.transform.parent.gameObject.name.Equals("MainMenu"))
             {
-                foregroundManager.ConfigureButtons(gameController.GetCurrentDiscoveresdChapter());
+                foregroundManager.ConfigureButtons(gameController.GetCurrentDiscoveredChapter());
             }
         }
 
@@ -1033,7 +1033,7 @@ public class PEGUIStartMenuV2 : MonoBehaviour, IPEGUIMenu
         }
 
         // Demeters life number initialization.
-        int demeterProgress = gameController.GetCurrentDiscoveresdChapter();
+        int demeterProgress = gameController.GetCurrentDiscoveredChapter();
         if (demeterProgress <= PEValuesMapping.MAX_CHAPTER_PERSEPHONE)
         {
             demeterAccessHalo.transform.Find(PEValuesMapping.GO_BUTTON_PROGRESS + (demeterProgress--)).gameObject.GetComponent<Animator>().enabled = true;

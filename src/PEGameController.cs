@@ -488,7 +488,7 @@ public class PEGameController : MonoBehaviour
         lastMousePosition = pos;
     }
     
-    public Vector3 GetLastMousePostion()
+    public Vector3 GetLastMousePosition()
     {
         return lastMousePosition;
     }
@@ -815,7 +815,7 @@ public class PEGameController : MonoBehaviour
         return ES3.Load<string>(PEValuesMapping.SAVE_CURRENT_CHAPTER_NAME, PEValuesMapping.SAVE_FILE_NAME, PEGameData.chapterList[0]);
     }
 
-    public int GetCurrentDiscoveresdChapter()
+    public int GetCurrentDiscoveredChapter()
     {
         return ES3.Load<int>(PEValuesMapping.SAVE_CURRENT_DISCOVERED_CHAPTER, PEValuesMapping.SAVE_FILE_NAME, 1);
     }
@@ -857,7 +857,7 @@ public class PEGameController : MonoBehaviour
 
     public void CheckMostAdvancedPlatform(int platformNumber)
     {
-        if (GetCurrentDiscoveresdChapter() == GetCurrentChapterNumber() + 1 && GetMostAdvancedPlatform() < platformNumber)
+        if (GetCurrentDiscoveredChapter() == GetCurrentChapterNumber() + 1 && GetMostAdvancedPlatform() < platformNumber)
         {
             ES3.Save<int>(PEValuesMapping.SAVE_MOST_ADVANCE_PLATFORM, platformNumber, PEValuesMapping.SAVE_FILE_NAME);
         }

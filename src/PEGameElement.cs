@@ -304,7 +304,7 @@ public abstract class PEGameElement : MonoBehaviour
         }
     }
 
-    public void RuneWaitTimeAction(PERenderAction action)
+    public void RunWaitTimeAction(PERenderAction action)
     {
         if (action.GetActionType() == PERenderAction.actionType.WaitTime)
         {
@@ -423,7 +423,7 @@ public abstract class PEGameElement : MonoBehaviour
                 }
                 else if (command == "backFromSecretPlatform")
                 {
-                    PEGameController.GetInstance().GetCurrentLevelController().BackFomSecretPlatform();
+                    PEGameController.GetInstance().GetCurrentLevelController().BackFromSecretPlatform();
                     action.Done();
                 }
                 else if(command == "changeCorpsColors")
@@ -432,7 +432,7 @@ public abstract class PEGameElement : MonoBehaviour
                     action.Done();
                 }else if(command == "resetPlatform")
                 {
-                    PEGameController.GetInstance().GetCurrentLevelController().EnginResetPlatform();
+                    PEGameController.GetInstance().GetCurrentLevelController().EngineResetPlatform();
                     action.Done();
                 }
 
@@ -464,7 +464,7 @@ public abstract class PEGameElement : MonoBehaviour
         return new PERenderAction(PERenderAction.actionType.Move, "moveStandard-" + moveVector.ToString(), new string[] { "moveVector=" + moveVector.ToString(), "duration=" + duration.ToString(CultureInfo.InvariantCulture) }, order);
     }
 
-    public static PERenderAction GetShaveddMoveAction(Vector3 moveVector, Vector3 shavedDistance, float duration, int order)
+    public static PERenderAction GetShavedMoveAction(Vector3 moveVector, Vector3 shavedDistance, float duration, int order)
     {
         return new PERenderAction(PERenderAction.actionType.Move, "moveStandard-" + moveVector.ToString(), new string[] { "moveVector=" + moveVector.ToString(), "moveShaveDistance="+shavedDistance.ToString(),"duration=" + duration.ToString(CultureInfo.InvariantCulture) }, order);
     }
@@ -474,7 +474,7 @@ public abstract class PEGameElement : MonoBehaviour
         return new PERenderAction(PERenderAction.actionType.Move, "moveInstant-" + moveVector.ToString(), new string[] { "moveVector=" + moveVector.ToString() }, order);
     }
 
-    public static PERenderAction GetStandarddWaitForAction(string callingGOInstanceID, PERenderAction waitingOn, int order = 0)
+    public static PERenderAction GetStandardWaitForAction(string callingGOInstanceID, PERenderAction waitingOn, int order = 0)
     {
 
         string key = callingGOInstanceID + waitingOn.GetActionId() + order.ToString();

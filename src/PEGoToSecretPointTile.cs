@@ -45,7 +45,7 @@ public class PEGoToSecretPointTile : PEGameElement
         }     
         else if(action.GetActionType() == PERenderAction.actionType.WaitTime)
         {
-            RuneWaitTimeAction(action);
+            RunWaitTimeAction(action);
         }  
         else
         {

@@ -39,7 +39,7 @@ public class PEHadesPylon : PEGameElement
         }       
         else if (action.GetActionType () == PERenderAction.actionType.WaitTime)
         {
-            RuneWaitTimeAction (action);
+            RunWaitTimeAction (action);
         }   
         else if (action.GetActionType () == PERenderAction.actionType.Activation)
         {

@@ -45,7 +45,7 @@ public class PEHadesRespawnPointTile : PERespawnPointTile
         }       
         else if(action.GetActionType() == PERenderAction.actionType.WaitTime)
         {
-            RuneWaitTimeAction(action);
+            RunWaitTimeAction(action);
         }   
         else
         {

@@ -16,7 +16,7 @@ public partial class PELevelController : MonoBehaviour
         // Check bottom of everything that is not bolder
         foreach (PEElementInfo elem in this.GetElementInfoIsStatic(false))
         {
-            if (elem.gameObject.GetComponent<IsoTransform>().Position != elem.GetSimulatedlocation() && elem.gameObject.tag != PEValuesMapping.TAG_BOLDER_ENEMIES && elem.gameObject.tag != PEValuesMapping.TAG_OUT_OF_GAME)
+            if (elem.gameObject.GetComponent<IsoTransform>().Position != elem.GetSimulatedLocation() && elem.gameObject.tag != PEValuesMapping.TAG_BOLDER_ENEMIES && elem.gameObject.tag != PEValuesMapping.TAG_OUT_OF_GAME)
             {
                 PEElementInfo belowElem = GetBelowElement(elem, false, "", false);
                 if (belowElem != null && belowElem.gameObject.tag == PEValuesMapping.TAG_GROUND_BREAKING)
@@ -48,17 +48,17 @@ public partial class PELevelController : MonoBehaviour
             PEElementInfo above = GetAboveElement(activator, false, true, PEValuesMapping.TAG_FX_ARROW, false);
             if (above != null && above.tag == PEValuesMapping.TAG_CHARACTER && this.gameController.HadesMode)
             {
-                if (((PEActivatorTile)activator.GetElementActions()).IsSomthingInIt())
+                if (((PEActivatorTile)activator.GetElementActions()).IsSomethingInIt())
                 {
-                    ((PEActivatorTile)activator.GetElementActions()).SetSomthingInIt(false);
+                    ((PEActivatorTile)activator.GetElementActions()).SetSomethingInIt(false);
                     this.TriggerActivator(activator, false);
                 }
             }
             else if (above != null && above.tag != PEValuesMapping.TAG_BOLDER_ENEMIES)
             {
-                if (!((PEActivatorTile)activator.GetElementActions()).IsSomthingInIt())
+                if (!((PEActivatorTile)activator.GetElementActions()).IsSomethingInIt())
                 {
-                    ((PEActivatorTile)activator.GetElementActions()).SetSomthingInIt(true);
+                    ((PEActivatorTile)activator.GetElementActions()).SetSomethingInIt(true);
                     this.TriggerActivator(activator, true);
                     if (above.tag == PEValuesMapping.TAG_CHARACTER)
                     {
@@ -66,9 +66,9 @@ public partial class PELevelController : MonoBehaviour
                     }
                 }
             }
-            else if (((PEActivatorTile)activator.GetElementActions()).IsSomthingInIt())
+            else if (((PEActivatorTile)activator.GetElementActions()).IsSomethingInIt())
             {
-                ((PEActivatorTile)activator.GetElementActions()).SetSomthingInIt(false);
+                ((PEActivatorTile)activator.GetElementActions()).SetSomethingInIt(false);
                 this.TriggerActivator(activator, false);
             }
         }
@@ -117,13 +117,13 @@ public partial class PELevelController : MonoBehaviour
                         ((PEArtefactTile)neighbour.GetElementActions()).RemoveAllRenderAction();
                         ((PEArtefactTile)neighbour.GetElementActions()).AddRenderAction(PEArtefactTile.GetActivateAnimationAction(0));
 
-                        if (mainCharacter.GetCurrentArefact() != PEValuesMapping.ARTEFACT_STONE)
+                        if (mainCharacter.GetCurrentArtefact() != PEValuesMapping.ARTEFACT_STONE)
                         {
                             mainCharacter.AddRenderAction(PEMainCharacter.GetAnimationActionStoneGetTrigger(5));
                             mainCharacter.AddRenderAction(PEMainCharacter.GetAnimationActionStoneGetBoolean(4, true));
                             mainCharacter.AddRenderAction(PEMainCharacter.GetAnimationActionFireGetBoolean(4, false));
                             mainCharacter.AddRenderAction(PEMainCharacter.GetAnimationActionPuppetGetBoolean(4, false));
-                            mainCharacter.SetCurrentArefact(PEValuesMapping.ARTEFACT_STONE);
+                            mainCharacter.SetCurrentArtefact(PEValuesMapping.ARTEFACT_STONE);
                         }
                     }
                     else if (neighbour.gameObject.tag == PEValuesMapping.TAG_ARTEFACT_FIRE)
@@ -131,13 +131,13 @@ public partial class PELevelController : MonoBehaviour
                         ((PEArtefactTile)neighbour.GetElementActions()).RemoveAllRenderAction();
                         ((PEArtefactTile)neighbour.GetElementActions()).AddRenderAction(PEArtefactTile.GetActivateAnimationAction(0));
 
-                        if (mainCharacter.GetCurrentArefact() != PEValuesMapping.ARTEFACT_FIRE)
+                        if (mainCharacter.GetCurrentArtefact() != PEValuesMapping.ARTEFACT_FIRE)
                         {
                             mainCharacter.AddRenderAction(PEMainCharacter.GetAnimationActionFireGetTrigger(5));
                             mainCharacter.AddRenderAction(PEMainCharacter.GetAnimationActionStoneGetBoolean(4, false));
                             mainCharacter.AddRenderAction(PEMainCharacter.GetAnimationActionFireGetBoolean(4, true));
                             mainCharacter.AddRenderAction(PEMainCharacter.GetAnimationActionPuppetGetBoolean(4, false));
-                            mainCharacter.SetCurrentArefact(PEValuesMapping.ARTEFACT_FIRE);
+                            mainCharacter.SetCurrentArtefact(PEValuesMapping.ARTEFACT_FIRE);
                         }
 
                     }
@@ -146,13 +146,13 @@ public partial class PELevelController : MonoBehaviour
                         ((PEArtefactTile)neighbour.GetElementActions()).RemoveAllRenderAction();
                         ((PEArtefactTile)neighbour.GetElementActions()).AddRenderAction(PEArtefactTile.GetActivateAnimationAction(0));
 
-                        if (mainCharacter.GetCurrentArefact() != PEValuesMapping.ARTEFACT_PUPPET)
+                        if (mainCharacter.GetCurrentArtefact() != PEValuesMapping.ARTEFACT_PUPPET)
                         {
                             mainCharacter.AddRenderAction(PEMainCharacter.GetAnimationActionPuppetGetTrigger(5));
                             mainCharacter.AddRenderAction(PEMainCharacter.GetAnimationActionStoneGetBoolean(4, false));
                             mainCharacter.AddRenderAction(PEMainCharacter.GetAnimationActionFireGetBoolean(4, false));
                             mainCharacter.AddRenderAction(PEMainCharacter.GetAnimationActionPuppetGetBoolean(4, true));
-                            mainCharacter.SetCurrentArefact(PEValuesMapping.ARTEFACT_PUPPET);
+                            mainCharacter.SetCurrentArtefact(PEValuesMapping.ARTEFACT_PUPPET);
                         }
 
                     }
@@ -169,7 +169,7 @@ public partial class PELevelController : MonoBehaviour
         {
             if (this.characterWalkStart != null && !((PEActivatorTile)activator.GetElementActions()).IsAWaitingActionExistForOrder(0))
             {
-                ((PEActivatorTile)activator.GetElementActions()).AddRenderAction(PEGameElement.GetStandarddWaitForAction(activator.gameObject.GetInstanceID().ToString(), characterWalkStart, 0));
+                ((PEActivatorTile)activator.GetElementActions()).AddRenderAction(PEGameElement.GetStandardWaitForAction(activator.gameObject.GetInstanceID().ToString(), characterWalkStart, 0));
             }
             ((PEActivatorTile)activator.GetElementActions()).AddRenderAction(PEActivatorTile.GetWalkInAnimationAction(1));
         }
@@ -177,7 +177,7 @@ public partial class PELevelController : MonoBehaviour
         {
             if (this.characterWalkStart != null && !((PEActivatorTile)activator.GetElementActions()).IsAWaitingActionExistForOrder(0))
             {
-                ((PEActivatorTile)activator.GetElementActions()).AddRenderAction(PEGameElement.GetStandarddWaitForAction(activator.gameObject.GetInstanceID().ToString(), characterWalkStart, 0));
+                ((PEActivatorTile)activator.GetElementActions()).AddRenderAction(PEGameElement.GetStandardWaitForAction(activator.gameObject.GetInstanceID().ToString(), characterWalkStart, 0));
             }
             ((PEActivatorTile)activator.GetElementActions()).AddRenderAction(PEActivatorTile.GetWalkOutAnimationAction(1));
         }
@@ -240,14 +240,14 @@ public partial class PELevelController : MonoBehaviour
                             // Do this after
                             if (this.characterMove != null)
                             {
-                                ((PEMainCharacter)closeElement.GetElementActions()).AddRenderAction(PEGameElement.GetStandarddWaitForAction(closeElement.gameObject.GetInstanceID().ToString(), this.characterMove, characterMoveOrder + 2));
+                                ((PEMainCharacter)closeElement.GetElementActions()).AddRenderAction(PEGameElement.GetStandardWaitForAction(closeElement.gameObject.GetInstanceID().ToString(), this.characterMove, characterMoveOrder + 2));
                             }
 
                             ((PEMainCharacter)closeElement.GetElementActions()).AddRenderAction(PEMainCharacter.GetAnimationWalkStart(characterMoveOrder + 3));
                             ((PEMainCharacter)closeElement.GetElementActions()).AddRenderAction(PEMainCharacter.GetAnimationActionKillArrow(characterMoveOrder + 3));
-                            ((PEMainCharacter)closeElement.GetElementActions()).AddRenderAction(PEMainCharacter.GetActivationActioKillArrow());
+                            ((PEMainCharacter)closeElement.GetElementActions()).AddRenderAction(PEMainCharacter.GetActivationActionKillArrow());
 
-                            if (((PEMainCharacter)closeElement.GetElementActions()).GetCurrentArefact() != PEValuesMapping.ARTEFACT_NONE && ((PEMainCharacter)closeElement.GetElementActions()).GetCurrentArefact() != PEValuesMapping.ARTEFACT_STONE && ((PEMainCharacter)closeElement.GetElementActions()).GetCurrentArefact() == PEValuesMapping.ARTEFACT_FIRE)
+                            if (((PEMainCharacter)closeElement.GetElementActions()).GetCurrentArtefact() != PEValuesMapping.ARTEFACT_NONE && ((PEMainCharacter)closeElement.GetElementActions()).GetCurrentArtefact() != PEValuesMapping.ARTEFACT_STONE && ((PEMainCharacter)closeElement.GetElementActions()).GetCurrentArtefact() == PEValuesMapping.ARTEFACT_FIRE)
                             {
 
                                 currentPlayableCharacter.GetComponent<PEElementInfo>().MarkForDestruction(true);
@@ -329,7 +329,7 @@ public partial class PELevelController : MonoBehaviour
 
                     if (this.characterMove != null && !((PEBridgeTile)bridgeTile.GetElementActions()).IsAWaitingActionExistForOrder(0))
                     {
-                        ((PEBridgeTile)bridgeTile.GetElementActions()).AddRenderAction(PEGameElement.GetStandarddWaitForAction(bridgeTile.gameObject.GetInstanceID().ToString(), characterMove, 0));
+                        ((PEBridgeTile)bridgeTile.GetElementActions()).AddRenderAction(PEGameElement.GetStandardWaitForAction(bridgeTile.gameObject.GetInstanceID().ToString(), characterMove, 0));
                     }
 
                     ((PEBridgeTile)bridgeTile.GetElementActions()).AddRenderAction(PEBridgeTile.GetCloseAnimationAction(2));
@@ -345,7 +345,7 @@ public partial class PELevelController : MonoBehaviour
                         {
                             if (this.characterMove != null && !((PEBoxElement)above.GetElementActions()).IsAWaitingActionExistForOrder(0))
                             {
-                                ((PEBoxElement)above.GetElementActions()).AddRenderAction(PEGameElement.GetStandarddWaitForAction(above.gameObject.GetInstanceID().ToString(), this.characterMove, 0));
+                                ((PEBoxElement)above.GetElementActions()).AddRenderAction(PEGameElement.GetStandardWaitForAction(above.gameObject.GetInstanceID().ToString(), this.characterMove, 0));
                             }
                             ((PEBoxElement)above.GetElementActions()).AddRenderAction(PEGameElement.GetTimeWaitAction(castingTimeAmount, 2));
                             ((PEBoxElement)above.GetElementActions()).GetComponent<PEElementInfo>().GetElementActions().AddRenderAction(PEBoxElement.GetAnimationActionFall(3));
@@ -370,7 +370,7 @@ public partial class PELevelController : MonoBehaviour
                         {
                             if (this.characterMove != null && !((PEMainCharacter)above.GetElementActions()).IsAWaitingActionExistForOrder(0) && currentPlayableCharacter.GetComponent<PEElementInfo>() != above)
                             {
-                                ((PEMainCharacter)above.GetElementActions()).AddRenderAction(PEGameElement.GetStandarddWaitForAction(above.gameObject.GetInstanceID().ToString(), this.characterMove, 0));
+                                ((PEMainCharacter)above.GetElementActions()).AddRenderAction(PEGameElement.GetStandardWaitForAction(above.gameObject.GetInstanceID().ToString(), this.characterMove, 0));
                             }
                             if (((PEBridgeTile)bridgeTile.GetElementActions()).underVoid)
                             {
@@ -378,11 +378,11 @@ public partial class PELevelController : MonoBehaviour
                                 ((PEMainCharacter)above.GetElementActions()).AddRenderAction(PEMainCharacter.GetActivationActionKillFall());
                                 ((PEMainCharacter)above.GetElementActions()).AddRenderAction(PEGameElement.GetInstantMoveAction(PEDirections.Down, 1));
                                 above.SetSimulatedFloor(0);
-                                if (((PEMainCharacter)above.GetElementActions()).GetCurrentArefact() == PEValuesMapping.ARTEFACT_NONE)
+                                if (((PEMainCharacter)above.GetElementActions()).GetCurrentArtefact() == PEValuesMapping.ARTEFACT_NONE)
                                 {
                                     mustRemoveFromLine = true;
                                 }
-                                else  if (((PEMainCharacter)above.GetElementActions()).GetCurrentArefact() == PEValuesMapping.ARTEFACT_STONE)
+                                else  if (((PEMainCharacter)above.GetElementActions()).GetCurrentArtefact() == PEValuesMapping.ARTEFACT_STONE)
                                 {
                                     mustRemoveFromLine = true;
                                 }
@@ -393,11 +393,11 @@ public partial class PELevelController : MonoBehaviour
                                 ((PEMainCharacter)above.GetElementActions()).AddRenderAction(PEMainCharacter.GetActivationActionKillStillWater());
                                 ((PEMainCharacter)above.GetElementActions()).AddRenderAction(PEGameElement.GetInstantMoveAction(PEDirections.Down, 1));
                                 above.SetSimulatedFloor(0);
-                                if (((PEMainCharacter)above.GetElementActions()).GetCurrentArefact() == PEValuesMapping.ARTEFACT_NONE)
+                                if (((PEMainCharacter)above.GetElementActions()).GetCurrentArtefact() == PEValuesMapping.ARTEFACT_NONE)
                                 {
                                     mustRemoveFromLine = true;
                                 }
-                                else if (((PEMainCharacter)above.GetElementActions()).GetCurrentArefact() == PEValuesMapping.ARTEFACT_STONE)
+                                else if (((PEMainCharacter)above.GetElementActions()).GetCurrentArtefact() == PEValuesMapping.ARTEFACT_STONE)
                                 {
                                 }
                             }
@@ -406,11 +406,11 @@ public partial class PELevelController : MonoBehaviour
                                 ((PEMainCharacter)above.GetElementActions()).AddRenderAction(PEMainCharacter.GetAnimationActionKillDrowning(1));
                                 ((PEMainCharacter)above.GetElementActions()).AddRenderAction(PEMainCharacter.GetActivationActionKillStillWater());
                                 above.SetSimulatedFloor(0);
-                                if (((PEMainCharacter)above.GetElementActions()).GetCurrentArefact() == PEValuesMapping.ARTEFACT_NONE)
+                                if (((PEMainCharacter)above.GetElementActions()).GetCurrentArtefact() == PEValuesMapping.ARTEFACT_NONE)
                                 {
                                     mustRemoveFromLine = true;
                                 }
-                                else  if (((PEMainCharacter)above.GetElementActions()).GetCurrentArefact() == PEValuesMapping.ARTEFACT_STONE)
+                                else  if (((PEMainCharacter)above.GetElementActions()).GetCurrentArtefact() == PEValuesMapping.ARTEFACT_STONE)
                                 {
                                 }
                                 ((PEBridgeTile)bridgeTile.GetElementActions()).AddRenderAction(PELavaTile.GetAnimationSmokeFire(1));
@@ -424,7 +424,7 @@ public partial class PELevelController : MonoBehaviour
                         {
                             if (this.characterMove != null && !((PEOilBarrelElement)above.GetElementActions()).IsAWaitingActionExistForOrder(0))
                             {
-                                ((PEOilBarrelElement)above.GetElementActions()).AddRenderAction(PEGameElement.GetStandarddWaitForAction(above.gameObject.GetInstanceID().ToString(), this.characterMove, 0));
+                                ((PEOilBarrelElement)above.GetElementActions()).AddRenderAction(PEGameElement.GetStandardWaitForAction(above.gameObject.GetInstanceID().ToString(), this.characterMove, 0));
                             }
                             ((PEOilBarrelElement)above.GetElementActions()).AddRenderAction(PEGameElement.GetTimeWaitAction(castingTimeAmount, 1));
                             ((PEOilBarrelElement)above.GetElementActions()).GetComponent<PEElementInfo>().GetElementActions().AddRenderAction(PEOilBarrelElement.GetAnimationActionFall(2));
@@ -438,7 +438,7 @@ public partial class PELevelController : MonoBehaviour
                         {
                             if (this.characterMove != null && !((PEFireCircuitGroundTile)above.GetElementActions()).IsAWaitingActionExistForOrder(0))
                             {
-                                ((PEFireCircuitGroundTile)above.GetElementActions()).AddRenderAction(PEGameElement.GetStandarddWaitForAction(above.gameObject.GetInstanceID().ToString(), this.characterMove, 0));
+                                ((PEFireCircuitGroundTile)above.GetElementActions()).AddRenderAction(PEGameElement.GetStandardWaitForAction(above.gameObject.GetInstanceID().ToString(), this.characterMove, 0));
                             }
                             ((PEFireCircuitGroundTile)above.GetElementActions()).AddRenderAction(PEGameElement.GetTimeWaitAction(castingTimeAmount, 1));
                             ((PEFireCircuitGroundTile)above.GetElementActions()).GetComponent<PEElementInfo>().GetElementActions().AddRenderAction(PEFireCircuitGroundTile.GetAnimationActionFall(2));
@@ -459,7 +459,7 @@ public partial class PELevelController : MonoBehaviour
 
                     if (this.characterMove != null && !((PEBridgeTile)bridgeTile.GetElementActions()).IsAWaitingActionExistForOrder(0))
                     {
-                        ((PEBridgeTile)bridgeTile.GetElementActions()).AddRenderAction(PEGameElement.GetStandarddWaitForAction(bridgeTile.gameObject.GetInstanceID().ToString() + bridgeTile.gameObject.name, this.characterMove, 0));
+                        ((PEBridgeTile)bridgeTile.GetElementActions()).AddRenderAction(PEGameElement.GetStandardWaitForAction(bridgeTile.gameObject.GetInstanceID().ToString() + bridgeTile.gameObject.name, this.characterMove, 0));
                     }
                     ((PEBridgeTile)bridgeTile.GetElementActions()).AddRenderAction(PEBridgeTile.GetOpenAnimationAction(3));
                     
@@ -487,7 +487,7 @@ public partial class PELevelController : MonoBehaviour
         if (simulated)
         {
             allFloors = GetElementInfoFloor(target.GetSimulatedFloor());
-            basicCoord = target.GetSimulatedlocation();
+            basicCoord = target.GetSimulatedLocation();
         }
         else
         {
@@ -526,7 +526,7 @@ public partial class PELevelController : MonoBehaviour
         {
             if (elem.IsMarkedForDestruction())
             {
-                if (elem.IsToBeDestrucOnNextCleanup())
+                if (elem.IsToBeDestroyedOnNextCleanup())
                 {
                     elem.MarkForDestruction(false);
                 }

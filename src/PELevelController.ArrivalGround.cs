@@ -20,7 +20,7 @@ public partial class PELevelController : MonoBehaviour
 
         if (belowElement != null
              && belowElement.tag == PEValuesMapping.TAG_BOX_TILE
-            && belowElement.GetSimulatedlocation() != character.GetComponent<PEElementInfo>().GetSimulatedlocation())
+            && belowElement.GetSimulatedLocation() != character.GetComponent<PEElementInfo>().GetSimulatedLocation())
         {
             belowElement = GetBelowElement(character.GetComponent<PEElementInfo>(), true, PEValuesMapping.TAG_BOX_TILE);
         }
@@ -49,12 +49,12 @@ public partial class PELevelController : MonoBehaviour
                         
                         pemc.AddRenderAction(PEMainCharacter.GetAnimationWalkStart(characterMoveOrder + 3));
                         pemc.AddRenderAction(PEMainCharacter.GetAnimationActionKillArrow(characterMoveOrder + 3));
-                        pemc.AddRenderAction(PEMainCharacter.GetActivationActioKillArrow());
+                        pemc.AddRenderAction(PEMainCharacter.GetActivationActionKillArrow());
                         pemc.AddRenderAction(PEMainCharacter.GetAnimationCorpsVanish(characterMoveOrder + 4));
 
 
                         //conditional FX to change arette
-                        if (pemc.GetCurrentArefact() != PEValuesMapping.ARTEFACT_NONE && pemc.GetCurrentArefact() != PEValuesMapping.ARTEFACT_STONE && pemc.GetCurrentArefact() == PEValuesMapping.ARTEFACT_FIRE)
+                        if (pemc.GetCurrentArtefact() != PEValuesMapping.ARTEFACT_NONE && pemc.GetCurrentArtefact() != PEValuesMapping.ARTEFACT_STONE && pemc.GetCurrentArtefact() == PEValuesMapping.ARTEFACT_FIRE)
                         {
                             character.GetComponent<PEElementInfo>().MarkForDestruction(true);
                             RemoveCorpsFromLine(character.GetComponent<PEElementInfo>());
@@ -93,7 +93,7 @@ public partial class PELevelController : MonoBehaviour
                 }
 
                 pemc.AddRenderAction(PEMainCharacter.GetAnimationActionDemeterKillSecretRoot(characterMoveOrder + 3));
-                pemc.AddRenderAction(PEMainCharacter.GetActivationActioDemeterKillSecretRoot());
+                pemc.AddRenderAction(PEMainCharacter.GetActivationActionDemeterKillSecretRoot());
 
                 Animator anim = pemc.characterAnimator;
                 AnimationClip plantClip = PEGameElement.GetAnimationClipNamed("D_PlantSeed", anim);
@@ -131,7 +131,7 @@ public partial class PELevelController : MonoBehaviour
 
                     if (makeMove)  //On fait bien rage 6 attention ici.
                     {
-                        currentCharacterMove = PEGameElement.GetShaveddMoveAction(characterMoveDirection, halfMoveTimes * (10 - movesDone), gameController.GetUnifiedSpeed(), characterMoveOrder);
+                        currentCharacterMove = PEGameElement.GetShavedMoveAction(characterMoveDirection, halfMoveTimes * (10 - movesDone), gameController.GetUnifiedSpeed(), characterMoveOrder);
                         pemc.AddRenderAction(currentCharacterMove);
                     }
 
@@ -152,7 +152,7 @@ public partial class PELevelController : MonoBehaviour
 
                     if (currentCharacterMove != null && makeMove)
                     {
-                        ((PESpikeHoleTile)belowElement.GetElementActions()).AddRenderAction(PEGameElement.GetStandarddWaitForAction(belowElement.gameObject.GetInstanceID().ToString(), currentCharacterMove, 2));
+                        ((PESpikeHoleTile)belowElement.GetElementActions()).AddRenderAction(PEGameElement.GetStandardWaitForAction(belowElement.gameObject.GetInstanceID().ToString(), currentCharacterMove, 2));
                     }
 
 
@@ -162,13 +162,13 @@ public partial class PELevelController : MonoBehaviour
                     ((PESpikeHoleTile)belowElement.GetElementActions()).AddRenderAction(PESpikeHoleTile.GetTrapTriggerActivation(false));
 
 
-                    if (pemc.GetCurrentArefact() == PEValuesMapping.ARTEFACT_NONE)     //Artifact
+                    if (pemc.GetCurrentArtefact() == PEValuesMapping.ARTEFACT_NONE)     //Artifact
                     {
 
                         if (character == currentPlayableCharacter)
                             KillCurrentCharacter();
                     }
-                    else if (pemc.GetCurrentArefact() == PEValuesMapping.ARTEFACT_STONE)     //Artifact
+                    else if (pemc.GetCurrentArtefact() == PEValuesMapping.ARTEFACT_STONE)     //Artifact
                     {
 
                         if (character == currentPlayableCharacter)
@@ -177,13 +177,13 @@ public partial class PELevelController : MonoBehaviour
                         character.GetComponent<PEElementInfo>().MarkForDestruction(true);
                         RemoveCorpsFromLine(character.GetComponent<PEElementInfo>());
 
-                        ((PESpikeHoleTile)belowElement.GetElementActions()).AddRenderAction(PEGameElement.GetStandarddWaitForAction(belowElement.gameObject.GetInstanceID().ToString(), triggerAnimation, 3));
+                        ((PESpikeHoleTile)belowElement.GetElementActions()).AddRenderAction(PEGameElement.GetStandardWaitForAction(belowElement.gameObject.GetInstanceID().ToString(), triggerAnimation, 3));
                         ((PESpikeHoleTile)belowElement.GetElementActions()).AddRenderAction(PESpikeHoleTile.GetTrapTriggerAnimation(4, false));
                         ((PESpikeHoleTile)belowElement.GetElementActions()).AddRenderAction(PESpikeHoleTile.GetTrapTriggerActivation(true, 4));
 
 
                     }
-                    else if (pemc.GetCurrentArefact() == PEValuesMapping.ARTEFACT_FIRE)     //Artifact
+                    else if (pemc.GetCurrentArtefact() == PEValuesMapping.ARTEFACT_FIRE)     //Artifact
                     {
                         if (character == currentPlayableCharacter)
                             KillCurrentCharacter();
@@ -191,12 +191,12 @@ public partial class PELevelController : MonoBehaviour
                         RemoveCorpsFromLine(character.GetComponent<PEElementInfo>());
                         pemc.AddRenderAction(PEMainCharacter.GetAnimationActionStartFire(characterMoveOrder + 3));
                         pemc.AddRenderAction(PEMainCharacter.GetAnimationActionEndFire(characterMoveOrder + 4));
-                        ((PESpikeHoleTile)belowElement.GetElementActions()).AddRenderAction(PEGameElement.GetStandarddWaitForAction(belowElement.gameObject.GetInstanceID().ToString(), triggerAnimation, 3));
+                        ((PESpikeHoleTile)belowElement.GetElementActions()).AddRenderAction(PEGameElement.GetStandardWaitForAction(belowElement.gameObject.GetInstanceID().ToString(), triggerAnimation, 3));
                         ((PESpikeHoleTile)belowElement.GetElementActions()).AddRenderAction(PESpikeHoleTile.GetTrapTriggerAnimation(4, false));
                         ((PESpikeHoleTile)belowElement.GetElementActions()).AddRenderAction(PESpikeHoleTile.GetTrapTriggerActivation(true, 4));
 
                     }
-                    else if (pemc.GetCurrentArefact() == PEValuesMapping.ARTEFACT_PUPPET)     //Artifact
+                    else if (pemc.GetCurrentArtefact() == PEValuesMapping.ARTEFACT_PUPPET)     //Artifact
                     {
 
                         if (character == currentPlayableCharacter)
@@ -224,7 +224,7 @@ public partial class PELevelController : MonoBehaviour
 
                     if (makeMove)
                     {
-                        currentCharacterMove = PEGameElement.GetShaveddMoveAction(characterMoveDirection, halfMoveTimes * (10 - movesDone), gameController.GetUnifiedSpeed(), characterMoveOrder);
+                        currentCharacterMove = PEGameElement.GetShavedMoveAction(characterMoveDirection, halfMoveTimes * (10 - movesDone), gameController.GetUnifiedSpeed(), characterMoveOrder);
                         pemc.AddRenderAction(currentCharacterMove);
 
                         pemc.AddRenderAction(PEGameElement.GetInstantMoveAction(PEDirections.Down + halfMoveTimes * (10 - movesDone), characterMoveOrder + 1));
@@ -240,21 +240,21 @@ public partial class PELevelController : MonoBehaviour
 
                     character.GetComponent<PEElementInfo>().SetSimulatedFloor(0);
 
-                    if (pemc.GetCurrentArefact() == PEValuesMapping.ARTEFACT_NONE)     //Artifact
+                    if (pemc.GetCurrentArtefact() == PEValuesMapping.ARTEFACT_NONE)     //Artifact
                     {
                         RemoveCorpsFromLine(character.GetComponent<PEElementInfo>());
                     }
-                    else if (pemc.GetCurrentArefact() == PEValuesMapping.ARTEFACT_STONE)     //Artifact
+                    else if (pemc.GetCurrentArtefact() == PEValuesMapping.ARTEFACT_STONE)     //Artifact
                     {
                         character.GetComponent<PEElementInfo>().canWalkOn = true;
                         belowElement.isDeadlyToWalkOn = false;
 
                     }
-                    else if (pemc.GetCurrentArefact() == PEValuesMapping.ARTEFACT_FIRE)     //Artifact
+                    else if (pemc.GetCurrentArtefact() == PEValuesMapping.ARTEFACT_FIRE)     //Artifact
                     {
                         RemoveCorpsFromLine(character.GetComponent<PEElementInfo>());
                     }
-                    else if (pemc.GetCurrentArefact() == PEValuesMapping.ARTEFACT_PUPPET)     //Artifact
+                    else if (pemc.GetCurrentArtefact() == PEValuesMapping.ARTEFACT_PUPPET)     //Artifact
                     {
                         RemoveCorpsFromLine(character.GetComponent<PEElementInfo>());
                     }
@@ -262,7 +262,7 @@ public partial class PELevelController : MonoBehaviour
 
                     if (belowElement.gameObject.tag == PEValuesMapping.TAG_LAVA)
                     {
-                        ((PELavaTile)belowElement.GetElementActions()).AddRenderAction(PEGameElement.GetStandarddWaitForAction(belowElement.gameObject.GetInstanceID().ToString(), currentCharacterMove, 0));
+                        ((PELavaTile)belowElement.GetElementActions()).AddRenderAction(PEGameElement.GetStandardWaitForAction(belowElement.gameObject.GetInstanceID().ToString(), currentCharacterMove, 0));
                         ((PELavaTile)belowElement.GetElementActions()).AddRenderAction(PELavaTile.GetAnimationSmokeFire(1));
 
                     }
@@ -280,7 +280,7 @@ public partial class PELevelController : MonoBehaviour
 
                     int movesDone = 6;
 
-                    currentCharacterMove = PEGameElement.GetShaveddMoveAction(characterMoveDirection, halfMoveTimes * (10 - movesDone), gameController.GetUnifiedSpeed(), characterMoveOrder);
+                    currentCharacterMove = PEGameElement.GetShavedMoveAction(characterMoveDirection, halfMoveTimes * (10 - movesDone), gameController.GetUnifiedSpeed(), characterMoveOrder);
                     pemc.AddRenderAction(currentCharacterMove);
 
                     pemc.AddRenderAction(PEMainCharacter.GetAnimationActionKillFall(characterMoveOrder + 1));
@@ -307,7 +307,7 @@ public partial class PELevelController : MonoBehaviour
 
                         int movesDone = 6;
 
-                        currentCharacterMove = PEGameElement.GetShaveddMoveAction(characterMoveDirection, halfMoveTimes * (10 - movesDone), gameController.GetUnifiedSpeed(), characterMoveOrder);
+                        currentCharacterMove = PEGameElement.GetShavedMoveAction(characterMoveDirection, halfMoveTimes * (10 - movesDone), gameController.GetUnifiedSpeed(), characterMoveOrder);
                         pemc.AddRenderAction(currentCharacterMove);
 
 
@@ -332,7 +332,7 @@ public partial class PELevelController : MonoBehaviour
 
                         if (makeMove)
                         {
-                            currentCharacterMove = PEGameElement.GetShaveddMoveAction(characterMoveDirection, halfMoveTimes * (10 - movesDone), gameController.GetUnifiedSpeed(), characterMoveOrder);
+                            currentCharacterMove = PEGameElement.GetShavedMoveAction(characterMoveDirection, halfMoveTimes * (10 - movesDone), gameController.GetUnifiedSpeed(), characterMoveOrder);
                             pemc.AddRenderAction(currentCharacterMove);
                         }
 
@@ -344,21 +344,21 @@ public partial class PELevelController : MonoBehaviour
 
                         character.GetComponent<PEElementInfo>().SetSimulatedFloor(0);
 
-                        if (pemc.GetCurrentArefact() == PEValuesMapping.ARTEFACT_NONE)     //Artifact
+                        if (pemc.GetCurrentArtefact() == PEValuesMapping.ARTEFACT_NONE)     //Artifact
                         {
                             RemoveCorpsFromLine(character.GetComponent<PEElementInfo>());
                         }
-                        else if (pemc.GetCurrentArefact() == PEValuesMapping.ARTEFACT_STONE)     //Artifact
+                        else if (pemc.GetCurrentArtefact() == PEValuesMapping.ARTEFACT_STONE)     //Artifact
                         {
                             character.GetComponent<PEElementInfo>().canWalkOn = true;
                             belowElement.isDeadlyToWalkOn = false;
 
                         }
-                        else if (pemc.GetCurrentArefact() == PEValuesMapping.ARTEFACT_FIRE)     //Artifact
+                        else if (pemc.GetCurrentArtefact() == PEValuesMapping.ARTEFACT_FIRE)     //Artifact
                         {
                             RemoveCorpsFromLine(character.GetComponent<PEElementInfo>());
                         }
-                        else if (pemc.GetCurrentArefact() == PEValuesMapping.ARTEFACT_PUPPET)     //Artifact
+                        else if (pemc.GetCurrentArtefact() == PEValuesMapping.ARTEFACT_PUPPET)     //Artifact
                         {
                             RemoveCorpsFromLine(character.GetComponent<PEElementInfo>());
                         }
@@ -376,7 +376,7 @@ public partial class PELevelController : MonoBehaviour
 
                         if (makeMove)
                         {
-                            currentCharacterMove = PEGameElement.GetShaveddMoveAction(characterMoveDirection, halfMoveTimes * (10 - movesDone), gameController.GetUnifiedSpeed(), characterMoveOrder);
+                            currentCharacterMove = PEGameElement.GetShavedMoveAction(characterMoveDirection, halfMoveTimes * (10 - movesDone), gameController.GetUnifiedSpeed(), characterMoveOrder);
                             pemc.AddRenderAction(currentCharacterMove);
                         }
 
@@ -388,26 +388,26 @@ public partial class PELevelController : MonoBehaviour
 
                         character.GetComponent<PEElementInfo>().SetSimulatedFloor(0);
 
-                        if (pemc.GetCurrentArefact() == PEValuesMapping.ARTEFACT_NONE)     //Artifact
+                        if (pemc.GetCurrentArtefact() == PEValuesMapping.ARTEFACT_NONE)     //Artifact
                         {
                             RemoveCorpsFromLine(character.GetComponent<PEElementInfo>());
                         }
-                        else if (pemc.GetCurrentArefact() == PEValuesMapping.ARTEFACT_STONE)     //Artifact
+                        else if (pemc.GetCurrentArtefact() == PEValuesMapping.ARTEFACT_STONE)     //Artifact
                         {
                             character.GetComponent<PEElementInfo>().canWalkOn = true;
                             belowElement.isDeadlyToWalkOn = false;
 
                         }
-                        else if (pemc.GetCurrentArefact() == PEValuesMapping.ARTEFACT_FIRE)     //Artifact
+                        else if (pemc.GetCurrentArtefact() == PEValuesMapping.ARTEFACT_FIRE)     //Artifact
                         {
                             RemoveCorpsFromLine(character.GetComponent<PEElementInfo>());
                         }
-                        else if (pemc.GetCurrentArefact() == PEValuesMapping.ARTEFACT_PUPPET)     //Artifact
+                        else if (pemc.GetCurrentArtefact() == PEValuesMapping.ARTEFACT_PUPPET)     //Artifact
                         {
                             RemoveCorpsFromLine(character.GetComponent<PEElementInfo>());
                         }
 
-                        ((PEBridgeTile)belowElement.GetElementActions()).AddRenderAction(PEGameElement.GetStandarddWaitForAction(belowElement.gameObject.GetInstanceID().ToString(), currentCharacterMove, 0));
+                        ((PEBridgeTile)belowElement.GetElementActions()).AddRenderAction(PEGameElement.GetStandardWaitForAction(belowElement.gameObject.GetInstanceID().ToString(), currentCharacterMove, 0));
                         ((PEBridgeTile)belowElement.GetElementActions()).AddRenderAction(PELavaTile.GetAnimationSmokeFire(1));
 
                         if (character == currentPlayableCharacter)
@@ -425,31 +425,31 @@ public partial class PELevelController : MonoBehaviour
                         currentCharacterMove = PEGameElement.GetStandardMoveAction(characterMoveDirection, gameController.GetUnifiedSpeed(), characterMoveOrder);
                         pemc.AddRenderAction(currentCharacterMove);
                     }
-                    if (pemc.GetCurrentArefact() == PEValuesMapping.ARTEFACT_NONE)     //Artifact
+                    if (pemc.GetCurrentArtefact() == PEValuesMapping.ARTEFACT_NONE)     //Artifact
                     {
                         pemc.AddRenderAction(PEMainCharacter.GetAnimationActionKillArrow(characterMoveOrder + 3));
-                        pemc.AddRenderAction(PEMainCharacter.GetActivationActioKillArrow());
+                        pemc.AddRenderAction(PEMainCharacter.GetActivationActionKillArrow());
                     }
-                    else if (pemc.GetCurrentArefact() == PEValuesMapping.ARTEFACT_STONE)     //Artifact
+                    else if (pemc.GetCurrentArtefact() == PEValuesMapping.ARTEFACT_STONE)     //Artifact
                     {
                         pemc.AddRenderAction(PEMainCharacter.GetAnimationActionKillArrow(characterMoveOrder + 3));
-                        pemc.AddRenderAction(PEMainCharacter.GetActivationActioKillArrow());
+                        pemc.AddRenderAction(PEMainCharacter.GetActivationActionKillArrow());
                     }
-                    else if (pemc.GetCurrentArefact() == PEValuesMapping.ARTEFACT_FIRE)     //Artifact
+                    else if (pemc.GetCurrentArtefact() == PEValuesMapping.ARTEFACT_FIRE)     //Artifact
                     {
                         character.GetComponent<PEElementInfo>().MarkForDestruction(true);
                         RemoveCorpsFromLine(character.GetComponent<PEElementInfo>());
                         pemc.AddRenderAction(PEMainCharacter.GetAnimationActionStartFire(characterMoveOrder + 3));
                         pemc.AddRenderAction(PEMainCharacter.GetAnimationActionKillArrow(characterMoveOrder + 3));
-                        pemc.AddRenderAction(PEMainCharacter.GetActivationActioKillArrow());
+                        pemc.AddRenderAction(PEMainCharacter.GetActivationActionKillArrow());
                         pemc.AddRenderAction(PEMainCharacter.GetAnimationActionEndFire(characterMoveOrder + 4));
                     }
-                    else if (pemc.GetCurrentArefact() == PEValuesMapping.ARTEFACT_PUPPET)     //Artifact
+                    else if (pemc.GetCurrentArtefact() == PEValuesMapping.ARTEFACT_PUPPET)     //Artifact
                     {
                         if (!pemc.IsACorps())
                         {
                             pemc.AddRenderAction(PEMainCharacter.GetAnimationActionKillArrow(characterMoveOrder + 3));
-                            pemc.AddRenderAction(PEMainCharacter.GetActivationActioKillArrow());
+                            pemc.AddRenderAction(PEMainCharacter.GetActivationActionKillArrow());
 
                         }
                     }
@@ -488,12 +488,12 @@ public partial class PELevelController : MonoBehaviour
                         currentCharacterMove = PEGameElement.GetStandardMoveAction(characterMoveDirection, gameController.GetUnifiedSpeed(), characterMoveOrder);
                         pemc.AddRenderAction(currentCharacterMove);
                     }
-                    if (pemc.GetCurrentArefact() == PEValuesMapping.ARTEFACT_NONE)     //Artifact
+                    if (pemc.GetCurrentArtefact() == PEValuesMapping.ARTEFACT_NONE)     //Artifact
                     {
                         pemc.AddRenderAction(PEMainCharacter.GetAnimationActionKillArrow(characterMoveOrder + 3));
-                        pemc.AddRenderAction(PEMainCharacter.GetActivationActioKillArrow());
+                        pemc.AddRenderAction(PEMainCharacter.GetActivationActionKillArrow());
                     }
-                    else if (pemc.GetCurrentArefact() == PEValuesMapping.ARTEFACT_FIRE)     //Artifact
+                    else if (pemc.GetCurrentArtefact() == PEValuesMapping.ARTEFACT_FIRE)     //Artifact
                     {
                         character.GetComponent<PEElementInfo>().MarkForDestruction(true);
                         RemoveCorpsFromLine(character.GetComponent<PEElementInfo>());
@@ -518,7 +518,7 @@ public partial class PELevelController : MonoBehaviour
                         //Now discover others chapters, without checking because there is ending rainbow quote
 
 
-                        if (gameController.GetCurrentDiscoveresdChapter() == PEValuesMapping.MAX_CHAPTER_PERSEPHONE)
+                        if (gameController.GetCurrentDiscoveredChapter() == PEValuesMapping.MAX_CHAPTER_PERSEPHONE)
                         {
                             gameController.SetDiscoveredChapter(PEValuesMapping.MAX_CHAPTER_PERSEPHONE + 1);
                             gameController.SetMostAdvancedPlatform(0);
@@ -537,7 +537,7 @@ public partial class PELevelController : MonoBehaviour
 
                     }
 
-                    if (pemc.GetCurrentArefact() != PEValuesMapping.ARTEFACT_FIRE && character == currentPlayableCharacter)
+                    if (pemc.GetCurrentArtefact() != PEValuesMapping.ARTEFACT_FIRE && character == currentPlayableCharacter)
                     {
                         KillCurrentCharacter();
                         returnValue = false;
@@ -578,7 +578,7 @@ public partial class PELevelController : MonoBehaviour
 
                     gameController.SetPlayerMoveInputActive(false);
 
-                    ((PEEndPointTile)belowElement.GetElementActions()).AddRenderAction(PEGameElement.GetStandarddWaitForAction(belowElement.gameObject.GetInstanceID().ToString(), currentCharacterMove, 1));
+                    ((PEEndPointTile)belowElement.GetElementActions()).AddRenderAction(PEGameElement.GetStandardWaitForAction(belowElement.gameObject.GetInstanceID().ToString(), currentCharacterMove, 1));
                     ((PEEndPointTile)belowElement.GetElementActions()).AddRenderAction(PEEndPointTile.GetEnableAnimationAction(2));
 
 
@@ -611,7 +611,7 @@ public partial class PELevelController : MonoBehaviour
 
                     if (((PEGoToSecretPointTile)belowElement.GetElementActions()).FXEffect == true)
                     {
-                        ((PEGoToSecretPointTile)belowElement.GetElementActions()).AddRenderAction(PEGameElement.GetStandarddWaitForAction(belowElement.gameObject.GetInstanceID().ToString(), currentCharacterMove, 2));
+                        ((PEGoToSecretPointTile)belowElement.GetElementActions()).AddRenderAction(PEGameElement.GetStandardWaitForAction(belowElement.gameObject.GetInstanceID().ToString(), currentCharacterMove, 2));
                         ((PEGoToSecretPointTile)belowElement.GetElementActions()).AddRenderAction(PEGoToSecretPointTile.GetEnableAnimationAction(1));
                     }
 
@@ -657,7 +657,7 @@ public partial class PELevelController : MonoBehaviour
 
                     gameController.SetPlayerMoveInputActive(false);
 
-                    ((PEComeBackFromSecretPointTile)belowElement.GetElementActions()).AddRenderAction(PEGameElement.GetStandarddWaitForAction(belowElement.gameObject.GetInstanceID().ToString(), currentCharacterMove, 2));
+                    ((PEComeBackFromSecretPointTile)belowElement.GetElementActions()).AddRenderAction(PEGameElement.GetStandardWaitForAction(belowElement.gameObject.GetInstanceID().ToString(), currentCharacterMove, 2));
                     ((PEComeBackFromSecretPointTile)belowElement.GetElementActions()).AddRenderAction(PEComeBackFromSecretPointTile.GetEnableAnimationAction(1));
 
                     pemc.AddRenderAction(PEMainCharacter.GetAnimationTeleportOut(characterMoveOrder + 4));
@@ -695,7 +695,7 @@ public partial class PELevelController : MonoBehaviour
 
                         if (makeMove)
                         {
-                            currentCharacterMove = PEGameElement.GetShaveddMoveAction(characterMoveDirection, halfMoveTimes * (10 - movesDone), gameController.GetUnifiedSpeed(), characterMoveOrder);
+                            currentCharacterMove = PEGameElement.GetShavedMoveAction(characterMoveDirection, halfMoveTimes * (10 - movesDone), gameController.GetUnifiedSpeed(), characterMoveOrder);
                             pemc.AddRenderAction(currentCharacterMove);
                             pemc.AddRenderAction(PEGameElement.GetInstantMoveAction(PEDirections.Down + halfMoveTimes * (10 - movesDone), characterMoveOrder + 1));
                         }
@@ -710,21 +710,21 @@ public partial class PELevelController : MonoBehaviour
 
                         character.GetComponent<PEElementInfo>().SetSimulatedFloor(0);
 
-                        if (pemc.GetCurrentArefact() == PEValuesMapping.ARTEFACT_NONE)     //Artifact
+                        if (pemc.GetCurrentArtefact() == PEValuesMapping.ARTEFACT_NONE)     //Artifact
                         {
                             RemoveCorpsFromLine(character.GetComponent<PEElementInfo>());
                         }
-                        else if (pemc.GetCurrentArefact() == PEValuesMapping.ARTEFACT_STONE)     //Artifact
+                        else if (pemc.GetCurrentArtefact() == PEValuesMapping.ARTEFACT_STONE)     //Artifact
                         {
                             character.GetComponent<PEElementInfo>().canWalkOn = true;
                             belowElement.isDeadlyToWalkOn = false;
                             belowElement.gameObject.GetComponent<PEDoubleGroundBreakTile>().DoNotChangeWalkOn();
                         }
-                        else if (pemc.GetCurrentArefact() == PEValuesMapping.ARTEFACT_FIRE)     //Artifact
+                        else if (pemc.GetCurrentArtefact() == PEValuesMapping.ARTEFACT_FIRE)     //Artifact
                         {
                             RemoveCorpsFromLine(character.GetComponent<PEElementInfo>());
                         }
-                        else if (pemc.GetCurrentArefact() == PEValuesMapping.ARTEFACT_PUPPET)     //Artifact
+                        else if (pemc.GetCurrentArtefact() == PEValuesMapping.ARTEFACT_PUPPET)     //Artifact
                         {
                             RemoveCorpsFromLine(character.GetComponent<PEElementInfo>());
                         }
@@ -732,7 +732,7 @@ public partial class PELevelController : MonoBehaviour
 
                         if (belowElement.gameObject.GetComponent<PEDoubleGroundBreakTile>().lava)
                         {
-                            ((PEDoubleGroundBreakTile)belowElement.GetElementActions()).AddRenderAction(PEGameElement.GetStandarddWaitForAction(belowElement.gameObject.GetInstanceID().ToString(), currentCharacterMove, 0));
+                            ((PEDoubleGroundBreakTile)belowElement.GetElementActions()).AddRenderAction(PEGameElement.GetStandardWaitForAction(belowElement.gameObject.GetInstanceID().ToString(), currentCharacterMove, 0));
                             ((PEDoubleGroundBreakTile)belowElement.GetElementActions()).AddRenderAction(PELavaTile.GetAnimationSmokeFire(1));
 
                             if (characterPushedBox)
@@ -753,7 +753,7 @@ public partial class PELevelController : MonoBehaviour
 
                         if (makeMove)
                         {
-                            currentCharacterMove = PEGameElement.GetShaveddMoveAction(characterMoveDirection, halfMoveTimes * (10 - movesDone), gameController.GetUnifiedSpeed(), characterMoveOrder);
+                            currentCharacterMove = PEGameElement.GetShavedMoveAction(characterMoveDirection, halfMoveTimes * (10 - movesDone), gameController.GetUnifiedSpeed(), characterMoveOrder);
                             pemc.AddRenderAction(currentCharacterMove);
                         }
 
@@ -773,7 +773,7 @@ public partial class PELevelController : MonoBehaviour
 
                         if (currentCharacterMove != null && makeMove)
                         {
-                            ((PEDoubleGroundBreakTile)belowElement.GetElementActions()).AddRenderAction(PEGameElement.GetStandarddWaitForAction(belowElement.gameObject.GetInstanceID().ToString(), currentCharacterMove, 2));
+                            ((PEDoubleGroundBreakTile)belowElement.GetElementActions()).AddRenderAction(PEGameElement.GetStandardWaitForAction(belowElement.gameObject.GetInstanceID().ToString(), currentCharacterMove, 2));
                         }
 
 
@@ -783,7 +783,7 @@ public partial class PELevelController : MonoBehaviour
                         ((PEDoubleGroundBreakTile)belowElement.GetElementActions()).AddRenderAction(PESpikeHoleTile.GetTrapTriggerActivation(false));
 
 
-                        if (pemc.GetCurrentArefact() == PEValuesMapping.ARTEFACT_NONE)     //Artifact
+                        if (pemc.GetCurrentArtefact() == PEValuesMapping.ARTEFACT_NONE)     //Artifact
                         {
 
                             if (character == currentPlayableCharacter)
@@ -791,7 +791,7 @@ public partial class PELevelController : MonoBehaviour
                             belowElement.gameObject.GetComponent<PEDoubleGroundBreakTile>().DoNotChangeWalkOn();
 
                         }
-                        else if (pemc.GetCurrentArefact() == PEValuesMapping.ARTEFACT_STONE)     //Artifact
+                        else if (pemc.GetCurrentArtefact() == PEValuesMapping.ARTEFACT_STONE)     //Artifact
                         {
 
                             if (character == currentPlayableCharacter)
@@ -805,7 +805,7 @@ public partial class PELevelController : MonoBehaviour
 
 
                         }
-                        else if (pemc.GetCurrentArefact() == PEValuesMapping.ARTEFACT_FIRE)     //Artifact
+                        else if (pemc.GetCurrentArtefact() == PEValuesMapping.ARTEFACT_FIRE)     //Artifact
                         {
                             if (character == currentPlayableCharacter)
                                 KillCurrentCharacter();
@@ -816,7 +816,7 @@ public partial class PELevelController : MonoBehaviour
                             ((PEDoubleGroundBreakTile)belowElement.GetElementActions()).AddRenderAction(PESpikeHoleTile.GetTrapTriggerAnimation(4, false));
                             ((PEDoubleGroundBreakTile)belowElement.GetElementActions()).AddRenderAction(PESpikeHoleTile.GetTrapTriggerActivation(true, 4));
                         }
-                        else if (pemc.GetCurrentArefact() == PEValuesMapping.ARTEFACT_PUPPET)     //Artifact
+                        else if (pemc.GetCurrentArtefact() == PEValuesMapping.ARTEFACT_PUPPET)     //Artifact
                         {
 
                             if (character == currentPlayableCharacter)
@@ -841,7 +841,7 @@ public partial class PELevelController : MonoBehaviour
                 {
                     if (makeMove)
                     {
-                        currentCharacterMove = PEGameElement.GetShaveddMoveAction(characterMoveDirection, halfMoveTimes * (10 - movesDone), gameController.GetUnifiedSpeed(), characterMoveOrder);
+                        currentCharacterMove = PEGameElement.GetShavedMoveAction(characterMoveDirection, halfMoveTimes * (10 - movesDone), gameController.GetUnifiedSpeed(), characterMoveOrder);
                         pemc.AddRenderAction(currentCharacterMove);
                     }
                     pemc.AddRenderAction(PEMainCharacter.GetAnimationActionKillFall(characterMoveOrder + 1));
@@ -878,8 +878,8 @@ public partial class PELevelController : MonoBehaviour
                     PEElementInfo linkedTP = ((PETeleporterTile)belowElement.GetElementActions()).GetLinkedTeleporter();
                     PEElementInfo teleportedElement = GetAboveElement(linkedTP, false);
 
-                    Vector3 teleportToSimulatedCoordinates = new Vector3(linkedTP.GetSimulatedlocation().x, ((1) * gameController.GetSnapDistances().y) + (currentPlatform * (yOffsetTiles * gameController.GetSnapDistances().y)) + (platformPositionOffsets[currentPlatform] * gameController.GetSnapDistances().y), linkedTP.GetSimulatedlocation().z)
-                     - character.GetComponent<PEElementInfo>().GetSimulatedlocation();
+                    Vector3 teleportToSimulatedCoordinates = new Vector3(linkedTP.GetSimulatedLocation().x, ((1) * gameController.GetSnapDistances().y) + (currentPlatform * (yOffsetTiles * gameController.GetSnapDistances().y)) + (platformPositionOffsets[currentPlatform] * gameController.GetSnapDistances().y), linkedTP.GetSimulatedLocation().z)
+                     - character.GetComponent<PEElementInfo>().GetSimulatedLocation();
 
                     if (makeMove)
                     {
@@ -889,13 +889,13 @@ public partial class PELevelController : MonoBehaviour
 
                         pemc.AddRenderAction(PEGameElement.GetInstantMoveAction(teleportToSimulatedCoordinates, characterMoveOrder + 1));
 
-                        ((PETeleporterTile)belowElement.GetElementActions()).AddRenderAction(PEGameElement.GetStandarddWaitForAction(belowElement.gameObject.GetInstanceID().ToString(), currentCharacterMove, 1));
+                        ((PETeleporterTile)belowElement.GetElementActions()).AddRenderAction(PEGameElement.GetStandardWaitForAction(belowElement.gameObject.GetInstanceID().ToString(), currentCharacterMove, 1));
 
                         tpUsed = true;
 
                         if(teleportedElement != null)
                         {
-                            if(teleportedElement.tag == PEValuesMapping.TAG_CORPS && ((PEMainCharacter)teleportedElement.GetComponent<PEElementInfo>().GetElementActions()).GetCurrentArefact() == PEValuesMapping.ARTEFACT_PUPPET)
+                            if(teleportedElement.tag == PEValuesMapping.TAG_CORPS && ((PEMainCharacter)teleportedElement.GetComponent<PEElementInfo>().GetElementActions()).GetCurrentArtefact() == PEValuesMapping.ARTEFACT_PUPPET)
                             {
                                 PEMainCharacter other = (PEMainCharacter)teleportedElement.GetComponent<PEElementInfo>().GetElementActions();
 
@@ -914,7 +914,7 @@ public partial class PELevelController : MonoBehaviour
                             }
                             else
                             {
-                                teleportedElement.GetElementActions().AddRenderAction(PEGameElement.GetStandarddWaitForAction(teleportedElement.gameObject.GetInstanceID().ToString(), currentCharacterMove,0));
+                                teleportedElement.GetElementActions().AddRenderAction(PEGameElement.GetStandardWaitForAction(teleportedElement.gameObject.GetInstanceID().ToString(), currentCharacterMove,0));
 
 
                                 teleportedElement.GetElementActions().AddRenderAction(PEGameElement.GetInstantMoveAction(teleportToSimulatedCoordinates * -1f, 1));
@@ -994,7 +994,7 @@ public partial class PELevelController : MonoBehaviour
                         pemc.AddRenderAction(PEMainCharacter.GetAnimationSlide(characterMoveOrder));
 
                         character.GetComponent<PEElementInfo>().SetCurrentMove(characterMoveDirection * (slideFactor + 1));
-                        character.GetComponent<PEElementInfo>().SetSimulatedLoaction(NormalizeCoordinate(character.GetComponent<PEElementInfo>()) + characterMoveDirection * (slideFactor + 1));
+                        character.GetComponent<PEElementInfo>().SetSimulatedLocation(NormalizeCoordinate(character.GetComponent<PEElementInfo>()) + characterMoveDirection * (slideFactor + 1));
 
 
                     }
@@ -1071,7 +1071,7 @@ public partial class PELevelController : MonoBehaviour
 
 
 
-                                if (character.GetComponent<PEMainCharacter>().GetCurrentArefact() == PEValuesMapping.ARTEFACT_STONE)
+                                if (character.GetComponent<PEMainCharacter>().GetCurrentArtefact() == PEValuesMapping.ARTEFACT_STONE)
                                 {
                                     ((PEMainCharacter)boulderAttackee.GetElementActions()).AddRenderAction(PEMainCharacter.GetAnimationActionImpact(characterMoveOrder + 1, PEValuesMapping.PC_AUDIO_IMPACT_STONE));
                                 }
@@ -1085,7 +1085,7 @@ public partial class PELevelController : MonoBehaviour
 
                                     ((PEMainCharacter)boulderAttackee.GetElementActions()).AddRenderAction(PEGameElement.GetStandardMoveAction(bolder.GetCurrentMove(), gameController.GetUnifiedSpeed(), characterMoveOrder + 1));
 
-                                    boulderAttackee.SetSimulatedLoaction(character.GetComponent<IsoTransform>().Position + bolder.GetCurrentMove());
+                                    boulderAttackee.SetSimulatedLocation(character.GetComponent<IsoTransform>().Position + bolder.GetCurrentMove());
 
                                     boulderAttackee.SetSimulatedFloor(boulderAttackee.Floor);
 
@@ -1129,7 +1129,7 @@ public partial class PELevelController : MonoBehaviour
 
                                                 boulderAttackee.SetSimulatedFloor(0);
 
-                                                if (boulderAttackee.GetComponent<PEMainCharacter>().GetCurrentArefact() != PEValuesMapping.ARTEFACT_STONE)     //Artifact
+                                                if (boulderAttackee.GetComponent<PEMainCharacter>().GetCurrentArtefact() != PEValuesMapping.ARTEFACT_STONE)     //Artifact
                                                 {
                                                     RemoveCorpsFromLine(boulderAttackee);
                                                 }
@@ -1157,11 +1157,11 @@ public partial class PELevelController : MonoBehaviour
                                 {
                                     pemc.AddRenderAction(PEMainCharacter.GetAnimationActionKillBolder(characterMoveOrder));
                                     pemc.AddRenderAction(PEMainCharacter.GetActivationActionKillBolder());
-                                    character.GetComponent<PEElementInfo>().SetSimulatedLoaction(NormalizeCoordinate(character.GetComponent<PEElementInfo>()));
+                                    character.GetComponent<PEElementInfo>().SetSimulatedLocation(NormalizeCoordinate(character.GetComponent<PEElementInfo>()));
                                 }
 
 
-                                if (((PEMainCharacter)boulderAttackee.GetElementActions()).GetCurrentArefact() == PEValuesMapping.ARTEFACT_NONE)     //Artifact
+                                if (((PEMainCharacter)boulderAttackee.GetElementActions()).GetCurrentArtefact() == PEValuesMapping.ARTEFACT_NONE)     //Artifact
                                 {
                                     ((PEMainCharacter)boulderAttackee.GetElementActions()).AddRenderAction(PEMainCharacter.GetAnimationActionKillBolder(0));
                                     ((PEMainCharacter)boulderAttackee.GetElementActions()).AddRenderAction(PEMainCharacter.GetActivationActionKillBolder());
@@ -1197,7 +1197,7 @@ public partial class PELevelController : MonoBehaviour
 
             int movesDone = 6;
 
-            currentCharacterMove = PEGameElement.GetShaveddMoveAction(characterMoveDirection, halfMoveTimes * (10 - movesDone), gameController.GetUnifiedSpeed(), characterMoveOrder);
+            currentCharacterMove = PEGameElement.GetShavedMoveAction(characterMoveDirection, halfMoveTimes * (10 - movesDone), gameController.GetUnifiedSpeed(), characterMoveOrder);
             pemc.AddRenderAction(currentCharacterMove);
 
 

@@ -108,7 +108,7 @@ public partial class PELevelController : MonoBehaviour {
     private bool ShowArrowLineAndContinue(PEElementInfo info, Vector3 direction) {
         if (info.tag == PEValuesMapping.TAG_FX_ARROW) {
             if (this.characterMove != null && !((PEArrowTrace)info.GetElementActions()).IsAWaitingActionExistForOrder(0)) {
-                ((PEArrowTrace)info.GetElementActions()).AddRenderAction(PEGameElement.GetStandarddWaitForAction(info.gameObject.GetInstanceID().ToString(), this.characterMove, 0));
+                ((PEArrowTrace)info.GetElementActions()).AddRenderAction(PEGameElement.GetStandardWaitForAction(info.gameObject.GetInstanceID().ToString(), this.characterMove, 0));
             }
             ((PEArrowTrace)info.GetElementActions()).AddRenderAction(PEArrowTrace.GetArrowLinesAnimation(direction, 1));
         }
@@ -122,7 +122,7 @@ public partial class PELevelController : MonoBehaviour {
             // Box
             int dmg = ((PEBoxElement)obsInfo.GetElementActions()).GetCurrentDamage();
             if (this.characterMove != null && !((PEBoxElement)obsInfo.GetElementActions()).IsAWaitingActionExistForOrder(5)) {
-                ((PEBoxElement)obsInfo.GetElementActions()).AddRenderAction(PEGameElement.GetStandarddWaitForAction(obsInfo.gameObject.GetInstanceID().ToString(), this.characterMove, 5));
+                ((PEBoxElement)obsInfo.GetElementActions()).AddRenderAction(PEGameElement.GetStandardWaitForAction(obsInfo.gameObject.GetInstanceID().ToString(), this.characterMove, 5));
             }
             if ((dmg + 1) > ((PEBoxElement)obsInfo.GetElementActions()).GetMaxDamage()) {
                 // Destruction
@@ -152,7 +152,7 @@ public partial class PELevelController : MonoBehaviour {
           && !((PEOilBarrelElement)obsInfo.GetElementActions()).IsDestroyed()) {
             int dmg = ((PEOilBarrelElement)obsInfo.GetElementActions()).GetCurrentDamage();
             if (this.characterMove != null && !((PEOilBarrelElement)obsInfo.GetElementActions()).IsAWaitingActionExistForOrder(5)) {
-                ((PEOilBarrelElement)obsInfo.GetElementActions()).AddRenderAction(PEGameElement.GetStandarddWaitForAction(obsInfo.gameObject.GetInstanceID().ToString(), this.characterMove, 5));
+                ((PEOilBarrelElement)obsInfo.GetElementActions()).AddRenderAction(PEGameElement.GetStandardWaitForAction(obsInfo.gameObject.GetInstanceID().ToString(), this.characterMove, 5));
             }
             if ((dmg + 1) > ((PEOilBarrelElement)obsInfo.GetElementActions()).GetMaxDamage() && !((PEOilBarrelElement)obsInfo.GetElementActions()).IsDestroyed()) {
                 // Destruction
@@ -167,27 +167,27 @@ public partial class PELevelController : MonoBehaviour {
             return false;
         }
         else if (obsInfo.gameObject.tag == PEValuesMapping.TAG_CORPS) {
-            if (((PEMainCharacter)obsInfo.GetElementActions()).GetCurrentArefact() == PEValuesMapping.ARTEFACT_NONE) {
+            if (((PEMainCharacter)obsInfo.GetElementActions()).GetCurrentArtefact() == PEValuesMapping.ARTEFACT_NONE) {
                 return true;
             }
             else
-              if (((PEMainCharacter)obsInfo.GetElementActions()).GetCurrentArefact() == PEValuesMapping.ARTEFACT_STONE) {
+              if (((PEMainCharacter)obsInfo.GetElementActions()).GetCurrentArtefact() == PEValuesMapping.ARTEFACT_STONE) {
                 return false;
             }
         }
         else if (obsInfo.gameObject.tag == PEValuesMapping.TAG_CHARACTER) {
             if (this.characterMove != null) {
-                ((PEMainCharacter)obsInfo.GetElementActions()).AddRenderAction(PEGameElement.GetStandarddWaitForAction(obsInfo.gameObject.GetInstanceID().ToString(), this.characterMove, this.characterMoveOrder + 2));
+                ((PEMainCharacter)obsInfo.GetElementActions()).AddRenderAction(PEGameElement.GetStandardWaitForAction(obsInfo.gameObject.GetInstanceID().ToString(), this.characterMove, this.characterMoveOrder + 2));
             }
 
             ((PEMainCharacter)obsInfo.GetElementActions()).AddRenderAction(PEMainCharacter.GetAnimationWalkStart(this.characterMoveOrder + 3));
             ((PEMainCharacter)obsInfo.GetElementActions()).AddRenderAction(PEMainCharacter.GetAnimationActionImpact(this.characterMoveOrder + 3, PEValuesMapping.PC_AUDIO_IMPACT_FLESH));
             ((PEMainCharacter)obsInfo.GetElementActions()).AddRenderAction(PEMainCharacter.GetAnimationActionKillArrow(this.characterMoveOrder + 3));
-            ((PEMainCharacter)obsInfo.GetElementActions()).AddRenderAction(PEMainCharacter.GetActivationActioKillArrow());
+            ((PEMainCharacter)obsInfo.GetElementActions()).AddRenderAction(PEMainCharacter.GetActivationActionKillArrow());
 
-            if (((PEMainCharacter)obsInfo.GetElementActions()).GetCurrentArefact() != PEValuesMapping.ARTEFACT_NONE
-            && ((PEMainCharacter)obsInfo.GetElementActions()).GetCurrentArefact() != PEValuesMapping.ARTEFACT_STONE) {
-                if (((PEMainCharacter)obsInfo.GetElementActions()).GetCurrentArefact() == PEValuesMapping.ARTEFACT_FIRE) {
+            if (((PEMainCharacter)obsInfo.GetElementActions()).GetCurrentArtefact() != PEValuesMapping.ARTEFACT_NONE
+            && ((PEMainCharacter)obsInfo.GetElementActions()).GetCurrentArtefact() != PEValuesMapping.ARTEFACT_STONE) {
+                if (((PEMainCharacter)obsInfo.GetElementActions()).GetCurrentArtefact() == PEValuesMapping.ARTEFACT_FIRE) {
                     // Player begins to burn
                     currentPlayableCharacter.GetComponent<PEElementInfo>().MarkForDestruction(true);
                     RemoveCorpsFromLine(currentPlayableCharacter.GetComponent<PEElementInfo>(), true);
@@ -199,7 +199,7 @@ public partial class PELevelController : MonoBehaviour {
                         ApplyFireOn(below, this.fireStartTime);
                     }
                 }
-                else if (((PEMainCharacter)obsInfo.GetElementActions()).GetCurrentArefact() == PEValuesMapping.ARTEFACT_PUPPET) {
+                else if (((PEMainCharacter)obsInfo.GetElementActions()).GetCurrentArtefact() == PEValuesMapping.ARTEFACT_PUPPET) {
                     ((PEMainCharacter)obsInfo.GetElementActions()).AddRenderAction(PEMainCharacter.GetAnimationReturnIdle(this.characterMoveOrder + 3));
                 }
             }
@@ -209,7 +209,7 @@ public partial class PELevelController : MonoBehaviour {
         }
         else if (obsInfo.gameObject.tag == PEValuesMapping.TAG_BAD_ROOT) {
             if (this.characterMove != null && !((PEBadRoot)obsInfo.GetElementActions()).IsAWaitingActionExistForOrder(0)) {
-                ((PEBadRoot)obsInfo.GetElementActions()).AddRenderAction(PEGameElement.GetStandarddWaitForAction(obsInfo.gameObject.GetInstanceID().ToString(), this.characterMove, 0));
+                ((PEBadRoot)obsInfo.GetElementActions()).AddRenderAction(PEGameElement.GetStandardWaitForAction(obsInfo.gameObject.GetInstanceID().ToString(), this.characterMove, 0));
             }
             ((PEBadRoot)obsInfo.GetElementActions()).AddRenderAction(PEBadRoot.GetAnimationActionImpact(1));
             ((PEBadRoot)obsInfo.GetElementActions()).AddRenderAction(PEBadRoot.GetDieAnimationAction(2));
@@ -226,7 +226,7 @@ public partial class PELevelController : MonoBehaviour {
             if (!circ.IsBurned()) {
                 bool previousStep = false;
                 if (element.gameObject.tag == PEValuesMapping.TAG_POWDER_CIRC_MOVABLE
-                && element.GetComponent<IsoTransform>().Position != element.GetSimulatedlocation()) {
+                && element.GetComponent<IsoTransform>().Position != element.GetSimulatedLocation()) {
                     previousStep = true;
                 }
                 int shift = 0;
@@ -296,7 +296,7 @@ public partial class PELevelController : MonoBehaviour {
                     element.MarkForDestruction(true);
                 }
                 else if (element.gameObject.tag == PEValuesMapping.TAG_BOX_TILE) {
-                    if (element.GetComponent<IsoTransform>().Position != element.GetSimulatedlocation()) {
+                    if (element.GetComponent<IsoTransform>().Position != element.GetSimulatedLocation()) {
                         previousStep = true;
                     }
                     PEElementInfo below = GetBelowElement(element, previousStep, "", false);
@@ -337,7 +337,7 @@ public partial class PELevelController : MonoBehaviour {
                     fireList.AddRange(GetTheFourNeighbours(GetBelowElement(element, previousStep, "", false), previousStep));
                 }
                 else if (element.gameObject.tag == PEValuesMapping.TAG_CORPS
-            && ((PEMainCharacter)element.GetElementActions()).GetCurrentArefact() == PEValuesMapping.ARTEFACT_NONE) {
+            && ((PEMainCharacter)element.GetElementActions()).GetCurrentArtefact() == PEValuesMapping.ARTEFACT_NONE) {
                     PEElementInfo below = GetBelowElement(element, previousStep, "", false);
                     if (below != null && below.gameObject.tag == PEValuesMapping.TAG_ACTIVATOR_TILE) {
                         ((PEActivatorTile)below.GetElementActions()).wasABurningWoodBox = element;
@@ -385,7 +385,7 @@ public partial class PELevelController : MonoBehaviour {
                     // Charac, can't cascade
                     var move = PEGameElement.GetStandardMoveAction(direction, this.gameController.GetUnifiedSpeed(), this.characterMoveOrder);
                     elem.SetCurrentMove(direction);
-                    elem.SetSimulatedLoaction(NormalizeCoordinate(elem, false) + direction);
+                    elem.SetSimulatedLocation(NormalizeCoordinate(elem, false) + direction);
                     elem.SetSimulatedFloor(elem.Floor);
                     if (!CheckAndApplyCharacterArrivalGround(elem.gameObject, direction, true, ref move, true)) {
                         ((PEMainCharacter)elem.GetElementActions()).AddRenderAction(PEMainCharacter.GetAnimationWalkStart(0));

@@ -69,7 +69,7 @@ public partial class PELevelController : MonoBehaviour {
 			Destroy (corps.gameObject);
 		} else{
 			if(characterMove != null && corps != null){
-				((PEMainCharacter)corps.GetElementActions ()).AddRenderAction (PEGameElement.GetStandarddWaitForAction (corps.gameObject.GetInstanceID ().ToString (), characterMove, 2));
+				((PEMainCharacter)corps.GetElementActions ()).AddRenderAction (PEGameElement.GetStandardWaitForAction (corps.gameObject.GetInstanceID ().ToString (), characterMove, 2));
 			}
 			PERenderAction disparition = PEMainCharacter.GetAnimationCorpsVanish (0);
 			((PEMainCharacter)corps.GetElementActions ()).AddRenderAction (disparition);
@@ -82,12 +82,12 @@ public partial class PELevelController : MonoBehaviour {
 					}
 				} else {
 					if(corps != null){
-						belowMeElement = GetInfoForCoordinate (corps.GetSimulatedlocation() + PEDirections.Down, true, PEValuesMapping.TAG_CORPS, false); //ask underneath of where we are expected
+						belowMeElement = GetInfoForCoordinate (corps.GetSimulatedLocation() + PEDirections.Down, true, PEValuesMapping.TAG_CORPS, false); //ask underneath of where we are expected
 					}
 				}
 				if (belowMeElement != null) {
-					if (belowMeElement.gameObject.tag == PEValuesMapping.TAG_SPIKE_HOLE_TILE && ((PEMainCharacter)corps.GetElementActions()).GetCurrentArefact() != PEValuesMapping.ARTEFACT_STONE && ((PEMainCharacter)corps.GetElementActions()).GetCurrentArefact() != PEValuesMapping.ARTEFACT_FIRE) {
-						((PESpikeHoleTile)belowMeElement.GetElementActions ()).AddRenderAction (PEGameElement.GetStandarddWaitForAction (belowMeElement.gameObject.GetInstanceID ().ToString (), disparition, 0));
+					if (belowMeElement.gameObject.tag == PEValuesMapping.TAG_SPIKE_HOLE_TILE && ((PEMainCharacter)corps.GetElementActions()).GetCurrentArtefact() != PEValuesMapping.ARTEFACT_STONE && ((PEMainCharacter)corps.GetElementActions()).GetCurrentArtefact() != PEValuesMapping.ARTEFACT_FIRE) {
+						((PESpikeHoleTile)belowMeElement.GetElementActions ()).AddRenderAction (PEGameElement.GetStandardWaitForAction (belowMeElement.gameObject.GetInstanceID ().ToString (), disparition, 0));
 						((PESpikeHoleTile)belowMeElement.GetElementActions ()).AddRenderAction (PESpikeHoleTile.GetTrapTriggerAnimation (1, false));
 						((PESpikeHoleTile)belowMeElement.GetElementActions ()).AddRenderAction (PESpikeHoleTile.GetTrapTriggerActivation (true, 0));
 						PEElementInfo elementForAction = GetAboveElement (belowMeElement, false, true, PEValuesMapping.TAG_FX_ARROW, false);
@@ -98,7 +98,7 @@ public partial class PELevelController : MonoBehaviour {
 								((PEMainCharacter)elementForAction.GetElementActions ()).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down, 5));
 								((PESpikeHoleTile)belowMeElement.GetElementActions ()).AddRenderAction (PESpikeHoleTile.GetTrapTriggerAnimation (1, true));
 								((PESpikeHoleTile)belowMeElement.GetElementActions ()).AddRenderAction (PESpikeHoleTile.GetTrapTriggerActivation (false, 0));
-								if (((PEMainCharacter)elementForAction.GetElementActions ()).GetCurrentArefact () == PEValuesMapping.ARTEFACT_STONE || ((PEMainCharacter)elementForAction.GetElementActions ()).GetCurrentArefact () == PEValuesMapping.ARTEFACT_FIRE) {
+								if (((PEMainCharacter)elementForAction.GetElementActions ()).GetCurrentArtefact () == PEValuesMapping.ARTEFACT_STONE || ((PEMainCharacter)elementForAction.GetElementActions ()).GetCurrentArtefact () == PEValuesMapping.ARTEFACT_FIRE) {
 									((PESpikeHoleTile)belowMeElement.GetElementActions ()).AddRenderAction (PESpikeHoleTile.GetTrapTriggerAnimation (2, false));
 									((PESpikeHoleTile)belowMeElement.GetElementActions ()).AddRenderAction (PESpikeHoleTile.GetTrapTriggerActivation (true, 1));
 								}
@@ -121,7 +121,7 @@ public partial class PELevelController : MonoBehaviour {
 								((PEMainCharacter)elementForAction.GetElementActions ()).AddRenderAction (PEMainCharacter.GetActivationActionKillStillWater ());
 								((PEMainCharacter)elementForAction.GetElementActions ()).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down, 5));
 								elementForAction.SetSimulatedFloor (0);
-								if (((PEMainCharacter)elementForAction.GetElementActions ()).GetCurrentArefact () == PEValuesMapping.ARTEFACT_STONE) {
+								if (((PEMainCharacter)elementForAction.GetElementActions ()).GetCurrentArtefact () == PEValuesMapping.ARTEFACT_STONE) {
 									belowMeElement.isDeadlyToWalkOn = false;
 								}
 							} else if (elementForAction.gameObject.tag == PEValuesMapping.TAG_BOX_TILE) {
@@ -144,7 +144,7 @@ public partial class PELevelController : MonoBehaviour {
 								((PEMainCharacter)elementForLava.GetElementActions ()).AddRenderAction (PEMainCharacter.GetActivationActionKillStillWater ());
 								((PEMainCharacter)elementForLava.GetElementActions ()).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down, 2));
 								elementForLava.SetSimulatedFloor (0);
-								if (((PEMainCharacter)elementForLava.GetElementActions ()).GetCurrentArefact () == PEValuesMapping.ARTEFACT_STONE) {
+								if (((PEMainCharacter)elementForLava.GetElementActions ()).GetCurrentArtefact () == PEValuesMapping.ARTEFACT_STONE) {
 									belowMeElement.isDeadlyToWalkOn = false;
 								}
 							} else if (elementForLava.gameObject.tag == PEValuesMapping.TAG_BOX_TILE) {
@@ -164,8 +164,8 @@ public partial class PELevelController : MonoBehaviour {
 							((PEGroundBreakTile)belowMeElement.transform.GetComponent <PEElementInfo> ().GetElementActions ()).AddRenderAction (PEGroundBreakTile.GetBreakAnimationAction (1));
 						}
 					} else if (belowMeElement.gameObject.tag == PEValuesMapping.TAG_ACTIVATOR_TILE) {
-						if (((PEActivatorTile)belowMeElement.GetElementActions ()).IsSomthingInIt ()) {
-							((PEActivatorTile)belowMeElement.GetElementActions ()).SetSomthingInIt (false);
+						if (((PEActivatorTile)belowMeElement.GetElementActions ()).IsSomethingInIt ()) {
+							((PEActivatorTile)belowMeElement.GetElementActions ()).SetSomethingInIt (false);
 							TriggerActivator (belowMeElement, false);
 						}
 					}
@@ -221,8 +221,8 @@ public partial class PELevelController : MonoBehaviour {
 			currentPlayableCharacter.GetComponent <PEElementInfo>().SetSimulatedFloor (currentPlayableCharacter.GetComponent <PEElementInfo>().Floor);
 			currentPlayableCharacter.SetActive(true);
 			if (characterMove != null) {
-				((PEMainCharacter)currentPlayableCharacter.GetComponent <PEElementInfo> ().GetElementActions ()).AddRenderAction (PEGameElement.GetStandarddWaitForAction (currentPlayableCharacter.gameObject.GetInstanceID().ToString() , characterMove, 0));
-				((PERespawnPointTile)respawnPoint.GetElementActions ()).AddRenderAction (PEGameElement.GetStandarddWaitForAction (respawnPoint.gameObject.GetInstanceID().ToString() , characterMove, 0));
+				((PEMainCharacter)currentPlayableCharacter.GetComponent <PEElementInfo> ().GetElementActions ()).AddRenderAction (PEGameElement.GetStandardWaitForAction (currentPlayableCharacter.gameObject.GetInstanceID().ToString() , characterMove, 0));
+				((PERespawnPointTile)respawnPoint.GetElementActions ()).AddRenderAction (PEGameElement.GetStandardWaitForAction (respawnPoint.gameObject.GetInstanceID().ToString() , characterMove, 0));
 			}
 			if (initSpawn) {
 				((PERespawnPointTile)respawnPoint.GetElementActions ()).AddRenderAction (PERespawnPointTile.GetEnableAnimationAction (0));

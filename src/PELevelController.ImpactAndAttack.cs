@@ -30,7 +30,7 @@ public partial class PELevelController : MonoBehaviour
             {
                 if(characterMove != null)
                 {
-                    ((PEArrowTrapTile)info.GetElementActions()).AddRenderAction(PEGameElement.GetStandarddWaitForAction(info.gameObject.GetInstanceID().ToString(), characterMove, 0));
+                    ((PEArrowTrapTile)info.GetElementActions()).AddRenderAction(PEGameElement.GetStandardWaitForAction(info.gameObject.GetInstanceID().ToString(), characterMove, 0));
                 }
                 Vector3 firedDirection = ((PEArrowTrapTile)info.GetElementActions()).GetFireDirection();
                 if (info != null)
@@ -56,7 +56,7 @@ public partial class PELevelController : MonoBehaviour
                 {
                     if (characterMove != null)
                     {
-                        ((PEArrow360TrapTile)info.GetElementActions()).AddRenderAction(PEGameElement.GetStandarddWaitForAction(info.gameObject.GetInstanceID().ToString(), characterMove, 0));
+                        ((PEArrow360TrapTile)info.GetElementActions()).AddRenderAction(PEGameElement.GetStandardWaitForAction(info.gameObject.GetInstanceID().ToString(), characterMove, 0));
                     }
                     Vector3 firedDirection = ((PEArrow360TrapTile)info.GetElementActions()).GetFireDirection();
                     if (info != null)
@@ -90,7 +90,7 @@ public partial class PELevelController : MonoBehaviour
             {
                 PERenderAction onCharacterMove = null;
                 Vector3 directionMove = ((PEBoulderElement)info.GetElementActions()).GetSimpleMoveDirection();
-                int movingMultiplicator = ((PEBoulderElement)info.GetElementActions()).GetMovingMultipicator();
+                int movingMultiplicator = ((PEBoulderElement)info.GetElementActions()).GetMovingMultiplicator();
                 for (int i = 0; i < movingMultiplicator; i++)
                 {
                     if (info.IsMarkedForDestruction()) break;
@@ -108,16 +108,16 @@ public partial class PELevelController : MonoBehaviour
                         if (moveInfoEnemies.gameObject.tag == PEValuesMapping.TAG_CHARACTER)
                         {
                             needsResolve = true;
-                            if (moveInfoEnemies.GetComponent<PEMainCharacter>().GetCurrentArefact() == PEValuesMapping.ARTEFACT_STONE)
+                            if (moveInfoEnemies.GetComponent<PEMainCharacter>().GetCurrentArtefact() == PEValuesMapping.ARTEFACT_STONE)
                                 ((PEMainCharacter)moveInfoEnemies.GetElementActions()).AddRenderAction(PEMainCharacter.GetAnimationActionImpact(characterMoveOrder + 1, PEValuesMapping.PC_AUDIO_IMPACT_STONE));
                             else
                                 ((PEMainCharacter)moveInfoEnemies.GetElementActions()).AddRenderAction(PEMainCharacter.GetAnimationActionImpact(characterMoveOrder + 1, PEValuesMapping.PC_AUDIO_IMPACT_FLESH));
 
                             if (CanMove(moveInfoEnemies, directionMove, true))
                             {
-                                PEElementInfo nextMoveIsCharacter = GetInfoForCoordinate(moveInfoEnemies.GetSimulatedlocation() + directionMove, false, PEValuesMapping.TAG_CHARACTER, false);
+                                PEElementInfo nextMoveIsCharacter = GetInfoForCoordinate(moveInfoEnemies.GetSimulatedLocation() + directionMove, false, PEValuesMapping.TAG_CHARACTER, false);
                                 ((PEMainCharacter)(moveInfoEnemies.GetElementActions())).AddRenderAction(PEGameElement.GetStandardMoveAction(directionMove, gameController.GetUnifiedSpeed(), characterMoveOrder + 1));
-                                moveInfoEnemies.SetSimulatedLoaction(moveInfoEnemies.GetSimulatedlocation() + directionMove);
+                                moveInfoEnemies.SetSimulatedLocation(moveInfoEnemies.GetSimulatedLocation() + directionMove);
                                 moveInfoEnemies.SetSimulatedFloor(moveInfoEnemies.Floor);
                                 if (nextMoveIsCharacter != null)
                                 {
@@ -157,7 +157,7 @@ public partial class PELevelController : MonoBehaviour
                                                 ((PEMainCharacter)(moveInfoEnemies.GetElementActions())).AddRenderAction(PEMainCharacter.GetActivationActionKillStillWater());
                                                 ((PEMainCharacter)(moveInfoEnemies.GetElementActions())).AddRenderAction(PEGameElement.GetInstantMoveAction(PEDirections.Down, characterMoveOrder + 3));
                                                 moveInfoEnemies.SetSimulatedFloor(0);
-                                                if (moveInfoEnemies.GetComponent<PEMainCharacter>().GetCurrentArefact() != PEValuesMapping.ARTEFACT_STONE)
+                                                if (moveInfoEnemies.GetComponent<PEMainCharacter>().GetCurrentArtefact() != PEValuesMapping.ARTEFACT_STONE)
                                                     RemoveCorpsFromLine(moveInfoEnemies, true);
                                                 else
                                                 {
@@ -184,7 +184,7 @@ public partial class PELevelController : MonoBehaviour
                             }
                             if (onCharacterMove != null)
                             {
-                                ((PEBoulderElement)info.GetElementActions()).AddRenderAction(PEGameElement.GetStandarddWaitForAction(info.gameObject.GetInstanceID().ToString(), onCharacterMove, 1));
+                                ((PEBoulderElement)info.GetElementActions()).AddRenderAction(PEGameElement.GetStandardWaitForAction(info.gameObject.GetInstanceID().ToString(), onCharacterMove, 1));
                             }
                             ((PEBoulderElement)info.GetElementActions()).AddRenderAction(PEBoulderElement.GetAnimationActionDestroy(2));
                             info.MarkForDestruction(false);
@@ -194,24 +194,24 @@ public partial class PELevelController : MonoBehaviour
                         else if (moveInfoEnemies.gameObject.tag == PEValuesMapping.TAG_CORPS)
                         {
                             ((PEMainCharacter)(moveInfoEnemies.GetElementActions())).AddRenderAction(PEMainCharacter.GetAnimationActionImpact(0, PEValuesMapping.PC_AUDIO_IMPACT_FLESH));
-                            if (((PEMainCharacter)moveInfoEnemies.GetElementActions()).GetCurrentArefact() == PEValuesMapping.ARTEFACT_NONE)
+                            if (((PEMainCharacter)moveInfoEnemies.GetElementActions()).GetCurrentArtefact() == PEValuesMapping.ARTEFACT_NONE)
                             {
                                 RemoveCorpsFromLine(moveInfoEnemies, false);
                                 ((PEBoulderElement)info.GetElementActions()).AddRenderAction(PEBoulderElement.GetAnimationActionDestroy(1));
                                 info.MarkForDestruction(false);
                                 break;
                             }
-                            if (((PEMainCharacter)moveInfoEnemies.GetElementActions()).GetCurrentArefact() == PEValuesMapping.ARTEFACT_STONE || ((PEMainCharacter)moveInfoEnemies.GetElementActions()).GetCurrentArefact() == PEValuesMapping.ARTEFACT_PUPPET)
+                            if (((PEMainCharacter)moveInfoEnemies.GetElementActions()).GetCurrentArtefact() == PEValuesMapping.ARTEFACT_STONE || ((PEMainCharacter)moveInfoEnemies.GetElementActions()).GetCurrentArtefact() == PEValuesMapping.ARTEFACT_PUPPET)
                             {
                                 ((PEBoulderElement)info.GetElementActions()).AddRenderAction(PEBoulderElement.GetAnimationActionDestroy(1));
                                 info.MarkForDestruction(false);
                                 if (CanMove(moveInfoEnemies, directionMove, true, true))
                                 {
-                                    PEElementInfo nextMoveIsCharacter = GetInfoForCoordinate(moveInfoEnemies.GetSimulatedlocation() + directionMove, false, PEValuesMapping.TAG_CHARACTER, false);
+                                    PEElementInfo nextMoveIsCharacter = GetInfoForCoordinate(moveInfoEnemies.GetSimulatedLocation() + directionMove, false, PEValuesMapping.TAG_CHARACTER, false);
                                     onCharacterMove = PEMainCharacter.GetAnimationWalkStart(characterMoveOrder);
                                     ((PEMainCharacter)(moveInfoEnemies.GetElementActions())).AddRenderAction(onCharacterMove);
                                     ((PEMainCharacter)(moveInfoEnemies.GetElementActions())).AddRenderAction(PEGameElement.GetStandardMoveAction(directionMove, gameController.GetUnifiedSpeed(), characterMoveOrder + 2));
-                                    moveInfoEnemies.SetSimulatedLoaction(moveInfoEnemies.GetSimulatedlocation() + directionMove);
+                                    moveInfoEnemies.SetSimulatedLocation(moveInfoEnemies.GetSimulatedLocation() + directionMove);
                                     moveInfoEnemies.SetSimulatedFloor(moveInfoEnemies.Floor);
                                     if (nextMoveIsCharacter != null)
                                     {
@@ -244,16 +244,16 @@ public partial class PELevelController : MonoBehaviour
                                                     ((PEMainCharacter)(moveInfoEnemies.GetElementActions())).AddRenderAction(PEMainCharacter.GetAnimationActionKillDrowning(characterMoveOrder + 3));
                                                     ((PEMainCharacter)(moveInfoEnemies.GetElementActions())).AddRenderAction(PEGameElement.GetInstantMoveAction(PEDirections.Down, characterMoveOrder + 4));
                                                     moveInfoEnemies.SetSimulatedFloor(0);
-                                                    if (((PEMainCharacter)moveInfoEnemies.GetElementActions()).GetCurrentArefact() == PEValuesMapping.ARTEFACT_NONE)
+                                                    if (((PEMainCharacter)moveInfoEnemies.GetElementActions()).GetCurrentArtefact() == PEValuesMapping.ARTEFACT_NONE)
                                                     {
                                                         RemoveCorpsFromLine(moveInfoEnemies.GetComponent<PEElementInfo>(), true);
                                                     }
-                                                    else if (((PEMainCharacter)moveInfoEnemies.GetElementActions()).GetCurrentArefact() == PEValuesMapping.ARTEFACT_STONE)
+                                                    else if (((PEMainCharacter)moveInfoEnemies.GetElementActions()).GetCurrentArtefact() == PEValuesMapping.ARTEFACT_STONE)
                                                     {
                                                         moveInfoEnemies.GetComponent<PEElementInfo>().canWalkOn = true;
                                                         nextMoveInfos.isDeadlyToWalkOn = false;
                                                     }
-                                                    else if (((PEMainCharacter)moveInfoEnemies.GetElementActions()).GetCurrentArefact() == PEValuesMapping.ARTEFACT_PUPPET)
+                                                    else if (((PEMainCharacter)moveInfoEnemies.GetElementActions()).GetCurrentArtefact() == PEValuesMapping.ARTEFACT_PUPPET)
                                                     {
                                                         RemoveCorpsFromLine(moveInfoEnemies.GetComponent<PEElementInfo>(), true);
                                                     }
@@ -261,7 +261,7 @@ public partial class PELevelController : MonoBehaviour
                                                     {
                                                         if (characterMove != null)
                                                         {
-                                                            ((PELavaTile)nextMoveInfos.GetElementActions()).AddRenderAction(PEGameElement.GetStandarddWaitForAction(nextMoveInfos.gameObject.GetInstanceID().ToString(), characterMove, 0));
+                                                            ((PELavaTile)nextMoveInfos.GetElementActions()).AddRenderAction(PEGameElement.GetStandardWaitForAction(nextMoveInfos.gameObject.GetInstanceID().ToString(), characterMove, 0));
                                                         }
                                                         ((PELavaTile)nextMoveInfos.GetElementActions()).AddRenderAction(PELavaTile.GetAnimationSmokeFire(1));
                                                     }
@@ -301,7 +301,7 @@ public partial class PELevelController : MonoBehaviour
                         {
                             if (characterMove != null && !((PEBadRoot)moveInfoEnemies.GetElementActions()).IsAWaitingActionExistForOrder(0))
                             {
-                                ((PEBadRoot)moveInfoEnemies.GetElementActions()).AddRenderAction(PEGameElement.GetStandarddWaitForAction(moveInfoEnemies.gameObject.GetInstanceID().ToString(), characterMove, 0));
+                                ((PEBadRoot)moveInfoEnemies.GetElementActions()).AddRenderAction(PEGameElement.GetStandardWaitForAction(moveInfoEnemies.gameObject.GetInstanceID().ToString(), characterMove, 0));
                             }
                             ((PEBadRoot)moveInfoEnemies.GetElementActions()).AddRenderAction(PEBadRoot.GetAnimationActionImpact(1));
                             ((PEBadRoot)moveInfoEnemies.GetElementActions()).AddRenderAction(PEBadRoot.GetDieAnimationAction(2));

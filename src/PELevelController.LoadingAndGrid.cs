@@ -84,7 +84,7 @@ public partial class PELevelController : MonoBehaviour
 						PEDebugUtils.LogWarning(GetType(), "Element without game element or IsoTransform ignored : " + info.gameObject.name);
 						continue;
 					}
-					info.SetSimulatedLoaction(info.GetComponent<IsoTransform>().Position);
+					info.SetSimulatedLocation(info.GetComponent<IsoTransform>().Position);
 					info.SetSimulatedFloor(info.Floor);
 					currentPlatformMap.Add(info);
 					newElements.Add(info);
@@ -217,7 +217,7 @@ public partial class PELevelController : MonoBehaviour
 		int elementFloor;
 		if (simulated)
 		{
-			location = element.GetSimulatedlocation();
+			location = element.GetSimulatedLocation();
 			elementFloor = element.GetSimulatedFloor();
 		}
 		else
@@ -432,7 +432,7 @@ public partial class PELevelController : MonoBehaviour
 				}
 				if (characterMove != null && !trace.IsAWaitingActionExistForOrder(0))
 				{
-					trace.AddRenderAction(PEGameElement.GetStandarddWaitForAction(info.gameObject.GetInstanceID().ToString(), characterMove, 0));
+					trace.AddRenderAction(PEGameElement.GetStandardWaitForAction(info.gameObject.GetInstanceID().ToString(), characterMove, 0));
 				}
 				trace.AddRenderAction(PECerberTrace.GetCerberLineAnimation(1));
 				trace.AddRenderAction(PEGameElement.GetTimeWaitAction(0.5f, 2));
@@ -448,7 +448,7 @@ public partial class PELevelController : MonoBehaviour
 			{
 				PEMainCharacter mainCharacter = (PEMainCharacter)character.GetElementActions();
 				mainCharacter.AddRenderAction(PEMainCharacter.GetAnimationActionKillArrow(characterMoveOrder + 3));
-				mainCharacter.AddRenderAction(PEMainCharacter.GetActivationActioKillArrow());
+				mainCharacter.AddRenderAction(PEMainCharacter.GetActivationActionKillArrow());
 				KillCurrentCharacter();
 			}
 		}

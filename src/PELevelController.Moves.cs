@@ -71,7 +71,7 @@ public partial class PELevelController : MonoBehaviour
 								{
 									((PEMainCharacter)collision.GetElementActions()).AddRenderAction(PEMainCharacter.GetAnimationWalkStart(characterMoveOrder));
 									((PEMainCharacter)collision.GetElementActions()).AddRenderAction(PEGameElement.GetStandardMoveAction(spawnInfo.GetCurrentMove(), gameController.GetUnifiedSpeed(), characterMoveOrder + 1));
-									collision.SetSimulatedLoaction(collision.GetSimulatedlocation() + spawnInfo.GetCurrentMove());
+									collision.SetSimulatedLocation(collision.GetSimulatedLocation() + spawnInfo.GetCurrentMove());
 									collision.SetSimulatedFloor(collision.Floor);
 								}
 								((PEMainCharacter)collision.GetElementActions()).AddRenderAction(PEMainCharacter.GetAnimationActionKillBolder(characterMoveOrder));
@@ -108,7 +108,7 @@ public partial class PELevelController : MonoBehaviour
 					generatedBox.GetComponent<PEBoxElement>().SetAttachedGenerator(boxGenerator.GetComponent<PEElementInfo>());
 					generatedBox.GetComponent<PEBoxElement>().Initialize();
 					generatedBox.GetComponent<PEElementInfo>().SetSimulatedFloor(generatedBox.GetComponent<PEElementInfo>().Floor);
-					generatedBox.GetComponent<PEElementInfo>().SetSimulatedLoaction(boxSpawnPosition);
+					generatedBox.GetComponent<PEElementInfo>().SetSimulatedLocation(boxSpawnPosition);
 					boxGenerator.SetCurrentBox(generatedBox);
 					((PEBoxGenerator)boxGenerator.GetComponent<PEElementInfo>().GetElementActions()).AddRenderAction(PEBoxGenerator.GetSetCurrentSpawnActive(1));
 				}
@@ -125,7 +125,7 @@ public partial class PELevelController : MonoBehaviour
 		{
 			foreach(PEElementInfo info in destinationInfos)
 			{
-				if(info.tag == PEValuesMapping.TAG_CORPS && info.GetComponent<PEMainCharacter>().GetCurrentArefact() == PEValuesMapping.ARTEFACT_STONE)
+				if(info.tag == PEValuesMapping.TAG_CORPS && info.GetComponent<PEMainCharacter>().GetCurrentArtefact() == PEValuesMapping.ARTEFACT_STONE)
 				{
 					failure = true;
 				}
@@ -149,7 +149,7 @@ public partial class PELevelController : MonoBehaviour
 				IsoTransform isoTransform = element.GetComponent<IsoTransform>();
 				if (isoTransform != null)
 				{
-					element.SetSimulatedLoaction(isoTransform.Position);
+					element.SetSimulatedLocation(isoTransform.Position);
 					element.SetSimulatedFloor(element.Floor);
 				}
 			}
@@ -178,7 +178,7 @@ public partial class PELevelController : MonoBehaviour
 								{
 									foreach (PEElementInfo cinfo in checkCollisions)
 									{
-										if (cinfo.tag == PEValuesMapping.TAG_CORPS && cinfo.GetComponent<PEMainCharacter>().GetCurrentArefact() == PEValuesMapping.ARTEFACT_STONE)
+										if (cinfo.tag == PEValuesMapping.TAG_CORPS && cinfo.GetComponent<PEMainCharacter>().GetCurrentArtefact() == PEValuesMapping.ARTEFACT_STONE)
 										{
 											failure = true;
 										}
@@ -195,15 +195,15 @@ public partial class PELevelController : MonoBehaviour
 									if(aboveElement != null && aboveElement.gameObject.tag != PEValuesMapping.TAG_BOLDER_ENEMIES && 
 										aboveElement.gameObject.tag != PEValuesMapping.TAG_CHARACTER)
 									{
-										aboveElement.GetElementActions().AddRenderAction(PEGameElement.GetStandarddWaitForAction(aboveElement.gameObject.GetInstanceID().ToString(), characterWalkStart, 0));
+										aboveElement.GetElementActions().AddRenderAction(PEGameElement.GetStandardWaitForAction(aboveElement.gameObject.GetInstanceID().ToString(), characterWalkStart, 0));
 										aboveElement.GetElementActions().AddRenderAction(PEGameElement.GetStandardMoveAction(flowDirection, gameController.GetUnifiedSpeed(), 1));
-										aboveElement.SetSimulatedLoaction(aboveElement.GetComponent<IsoTransform>().Position + flowDirection);
+										aboveElement.SetSimulatedLocation(aboveElement.GetComponent<IsoTransform>().Position + flowDirection);
 									}
 									info.isDeadlyToWalkOn = false;
-									((PEBoxElement)elementInRiver.GetElementActions()).AddRenderAction(PEGameElement.GetStandarddWaitForAction(elementInRiver.gameObject.GetInstanceID().ToString(), characterWalkStart, 0));
+									((PEBoxElement)elementInRiver.GetElementActions()).AddRenderAction(PEGameElement.GetStandardWaitForAction(elementInRiver.gameObject.GetInstanceID().ToString(), characterWalkStart, 0));
 									((PEBoxElement)elementInRiver.GetElementActions()).AddRenderAction(PEGameElement.GetStandardMoveAction(flowDirection, gameController.GetUnifiedSpeed(), 1));
 									elementInRiver.SetCurrentMove(flowDirection);
-									elementInRiver.SetSimulatedLoaction(elementInRiver.gameObject.GetComponent<IsoTransform>().Position + flowDirection);
+									elementInRiver.SetSimulatedLocation(elementInRiver.gameObject.GetComponent<IsoTransform>().Position + flowDirection);
 									river.isDeadlyToWalkOn = true;
 								}
 							}
@@ -251,7 +251,7 @@ public partial class PELevelController : MonoBehaviour
 		{
 			foreach(PEElementInfo info in corpsLine.ToArray())
 			{
-				if(((PEMainCharacter)info.GetElementActions()).GetCurrentArefact() == PEValuesMapping.ARTEFACT_PUPPET)
+				if(((PEMainCharacter)info.GetElementActions()).GetCurrentArtefact() == PEValuesMapping.ARTEFACT_PUPPET)
 				{
 					if (!characterDeathOnSpawn)
 					{
@@ -260,7 +260,7 @@ public partial class PELevelController : MonoBehaviour
 							if (!info.IsStatic())
 							{
 								info.SetCurrentMove(characterMoveDirection);
-								info.SetSimulatedLoaction(NormalizeCoordinate(info.GetComponent<PEElementInfo>(), false) + characterMoveDirection);
+								info.SetSimulatedLocation(NormalizeCoordinate(info.GetComponent<PEElementInfo>(), false) + characterMoveDirection);
 								info.SetSimulatedFloor(info.GetComponent<PEElementInfo>().floor);
 								CascadeObstacleMove(info, characterMoveDirection, 1, 0.02f, true, null);
 								PERenderAction animation = null;
@@ -290,7 +290,7 @@ public partial class PELevelController : MonoBehaviour
 			{
 				PEBoulderElement boulder = (PEBoulderElement)boulderInfo.GetElementActions();
 				boulderInfo.SetCurrentMove(boulder.GetFinalMoveVector());
-				boulderInfo.SetSimulatedLoaction(NormalizeCoordinate(boulderInfo, false) + boulder.GetFinalMoveVector());
+				boulderInfo.SetSimulatedLocation(NormalizeCoordinate(boulderInfo, false) + boulder.GetFinalMoveVector());
 				boulderInfo.SetSimulatedFloor(boulderInfo.Floor);
 				boulder.AddRenderAction(PEGameElement.GetStandardMoveAction(boulder.GetFinalMoveVector(), gameController.GetUnifiedSpeed(), 1));
 				if (GetBelowElement(boulderInfo, true, "", false) == null)
@@ -303,7 +303,7 @@ public partial class PELevelController : MonoBehaviour
 		if (characterMoveDirection != PEDirections.None && !characterDeathOnSpawn)
 		{
 			currentPlayableCharacter.GetComponent<PEElementInfo>().SetCurrentMove(characterMoveDirection);
-			currentPlayableCharacter.GetComponent<PEElementInfo>().SetSimulatedLoaction(NormalizeCoordinate(currentPlayableCharacter.GetComponent<PEElementInfo>(), false) + characterMoveDirection);
+			currentPlayableCharacter.GetComponent<PEElementInfo>().SetSimulatedLocation(NormalizeCoordinate(currentPlayableCharacter.GetComponent<PEElementInfo>(), false) + characterMoveDirection);
 			currentPlayableCharacter.GetComponent<PEElementInfo>().SetSimulatedFloor(currentPlayableCharacter.GetComponent<PEElementInfo>().floor);
 		}
 		mainCharacter = (PEMainCharacter)currentPlayableCharacter.GetComponent<PEElementInfo>().GetElementActions();
@@ -338,23 +338,23 @@ public partial class PELevelController : MonoBehaviour
 					}
 					if (mainCharacter.ShouldDieThisTurn())
 					{
-						if (mainCharacter.GetCurrentArefact() == PEValuesMapping.ARTEFACT_NONE)
+						if (mainCharacter.GetCurrentArtefact() == PEValuesMapping.ARTEFACT_NONE)
 						{
 							mainCharacter.AddRenderAction(PEMainCharacter.GetAnimationActionKillArrow(characterMoveOrder + 3));
-							mainCharacter.AddRenderAction(PEMainCharacter.GetActivationActioKillArrow());
+							mainCharacter.AddRenderAction(PEMainCharacter.GetActivationActionKillArrow());
 						}
-						else if(mainCharacter.GetCurrentArefact() == PEValuesMapping.ARTEFACT_STONE)
+						else if(mainCharacter.GetCurrentArtefact() == PEValuesMapping.ARTEFACT_STONE)
 						{
 							mainCharacter.AddRenderAction(PEMainCharacter.GetAnimationActionKillArrow(characterMoveOrder + 3));
-							mainCharacter.AddRenderAction(PEMainCharacter.GetActivationActioKillArrow());
+							mainCharacter.AddRenderAction(PEMainCharacter.GetActivationActionKillArrow());
 						}
-						else if(mainCharacter.GetCurrentArefact() == PEValuesMapping.ARTEFACT_FIRE)
+						else if(mainCharacter.GetCurrentArtefact() == PEValuesMapping.ARTEFACT_FIRE)
 						{
 							mainCharacter.GetComponent<PEElementInfo>().MarkForDestruction(true);
 							RemoveCorpsFromLine(mainCharacter.GetComponent<PEElementInfo>(), true);
 							mainCharacter.AddRenderAction(PEMainCharacter.GetAnimationActionStartFire(characterMoveOrder + 3));
 							mainCharacter.AddRenderAction(PEMainCharacter.GetAnimationActionKillArrow(characterMoveOrder + 3));
-							mainCharacter.AddRenderAction(PEMainCharacter.GetActivationActioKillArrow());
+							mainCharacter.AddRenderAction(PEMainCharacter.GetActivationActionKillArrow());
 							mainCharacter.AddRenderAction(PEMainCharacter.GetAnimationActionEndFire(characterMoveOrder + 4));
 							//fire trail over spikes
 							PEElementInfo spikeSpawn = GetBelowElement(currentPlayableCharacter.GetComponent<PEElementInfo>(), true, PEValuesMapping.TAG_SPIKE_HOLE_TILE, false);
@@ -363,10 +363,10 @@ public partial class PELevelController : MonoBehaviour
 								ApplyFireOn(spikeSpawn, fireStartTime);
 							}
 						}
-						else if(mainCharacter.GetCurrentArefact() == PEValuesMapping.ARTEFACT_PUPPET && !mainCharacter.IsACorps())
+						else if(mainCharacter.GetCurrentArtefact() == PEValuesMapping.ARTEFACT_PUPPET && !mainCharacter.IsACorps())
 						{
 							mainCharacter.AddRenderAction(PEMainCharacter.GetAnimationActionKillArrow(characterMoveOrder + 3));
-							mainCharacter.AddRenderAction(PEMainCharacter.GetActivationActioKillArrow());
+							mainCharacter.AddRenderAction(PEMainCharacter.GetActivationActionKillArrow());
 						}
 						KillCurrentCharacter();
 						skip = true;

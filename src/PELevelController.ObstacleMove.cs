@@ -24,11 +24,11 @@ public partial class PELevelController : MonoBehaviour {
 
 		if (nextCoordinate != null) {
 			if (pusher != null) {
-				if (pusher.tag == PEValuesMapping.TAG_CORPS && (pusher.GetElementActions() as PEMainCharacter).GetCurrentArefact () == PEValuesMapping.ARTEFACT_PUPPET && nextCoordinate.tag == PEValuesMapping.TAG_CHARACTER) {
+				if (pusher.tag == PEValuesMapping.TAG_CORPS && (pusher.GetElementActions() as PEMainCharacter).GetCurrentArtefact () == PEValuesMapping.ARTEFACT_PUPPET && nextCoordinate.tag == PEValuesMapping.TAG_CHARACTER) {
 					return;
 				}
 
-				if (pusher.tag == PEValuesMapping.TAG_CORPS && (pusher.GetElementActions() as PEMainCharacter).GetCurrentArefact () == PEValuesMapping.ARTEFACT_PUPPET && nextCoordinate.tag == PEValuesMapping.TAG_CORPS && (nextCoordinate.GetElementActions() as PEMainCharacter).GetCurrentArefact () == PEValuesMapping.ARTEFACT_PUPPET) {
+				if (pusher.tag == PEValuesMapping.TAG_CORPS && (pusher.GetElementActions() as PEMainCharacter).GetCurrentArtefact () == PEValuesMapping.ARTEFACT_PUPPET && nextCoordinate.tag == PEValuesMapping.TAG_CORPS && (nextCoordinate.GetElementActions() as PEMainCharacter).GetCurrentArtefact () == PEValuesMapping.ARTEFACT_PUPPET) {
 					return;
 				}
 			}
@@ -38,19 +38,19 @@ public partial class PELevelController : MonoBehaviour {
 					if (elementAhead.tag == PEValuesMapping.TAG_DOOR_TILE) {
 						if (!(elementAhead.GetElementActions() as PEDoorTile).IsOpen()) {
 							cascadeKeepGoing = false;
-							nextCoordinate.SetSimulatedLoaction (NormalizeCoordinate (nextCoordinate));
+							nextCoordinate.SetSimulatedLocation (NormalizeCoordinate (nextCoordinate));
 							nextCoordinate.SetSimulatedFloor (nextCoordinate.Floor);
 						}
 					} else {
-						nextCoordinate.SetSimulatedLoaction (NormalizeCoordinate (nextCoordinate));
+						nextCoordinate.SetSimulatedLocation (NormalizeCoordinate (nextCoordinate));
 						nextCoordinate.SetSimulatedFloor (nextCoordinate.Floor);
 						cascadeKeepGoing = false;
 					}
 				}
 			}
-			if (!nextCoordinate.IsStatic () && nextCoordinate.IsAnObstacle () && nextCoordinate.GetSimulatedlocation () != NormalizeCoordinate (nextCoordinate) + moveDirection && cascadeKeepGoing) {
+			if (!nextCoordinate.IsStatic () && nextCoordinate.IsAnObstacle () && nextCoordinate.GetSimulatedLocation () != NormalizeCoordinate (nextCoordinate) + moveDirection && cascadeKeepGoing) {
 				nextCoordinate.SetCurrentMove (moveDirection);
-				nextCoordinate.SetSimulatedLoaction (NormalizeCoordinate (nextCoordinate) + moveDirection);
+				nextCoordinate.SetSimulatedLocation (NormalizeCoordinate (nextCoordinate) + moveDirection);
 				nextCoordinate.SetSimulatedFloor (nextCoordinate.Floor);
 				int obstacleOrder = 2;
 				PERenderAction moveAction = PEGameElement.GetStandardMoveAction (moveDirection, gameController.GetUnifiedSpeed (), obstacleOrder);
@@ -100,7 +100,7 @@ public partial class PELevelController : MonoBehaviour {
 								nextCoordinate.isAnObstacle = false;
 								nextCoordinate.MarkForDestruction (false);
 								if (characterMove != null) {
-									(tile.GetElementActions () as PELavaTile).AddRenderAction (PEGameElement.GetStandarddWaitForAction (tile.gameObject.GetInstanceID ().ToString (), characterMove));
+									(tile.GetElementActions () as PELavaTile).AddRenderAction (PEGameElement.GetStandardWaitForAction (tile.gameObject.GetInstanceID ().ToString (), characterMove));
 								}
 								(tile.GetElementActions () as PELavaTile).AddRenderAction (PELavaTile.GetAnimationSmokeFire (1));
 								if ((nextCoordinate.GetElementActions () as PEBoxElement).GetAttachedGenerator () != null) {
@@ -151,7 +151,7 @@ public partial class PELevelController : MonoBehaviour {
 									nextCoordinate.isAnObstacle = false;
 									nextCoordinate.MarkForDestruction (false);
 									if (characterMove != null) {
-										(tile.GetElementActions () as PEBridgeTile).AddRenderAction (PEGameElement.GetStandarddWaitForAction (tile.gameObject.GetInstanceID ().ToString (), characterMove));
+										(tile.GetElementActions () as PEBridgeTile).AddRenderAction (PEGameElement.GetStandardWaitForAction (tile.gameObject.GetInstanceID ().ToString (), characterMove));
 									}
 									(tile.GetElementActions () as PEBridgeTile).AddRenderAction (PELavaTile.GetAnimationSmokeFire (1));
 									if ((nextCoordinate.GetElementActions () as PEBoxElement).GetAttachedGenerator () != null) {
@@ -181,7 +181,7 @@ public partial class PELevelController : MonoBehaviour {
 									nextCoordinate.isAnObstacle = false;
 									nextCoordinate.MarkForDestruction (false);
 									if (characterMove != null) {
-										(tile.GetElementActions () as PEDoubleGroundBreakTile).AddRenderAction (PEGameElement.GetStandarddWaitForAction (tile.gameObject.GetInstanceID ().ToString (), characterMove));
+										(tile.GetElementActions () as PEDoubleGroundBreakTile).AddRenderAction (PEGameElement.GetStandardWaitForAction (tile.gameObject.GetInstanceID ().ToString (), characterMove));
 									}
 									(tile.GetElementActions () as PEDoubleGroundBreakTile).AddRenderAction (PELavaTile.GetAnimationSmokeFire (characterMoveOrder + 1));
 									if ((nextCoordinate.GetElementActions () as PEBoxElement).GetAttachedGenerator () != null) {
@@ -274,7 +274,7 @@ public partial class PELevelController : MonoBehaviour {
 									}
 								}
 								moveAction = PEGameElement.GetStandardMoveAction (moveDirection * (slideDistance + 1), gameController.GetUnifiedSpeed (), obstacleOrder);
-								nextCoordinate.SetSimulatedLoaction (NormalizeCoordinate (nextCoordinate) + moveDirection * (slideDistance + 1));
+								nextCoordinate.SetSimulatedLocation (NormalizeCoordinate (nextCoordinate) + moveDirection * (slideDistance + 1));
 							} else {
 								Vector3 dirSmallScale = moveDirection / 10.0f;
 								int stepSmallScale = 6;
@@ -319,7 +319,7 @@ public partial class PELevelController : MonoBehaviour {
 								(nextCoordinate.GetComponent<PEElementInfo> ().GetElementActions () as PEOilBarrelElement).AddRenderAction (PEOilBarrelElement.GetAnimationActionDestroyHole (obstacleOrder + 1));
 								(nextCoordinate.GetElementActions () as PEOilBarrelElement).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScale), obstacleOrder + 1));
 								nextCoordinate.SetSimulatedFloor (0);
-								(tile.GetElementActions () as PESpikeHoleTile).AddRenderAction (PEGameElement.GetStandarddWaitForAction (tile.gameObject.GetInstanceID ().ToString (), moveAction));
+								(tile.GetElementActions () as PESpikeHoleTile).AddRenderAction (PEGameElement.GetStandardWaitForAction (tile.gameObject.GetInstanceID ().ToString (), moveAction));
 								(tile.GetElementActions () as PESpikeHoleTile).AddRenderAction (PESpikeHoleTile.GetTrapTriggerAnimation (1, true));
 								(tile.GetElementActions () as PESpikeHoleTile).AddRenderAction (PESpikeHoleTile.GetTrapTriggerAnimation (2, false));
 								nextCoordinate.MarkForDestruction (true);
@@ -339,7 +339,7 @@ public partial class PELevelController : MonoBehaviour {
 								nextCoordinate.canWalkOn = false;
 								nextCoordinate.MarkForDestruction (false);
 								if (characterMove != null) {
-									(tile.GetElementActions () as PELavaTile).AddRenderAction (PEGameElement.GetStandarddWaitForAction (tile.gameObject.GetInstanceID ().ToString (), characterMove));
+									(tile.GetElementActions () as PELavaTile).AddRenderAction (PEGameElement.GetStandardWaitForAction (tile.gameObject.GetInstanceID ().ToString (), characterMove));
 								}
 								(tile.GetElementActions () as PELavaTile).AddRenderAction (PELavaTile.GetAnimationSmokeFire (1));
 							} else if (tile.gameObject.tag == PEValuesMapping.TAG_PLANT_BRIDGE_TILE) {
@@ -376,7 +376,7 @@ public partial class PELevelController : MonoBehaviour {
 									nextCoordinate.canWalkOn = false;
 									nextCoordinate.MarkForDestruction (false);
 									if (characterMove != null) {
-										(tile.GetElementActions () as PEBridgeTile).AddRenderAction (PEGameElement.GetStandarddWaitForAction (tile.gameObject.GetInstanceID ().ToString (), characterMove));
+										(tile.GetElementActions () as PEBridgeTile).AddRenderAction (PEGameElement.GetStandardWaitForAction (tile.gameObject.GetInstanceID ().ToString (), characterMove));
 									}
 									(tile.GetElementActions () as PEBridgeTile).AddRenderAction (PELavaTile.GetAnimationSmokeFire (1));
 								}
@@ -400,7 +400,7 @@ public partial class PELevelController : MonoBehaviour {
 									nextCoordinate.isAnObstacle = false;
 									nextCoordinate.MarkForDestruction (false);
 									if (characterMove != null) {
-										(tile.GetElementActions () as PEDoubleGroundBreakTile).AddRenderAction (PEGameElement.GetStandarddWaitForAction (tile.gameObject.GetInstanceID ().ToString (), characterMove));
+										(tile.GetElementActions () as PEDoubleGroundBreakTile).AddRenderAction (PEGameElement.GetStandardWaitForAction (tile.gameObject.GetInstanceID ().ToString (), characterMove));
 									}
 									(tile.GetElementActions () as PEDoubleGroundBreakTile).AddRenderAction (PELavaTile.GetAnimationSmokeFire (1));
 								} else if (tile.gameObject.GetComponent<PEDoubleGroundBreakTile> ().spike) {
@@ -464,9 +464,9 @@ public partial class PELevelController : MonoBehaviour {
 									}
 								}
 								moveAction = PEGameElement.GetStandardMoveAction (moveDirection * (slideDistance + 1), gameController.GetUnifiedSpeed (), obstacleOrder);
-								nextCoordinate.SetSimulatedLoaction (NormalizeCoordinate (nextCoordinate) + moveDirection * (slideDistance + 1));
+								nextCoordinate.SetSimulatedLocation (NormalizeCoordinate (nextCoordinate) + moveDirection * (slideDistance + 1));
 								if (nextCoordinate.tag == PEValuesMapping.TAG_CORPS) {
-									PEDebugUtils.LogWarning (GetType (), nextCoordinate.name + " " + nextCoordinate.GetSimulatedlocation ());
+									PEDebugUtils.LogWarning (GetType (), nextCoordinate.name + " " + nextCoordinate.GetSimulatedLocation ());
 								}
 							} else {
 								Vector3 dirSmallScale = moveDirection / 10.0f;
@@ -519,7 +519,7 @@ public partial class PELevelController : MonoBehaviour {
 								nextCoordinate.canWalkOn = false;
 								nextCoordinate.MarkForDestruction (true);
 								if (characterMove != null) {
-									(tile.GetElementActions () as PELavaTile).AddRenderAction (PEGameElement.GetStandarddWaitForAction (tile.gameObject.GetInstanceID ().ToString (), characterMove));
+									(tile.GetElementActions () as PELavaTile).AddRenderAction (PEGameElement.GetStandardWaitForAction (tile.gameObject.GetInstanceID ().ToString (), characterMove));
 								}
 								(tile.GetElementActions () as PELavaTile).AddRenderAction (PELavaTile.GetAnimationSmokeFire (1));
 							} else if (tile.gameObject.tag == PEValuesMapping.TAG_PLANT_BRIDGE_TILE) {
@@ -558,7 +558,7 @@ public partial class PELevelController : MonoBehaviour {
 									nextCoordinate.canWalkOn = false;
 									nextCoordinate.MarkForDestruction (true);
 									if (characterMove != null) {											
-										(tile.GetElementActions () as PEBridgeTile).AddRenderAction (PEGameElement.GetStandarddWaitForAction (tile.gameObject.GetInstanceID ().ToString (), characterMove));
+										(tile.GetElementActions () as PEBridgeTile).AddRenderAction (PEGameElement.GetStandardWaitForAction (tile.gameObject.GetInstanceID ().ToString (), characterMove));
 									}
 									(tile.GetElementActions () as PEBridgeTile).AddRenderAction (PELavaTile.GetAnimationSmokeFire (1));
 								}
@@ -583,7 +583,7 @@ public partial class PELevelController : MonoBehaviour {
 									nextCoordinate.canWalkOn = false;
 									nextCoordinate.MarkForDestruction (true);
 									if (characterMove != null) {
-										(tile.GetElementActions () as PEDoubleGroundBreakTile).AddRenderAction (PEGameElement.GetStandarddWaitForAction (tile.gameObject.GetInstanceID ().ToString (), characterMove));
+										(tile.GetElementActions () as PEDoubleGroundBreakTile).AddRenderAction (PEGameElement.GetStandardWaitForAction (tile.gameObject.GetInstanceID ().ToString (), characterMove));
 									}
 									(tile.GetElementActions () as PEDoubleGroundBreakTile).AddRenderAction (PELavaTile.GetAnimationSmokeFire (1));
 								} else if (tile.gameObject.GetComponent<PEDoubleGroundBreakTile> ().spike) {
@@ -646,7 +646,7 @@ public partial class PELevelController : MonoBehaviour {
 									}
 								}
 								moveAction = PEGameElement.GetStandardMoveAction (moveDirection * (slideDistance + 1), gameController.GetUnifiedSpeed (), obstacleOrder);
-								nextCoordinate.SetSimulatedLoaction (NormalizeCoordinate (nextCoordinate) + moveDirection * (slideDistance + 1));
+								nextCoordinate.SetSimulatedLocation (NormalizeCoordinate (nextCoordinate) + moveDirection * (slideDistance + 1));
 							} else {
 								Vector3 dirSmallScale = moveDirection / 10.0f;
 								int stepSmallScale = 6;
@@ -685,9 +685,9 @@ public partial class PELevelController : MonoBehaviour {
 								nextCoordinate.SetSimulatedFloor (0);
 								(tile.GetElementActions () as PESpikeHoleTile).AddRenderAction (PESpikeHoleTile.GetTrapTriggerAnimation (obstacleOrder + 1, true));
 								(tile.GetElementActions () as PESpikeHoleTile).AddRenderAction (PESpikeHoleTile.GetTrapTriggerActivation (false, 0));
-								if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArefact () == PEValuesMapping.ARTEFACT_NONE) {
-									nextCoordinate.SetSimulatedLoaction (nextCoordinate.GetComponent<IsoTransform> ().Position + moveDirection);
-								} else if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArefact () == PEValuesMapping.ARTEFACT_STONE) {
+								if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArtefact () == PEValuesMapping.ARTEFACT_NONE) {
+									nextCoordinate.SetSimulatedLocation (nextCoordinate.GetComponent<IsoTransform> ().Position + moveDirection);
+								} else if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArtefact () == PEValuesMapping.ARTEFACT_STONE) {
 									RemoveCorpsFromLine (nextCoordinate, true);
 									(tile.GetElementActions () as PESpikeHoleTile).AddRenderAction (PESpikeHoleTile.GetTrapTriggerAnimation (obstacleOrder + 2, false));
 									(tile.GetElementActions () as PESpikeHoleTile).AddRenderAction (PESpikeHoleTile.GetTrapTriggerActivation (true, obstacleOrder + 3));
@@ -702,9 +702,9 @@ public partial class PELevelController : MonoBehaviour {
 								(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEMainCharacter.GetActivationActionKillStillWater ());
 								(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScale), obstacleOrder + 1));
 								nextCoordinate.SetSimulatedFloor (0);
-								if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArefact () == PEValuesMapping.ARTEFACT_NONE) {
+								if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArtefact () == PEValuesMapping.ARTEFACT_NONE) {
 									mainCharacterKilled = true;
-								} else if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArefact () == PEValuesMapping.ARTEFACT_STONE) {
+								} else if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArtefact () == PEValuesMapping.ARTEFACT_STONE) {
 									tile.isDeadlyToWalkOn = false;
 								}
 							} else if (tile.gameObject.tag == PEValuesMapping.TAG_LAVA) {
@@ -716,13 +716,13 @@ public partial class PELevelController : MonoBehaviour {
 								(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEMainCharacter.GetActivationActionKillStillWater ());
 								(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScale), obstacleOrder + 1));
 								nextCoordinate.SetSimulatedFloor (0);
-								if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArefact () == PEValuesMapping.ARTEFACT_NONE) {
+								if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArtefact () == PEValuesMapping.ARTEFACT_NONE) {
 									mainCharacterKilled = true;	
-								} else if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArefact () == PEValuesMapping.ARTEFACT_STONE) {
+								} else if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArtefact () == PEValuesMapping.ARTEFACT_STONE) {
 									tile.isDeadlyToWalkOn = false;
 								}
 								if (characterMove != null) {
-									(tile.GetElementActions () as PELavaTile).AddRenderAction (PEGameElement.GetStandarddWaitForAction (tile.gameObject.GetInstanceID ().ToString (), characterMove));
+									(tile.GetElementActions () as PELavaTile).AddRenderAction (PEGameElement.GetStandardWaitForAction (tile.gameObject.GetInstanceID ().ToString (), characterMove));
 								}
 								(tile.GetElementActions () as PELavaTile).AddRenderAction (PELavaTile.GetAnimationSmokeFire (1));
 							} else if (tile.gameObject.tag == PEValuesMapping.TAG_PLANT_BRIDGE_TILE) {
@@ -734,9 +734,9 @@ public partial class PELevelController : MonoBehaviour {
 								(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEMainCharacter.GetActivationActionKillFall ());
 								(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScale), obstacleOrder + 1));
 								nextCoordinate.SetSimulatedFloor (0);
-								if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArefact () == PEValuesMapping.ARTEFACT_NONE) {
+								if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArtefact () == PEValuesMapping.ARTEFACT_NONE) {
 									mainCharacterKilled = true;
-								} else if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArefact () == PEValuesMapping.ARTEFACT_STONE) {
+								} else if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArtefact () == PEValuesMapping.ARTEFACT_STONE) {
 									mainCharacterKilled = true;
 								}
 							} else if (tile.gameObject.tag == PEValuesMapping.TAG_BRIDGE_TILE) {
@@ -749,9 +749,9 @@ public partial class PELevelController : MonoBehaviour {
 									(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEMainCharacter.GetActivationActionKillFall ());
 									(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScale), obstacleOrder + 1));
 									nextCoordinate.SetSimulatedFloor (0);
-									if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArefact () == PEValuesMapping.ARTEFACT_NONE) {
+									if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArtefact () == PEValuesMapping.ARTEFACT_NONE) {
 										mainCharacterKilled = true;
-									} else if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArefact () == PEValuesMapping.ARTEFACT_STONE) {
+									} else if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArtefact () == PEValuesMapping.ARTEFACT_STONE) {
 										mainCharacterKilled = true;
 									}
 								} else if ((tile.GetElementActions () as PEBridgeTile).underWater) {
@@ -763,7 +763,7 @@ public partial class PELevelController : MonoBehaviour {
 									(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEMainCharacter.GetActivationActionKillStillWater ());
 									(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScale), obstacleOrder + 1));
 									nextCoordinate.SetSimulatedFloor (0);
-									if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArefact () == PEValuesMapping.ARTEFACT_NONE) {
+									if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArtefact () == PEValuesMapping.ARTEFACT_NONE) {
 										mainCharacterKilled = true;
 									}
 								} else if ((tile.GetElementActions () as PEBridgeTile).underLava) {
@@ -775,11 +775,11 @@ public partial class PELevelController : MonoBehaviour {
 									(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEMainCharacter.GetActivationActionKillStillWater ());
 									(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScale), obstacleOrder + 1));
 									nextCoordinate.SetSimulatedFloor (0);
-									if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArefact () == PEValuesMapping.ARTEFACT_NONE) {
+									if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArtefact () == PEValuesMapping.ARTEFACT_NONE) {
 										mainCharacterKilled = true;											
 									}
 									if (characterMove != null) {											
-										(tile.GetElementActions () as PEBridgeTile).AddRenderAction (PEGameElement.GetStandarddWaitForAction (tile.gameObject.GetInstanceID ().ToString (), characterMove));
+										(tile.GetElementActions () as PEBridgeTile).AddRenderAction (PEGameElement.GetStandardWaitForAction (tile.gameObject.GetInstanceID ().ToString (), characterMove));
 									}
 									(tile.GetElementActions () as PEBridgeTile).AddRenderAction (PELavaTile.GetAnimationSmokeFire (1));
 								}
@@ -795,9 +795,9 @@ public partial class PELevelController : MonoBehaviour {
 									(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEMainCharacter.GetActivationActionKillStillWater ());
 									(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScale), obstacleOrder + 1));
 									nextCoordinate.SetSimulatedFloor (0);
-									if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArefact () == PEValuesMapping.ARTEFACT_NONE) {
+									if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArtefact () == PEValuesMapping.ARTEFACT_NONE) {
 										mainCharacterKilled = true;
-									} else if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArefact () == PEValuesMapping.ARTEFACT_STONE) {
+									} else if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArtefact () == PEValuesMapping.ARTEFACT_STONE) {
 										tile.isDeadlyToWalkOn = false;
 										tile.gameObject.GetComponent<PEDoubleGroundBreakTile> ().DoNotChangeWalkOn ();
 									}
@@ -807,14 +807,14 @@ public partial class PELevelController : MonoBehaviour {
 									(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEMainCharacter.GetActivationActionKillStillWater ());
 									(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScale), obstacleOrder + 1));
 									nextCoordinate.SetSimulatedFloor (0);
-									if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArefact () == PEValuesMapping.ARTEFACT_NONE) {
+									if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArtefact () == PEValuesMapping.ARTEFACT_NONE) {
 										mainCharacterKilled = true;
-									} else if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArefact () == PEValuesMapping.ARTEFACT_STONE) {
+									} else if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArtefact () == PEValuesMapping.ARTEFACT_STONE) {
 										tile.isDeadlyToWalkOn = false;
 										tile.gameObject.GetComponent<PEDoubleGroundBreakTile> ().DoNotChangeWalkOn ();
 									}
 									if (characterMove != null) {
-										(tile.GetElementActions () as PEDoubleGroundBreakTile).AddRenderAction (PEGameElement.GetStandarddWaitForAction (tile.gameObject.GetInstanceID ().ToString (), characterMove));
+										(tile.GetElementActions () as PEDoubleGroundBreakTile).AddRenderAction (PEGameElement.GetStandardWaitForAction (tile.gameObject.GetInstanceID ().ToString (), characterMove));
 									}
 									(tile.GetElementActions () as PEDoubleGroundBreakTile).AddRenderAction (PELavaTile.GetAnimationSmokeFire (1));
 								} else if (tile.gameObject.GetComponent<PEDoubleGroundBreakTile> ().spike) {
@@ -825,9 +825,9 @@ public partial class PELevelController : MonoBehaviour {
 									nextCoordinate.SetSimulatedFloor (0);
 									(tile.GetElementActions () as PEDoubleGroundBreakTile).AddRenderAction (PESpikeHoleTile.GetTrapTriggerAnimation (obstacleOrder + 1, true));
 									(tile.GetElementActions () as PEDoubleGroundBreakTile).AddRenderAction (PESpikeHoleTile.GetTrapTriggerActivation (false, 0));
-									if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArefact () == PEValuesMapping.ARTEFACT_NONE) {
+									if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArtefact () == PEValuesMapping.ARTEFACT_NONE) {
 										tile.gameObject.GetComponent<PEDoubleGroundBreakTile> ().DoNotChangeWalkOn ();
-									} else if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArefact () == PEValuesMapping.ARTEFACT_STONE) {
+									} else if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArtefact () == PEValuesMapping.ARTEFACT_STONE) {
 										RemoveCorpsFromLine (nextCoordinate, true);
 										(tile.GetElementActions () as PEDoubleGroundBreakTile).AddRenderAction (PESpikeHoleTile.GetTrapTriggerAnimation (obstacleOrder + 2, false));
 										(tile.GetElementActions () as PEDoubleGroundBreakTile).AddRenderAction (PESpikeHoleTile.GetTrapTriggerActivation (true, obstacleOrder + 3));
@@ -839,9 +839,9 @@ public partial class PELevelController : MonoBehaviour {
 								(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEMainCharacter.GetActivationActionKillFall ());
 								(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScale), obstacleOrder + 1));
 								nextCoordinate.SetSimulatedFloor (0);
-								if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArefact () == PEValuesMapping.ARTEFACT_NONE) {
+								if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArtefact () == PEValuesMapping.ARTEFACT_NONE) {
 									mainCharacterKilled = true;
-								} else if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArefact () == PEValuesMapping.ARTEFACT_STONE) {
+								} else if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArtefact () == PEValuesMapping.ARTEFACT_STONE) {
 									mainCharacterKilled = true;
 								}
 							}
@@ -874,13 +874,13 @@ public partial class PELevelController : MonoBehaviour {
 									(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEMainCharacter.GetActivationActionKillStillWater ());
 									(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScale), obstacleOrder + 1));
 									nextCoordinate.SetSimulatedFloor (0);
-									if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArefact () == PEValuesMapping.ARTEFACT_NONE) {
+									if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArtefact () == PEValuesMapping.ARTEFACT_NONE) {
 										mainCharacterKilled = true;
-									} else if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArefact () == PEValuesMapping.ARTEFACT_STONE) {
+									} else if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArtefact () == PEValuesMapping.ARTEFACT_STONE) {
 										iceSlideEnd.isDeadlyToWalkOn = false;
 									}
 									if (characterMove != null) {
-										(iceSlideEnd.GetElementActions () as PELavaTile).AddRenderAction (PEGameElement.GetStandarddWaitForAction (iceSlideEnd.gameObject.GetInstanceID ().ToString (), characterMove));
+										(iceSlideEnd.GetElementActions () as PELavaTile).AddRenderAction (PEGameElement.GetStandardWaitForAction (iceSlideEnd.gameObject.GetInstanceID ().ToString (), characterMove));
 									}
 									(iceSlideEnd.GetElementActions () as PELavaTile).AddRenderAction (PELavaTile.GetAnimationSmokeFire (1));
 								}
@@ -888,7 +888,7 @@ public partial class PELevelController : MonoBehaviour {
 								if (cascade) {
 									CascadeObstacleMove (nextCoordinate, moveDirection, slideDistance + 1, waitBeforeMove + moveTime);
 								}
-								nextCoordinate.SetSimulatedLoaction (NormalizeCoordinate (nextCoordinate) + moveDirection * (slideDistance + 1));
+								nextCoordinate.SetSimulatedLocation (NormalizeCoordinate (nextCoordinate) + moveDirection * (slideDistance + 1));
 							} else {
 								Vector3 dirSmallScale = moveDirection / 10.0f;
 								int stepSmallScale = 6;
@@ -908,9 +908,9 @@ public partial class PELevelController : MonoBehaviour {
 						(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEMainCharacter.GetActivationActionKillFall ());
 						(nextCoordinate.GetElementActions () as PEMainCharacter).AddRenderAction (PEGameElement.GetInstantMoveAction (PEDirections.Down + dirSmallScale * (10 - stepSmallScale), obstacleOrder + 1));
 						nextCoordinate.SetSimulatedFloor (0);
-						if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArefact () == PEValuesMapping.ARTEFACT_NONE) {
+						if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArtefact () == PEValuesMapping.ARTEFACT_NONE) {
 							mainCharacterKilled = true;
-						} else if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArefact () == PEValuesMapping.ARTEFACT_STONE) {
+						} else if ((nextCoordinate.GetElementActions () as PEMainCharacter).GetCurrentArtefact () == PEValuesMapping.ARTEFACT_STONE) {
 							mainCharacterKilled = true;
 						}
 					}
@@ -919,7 +919,7 @@ public partial class PELevelController : MonoBehaviour {
 					RemoveCorpsFromLine (nextCoordinate, true);
 				}
 				if (characterMove != null && characterWalkStart != null) {
-					nextCoordinate.GetElementActions ().AddRenderAction (PEGameElement.GetStandarddWaitForAction (nextCoordinate.gameObject.GetInstanceID ().ToString (), characterWalkStart));
+					nextCoordinate.GetElementActions ().AddRenderAction (PEGameElement.GetStandardWaitForAction (nextCoordinate.gameObject.GetInstanceID ().ToString (), characterWalkStart));
 					nextCoordinate.GetElementActions ().AddRenderAction (PEGameElement.GetTimeWaitAction (waitBeforeMove, 1));
 				}
 				nextCoordinate.GetElementActions ().AddRenderAction (moveAction);
@@ -932,7 +932,7 @@ public partial class PELevelController : MonoBehaviour {
 				if (nextCoordinate != null && nextCoordinate.tag == PEValuesMapping.TAG_BOLDER_ENEMIES && !nextCoordinate.IsMarkedForDestruction ()) {
 					if (pusher.gameObject.tag == PEValuesMapping.TAG_CORPS) {
 						(pusher.GetElementActions () as PEMainCharacter).AddRenderAction (PEMainCharacter.GetAnimationActionImpact (0, PEValuesMapping.PC_AUDIO_IMPACT_FLESH));
-						if ((pusher.GetElementActions () as PEMainCharacter).GetCurrentArefact () != PEValuesMapping.ARTEFACT_STONE) {
+						if ((pusher.GetElementActions () as PEMainCharacter).GetCurrentArtefact () != PEValuesMapping.ARTEFACT_STONE) {
 							RemoveCorpsFromLine (pusher, false);
 							(nextCoordinate.GetElementActions () as PEBoulderElement).AddRenderAction (PEBoulderElement.GetAnimationActionDestroy (1));
 						}

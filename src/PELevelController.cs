@@ -420,7 +420,7 @@ public partial class PELevelController : MonoBehaviour
         if (direction == PEDirections.Up  && !elementToPush.IsStatic()) {
             elementToPush.SetSimulatedFloor(elementToPush.Floor + 1);
             elementToPush.SetCurrentMove(direction);
-            elementToPush.SetSimulatedLoaction(NormalizeCoordinate(elementToPush, false) + direction);
+            elementToPush.SetSimulatedLocation(NormalizeCoordinate(elementToPush, false) + direction);
             elementToPush.GetElementActions().AddRenderAction(PEGameElement.GetStandardMoveAction(PEDirections.Up, speed));
             elementToPush.SetSimulatedFloor(elementToPush.Floor + 1);
         }
@@ -428,7 +428,7 @@ public partial class PELevelController : MonoBehaviour
         if (direction == PEDirections.Down && !elementToPush.IsStatic()) {
             elementToPush.SetSimulatedFloor(elementToPush.Floor - 1);
             elementToPush.SetCurrentMove(direction);
-            elementToPush.SetSimulatedLoaction(NormalizeCoordinate(elementToPush, false) + direction);
+            elementToPush.SetSimulatedLocation(NormalizeCoordinate(elementToPush, false) + direction);
             elementToPush.GetElementActions().AddRenderAction(PEGameElement.GetStandardMoveAction(PEDirections.Down, speed));
             elementToPush.SetSimulatedFloor(elementToPush.Floor - 1);
         }
@@ -442,17 +442,17 @@ public partial class PELevelController : MonoBehaviour
     //---- GAME CONTROLLER C.R (RESET METHODS) :
 
 
-    public void EnginResetPlatform() {
-        StartCoroutine(EnginResetPlatformRoutine());
+    public void EngineResetPlatform() {
+        StartCoroutine(EngineResetPlatformRoutine());
     }
 
-    public IEnumerator EnginResetPlatformRoutine() {
+    public IEnumerator EngineResetPlatformRoutine() {
         while(IsWaitingForRender()) {
             yield return null;
         }
         ResetCurrentPlatform();
 
-        GameObject gfs = GameObject.Find(PEValuesMapping.FADING_SCEEN);
+        GameObject gfs = GameObject.Find(PEValuesMapping.FADING_SCREEN);
         if (gfs != null) {
             gfs.GetComponent<PEFadingScreenGUI>().WhiteScreen();
         }
@@ -602,8 +602,8 @@ public partial class PELevelController : MonoBehaviour
             }
 
             if (gameController.GetCurrentChapterNumber() + 1 != PEValuesMapping.MAX_CHAPTER_PERSEPHONE) {
-                if (gameController.GetCurrentChapterNumber() == gameController.GetCurrentDiscoveresdChapter() - 1) {
-                    gameController.SetDiscoveredChapter(gameController.GetCurrentDiscoveresdChapter() + 1);
+                if (gameController.GetCurrentChapterNumber() == gameController.GetCurrentDiscoveredChapter() - 1) {
+                    gameController.SetDiscoveredChapter(gameController.GetCurrentDiscoveredChapter() + 1);
                     gameController.SetFinishedChapter(gameController.GetCurrentFinishedChapter() + 1);
                     gameController.SetMostAdvancedPlatform(0);
                 }
@@ -620,7 +620,7 @@ public partial class PELevelController : MonoBehaviour
                 gui.SetNextSceneToLoad(PEValuesMapping.SCENENAME_CINEMATIC_END1);
                 gameController.SetCurrentChapterNumber(5);
                 gameController.SetCurrentPlatform(0);
-                if (gameController.GetCurrentDiscoveresdChapter() == PEValuesMapping.MAX_CHAPTER_PERSEPHONE) {
+                if (gameController.GetCurrentDiscoveredChapter() == PEValuesMapping.MAX_CHAPTER_PERSEPHONE) {
                     gameController.SetDiscoveredChapter(PEValuesMapping.MAX_CHAPTER_PERSEPHONE + 1);
                     gameController.SetMostAdvancedPlatform(0);
                 }
@@ -740,7 +740,7 @@ public partial class PELevelController : MonoBehaviour
 
     }
 
-    public void BackFomSecretPlatform() {
+    public void BackFromSecretPlatform() {
     	PEDebugUtils.FlushPatternDirection();
     	gui.SetNextSceneToLoad(gameController.GetCurrentChapterName());
 		gui.FadeIn();
@@ -844,7 +844,7 @@ public partial class PELevelController : MonoBehaviour
             PEElementInfo eiBelow = GetBelowElement(ei, false, "");
             if (eiBelow != null) {
                 if (eiBelow.gameObject.tag == PEValuesMapping.TAG_ACTIVATOR_TILE) {
-                    ((PEActivatorTile)eiBelow.GetElementActions()).SetSomthingInIt(true);
+                    ((PEActivatorTile)eiBelow.GetElementActions()).SetSomethingInIt(true);
                     TriggerActivator(eiBelow, true);
                 }
 

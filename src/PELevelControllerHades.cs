@@ -263,7 +263,7 @@ public class PELevelControllerHades : PELevelController
 
 				} else if (nextCase != null) {
 					if (nextCase.tag == PEValuesMapping.TAG_ICE_GROUND) {
-						nextCase = GetInfoForCoordinate (potentiallyMobileObject.GetSimulatedlocation () + PEDirections.Down, false, "", false);
+						nextCase = GetInfoForCoordinate (potentiallyMobileObject.GetSimulatedLocation () + PEDirections.Down, false, "", false);
 					}
 					if (nextCase.tag == PEValuesMapping.TAG_TRASH_HOLE) {
 						((PETrashHoleElement)nextCase.GetElementActions ()).AddRenderAction (PETrashHoleElement.GetAnimationHoleEat (3));

@@ -170,7 +170,7 @@ public class PEMainCharacter : PEGameElement
 		}
 		else if (action.GetActionType () == PERenderAction.actionType.WaitTime)
 		{
-			RuneWaitTimeAction (action);
+			RunWaitTimeAction (action);
 		}
 		else
 		{
@@ -254,12 +254,12 @@ public class PEMainCharacter : PEGameElement
 		PEGameController.GetInstance ().CallTransitionToMenu ();
 	}
 
-	public int GetCurrentArefact ()
+	public int GetCurrentArtefact ()
 	{
 		return currentArtefact;
 	}
 
-	public void SetCurrentArefact (int artefact)
+	public void SetCurrentArtefact (int artefact)
 	{
 		currentArtefact = artefact;
 	}
@@ -521,7 +521,7 @@ public class PEMainCharacter : PEGameElement
 		return new PERenderAction (PERenderAction.actionType.Engine, "resetMoveStack", new string[] { "command=resetMoveStack" }, order);
 	}
 
-	public static PERenderAction GetActivationActioKillArrow ()
+	public static PERenderAction GetActivationActionKillArrow ()
 	{
 		return new PERenderAction (PERenderAction.actionType.Activation, "killArrowActivation", new string[] { }, 0);
 	}
@@ -546,7 +546,7 @@ public class PEMainCharacter : PEGameElement
 		return new PERenderAction (PERenderAction.actionType.Activation, "killTrapHoleActivation", new string[] { }, 0);
 	}
 
-	public static PERenderAction GetActivationActioDemeterKillSecretRoot ()
+	public static PERenderAction GetActivationActionDemeterKillSecretRoot ()
 	{
 		return new PERenderAction (PERenderAction.actionType.Activation, "demeterKillSecretRootActivation", new string[] { }, 0);
 	}

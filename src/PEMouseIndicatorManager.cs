@@ -59,21 +59,21 @@ public class PEMouseIndicatorManager : MonoBehaviour
     {
         if(Time.fixedTime - scriptStartTime > startShowDelay && showDirection)
         {
-            if(PEGameController.GetInstance().GetLastMousePostion() == Input.mousePosition && (Time.fixedTime - PEGameController.GetInstance().GetLastMouseInputTime()) > 2f)//Hide after 2 sec of inactivity
+            if(PEGameController.GetInstance().GetLastMousePosition() == Input.mousePosition && (Time.fixedTime - PEGameController.GetInstance().GetLastMouseInputTime()) > 2f)//Hide after 2 sec of inactivity
             {
                 Cursor.visible = false;
                 Hide(false);
             }
             else
             {
-                if (PEGameController.GetInstance().GetLastMousePostion() != Input.mousePosition)
+                if (PEGameController.GetInstance().GetLastMousePosition() != Input.mousePosition)
                 {
                     PEGameController.GetInstance().SetLastMousePosition(Input.mousePosition);
                     PEGameController.GetInstance().SetLastMouseInputTime(Time.fixedTime);
                 }
                 Cursor.visible = true;
                 Vector3 origin = lvlCtr.GetCamera().WorldToScreenPoint(centerReference.transform.position);
-                Vector3 mouseOffset = PEGameController.GetInstance().GetLastMousePostion() - origin;
+                Vector3 mouseOffset = PEGameController.GetInstance().GetLastMousePosition() - origin;
                 StopAllCoroutines();
                 currentShownDirection = PEDirections.None;
                 if (mouseOffset.x > 0 && mouseOffset.y > 0)//if mouse is in north cone

@@ -154,7 +154,7 @@ public class PEOilBarrelElement : PEGameElement
 		} else if(action.GetActionType()== PERenderAction.actionType.WaitFor) {
 			RunWaitingAction (action);
 		} else if(action.GetActionType()== PERenderAction.actionType.WaitTime) {
-			RuneWaitTimeAction (action);
+			RunWaitTimeAction (action);
 		} else {
 			action.Done ();
 			PEDebugUtils.ActionDismissed (action, GetType (), PEDebugUtils.causes.TypeNotUsed);

@@ -84,7 +84,7 @@ public class PERandomKillTile : PEGameElement
 				//Do the attack, telegraph end
 				PERenderAction charAction = PEGameController.GetInstance().GetCurrentLevelController().GetCharacterMove();
 				if (charAction != null) {
-					AddRenderAction (PEGameElement.GetStandarddWaitForAction (gameObject.GetInstanceID ().ToString (), charAction, 0));
+					AddRenderAction (PEGameElement.GetStandardWaitForAction (gameObject.GetInstanceID ().ToString (), charAction, 0));
 				}
 				AddRenderAction (GetKillAnimation (1));
 
@@ -96,7 +96,7 @@ public class PERandomKillTile : PEGameElement
 				//Telegraph start
 				PERenderAction charAction = PEGameController.GetInstance().GetCurrentLevelController().GetCharacterMove();
 				if (charAction != null) {
-					AddRenderAction (PEGameElement.GetStandarddWaitForAction (this.gameObject.GetInstanceID().ToString(), charAction, 0));
+					AddRenderAction (PEGameElement.GetStandardWaitForAction (this.gameObject.GetInstanceID().ToString(), charAction, 0));
 				}
 				AddRenderAction (GetTelegraph2Animation (1));
 			}

@@ -56,7 +56,7 @@ public class PESolutionManager : MonoBehaviour {
         PEGameController.GetInstance().SetSolutionModeOff();
         PEGameController.GetInstance().SetCurrentPlatform(comeFromLevelNumber);
         gui.SetNextSceneToLoad(comeFromChapter);
-        gui.LoadNextSceen(null);
+        gui.LoadNextScene(null);
     }
 
     public void ApplyInstruction(char c) {

@@ -71,7 +71,7 @@ public class PETrashElement : PEBoxElement
 		} else if(action.GetActionType()== PERenderAction.actionType.WaitFor) {
 			RunWaitingAction (action);
 		} else if(action.GetActionType()== PERenderAction.actionType.WaitTime) {
-			RuneWaitTimeAction(action);
+			RunWaitTimeAction(action);
 		} else if(action.GetActionType()== PERenderAction.actionType.Engine) {
 			RunEngineAction (action);
 		} else {

@@ -48,7 +48,7 @@ public class PETrashHoleElement : PEGameElement
 		} else if(action.GetActionType()== PERenderAction.actionType.WaitFor) {
 			RunWaitingAction (action);
 		} else if(action.GetActionType()== PERenderAction.actionType.WaitTime) {
-			RuneWaitTimeAction (action);
+			RunWaitTimeAction (action);
 		} else {
 			action.Done ();
 			PEDebugUtils.ActionDismissed (action, GetType (), PEDebugUtils.causes.TypeNotUsed);

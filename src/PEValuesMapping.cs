@@ -42,7 +42,7 @@ public static class PEValuesMapping
 
 	public const string CINEMATIC_DIRECTOR_CHINA = "CinematicDirectorChina";
 
-	public const string FADING_SCEEN = "blackFadingScreen";
+	public const string FADING_SCREEN = "blackFadingScreen";
 
 	public const string GO_BG_SECRET_MANAGER = "SecretBackgroundManager";
 	public const string GO_BUTTON_PROGRESS = "ButtonProgress";

@@ -51,7 +51,7 @@ public class PEWoodGroundWallTile : PEGameElement {
 			RunWaitingAction (action);
 		
 		} else if (action.GetActionType () == PERenderAction.actionType.WaitTime) {
-			RuneWaitTimeAction (action);
+			RunWaitTimeAction (action);
 		
 		} else {
 			action.Done ();

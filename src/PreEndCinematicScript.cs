@@ -12,7 +12,7 @@ public class PreEndCinematicScript : PECinematicScript
 
 	public override void EndCinematic()
 	{
-		PEFadingScreenGUI fadingScreenGUIScript = GameObject.Find(PEValuesMapping.FADING_SCEEN).GetComponent<PEFadingScreenGUI>();
+		PEFadingScreenGUI fadingScreenGUIScript = GameObject.Find(PEValuesMapping.FADING_SCREEN).GetComponent<PEFadingScreenGUI>();
 		fadingScreenGUIScript.SetFadeDuration(4f);
 		fadingScreenGUIScript.FadeIn();
 	}

@@ -110,7 +110,7 @@ public class ChapterRulesTests
 	{
 		PELevelController lc = TestGame.EnterChapter(PEValuesMapping.SCENENAME_BOSS, 4, 0, "fbf_platform_stage3", "x.\n.f\nS.\n---\nset f1 tag=ArtefactFire");
 		Step(KeyCode.UpArrow);
-		Assert.Equal(PEValuesMapping.ARTEFACT_FIRE, lc.GetCharacter().GetComponent<PEMainCharacter>().GetCurrentArefact());
+		Assert.Equal(PEValuesMapping.ARTEFACT_FIRE, lc.GetCharacter().GetComponent<PEMainCharacter>().GetCurrentArtefact());
 		Assert.False(Gc.IsBossBeaten());
 		Step(KeyCode.UpArrow, 2f);
 		Assert.True(Gc.IsBossBeaten());

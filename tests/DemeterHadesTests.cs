@@ -70,7 +70,7 @@ public class DemeterHadesTests
 		Game.Pad(InputControlType.LeftBumper);
 		To(PEValuesMapping.SCENENAME_DEMETERCONTENT);
 		Assert.True(gc.IsDemeterMenuSeen());
-		Assert.Equal(6, gc.GetCurrentDiscoveresdChapter());
+		Assert.Equal(6, gc.GetCurrentDiscoveredChapter());
 		Assert.Equal(PEGameController.LastMenu.Demeter, gc.GetLastMenu());
 
 		gc.SetBossBeaten(true);
@@ -105,7 +105,7 @@ public class DemeterHadesTests
 		Assert.StartsWith("Demeter", lc.GetCharacter().name);
 		Keys(KeyCode.UpArrow);
 		To(PEValuesMapping.SCENENAME_DEMETERCONTENT);
-		Assert.Equal(7, gc.GetCurrentDiscoveresdChapter());
+		Assert.Equal(7, gc.GetCurrentDiscoveredChapter());
 		Assert.Equal(6, gc.GetCurrentChapterNumber());
 
 		// the last platform of chapter 9 ends Demeter's story with its cinematic

@@ -65,7 +65,7 @@ public class HazardRulesTests
 		// stone: f at x=1 z=2, H at x=1 z=0, water x=2 z=1, lava x=2 z=0, E x=3 z=1
 		Enter(".E.\n.WL\nf.H\n.S.\n", "ch1_platform_learnCorps", "....\n....\nf..f\nHS..\n---\nset f1 tag=ArtefactFire\nset f2 tag=ArtefactPuppet\nset ground_1_1 tag=Poison isDeadlyToWalkOn=true\n");
 		Move(KeyCode.UpArrow);
-		Assert.Equal(PEValuesMapping.ARTEFACT_STONE, lc.GetCharacter().GetComponent<PEMainCharacter>().GetCurrentArefact());
+		Assert.Equal(PEValuesMapping.ARTEFACT_STONE, lc.GetCharacter().GetComponent<PEMainCharacter>().GetCurrentArtefact());
 		Moves(KeyCode.RightArrow, KeyCode.UpArrow, KeyCode.DownArrow);
 		See("character: x=0 z=1 floor=1", "corpses left: 3"); // the stone corpse broke on the spikes
 		Moves(KeyCode.UpArrow, KeyCode.UpArrow, KeyCode.UpArrow, KeyCode.UpArrow);

@@ -208,11 +208,11 @@ public class MenuTests
 	{
 		PEGameController gc = Menu(null, "ch1_platform_learnMove", "H\nS\n");
 		Game.Click("FillSave0");
-		Assert.Equal(1, gc.GetCurrentDiscoveresdChapter());
+		Assert.Equal(1, gc.GetCurrentDiscoveredChapter());
 		Assert.False(Btn("Level1_02").interactable);
 		Assert.False(Btn("BossButton").interactable);
 		Game.Click("FillSave1");
-		Assert.Equal(5, gc.GetCurrentDiscoveresdChapter());
+		Assert.Equal(5, gc.GetCurrentDiscoveredChapter());
 		Assert.Equal(9, gc.GetMostAdvancedPlatform());
 		Assert.True(gc.IsBossAccessible());
 		Assert.True(Btn("BossButton").interactable);
@@ -264,7 +264,7 @@ public class MenuTests
 		Game.Press(KeyCode.UpArrow);
 		TestGame.RunUntil(() => TestGame.Loaded(Content), 10);
 		Assert.False(gc.IsStartChoiceModeOn());
-		Assert.Equal(1, gc.GetCurrentDiscoveresdChapter());
+		Assert.Equal(1, gc.GetCurrentDiscoveredChapter());
 		Assert.Equal(0, gc.GetCurrentFinishedChapter());
 		Assert.Equal(0, gc.GetMostAdvancedPlatform());
 		Assert.Equal(0, gc.GetCurrentChapterNumber());
@@ -282,7 +282,7 @@ public class MenuTests
 		Game.SetSlider(PEValuesMapping.SLIDER_SFX, -10f);
 		PEGameController next = Restart();
 		Assert.NotSame(gc, next);
-		Assert.Equal(2, next.GetCurrentDiscoveresdChapter());
+		Assert.Equal(2, next.GetCurrentDiscoveredChapter());
 		Assert.Equal(4, next.GetMostAdvancedPlatform());
 		Assert.Equal(-30f, GameObject.Find(PEValuesMapping.SLIDER_MUSIC).GetComponent<Slider>().value);
 		Assert.Equal(-10f, GameObject.Find(PEValuesMapping.SLIDER_SFX).GetComponent<Slider>().value);

@@ -127,7 +127,7 @@ public class PlatformTests
 		Key(KeyCode.UpArrow, 1f);
 		TestGame.RunUntil(() => TestGame.Loaded(PEValuesMapping.SCENENAME_START), 10);
 		Game.Run(2f);
-		Assert.Equal(2, Gc.GetCurrentDiscoveresdChapter());
+		Assert.Equal(2, Gc.GetCurrentDiscoveredChapter());
 		Assert.Equal(1, Gc.GetCurrentFinishedChapter());
 		Assert.Equal(1, Gc.GetCurrentChapterNumber());
 		Assert.Equal(0, Gc.GetCurrentPlatform());
